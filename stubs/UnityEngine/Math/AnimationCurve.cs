@@ -27,11 +27,6 @@ namespace UnityEngine
 		public AnimationCurve() { m_Keys = new Keyframe[0]; }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-
 		public Keyframe[] keys
 		{
 			get { return (Keyframe[])m_Keys.Clone(); }
@@ -43,7 +38,6 @@ namespace UnityEngine
 		}
 
 		public int length { get { return m_Keys.Length; } }
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
 		/// <summary>Adds a key in time order and returns its index; -1 (nothing added) when a key already sits at that time.</summary>
 		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
