@@ -171,8 +171,11 @@ namespace UnityEngine
 				return false;
 			if (IsEngine(t))
 				return true;
-			return (t.Attributes & SerializableFlag) != 0 && !t.IsGenericType;
+			return IsGameSerializable(t) && !t.IsGenericType;
 		}
+
+		// [Serializable] types of this assembly (the game's and the stand-ins'), not the base library's
+		static bool IsGameSerializable(Type t) { return (t.Attributes & SerializableFlag) != 0 && t.Assembly == typeof(Cloner).Assembly; }
 
 		/// <summary>Deep copy of a field value: Objects remapped, collections and serializable plain values copied.</summary>
 		static object CopyAny(object v, Dictionary<object, object> map, int depth)
@@ -207,7 +210,7 @@ namespace UnityEngine
 					list.Add(CopyAny(e, map, depth + 1));
 				return list;
 			}
-			if (v is ICollection)
+			if (t.IsGenericType && t.Namespace == "System.Collections.Generic" && v is IEnumerable)
 			{
 				// other collections (dictionaries, sets, queues): a new collection with the same items
 				var ctor = t.GetConstructor(new[] { t });
@@ -216,7 +219,7 @@ namespace UnityEngine
 						ctor = c;
 				return ctor != null ? ctor.Invoke(new[] { v }) : v;
 			}
-			if (!IsEngine(t) && (t.Attributes & SerializableFlag) == 0)
+			if (!IsEngine(t) && !IsGameSerializable(t))
 				return v;
 			if (t.IsValueType && IsEngine(t))
 				return v;

@@ -31,7 +31,7 @@ namespace UnityEngine
 		static int fixedSerial, eofSerial;
 		static double fixedAcc;
 		static bool quitSent;
-		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messageCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
+		static readonly Dictionary<Type, Dictionary<string, Message>> messageCache = new Dictionary<Type, Dictionary<string, Message>>();
 		static readonly Dictionary<Type, bool> tickCache = new Dictionary<Type, bool>();
 
 		sealed class InvokeEntry
@@ -184,10 +184,9 @@ namespace UnityEngine
 			}
 			finally
 			{
-				deferDepth--;
+				if (--deferDepth == 0)
+					FlushAwake();
 			}
-			if (deferDepth == 0)
-				FlushAwake();
 		}
 
 		/// <summary>Marks a GameObject hierarchy (or a component's) as a prefab/asset: no messages, not found, survives scene loads.</summary>
@@ -251,36 +250,45 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- messages
 
-		static MethodInfo FindMessage(Type type, string name)
+		sealed class Message
 		{
-			Dictionary<string, MethodInfo> byName;
+			public MethodInfo method;
+			public Type param; // null: no parameter
+		}
+
+		static Message FindMessage(Type type, string name)
+		{
+			Dictionary<string, Message> byName;
 			if (!messageCache.TryGetValue(type, out byName))
-				messageCache[type] = byName = new Dictionary<string, MethodInfo>();
-			MethodInfo found;
+				messageCache[type] = byName = new Dictionary<string, Message>();
+			Message found;
 			if (byName.TryGetValue(name, out found))
 				return found;
 			for (var t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1)
+				{
+					if (m.Name != name || m.IsGenericMethodDefinition)
+						continue;
+					var ps = m.GetParameters();
+					if (ps.Length <= 1)
 					{
-						found = m;
+						found = new Message { method = m, param = ps.Length == 1 ? ps[0].ParameterType : null };
 						break;
 					}
+				}
 			byName[name] = found;
 			return found;
 		}
 
 		internal static bool Send(MonoBehaviour mb, string name, object arg)
 		{
-			var mi = FindMessage(mb.GetType(), name);
-			if (mi == null)
+			var msg = FindMessage(mb.GetType(), name);
+			if (msg == null)
 				return false;
-			var ps = mi.GetParameters();
 			object[] args = null;
-			if (ps.Length == 1)
+			if (msg.param != null)
 			{
-				var pt = ps[0].ParameterType;
-				if (arg == null ? pt.IsValueType : !pt.IsInstanceOfType(arg))
+				if (arg == null ? msg.param.IsValueType : !msg.param.IsInstanceOfType(arg))
 				{
 					Debug.LogError("Failed to call function " + name + " of class " + mb.GetType().Name + ": wrong argument");
 					return true;
@@ -289,7 +297,7 @@ namespace UnityEngine
 			}
 			try
 			{
-				var r = mi.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
+				var r = msg.method.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
 				if (name == "Start" && r is IEnumerator)
 					StartCoroutine(mb, (IEnumerator)r);
 			}
