@@ -78,6 +78,8 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: invalid component type " + componentType);
 				return null;
 			}
+			if (componentType.IsInstanceOfType(m_Transform))
+				return m_Transform; // already has that kind of Transform
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
 					if (t != null && GetComponent(t) == null)
