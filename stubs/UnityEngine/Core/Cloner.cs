@@ -224,6 +224,8 @@ namespace UnityEngine
 			if (t.IsValueType && IsEngine(t))
 				return v;
 			bool hasCtor = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			if (v is ISerializationCallbackReceiver)
+				((ISerializationCallbackReceiver)v).OnBeforeSerialize();
 			var copy = hasCtor ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 			if (!t.IsValueType)
 				map[v] = copy;
@@ -234,11 +236,8 @@ namespace UnityEngine
 					if (!hasCtor || ((engine ? !NotSerialized(f) : IsSerialized(f)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
 						f.SetValue(copy, CopyAny(f.GetValue(v), map, depth + 1));
 			}
-			if (v is ISerializationCallbackReceiver)
-			{
-				((ISerializationCallbackReceiver)v).OnBeforeSerialize();
+			if (copy is ISerializationCallbackReceiver)
 				((ISerializationCallbackReceiver)copy).OnAfterDeserialize();
-			}
 			return copy;
 		}
 
@@ -265,7 +264,14 @@ namespace UnityEngine
 						continue;
 					else if (depth < MaxDepth && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 					{
-						v = Activator.CreateInstance(ft, true);
+						try
+						{
+							v = Activator.CreateInstance(ft, true);
+						}
+						catch (Exception)
+						{
+							continue; // a constructor that fails outside the editor leaves the field null
+						}
 						if (!(v is IList))
 							FillDefaults(v, depth + 1);
 					}
