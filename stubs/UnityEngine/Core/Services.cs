@@ -76,7 +76,7 @@ namespace UnityEngine
 		/// <summary>min..max, both included.</summary>
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 
-		/// <summary>min..max-1 (min when max &lt;= min... as the engine: if max &lt; min, max+1..min).</summary>
+		/// <summary>min..max-1; min when equal; max+1..min when max &lt; min.</summary>
 		public static int Range(int min, int max)
 		{
 			if (min == max)
