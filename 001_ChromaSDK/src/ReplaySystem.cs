@@ -473,7 +473,7 @@ public class ReplaySystem : MonoBehaviour
 	/// </summary>
 	public static string GetPrefabName(GameObject prefab)
 	{
-		if (prefab == null || !string.IsNullOrEmpty(prefab.scene.name))
+		if (prefab == null || prefab.scene.IsValid())
 			return string.Empty;
 		prefabs[prefab.name] = prefab;
 		return prefab.name;
