@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+using ZenteTec.Matrioska.Util;
+
+public class UtilityTests
+{
+	[Fact]
+	public void RndGenerator_ranges_and_seeds()
+	{
+		var g = new RndGenerator(42);
+		var seen = new HashSet<int>();
+		for (int i = 0; i < 500; i++)
+		{
+			seen.Add(g.RangeI(3, 7));
+			float f = g.Range(-1f, 1f);
+			Assert.True(f >= -1f && f < 1f);
+		}
+		Assert.Equal(new[] { 3, 4, 5, 6 }, seen.OrderBy(x => x));
+		Assert.Equal(5, g.RangeI(5, 5));
+		Assert.Equal(2.5f, g.Range(2.5f, 2.5f));
+
+		var a = new RndGenerator(7);
+		var b = new RndGenerator(99);
+		b.SetSeed(7);
+		var c = new RndGenerator(8);
+		int[] sa = Enumerable.Range(0, 20).Select(i => a.RangeI(0, 1000)).ToArray();
+		Assert.Equal(sa, Enumerable.Range(0, 20).Select(i => b.RangeI(0, 1000)).ToArray());
+		Assert.NotEqual(sa, Enumerable.Range(0, 20).Select(i => c.RangeI(0, 1000)).ToArray());
+	}
+
+	[Fact]
+	public void BiDictionary_maps_both_ways()
+	{
+		var d = new BiDictionary<int, string> { { 1, "a" }, { 2, "b" } };
+		d[3] = "c";
+		d["d"] = 4;
+		string v;
+		int k;
+		Assert.Equal("c", d[3]);
+		Assert.Equal(4, d["d"]);
+		Assert.True(d.TryGetKey("b", out k) && k == 2);
+		Assert.True(d.TryGetValue(1, out v) && v == "a");
+		Assert.False(d.TryGetKey("z", out k));
+		// A pair is held only when its key maps to that value.
+		Assert.True(d.Contains(new KeyValuePair<int, string>(1, "a")) && !d.Contains(new KeyValuePair<int, string>(1, "b")));
+
+		// Keys and values are both unique: a repeated one is refused.
+		Assert.Throws<ArgumentException>(() => d.Add(1, "x"));
+		Assert.Throws<ArgumentException>(() => d[2] = "y");
+
+		Assert.True(d.Remove(1));
+		Assert.False(d.ContainsValue("a"));
+		Assert.True(d.Remove("b"));
+		Assert.False(d.ContainsKey(2));
+		Assert.False(d.Remove(new KeyValuePair<int, string>(3, "d")));
+		Assert.True(d.Remove(new KeyValuePair<int, string>(3, "c")));
+		Assert.False(d.ContainsValue("c"));
+		Assert.False(d.Remove(9));
+		Assert.Single(d);
+		// The freed key and value can be used again.
+		d.Add(1, "b");
+		Assert.Equal(1, d["b"]);
+	}
+
+	[Fact]
+	public void Serializable_collections_round_trip()
+	{
+		var bi = new SerializableBiDictionary<int, string> { { 1, "a" }, { 2, "b" } };
+		bi.OnBeforeSerialize();
+		bi.Remove(1);
+		bi.Add(3, "c");
+		bi.OnAfterDeserialize();
+		Assert.Equal(new[] { 1, 2 }, bi.Keys.OrderBy(x => x));
+		Assert.Equal(1, bi["a"]);
+		Assert.False(bi.ContainsValue("c"));
+
+		var dict = new SerializableDictionary<string, string> { { "k", null }, { "j", "v" } };
+		dict.OnBeforeSerialize();
+		dict.Clear();
+		dict.OnAfterDeserialize();
+		Assert.Equal(2, dict.Count);
+		Assert.Null(dict["k"]);
+		Assert.Equal("v", dict["j"]);
+
+		var set = new SerializableHashSet<string> { "x", null, "y" };
+		set.OnBeforeSerialize();
+		set.OnAfterDeserialize();
+		Assert.Equal(new[] { "x", "y" }, set.OrderBy(x => x));
+
+		// Nothing saved yet: loading leaves the collection empty.
+		var fresh = new SerializableBiDictionary<int, string> { { 5, "e" } };
+		fresh.OnAfterDeserialize();
+		Assert.Empty(fresh);
+	}
+}
