@@ -5,7 +5,7 @@ using UnityEngine;
 public class DamageType : MonoBehaviour
 {
 	public enum Type { NORMAL = 0, FIRE = 1, ICE = 2, POISON = 3, LIGHTNING = 4, HEAL = 5, DEFENSE = 6};
-	public enum Modifier { NORMAL = 0, CRITICAL = 1};
+	public enum Modifier { NORMAL = 0, CRITICAL = 1, CRIT = CRITICAL};
 	
 	public TMP_FontAsset normalTextFont;
 	public TMP_FontAsset criticalTextFont;

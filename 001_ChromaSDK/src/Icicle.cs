@@ -10,7 +10,9 @@ public class Icicle : Obstacle {
     public enum Shatter {
         SHATTER_RANDOM,
         SHATTER,
-        DONT_SHATTER
+        DONT_SHATTER,
+        Yes = SHATTER,
+        No = DONT_SHATTER
     };
 
     public Sprite initialSprite;

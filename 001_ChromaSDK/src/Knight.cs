@@ -14,6 +14,10 @@ public class Knight : Character
 
         DodgeBehaviour = new DodgeRoll();
         BlockBehaviour = new ShieldBlock();
+
+        charStates.moving = new KnightMovingState();
+        charStates.blocking = new KnightBlockingState();
+        charStates.shooting = new KnightShootingState();
     }
 
     public override void DoBlock(Weapon weapon, float damage, Vector2 speedAtImpact)

@@ -43,6 +43,11 @@ public class NetworkDefs : MonoBehaviour {
         ARRAY_DATA,
         DATA
     }
+
+    /// <summary>
+    /// Character state ids sent over the network; each equals the state's index in CharStates.states.
+    /// </summary>
+    public enum CHAR_STATE { MOVE, ROLL, SHOOTING, CHARGE, BLOCK, HIT, STUMBLE, HARMLESS, DYING, ULTIMATE }
     
     
 

@@ -47,7 +47,8 @@ public abstract class Weapon : MonoBehaviour, IPowerUpCollidable
         CollisionReactionObstacles = 1 << 1,
         CollisionReactionWeapons = 1 << 2,
         CollisionReactionStuck = 1 << 3,
-        CollisionReactionSlowMotion = 1 << 4
+        CollisionReactionSlowMotion = 1 << 4,
+        CollisionReactionSameTeam = 1 << 5
     }
     [BitMaskAttribute(typeof(TriggerFlags))]
     public TriggerFlags triggerFlags = TriggerFlags.CollisionReactionPlayer | TriggerFlags.CollisionReactionObstacles | TriggerFlags.CollisionReactionWeapons | TriggerFlags.CollisionReactionStuck | TriggerFlags.CollisionReactionSlowMotion;
@@ -609,7 +610,7 @@ public abstract class Weapon : MonoBehaviour, IPowerUpCollidable
 	/// as a set velocity. Charged throws double it by default (120 becomes 240) when multiplySpeed
 	/// is true.
 	/// </summary>
-	public virtual void Shoot(float angle, bool isCharged, bool applyForce, bool multiplySpeed, bool isOnDefense)
+	public virtual void Shoot(float angle, bool isCharged, bool applyForce = true, bool multiplySpeed = true, bool isOnDefense = false)
     {
         Show();
 
@@ -1318,7 +1319,7 @@ public abstract class Weapon : MonoBehaviour, IPowerUpCollidable
     /// <summary>
     /// Bounce does nothing while a bounce is running or while the weapon is stuck.
     /// </summary>
-    public void Bounce(bool fromWeapon)
+    public void Bounce(bool fromWeapon = true)
     {
         if (bounceCR != null) //already bouncing
         {
@@ -1333,7 +1334,7 @@ public abstract class Weapon : MonoBehaviour, IPowerUpCollidable
 	/// <summary>
 	/// Hint for AI danger zones. It does nothing when no one has subscribed.
 	/// </summary>
-	public static void SetDangerArea(Weapon weapon, Vector3 pos, float radius, float dangerLevel, float time) 
+	public static void SetDangerArea(Weapon weapon, Vector3 pos, float radius, float dangerLevel, float time = 0) 
 	{
 		if (setDangerArea != null) 
 		{

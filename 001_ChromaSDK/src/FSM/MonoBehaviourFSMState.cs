@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace FSM
+{
+	/// <summary>
+	/// State of a machine owned by a MonoBehaviour (characters and weapons).
+	/// </summary>
+	public class MonoBehaviourFSMState : FSMState<MonoBehaviour>
+	{
+	}
+}
