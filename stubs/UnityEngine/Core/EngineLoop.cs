@@ -202,6 +202,7 @@ namespace UnityEngine
 		static void MarkTree(GameObject go)
 		{
 			go.isAsset = true;
+			go.m_Scene = default(Scene);
 			foreach (var c in go.components)
 			{
 				var mb = c as MonoBehaviour;
