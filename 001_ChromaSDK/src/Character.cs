@@ -68,7 +68,7 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 	[Range(0, 1)] public float rollCancelIntoBlockPercent = 0.6f;
 	public bool shouldLoseMovementOnHit = true;
 	/// <summary>Multiplies the push of hits (knockback, weapon impact, hook pull).</summary>
-	public float recoilResistance = 1f;
+	public float recoilResistance = 0.2f;
 	public float damageOnRoll = 10f;
 	[HideInInspector] public Vector2 moveInput;
 	[HideInInspector] public float dodgeCooldown;
@@ -173,9 +173,9 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 
 	public virtual void Start()
 	{
-		// The first state is entered on the first step after Start (EnsureState), once the
-		// subclasses have installed their own states; a state set before that (harmless at spawn)
-		// is kept.
+		// A state entered before Start (harmless at spawn) is kept.
+		if (FSM.CurrentState == null)
+			FSM.GoToState(charStates.moving);
 		FaceTarget();
 	}
 
@@ -197,7 +197,8 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 	void FixedUpdate()
 	{
 		EnsureState();
-		FSM.CurrentState.FixedUpdate();
+		if (FSM.CurrentState != null)
+			FSM.CurrentState.FixedUpdate();
 	}
 
 	void OnCollisionEnter2D(Collision2D coll)
@@ -212,10 +213,17 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 			FSM.CurrentState.OnTriggerEnter2D(other);
 	}
 
+	/// <summary>
+	/// Subclasses install their own states after base.Start() has entered one: a current state that
+	/// was replaced in CharStates hands over to its replacement.
+	/// </summary>
 	void EnsureState()
 	{
-		if (FSM.CurrentState == null)
+		MonoBehaviourFSMState current = FSM.CurrentState;
+		if (current == null)
 			FSM.GoToState(charStates.moving);
+		else if (current.stateType >= 0 && current.stateType < CharStates.StateMax && Array.IndexOf(charStates.states, current) < 0)
+			FSM.GoToState(charStates.states[current.stateType]);
 	}
 	#endregion
 
@@ -519,10 +527,9 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 			_weapon.OnHit(this, 0f);
 
 		int damageId = ++damageCounter;
-		if (_consequenceTime > 0f && networkHistory != null)
+		if (_consequenceTime > 0f && networkHistory != null && _weapon)
 		{
-			Vector3 hitPos = _weapon ? _weapon.transform.position : charCenter.position;
-			RemoteCtrlSE.NotifyWeaponHitPlayer(_weapon, gameObject, hitPos, _weapon ? _weapon.weaponRadiusForAI : 0f, _damageVec, _damage, _hitType, _isHeadShot, _activateCollider, damageId);
+			RemoteCtrlSE.NotifyWeaponHitPlayer(_weapon, gameObject, _weapon.transform.position, _weapon.weaponRadiusForAI, _damageVec, _damage, _hitType, _isHeadShot, _activateCollider, damageId);
 			Coroutine cr = StartCoroutine(DelayedHit(_consequenceTime, damageId, _isHeadShot, _damage, _damageVec, _hitType, _activateCollider, _weapon, _thrower, _damageType, _clash));
 			networkHistory.PushRollbackItem(damageId, this, cr);
 			return;

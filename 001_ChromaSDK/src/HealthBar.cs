@@ -41,7 +41,7 @@ public class HealthBar : MonoBehaviour
 
         if (afterSpecialIcon)
         {
-            afterSpecialIcon.enabled = player.IsAfterSpecialUsable();
+            afterSpecialIcon.enabled = player.wepSocket && player.IsAfterSpecialUsable();
             popLeft = Mathf.Max(0f, popLeft - Time.deltaTime);
             float scale = 1f + 0.3f * popLeft / PopTime;
             afterSpecialIcon.transform.localScale = new Vector3(scale, scale, 1f);
