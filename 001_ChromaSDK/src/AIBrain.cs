@@ -23,9 +23,13 @@ public class AIBrain : MonoBehaviour
 	/// <summary>Roll toward dodgeDirection (kept while the weapon is still coming).</summary>
 	[HideInInspector] public bool wantsDodge;
 	[HideInInspector] public Vector2 dodgeDirection;
+	/// <summary>The answers the controller may give now (its decision flags).</summary>
+	[HideInInspector] public bool canBlock = true, canDodge = true;
 
 	/// <summary>Seconds ahead within which an incoming weapon is answered.</summary>
 	const float ThreatWindow = 0.6f;
+	/// <summary>A block is raised this many seconds before the weapon arrives, so it is still up then.</summary>
+	const float BlockLead = 0.3f;
 
 	class Danger
 	{
@@ -230,20 +234,19 @@ public class AIBrain : MonoBehaviour
 		{
 			threat = found;
 			threatSeenAt = Time.time;
-			blockThreat = Random.Range(0f, 1f) < config.blockChance;
+			blockThreat = canBlock && (!canDodge || Random.Range(0f, 1f) < config.blockChance);
 		}
 		dodgeDirection = side;
 
 		if (Time.time - threatSeenAt < config.reactionTime)
 			return;
 
-		if (blockThreat)
-		{
-			if (answeredThreat != threat)
-				wantsBlock = true;
-		}
-		else
+		if (!blockThreat)
 			wantsDodge = true;
-		answeredThreat = threat;
+		else if (answeredThreat != threat && soonest <= BlockLead)
+		{
+			wantsBlock = true;
+			answeredThreat = threat;
+		}
 	}
 }

@@ -47,6 +47,11 @@ public class AIController : CharController
 			return;
 
 		AIBrain brain = pInfo ? pInfo.aiBrain : null;
+		if (brain)
+		{
+			brain.canBlock = blockDecision;
+			brain.canDodge = avoidDecision;
+		}
 
 		Vector2 move = Vector2.zero;
 		if (targetPos.HasValue)
@@ -72,8 +77,7 @@ public class AIController : CharController
 		if (brain && brain.wantsBlock)
 		{
 			brain.wantsBlock = false;
-			if (blockDecision)
-				character.PlayerInput(Character.PlayerButton.BLOCK);
+			character.PlayerInput(Character.PlayerButton.BLOCK);
 		}
 
 		if (aimDecision && brain && target)

@@ -37,6 +37,8 @@ public class PCController : CharController
 
         if (keyboardAndJoy && pInfo)
             UpdateInputMode();
+        if (GameInputManager.instance)
+            rumbleEnable = GameInputManager.instance.rumble;
 
         StageManager stage = StageManager.instance;
         if (stage)
