@@ -721,7 +721,7 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 	IEnumerator BurnRoutine(float duration, Character source)
 	{
 		statusEffects.burning = true;
-		for (float t = 0f; t < duration; t += burnTickInterval)
+		for (float t = burnTickInterval; t <= duration; t += burnTickInterval)
 		{
 			yield return new WaitForSeconds(burnTickInterval);
 			if (CanTakeDamage(HitType.DEBUFF))
