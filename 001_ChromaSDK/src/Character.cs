@@ -433,18 +433,23 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 		return false;
 	}
 
+	/// <summary>The player's team (null without a player or a game manager).</summary>
+	TeamInfo Team
+	{
+		get { return pInfo && GameManager.instance ? pInfo.TeamInfo : null; }
+	}
+
 	public bool CanUltimate()
 	{
-		if (pInfo == null || pInfo.TeamInfo == null)
-			return false;
-		return pInfo.TeamInfo.CurrentUltimate >= pInfo.TeamInfo.ultimateMaxValue;
+		TeamInfo team = Team;
+		return team != null && team.CurrentUltimate >= team.ultimateMaxValue;
 	}
 
 	/// <summary>Spends the team's ultimate meter; subclasses add their effect after calling it.</summary>
 	public virtual void CastUltimate()
 	{
-		if (pInfo != null && pInfo.TeamInfo != null)
-			pInfo.TeamInfo.ResetUltimatePoints();
+		if (Team != null)
+			Team.ResetUltimatePoints();
 		if (Camera.main)
 			Camera.main.Shake(0.5f, 2f, 0.5f);
 	}
@@ -494,7 +499,7 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 			defenseStart = Time.time;
 		statusEffects.defending = defending;
 		if (!defending && OnDefense != null)
-			OnDefense(this, Time.time - defenseStart, pInfo ? pInfo.TeamInfo : null);
+			OnDefense(this, Time.time - defenseStart, Team);
 	}
 	#endregion
 
@@ -618,10 +623,11 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 		// In a stock match the other team scores, and the character comes back while its team has
 		// lives left.
 		float timeToRevive = 0f;
-		if (pInfo && pInfo.TeamInfo != null && GameManager.instance && GameManager.instance.matchInfo.gameMode == MatchInfo.GameMode.POINTS)
+		TeamInfo team = Team;
+		if (team != null && GameManager.instance.matchInfo && GameManager.instance.matchInfo.gameMode == MatchInfo.GameMode.POINTS)
 		{
-			pInfo.TeamInfo.GetOtherTeam().AddScorePoints(1);
-			if (pInfo.TeamInfo.stockLives > 0)
+			team.GetOtherTeam().AddScorePoints(1);
+			if (team.stockLives > 0)
 			{
 				timeToRevive = reviveTime;
 				StartCoroutine(ReviveAfter(timeToRevive));
