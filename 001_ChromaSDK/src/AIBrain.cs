@@ -185,8 +185,9 @@ public class AIBrain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The harmful opponent weapon that will pass within agentHeight (plus its size) of the fighter
-	/// soonest, within ThreatWindow seconds.
+	/// The harmful opponent weapon that will pass within agentHeight (plus half its AI size) of the
+	/// fighter soonest, within ThreatWindow seconds, going by the velocity the weapon measures for
+	/// the AI.
 	/// </summary>
 	void UpdateThreat(Character me)
 	{
@@ -196,10 +197,10 @@ public class AIBrain : MonoBehaviour
 		Vector2 side = Vector2.zero;
 		foreach (Weapon w in FindObjectsOfType<Weapon>())
 		{
-			if (!w.isHarmful || !w.player || w.player == me || !w.body || (w.player.pInfo && me.pInfo && w.player.pInfo.team == me.pInfo.team))
+			if (!w.isHarmful || !w.player || w.player == me || (w.player.pInfo && me.pInfo && w.player.pInfo.team == me.pInfo.team))
 				continue;
 
-			Vector2 v = w.body.velocity;
+			Vector2 v = w.estimatedVelocity;
 			float speed = v.magnitude;
 			if (speed < 1f)
 				continue;
@@ -212,7 +213,7 @@ public class AIBrain : MonoBehaviour
 				continue;
 
 			Vector2 miss = rel - dir * along;
-			if (miss.magnitude < config.agentHeight + w.weaponRadiusForAI)
+			if (miss.magnitude < config.agentHeight + w.GetWeaponSizeForAI() * 0.5f)
 			{
 				found = w;
 				soonest = time;
