@@ -12,6 +12,7 @@ public class CharInfoPanel : MonoBehaviour
         ONLINE_PARTY_SLOT,
         UNKNOWN_CHALLENGER,
         CUSTOM_SLOT,
+        AVAILABLE_ONLINE_PARTY_SLOT,
     }
 
     CharPanelType _panelType;
@@ -279,6 +280,7 @@ public class CharInfoPanel : MonoBehaviour
                 }
                 break;
             }
+            case CharPanelType.AVAILABLE_ONLINE_PARTY_SLOT:
             case CharPanelType.ONLINE_PARTY_SLOT:
             {
                 if (isInUse)

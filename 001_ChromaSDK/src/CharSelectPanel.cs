@@ -426,7 +426,7 @@ public class CharSelectPanel : MenuPanel
     /// removes the player or opens the leave prompt. Scene readiness is recomputed after every
     /// input.
     /// </summary>
-    public void PlayerSelectedIndexChanged(PlayerInfo pInfo, bool submitBtnPressed, bool cancelButton)
+    public void PlayerSelectedIndexChanged(PlayerInfo pInfo, bool submitBtnPressed = false, bool cancelButton = false)
     {
         CharInfoPanel panel = charPanels[pInfo.displayPlayerNumber - 1];
         panel.UpdateUI(pInfo);

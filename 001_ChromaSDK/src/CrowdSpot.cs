@@ -59,7 +59,7 @@ public class CrowdSpot : MonoBehaviour
     public void ThrowDebug()
     {
         int cheerBoo = Random.Range(0, 2);
-        TwitchInteraction.TwitchCrowdAction action = cheerBoo == 0 ? TwitchInteraction.TwitchCrowdAction.Boo : TwitchInteraction.TwitchCrowdAction.Cheer;
+        TwitchInteraction.TwitchCrowdAction action = cheerBoo == 0 ? TwitchInteraction.TwitchCrowdAction.BOO : TwitchInteraction.TwitchCrowdAction.CHEER;
 
         ThrowThrowable(action);
     }
@@ -75,7 +75,7 @@ public class CrowdSpot : MonoBehaviour
 
         Transform spotToUse = validSpots[Random.Range(0, validSpots.Count)];
 
-        List<GameObject> prefabs = action == TwitchInteraction.TwitchCrowdAction.Cheer ? WelneBex.Twitch.instance.twitchInteraction.cheerPrefabs : WelneBex.Twitch.instance.twitchInteraction.booPrefabs;
+        List<GameObject> prefabs = action == TwitchInteraction.TwitchCrowdAction.CHEER ? WelneBex.Twitch.instance.twitchInteraction.cheerPrefabs : WelneBex.Twitch.instance.twitchInteraction.booPrefabs;
 
         GameObject prefab = prefabs[Random.Range(0, prefabs.Count)];
         

@@ -42,7 +42,14 @@ public class GameManager : MonoBehaviour
         PLAY_LOCAL,
         PLAY_ONLINE_NORMAL,
         PLAY_ONLINE_RANKED,
-        PLAY_ONLINE_CUSTOM
+        PLAY_ONLINE_CUSTOM,
+        TUTORIAL,
+        TRAINING,
+        // Other names the menus use for local play
+        LOCAL_PLAY = PLAY_LOCAL,
+        LOCAL_PARTY = PLAY_LOCAL,
+        PLAY_SINGLE = PLAY_LOCAL,
+        Local = PLAY_LOCAL
     }
 
     public enum ArenaStages

@@ -22,7 +22,7 @@ public abstract class MenuPanel : MonoBehaviour
     public static event TopButtonsChanged OnTopButtonsChanged;
     public static event TopTitlesChanged OnTopTitlesChanged;
 
-    public void FireOnTopButtonsChanged(int buttonIndex, bool active, string text)
+    public void FireOnTopButtonsChanged(int buttonIndex, bool active, string text = null)
     {
         if(OnTopButtonsChanged != null)
         {
@@ -30,7 +30,7 @@ public abstract class MenuPanel : MonoBehaviour
         }
     }
 
-    public void FireOnTopTitlesChanged(int titleIndex, bool active, string text)
+    public void FireOnTopTitlesChanged(int titleIndex, bool active, string text = null)
     {
         if(OnTopTitlesChanged != null)
         {

@@ -273,7 +273,7 @@ public class MenuPlayer : MonoBehaviour {
 		IndexMoved(0, -1);
 	}
 
-	public void IndexMoved(int horizontal, int vertical, int forceIndex = -1) {
+	public void IndexMoved(int horizontal, int vertical = 0, int forceIndex = -1) {
 		int offset = 0;
 		if (horizontal != 0) {
 			// Grid is two columns wide: left/right step by 1, up/down by 2 (up subtracts, down

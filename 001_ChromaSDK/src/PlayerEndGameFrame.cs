@@ -34,7 +34,7 @@ public class PlayerEndGameFrame : MonoBehaviour
         characterImage.sprite = G.CharacterSprites[(int) player.selectedCharacter];
         // Mirrors the portrait to match the direction the character faced.
         characterImage.transform.localScale = new Vector3( (player.charController.character.facingTargetDirection == 1 ? 1 : -1), characterImage.transform.localScale.y, characterImage.transform.localScale.z);
-        if(GameManager.instance.gameMode == GameMode.Local) playerText.text = string.Format(LocalizationManager.Get("PLAYERNO"), player.playerNumber);
+        if(GameManager.instance.gameMode == GameManager.GameMode.Local) playerText.text = string.Format(LocalizationManager.Get("PLAYERNO"), player.playerNumber);
         else playerText.text = player.userDisplayName.ToUpper();
 
         playerText.color = player.team == 1? teamBlue : teamRed;

@@ -1359,7 +1359,7 @@ public class RemoteCtrlSE : RemoteCtrl
     }
 
 
-    public static void ThrowStreamerEvent(string eventName, string extraData, int id, float delayTime)
+    public static void ThrowStreamerEvent(string eventName, string extraData, int id = -1, float delayTime = 0f)
     {
         StructuredData data = new StructuredData();
         data.SetString(NetworkDefs.STREAMER_MESSAGE_TYPE, eventName);

@@ -256,7 +256,7 @@ public class StageSelectPanel : MenuPanel
 
             // When modifiers are enabled and not yet chosen, the first press only opens the
             // modifier screen; a later press closes it and continues.
-            if (Twitch.instance.state == Twitch.TwitchState.ONLINE && GameManager.instance.gameMode != GameMode.TRAINING && Twitch.instance.accountDetails.userOptions.modifierEnabled == true)
+            if (Twitch.instance.state == Twitch.TwitchState.ONLINE && GameManager.instance.gameMode != GameManager.GameMode.TRAINING && Twitch.instance.accountDetails.userOptions.modifierEnabled == true)
             {
                 if (!Twitch.instance.twitchInteraction.modifiersChosen)
                 {

@@ -134,7 +134,7 @@ public class Target : MonoBehaviour
 		if (debugHide) return;
 
 		float typeDependentOpacity = tailLocalOpacity;
-		if (GameManager.instance.gameMode == GameMode.TRAINING)
+		if (GameManager.instance.gameMode == GameManager.GameMode.TRAINING)
 		{
 			typeDependentOpacity = tailLocalOpacity;
 		}
@@ -160,7 +160,7 @@ public class Target : MonoBehaviour
 		if (debugHide) return;
 
 		float typeDependentOpacity = 0;
-		if (GameManager.instance.gameMode == GameMode.TRAINING)
+		if (GameManager.instance.gameMode == GameManager.GameMode.TRAINING)
 		{
 			typeDependentOpacity = tipLocalOpacity;
 		}

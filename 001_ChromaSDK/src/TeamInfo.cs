@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class TeamInfo
 {
-    public enum UltimatePointsType { RESET, NEAR_MISS, BLOCK, HIT, HIT_CHARGE, GET_HIT, GET_HIT_CHARGE, ON_DEFENSE}
+    public enum UltimatePointsType { RESET, NEAR_MISS, BLOCK, HIT, HIT_CHARGE, GET_HIT, GET_HIT_CHARGE, ON_DEFENSE, PARTIAL}
 
     #region Cache Items
     public List<PlayerInfo> members;
@@ -101,7 +101,7 @@ public class TeamInfo
         {
             var mi = GameManager.instance.matchInfo;
             // The cap follows the game mode: roundsToWin in ROUNDS mode, stock lives otherwise.
-            int max = mi.gameMode == MatchInfo.GameModes.ROUNDS ? mi.roundsToWin : mi.stockLives;
+            int max = mi.gameMode == MatchInfo.GameMode.ROUNDS ? mi.roundsToWin : mi.stockLives;
             _currentPoints = Mathf.Clamp(value, 0, max);
         }
     }

@@ -89,13 +89,13 @@ public class WeatherManager : MonoBehaviour
 			if (random == 0) {
 				SetSkyState (StageInfo.SkyState.NONE);
 			} else if (random == 1) {
-				// Because && binds tighter than ||, the 2v2 condition applies only to ARENA01.
+				// Because && binds tighter than ||, the 2v2 condition applies only to SACRED_TREE.
 				// Those arenas get a coin flip between clear and rain, and all others get clouds.
 				if (
 					GameManager.instance.stageInfo.selectedArena == StageInfo.Arenas.SNOW ||
 					GameManager.instance.stageInfo.selectedArena == StageInfo.Arenas.SHIPS ||
 					GameManager.instance.stageInfo.selectedArena == StageInfo.Arenas.FOREST ||
-					GameManager.instance.stageInfo.selectedArena == StageInfo.Arenas.ARENA01 && GameManager.instance.is2v2
+					GameManager.instance.stageInfo.selectedArena == StageInfo.Arenas.SACRED_TREE && GameManager.instance.is2v2
 				   ) {
 					int rain = StageInfo.StageRandom (0, 2);
 					if (rain == 0) {
