@@ -59,6 +59,8 @@ public class GameInputManager : MonoBehaviour
 
 	void Update()
 	{
+		if (instance != this)
+			return;
 		UpdateLastInputMethod();
 		CheckForJoiningPlayers();
 	}

@@ -287,6 +287,8 @@ public class SoundManager : MonoBehaviour
 
 	void Update()
 	{
+		if (instance != this)
+			return;
 		float dt = Time.unscaledDeltaTime;
 
 		foreach (Sfx s in _sfx)
