@@ -1,0 +1,17 @@
+using TMPro;
+
+/// <summary>
+/// Shows the text for a localization key; a key with no entry is shown as is, so plain names can
+/// be passed too. A LocalizationElement on the same object is pointed at the key, so a language
+/// change or a re-enable keeps showing it rather than the element's old key.
+/// </summary>
+public static class LocalizedTextExtension
+{
+    public static void SetLocalizedText(this TextMeshProUGUI text, string key)
+    {
+        LocalizationElement element = text.GetComponent<LocalizationElement>();
+        if (element != null)
+            element.textKey = key;
+        text.text = LocalizationManager.Get(key);
+    }
+}
