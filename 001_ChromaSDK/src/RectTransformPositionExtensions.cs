@@ -1,98 +1,69 @@
 using UnityEngine;
 
 /// <summary>
-/// Reads and writes a RectTransform's position in the coordinate systems of CoordinateSystemEnums:
-/// - IgnoreAnchorsAndPivot: the rect's lower-left corner from the parent rect's lower-left corner;
-///   ...Normalized divides by the parent's size.
-/// - AsChildOfCanvas: the rect's pivot in the root canvas's local space, as if it were a direct
-///   child of the canvas; ...Normalized divides by the canvas's size.
-/// - ScreenSpacePixels: the pivot in screen pixels (screen-space overlay canvas).
-/// SetPosition moves the rect so that GetPosition with the same system returns the value given.
+/// Reads and writes a RectTransform's position in the coordinate systems of CoordinateSystemEnums.
+/// Every system measures from the lower-left corner of its reference, whatever the anchors and
+/// pivots: IgnoreAnchorsAndPivot from the parent rect's, AsChildOfCanvas from the root canvas's
+/// (as if the rect were a direct child of it), ScreenSpacePixels from the screen's (overlay
+/// canvas). The ...Normalized systems divide by the reference's size. The point measured is the
+/// rect's own lower-left corner, or its pivot when atPivot is set.
+/// SetPosition moves the rect so that GetPosition with the same arguments returns the value given.
 /// </summary>
 public static class RectTransformPositionExtensions
 {
-    public static Vector2 GetPosition(this RectTransform rt, CoordinateSystem system)
+    public static Vector2 GetPosition(this RectTransform rt, CoordinateSystem system, bool atPivot = false)
     {
-        switch (system)
-        {
-            case CoordinateSystem.IgnoreAnchorsAndPivot:
-            case CoordinateSystem.IgnoreAnchorsAndPivotNormalized:
-            {
-                RectTransform parent = rt.parent as RectTransform;
-                Vector2 corner = (Vector2)rt.localPosition + rt.rect.min;
-                if (parent == null)
-                    return corner;
-                corner -= parent.rect.min;
-                return system == CoordinateSystem.IgnoreAnchorsAndPivot ? corner : Divide(corner, parent.rect.size);
-            }
-            case CoordinateSystem.AsChildOfCanvas:
-            case CoordinateSystem.AsChildOfCanvasNormalized:
-            {
-                RectTransform canvas = RootCanvas(rt);
-                Vector2 local = canvas.InverseTransformPoint(rt.position);
-                return system == CoordinateSystem.AsChildOfCanvas ? local : Divide(local, canvas.rect.size);
-            }
-            default:
-                return RectTransformUtility.WorldToScreenPoint(null, rt.position);
-        }
+        Vector3 world = rt.TransformPoint(atPivot ? Vector2.zero : rt.rect.min);
+        if (system == CoordinateSystem.ScreenSpacePixels)
+            return RectTransformUtility.WorldToScreenPoint(null, world);
+
+        RectTransform reference = Reference(rt, system);
+        Vector2 pos = (Vector2)reference.InverseTransformPoint(world) - reference.rect.min;
+        return IsNormalized(system) ? Divide(pos, reference.rect.size) : pos;
     }
 
-    public static void SetPosition(this RectTransform rt, Vector2 position, CoordinateSystem system)
+    public static void SetPosition(this RectTransform rt, Vector2 position, CoordinateSystem system, bool atPivot = false)
     {
-        switch (system)
+        Vector3 target;
+        if (system == CoordinateSystem.ScreenSpacePixels)
         {
-            case CoordinateSystem.IgnoreAnchorsAndPivot:
-            case CoordinateSystem.IgnoreAnchorsAndPivotNormalized:
-            {
-                RectTransform parent = rt.parent as RectTransform;
-                Vector2 corner = position;
-                if (parent != null)
-                {
-                    if (system == CoordinateSystem.IgnoreAnchorsAndPivotNormalized)
-                        corner = Vector2.Scale(corner, parent.rect.size);
-                    corner += parent.rect.min;
-                }
-                Vector2 local = corner - rt.rect.min;
-                rt.localPosition = new Vector3(local.x, local.y, rt.localPosition.z);
-                break;
-            }
-            case CoordinateSystem.AsChildOfCanvas:
-            case CoordinateSystem.AsChildOfCanvasNormalized:
-            {
-                RectTransform canvas = RootCanvas(rt);
-                Vector2 local = system == CoordinateSystem.AsChildOfCanvas ? position : Vector2.Scale(position, canvas.rect.size);
-                float z = canvas.InverseTransformPoint(rt.position).z;
-                rt.position = canvas.TransformPoint(new Vector3(local.x, local.y, z));
-                break;
-            }
-            default:
-            {
-                RectTransform parent = rt.parent as RectTransform;
-                if (parent == null)
-                {
-                    rt.position = new Vector3(position.x, position.y, rt.position.z);
-                    break;
-                }
-                Vector2 local;
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(parent, position, null, out local);
-                rt.localPosition = new Vector3(local.x, local.y, rt.localPosition.z);
-                break;
-            }
+            target = new Vector3(position.x, position.y, rt.position.z);
         }
+        else
+        {
+            RectTransform reference = Reference(rt, system);
+            Vector2 local = (IsNormalized(system) ? Vector2.Scale(position, reference.rect.size) : position) + reference.rect.min;
+            target = reference.TransformPoint(new Vector3(local.x, local.y, reference.InverseTransformPoint(rt.position).z));
+        }
+
+        // Moves the rect by the distance between the measured point and the target.
+        Vector3 current = rt.TransformPoint(atPivot ? Vector2.zero : rt.rect.min);
+        rt.position += new Vector3(target.x - current.x, target.y - current.y, 0f);
+    }
+
+    private static bool IsNormalized(CoordinateSystem system)
+    {
+        return system == CoordinateSystem.IgnoreAnchorsAndPivotNormalized || system == CoordinateSystem.AsChildOfCanvasNormalized;
     }
 
     /// <summary>
-    /// The outermost Canvas above rt (rt's own root when there is none).
+    /// The parent rect, or the outermost Canvas above rt (rt itself when there is none).
     /// </summary>
-    private static RectTransform RootCanvas(RectTransform rt)
+    private static RectTransform Reference(RectTransform rt, CoordinateSystem system)
     {
-        Transform found = rt.root;
+        if (system == CoordinateSystem.IgnoreAnchorsAndPivot || system == CoordinateSystem.IgnoreAnchorsAndPivotNormalized)
+        {
+            RectTransform parent = rt.parent as RectTransform;
+            return parent != null ? parent : rt;
+        }
+
+        RectTransform canvas = rt;
         for (Transform t = rt; t != null; t = t.parent)
         {
-            if (t.GetComponent<Canvas>() != null)
-                found = t;
+            if (t.GetComponent<Canvas>() != null && t is RectTransform)
+                canvas = (RectTransform)t;
         }
-        return found as RectTransform ?? rt;
+        return canvas;
     }
 
     private static Vector2 Divide(Vector2 v, Vector2 size)

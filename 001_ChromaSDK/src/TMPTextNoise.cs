@@ -32,7 +32,7 @@ public class TMPTextNoise : MonoBehaviour
     {
         for (float t = 0f; t < duration; t += Time.unscaledDeltaTime)
         {
-            _text.rectTransform.anchoredPosition = _restPosition + Random.insideUnitCircle * magnitude;
+            _text.rectTransform.anchoredPosition = _restPosition + new Vector2(Random.Range(-1f, 1f), Random.Range(-1f, 1f)) * magnitude;
             int length = _text.text != null ? _text.text.Length : 0;
             _text.maxVisibleCharacters = Random.Range(length / 2, length + 1);
             yield return null;
