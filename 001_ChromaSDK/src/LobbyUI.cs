@@ -130,7 +130,7 @@ public class LobbyUI : MonoBehaviour
     {
         // Player 1's lock as it stood before this frame's input: a Back press that finds it locked
         // belongs to the player's own cancel (MenuPlayer.CancelBtnPressed), not to the screen.
-        PlayerInfo p1 = GameManager.instance.player1;
+        PlayerInfo p1 = currentSelectionMenuOpen == SelectionPanels.CHAR_SELECT ? GameManager.instance.player1 : null;
         _p1LockedAtFrameEnd = p1 != null && p1.menuPlayer != null && p1.menuPlayer.isCharSelected;
     }
 
