@@ -99,6 +99,9 @@ namespace UnityEngine
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 
+		/// <summary>Hook for RectTransform: the parent changed with worldPositionStays false.</summary>
+		internal virtual void ParentChangedKeepingLocal(Transform oldParent) { }
+
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, m_Parent))
@@ -109,6 +112,7 @@ namespace UnityEngine
 				return;
 			}
 			bool wasActive = owner != null && owner.activeInHierarchy;
+			Transform old = m_Parent;
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			if (m_Parent != null)
@@ -126,6 +130,8 @@ namespace UnityEngine
 				rotation = wr;
 				m_LocalScale = p == null ? ws : Div(ws, p.lossyScale);
 			}
+			else
+				ParentChangedKeepingLocal(old);
 			if (owner != null)
 				EngineLoop.ActiveChanged(owner, wasActive);
 		}

@@ -1,17 +1,7 @@
-// Stand-in for UnityEngine.UI.Graphic, MaskableGraphic, Image, Text and Mask, and the text settings types
-// Font, FontStyle, TextAnchor, HorizontalWrapMode, VerticalWrapMode (Unity UI): they keep their settings
-// and draw nothing; the Set*Dirty calls are where a renderer would rebuild. A Graphic without its own
+// Stand-in for UnityEngine.UI.Graphic, MaskableGraphic, Image, Text and Mask (Unity UI): they keep their
+// settings and draw nothing; the Set*Dirty calls are where a renderer would rebuild. A Graphic without its own
 // material answers the shared default UI material ("UI/Default"); Image.fillAmount is clamped to 0..1.
 using UnityEngine.EventSystems;
-
-namespace UnityEngine
-{
-	public class Font : Object { }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum HorizontalWrapMode { Wrap, Overflow }
-	public enum VerticalWrapMode { Truncate, Overflow }
-}
 
 namespace UnityEngine.UI
 {

@@ -102,9 +102,7 @@ namespace UnityEngine.UI
 		{
 			if (rect == null)
 				return;
-			m_Tracker.Add(this, rect, axis == 0
-				? DrivenTransformProperties.AnchorMinX | DrivenTransformProperties.AnchorMaxX | DrivenTransformProperties.AnchoredPositionX | DrivenTransformProperties.SizeDeltaX
-				: DrivenTransformProperties.AnchorMinY | DrivenTransformProperties.AnchorMaxY | DrivenTransformProperties.AnchoredPositionY | DrivenTransformProperties.SizeDeltaY);
+			m_Tracker.Add(this, rect, DrivenTransformProperties.Anchors | DrivenTransformProperties.AnchoredPosition | DrivenTransformProperties.SizeDelta);
 			float edge = axis == 0 ? 0f : 1f;
 			Vector2 min = rect.anchorMin, max = rect.anchorMax;
 			min[axis] = edge;

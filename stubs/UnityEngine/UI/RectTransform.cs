@@ -1,10 +1,10 @@
-// Stand-in for UnityEngine.RectTransform, DrivenRectTransformTracker and RectTransformUtility (Unity
-// engine): rect size = parentRect.size * (anchorMax - anchorMin) + sizeDelta; rect = (-pivot * size, size)
-// in local space; localPosition.xy = parentRect.min + parentRect.size * (anchorMin + (anchorMax -
-// anchorMin) * pivot) + anchoredPosition. The parent rect is the parent RectTransform's rect (zero
-// without one). localPosition is kept by Transform: anchoredPosition is read from it and written into
-// it; changing anchors, pivot or sizeDelta keeps the anchoredPosition of this rect and of every rect
-// below it, as the engine does.
+// Stand-in for UnityEngine.RectTransform and RectTransformUtility (Unity engine): rect size =
+// parentRect.size * (anchorMax - anchorMin) + sizeDelta; rect = (-pivot * size, size) in local space;
+// localPosition.xy = parentRect.min + parentRect.size * (anchorMin + (anchorMax - anchorMin) * pivot) +
+// anchoredPosition. The parent rect is the parent RectTransform's rect (zero without one). localPosition
+// is kept by Transform: anchoredPosition is read from it and written into it; changing anchors, pivot or
+// sizeDelta keeps the anchoredPosition of this rect and of every rect below it, as the engine does, and
+// so does SetParent(p, false) (Instantiate with a parent).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,18 +16,13 @@ namespace UnityEngine
 		Vector2 m_SizeDelta = new Vector2(100f, 100f);
 		Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
-		Rect parentRect
-		{
-			get
-			{
-				var p = parent as RectTransform;
-				return p != null ? p.rect : new Rect();
-			}
-		}
+		Rect parentRect { get { return RectOf(parent); } }
+		static Rect RectOf(Transform t) { var p = t as RectTransform; return p != null ? p.rect : new Rect(); }
 
-		Vector2 AnchorReference()
+		Vector2 AnchorReference() { return AnchorReference(parentRect); }
+
+		Vector2 AnchorReference(Rect pr)
 		{
-			Rect pr = parentRect;
 			Vector2 a = m_AnchorMin + Vector2.Scale(m_AnchorMax - m_AnchorMin, m_Pivot);
 			return pr.min + Vector2.Scale(pr.size, a);
 		}
@@ -75,6 +70,13 @@ namespace UnityEngine
 				Collect(t.GetChild(i), into);
 		}
 
+		// SetParent(p, false) keeps the anchoredPosition (not the localPosition) under the new parent's rect.
+		internal override void ParentChangedKeepingLocal(Transform oldParent)
+		{
+			Vector3 lp = localPosition;
+			anchoredPosition = new Vector2(lp.x, lp.y) - AnchorReference(RectOf(oldParent));
+		}
+
 		/// <summary>World corners clockwise from the bottom left: BL, TL, TR, BR.</summary>
 		public void GetWorldCorners(Vector3[] fourCornersArray)
 		{
@@ -86,66 +88,22 @@ namespace UnityEngine
 		}
 	}
 
-	[System.Flags]
-	public enum DrivenTransformProperties
-	{
-		None = 0, AnchoredPositionX = 2, AnchoredPositionY = 4, AnchoredPosition = 6, AnchorMinX = 128, AnchorMinY = 256,
-		AnchorMaxX = 512, AnchorMaxY = 1024, Anchors = 1920, SizeDeltaX = 4096, SizeDeltaY = 8192, SizeDelta = 12288
-	}
-
-	/// <summary>Records which properties a layout drives (the editor greys them out; nothing else reads it).</summary>
-	public struct DrivenRectTransformTracker
-	{
-		List<KeyValuePair<RectTransform, DrivenTransformProperties>> m_Driven;
-
-		public void Add(Object driver, RectTransform rectTransform, DrivenTransformProperties drivenProperties)
-		{
-			if (m_Driven == null)
-				m_Driven = new List<KeyValuePair<RectTransform, DrivenTransformProperties>>();
-			m_Driven.Add(new KeyValuePair<RectTransform, DrivenTransformProperties>(rectTransform, drivenProperties));
-		}
-
-		public void Clear() { if (m_Driven != null) m_Driven.Clear(); }
-	}
-
 	/// <summary>Screen points: with a null camera (overlay canvas) a world point is its screen point; with a
-	/// camera, the point's viewport position under Camera.ViewportToWorldPoint scaled by the camera's pixel
-	/// rect on Screen.width x Screen.height (a 2D camera: the mapping is affine).</summary>
+	/// camera, the camera's own WorldToScreenPoint/ScreenToWorldPoint.</summary>
 	public static class RectTransformUtility
 	{
 		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
 		{
-			if (cam == null)
-				return new Vector2(worldPoint.x, worldPoint.y);
-			Vector3 o = cam.ViewportToWorldPoint(new Vector3(0f, 0f, 10f));
-			Vector3 ax = cam.ViewportToWorldPoint(new Vector3(1f, 0f, 10f)) - o;
-			Vector3 ay = cam.ViewportToWorldPoint(new Vector3(0f, 1f, 10f)) - o;
-			float det = ax.x * ay.y - ax.y * ay.x;
-			if (det == 0f)
-				return Vector2.zero;
-			float dx = worldPoint.x - o.x, dy = worldPoint.y - o.y;
-			var v = new Vector2((dx * ay.y - dy * ay.x) / det, (ax.x * dy - ax.y * dx) / det);
-			return ViewportToScreen(cam, v);
+			return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
 		}
 
 		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
 		{
 			Vector3 world = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
 			if (cam != null)
-			{
-				Rect r = cam.rect;
-				var v = new Vector2((screenPoint.x / Screen.width - r.x) / r.width, (screenPoint.y / Screen.height - r.y) / r.height);
-				world = cam.ViewportToWorldPoint(new Vector3(v.x, v.y, 10f));
-			}
-			Vector3 local = rect.InverseTransformPoint(world);
-			localPoint = new Vector2(local.x, local.y);
+				world = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z - cam.transform.position.z));
+			localPoint = rect.InverseTransformPoint(world);
 			return true;
-		}
-
-		static Vector2 ViewportToScreen(Camera cam, Vector2 v)
-		{
-			Rect r = cam.rect;
-			return new Vector2((r.x + v.x * r.width) * Screen.width, (r.y + v.y * r.height) * Screen.height);
 		}
 	}
 }

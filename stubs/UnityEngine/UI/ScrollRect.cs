@@ -1,11 +1,11 @@
 // Stand-in for UnityEngine.UI.ScrollRect (Unity UI). Rules: content's rect is measured in the viewport's
 // space (viewport = this rect when unset). normalizedPosition per axis = (view.min - content.min) /
 // (content.size - view.size): 0 shows the bottom/left end, 1 the top/right end; content no larger than
-// the view reads 1 on y and 0 on x when it starts at or beyond the view's start. Setting it moves the
-// content. In LateUpdate a velocity (units per unscaled second) moves the content and decays by
-// decelerationRate per second (inertia), stopping below 1; the content is held inside the view
-// (clamped movement). onValueChanged(normalizedPosition) is raised in LateUpdate when the content moved
-// or changed size since the last LateUpdate (the first one only records it), and the vertical scrollbar's value follows the vertical position.
+// the view reads 1 when it starts below/left of the view's start, else 0. Setting it moves the content.
+// In LateUpdate a velocity (units per unscaled second) moves the content and decays by decelerationRate
+// per second (inertia), stopping below 1; the content is held inside the view (clamped movement).
+// onValueChanged(normalizedPosition) is raised in LateUpdate when the content moved or changed size since
+// the last LateUpdate (the first one only records it); the vertical scrollbar's value follows.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -43,7 +43,8 @@ namespace UnityEngine.UI
 			var c = new Vector3[4];
 			m_Content.GetWorldCorners(c);
 			Vector3 a = viewRect.InverseTransformPoint(c[0]), b = viewRect.InverseTransformPoint(c[2]);
-			return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
+			float x = Mathf.Min(a.x, b.x), y = Mathf.Min(a.y, b.y);
+			return new Rect(x, y, Mathf.Max(a.x, b.x) - x, Mathf.Max(a.y, b.y) - y);
 		}
 
 		public float GetNormalizedPosition(int axis)
