@@ -171,8 +171,11 @@ namespace UnityEngine
 				return false;
 			if (IsEngine(t))
 				return true;
-			return (t.Attributes & SerializableFlag) != 0 && !t.IsGenericType;
+			return IsGameSerializable(t) && !t.IsGenericType;
 		}
+
+		// [Serializable] types of this assembly (the game's and the stand-ins'), not the base library's
+		static bool IsGameSerializable(Type t) { return (t.Attributes & SerializableFlag) != 0 && t.Assembly == typeof(Cloner).Assembly; }
 
 		/// <summary>Deep copy of a field value: Objects remapped, collections and serializable plain values copied.</summary>
 		static object CopyAny(object v, Dictionary<object, object> map, int depth)
@@ -207,7 +210,7 @@ namespace UnityEngine
 					list.Add(CopyAny(e, map, depth + 1));
 				return list;
 			}
-			if (v is ICollection)
+			if (t.IsGenericType && t.Namespace == "System.Collections.Generic" && v is IEnumerable)
 			{
 				// other collections (dictionaries, sets, queues): a new collection with the same items
 				var ctor = t.GetConstructor(new[] { t });
@@ -216,11 +219,13 @@ namespace UnityEngine
 						ctor = c;
 				return ctor != null ? ctor.Invoke(new[] { v }) : v;
 			}
-			if (!IsEngine(t) && (t.Attributes & SerializableFlag) == 0)
+			if (!IsEngine(t) && !IsGameSerializable(t))
 				return v;
 			if (t.IsValueType && IsEngine(t))
 				return v;
 			bool hasCtor = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			if (v is ISerializationCallbackReceiver)
+				((ISerializationCallbackReceiver)v).OnBeforeSerialize();
 			var copy = hasCtor ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 			if (!t.IsValueType)
 				map[v] = copy;
@@ -231,11 +236,8 @@ namespace UnityEngine
 					if (!hasCtor || ((engine ? !NotSerialized(f) : IsSerialized(f)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
 						f.SetValue(copy, CopyAny(f.GetValue(v), map, depth + 1));
 			}
-			if (v is ISerializationCallbackReceiver)
-			{
-				((ISerializationCallbackReceiver)v).OnBeforeSerialize();
+			if (copy is ISerializationCallbackReceiver)
 				((ISerializationCallbackReceiver)copy).OnAfterDeserialize();
-			}
 			return copy;
 		}
 
@@ -262,7 +264,14 @@ namespace UnityEngine
 						continue;
 					else if (depth < MaxDepth && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
 					{
-						v = Activator.CreateInstance(ft, true);
+						try
+						{
+							v = Activator.CreateInstance(ft, true);
+						}
+						catch (Exception)
+						{
+							continue; // a constructor that fails outside the editor leaves the field null
+						}
 						if (!(v is IList))
 							FillDefaults(v, depth + 1);
 					}
