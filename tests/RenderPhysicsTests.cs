@@ -1,0 +1,228 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Rules of the game's rendering, particle and physics-driven scripts, run through the engine stand-in.
+public class RenderPhysicsTests
+{
+	public RenderPhysicsTests() { EngineLoop.Reset(); }
+
+	class LeafRoot : MonoBehaviour
+	{
+		public int hits;
+		void CollidedWithWind() { hits++; }
+	}
+
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + " got " + actual);
+	}
+
+	[Fact]
+	public void ElipseHelper_DrawsAClosedEllipseFrom20DegreesAndDestroysItselfAfterTheDuration()
+	{
+		var mat = new Material(Shader.Find("Line"));
+		ElipseHelper.CreateElipse(new Vector3(3, 4, 0), mat, 4, 2f, 1f, 0.5f);
+		var go = GameObject.Find("elipseRenderer");
+		var line = go.GetComponent<LineRenderer>();
+		Near(new Vector3(3, 4, 0), go.transform.position);
+		Assert.Same(mat, line.sharedMaterial);
+		Assert.False(line.useWorldSpace);
+		Assert.Equal(2.5f, line.startWidth);
+		Assert.Equal(5, line.positionCount);
+		for (int i = 0; i < 5; i++)
+		{
+			float a = (20f + 90f * i) * Mathf.Deg2Rad;
+			Near(new Vector3(Mathf.Sin(a) * 2f, Mathf.Cos(a), 0f), line.GetPosition(i));
+		}
+		Near(line.GetPosition(0), line.GetPosition(4));
+
+		EngineLoop.RunFor(0.4f);
+		Assert.NotNull(GameObject.Find("elipseRenderer"));
+		EngineLoop.RunFor(0.2f);
+		Assert.Null(GameObject.Find("elipseRenderer"));
+	}
+
+	[Fact]
+	public void ParticleSystemExtension_TogglesEmissionWithPlayAndStopAndSetsTheRate()
+	{
+		var ps = new GameObject("fx").AddComponent<ParticleSystem>();
+		ps.StopFP();
+		Assert.False(ps.isPlaying);
+		Assert.False(ps.emission.enabled);
+		ps.PlayFP();
+		Assert.True(ps.isPlaying);
+		Assert.True(ps.emission.enabled);
+		ps.SetEmissionRate(42f);
+		Assert.Equal(42f, ps.GetEmissionRate());
+		ps.EnableEmission(false);
+		Assert.False(ps.emission.enabled);
+		Assert.True(ps.isPlaying);
+	}
+
+	[Fact]
+	public void ParticleSystemBurst_PlaysACopyUnderItselfAndDestroysItOnceDead()
+	{
+		var prefab = new GameObject("spark");
+		var pps = prefab.AddComponent<ParticleSystem>();
+		pps.loop = false;
+		pps.playOnAwake = false;
+		pps.duration = 0.5f;
+		pps.startLifetime = 0.25f;
+		EngineLoop.MarkAsset(prefab);
+
+		var burst = new GameObject("burst").AddComponent<ParticleSystemBurst>();
+		burst.transform.position = new Vector3(5, 1, 0);
+		burst.particleSystem = prefab;
+		EngineLoop.Step();
+		burst.Play();
+		Assert.Equal(1, burst.transform.childCount);
+		var copy = burst.transform.GetChild(0).GetComponent<ParticleSystem>();
+		Assert.True(copy.isPlaying);
+		Near(new Vector3(5, 1, 0), copy.transform.position);
+
+		EngineLoop.RunFor(0.6f);
+		Assert.True(copy != null);
+		EngineLoop.RunFor(0.25f);
+		Assert.True(copy == null);
+		Assert.Equal(0, burst.transform.childCount);
+	}
+
+	static Texture2D Strip(int size, int salt)
+	{
+		var tex = new Texture2D(size * size, size, TextureFormat.RGBA32, false);
+		var px = new Color32[size * size * size];
+		for (int i = 0; i < px.Length; i++)
+			px[i] = new Color32((byte)i, (byte)(i * salt), (byte)(255 - i), 255);
+		tex.SetPixels32(px);
+		return tex;
+	}
+
+	[Fact]
+	public void ColorRemap_BuildsA3DLutFromTheStripAndRebuildsItOnSetTexture()
+	{
+		var remap = new GameObject("cam").AddComponent<ColorRemap>();
+		var strip = Strip(4, 3);
+		remap.remapTexture2d = strip;
+		EngineLoop.Step();
+		var lut = remap.remapTexture3d;
+		Assert.Equal(new[] { 4, 4, 4 }, new[] { lut.width, lut.height, lut.depth });
+		Assert.Equal(strip.GetPixels(), lut.GetPixels());
+		Assert.Equal(TextureWrapMode.Clamp, lut.wrapMode);
+		Assert.Equal(FilterMode.Bilinear, lut.filterMode);
+
+		var other = Strip(2, 7);
+		remap.SetTexture(other);
+		Assert.NotSame(lut, remap.remapTexture3d);
+		Assert.Equal(2, remap.remapTexture3d.depth);
+		Assert.Equal(other.GetPixels(), remap.remapTexture3d.GetPixels());
+
+		// A strip that is not size*size wide does not hold size^3 pixels and is refused.
+		Assert.Throws<ArgumentException>(() => remap.SetTexture(new Texture2D(8, 4, TextureFormat.RGBA32, false)));
+	}
+
+	[Fact]
+	public void DistortCamera_FollowsItsParentCameraOneDepthEarlierOnTheDistortLayer()
+	{
+		var main = new GameObject("main");
+		var parent = main.AddComponent<Camera>();
+		parent.orthographic = true;
+		parent.orthographicSize = 7f;
+		parent.depth = 3f;
+		main.transform.position = new Vector3(1, 2, -10);
+
+		var go = new GameObject("distort");
+		var dc = go.AddComponent<DistortCamera>();
+		dc.parentCamera = parent;
+		dc.renderTexture = new RenderTexture();
+		EngineLoop.Run(3);
+		main.transform.position = new Vector3(4, 2, -10);
+		parent.orthographicSize = 9f;
+		EngineLoop.Step();
+
+		var cam = go.GetComponent<Camera>();
+		Assert.Equal(2f, cam.depth);
+		Assert.Equal(9f, cam.orthographicSize);
+		Near(main.transform.position, go.transform.position);
+		Assert.Same(dc.renderTexture, cam.targetTexture);
+		Assert.Equal(CameraClearFlags.SolidColor, cam.clearFlags);
+		Assert.Equal(1 << LayerMask.NameToLayer("Distort"), cam.cullingMask);
+	}
+
+	[Fact]
+	public void Transition_FadesItsMaterialOutOverTheTimeThenCallsBackOnce_AndASecondOneRemovesItself()
+	{
+		var root = new GameObject("fade");
+		var quad = new GameObject("quad");
+		quad.transform.SetParent(root.transform);
+		var sr = quad.AddComponent<SpriteRenderer>();
+		quad.AddComponent<Transition>();
+		EngineLoop.Step();
+		Assert.Equal(1f, sr.material.GetFloat("TransitionValue"));
+
+		int calls = 0;
+		Transition.TransitionOut(0.5f, 0f, false, () => calls++);
+		Assert.True(Transition.IsTransition());
+		EngineLoop.RunFor(0.25f);
+		Assert.InRange(sr.material.GetFloat("TransitionValue"), 0.4f, 0.6f);
+		EngineLoop.RunFor(0.35f);
+		Assert.Equal(0f, sr.material.GetFloat("TransitionValue"));
+		Assert.Equal(1, calls);
+		Assert.False(Transition.IsTransition());
+
+		var root2 = new GameObject("fade2");
+		var quad2 = new GameObject("quad2");
+		quad2.transform.SetParent(root2.transform);
+		quad2.AddComponent<SpriteRenderer>();
+		quad2.AddComponent<Transition>();
+		EngineLoop.Step();
+		Assert.True(root2 == null);
+		Assert.True(root != null);
+	}
+
+	[Fact]
+	public void WindGust_SweepsBushAndLeafItPassesThroughOnlyWhenTaggedWind()
+	{
+		foreach (var tag in new[] { "Obstacle", "Wind" })
+		{
+			EngineLoop.Reset();
+			var bush = new GameObject("bush");
+			bush.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+			var anim = bush.AddComponent<Animator>();
+			anim.MapParameter("Wind", "WindSwept");
+			bush.AddComponent<WindSweepableObj>();
+
+			var leafRoot = new GameObject("leaf").AddComponent<LeafRoot>();
+			var leaf = new GameObject("leafCollider");
+			leaf.transform.SetParent(leafRoot.transform);
+			leaf.transform.position = new Vector3(6, 0, 0);
+			leaf.AddComponent<CircleCollider2D>().isTrigger = true;
+			leaf.AddComponent<LeafCollision>();
+
+			var gust = new GameObject("gust");
+			gust.tag = tag;
+			gust.transform.position = new Vector3(-5, 0, 0);
+			gust.AddComponent<CircleCollider2D>().isTrigger = true;
+			var body = gust.AddComponent<Rigidbody2D>();
+			body.isKinematic = true;
+			body.velocity = new Vector2(10, 0);
+
+			bool swept = EngineLoop.RunUntil(() => anim.GetBool("Wind"), 1f);
+			Assert.Equal(tag == "Wind", swept);
+			if (!swept)
+			{
+				EngineLoop.RunFor(1f);
+				Assert.Equal(0, leafRoot.hits);
+				continue;
+			}
+			Assert.InRange(gust.transform.position.x, -2f, -1f);
+			EngineLoop.RunFor(0.8f);
+			Assert.True(anim.GetCurrentAnimatorStateInfo(0).IsName("Base.WindSwept"));
+			Assert.True(anim.GetBool("Wind"));
+			Assert.Equal(1, leafRoot.hits);
+			Assert.True(EngineLoop.RunUntil(() => !anim.GetBool("Wind"), 0.5f));
+			EngineLoop.Step();
+			Assert.True(anim.GetCurrentAnimatorStateInfo(0).IsName("Base.Idle"));
+		}
+	}
+}
