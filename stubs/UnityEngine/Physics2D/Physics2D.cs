@@ -84,26 +84,44 @@ namespace UnityEngine
 					b.Step(dt);
 
 			var world = World();
+			int count = world.Count;
+			var cs = new Vector2[count];
+			var es = new Vector2[count];
+			var rs = new float[count];
+			var bodies = new Rigidbody2D[count];
+			for (int i = 0; i < count; i++)
+			{
+				world[i].Shape(out cs[i], out es[i], out rs[i]);
+				bodies[i] = world[i].attachedRigidbody;
+			}
 			var now = new Dictionary<long, Contact>();
-			for (int i = 0; i < world.Count; i++)
-				for (int j = i + 1; j < world.Count; j++)
+			for (int i = 0; i < count; i++)
+				for (int j = i + 1; j < count; j++)
 				{
-					Collider2D a = world[i], b = world[j];
-					if (a.GetInstanceID() > b.GetInstanceID())
+					int ia = i, ib = j;
+					if (world[i].GetInstanceID() > world[j].GetInstanceID())
 					{
-						a = world[j];
-						b = world[i];
+						ia = j;
+						ib = i;
 					}
-					Rigidbody2D ba = a.attachedRigidbody, bb = b.attachedRigidbody;
+					Collider2D a = world[ia], b = world[ib];
+					Rigidbody2D ba = bodies[ia], bb = bodies[ib];
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (ba == bb || (!trigger && !(ba != null && ba.Dynamic) && !(bb != null && bb.Dynamic)))
 						continue;
 					Vector2 n;
-					float sep = Separation(a, b, out n);
+					float sep = Separation(cs[ia] - cs[ib], es[ia] + es[ib], rs[ia] + rs[ib], out n);
 					if (sep >= contactOffset)
 						continue;
 					if (!trigger)
-						Resolve(ba, bb, n, sep);
+					{
+						// Pushed bodies carry their colliders along for the pairs still to come.
+						Vector2 da, db;
+						Resolve(ba, bb, n, Mathf.Min(sep, 0f), out da, out db);
+						for (int k = 0; k < count; k++)
+							if (bodies[k] != null)
+								cs[k] += bodies[k] == ba ? da : bodies[k] == bb ? db : Vector2.zero;
+					}
 					now[((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID()] = new Contact { a = a, b = b, trigger = trigger, normal = n };
 				}
 
@@ -120,19 +138,18 @@ namespace UnityEngine
 					Send(p.Value, "Exit2D");
 		}
 
-		static void Resolve(Rigidbody2D a, Rigidbody2D b, Vector2 n, float sep)
+		static void Resolve(Rigidbody2D a, Rigidbody2D b, Vector2 n, float sep, out Vector2 moveA, out Vector2 moveB)
 		{
 			bool da = a != null && a.Dynamic, db = b != null && b.Dynamic;
 			float share = da && db ? 0.5f : 1f;
-			Vector2 va = a != null && a.simulated ? a.velocity : Vector2.zero, vb = b != null && b.simulated ? b.velocity : Vector2.zero;
+			moveA = da ? n * (-sep * share) : Vector2.zero;
+			moveB = db ? n * (sep * share) : Vector2.zero;
+			if (da)
+				a.transform.position += (Vector3)moveA;
+			if (db)
+				b.transform.position += (Vector3)moveB;
+			Vector2 va = a != null ? a.velocity : Vector2.zero, vb = b != null ? b.velocity : Vector2.zero;
 			float closing = Vector2.Dot(va - vb, n);
-			if (sep < 0f)
-			{
-				if (da)
-					a.transform.position += (Vector3)(n * (-sep * share));
-				if (db)
-					b.transform.position -= (Vector3)(n * (-sep * share));
-			}
 			if (closing < 0f)
 			{
 				if (da)
