@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.TextAsset, Font, the text enums and DrivenTransformProperties (Unity engine): a
-// TextAsset holds its text (the host makes one from a string); fonts hold nothing.
+// Stand-in for UnityEngine.TextAsset, Font, the text enums, DrivenRectTransformTracker and
+// DrivenTransformProperties (Unity engine): a TextAsset holds its text (the host makes one from a string);
+// fonts hold nothing; the tracker keeps nothing, as nothing reads back what a layout drives (it takes any
+// Transform, so a RectTransform from the UI stand-in fits).
 namespace UnityEngine
 {
 	public class TextAsset : Object
@@ -19,4 +21,10 @@ namespace UnityEngine
 
 	[System.Flags]
 	public enum DrivenTransformProperties { None = 0, AnchoredPosition = 6, Anchors = 3840, SizeDelta = 12288 }
+
+	public struct DrivenRectTransformTracker
+	{
+		public void Add(Object driver, Transform rectTransform, DrivenTransformProperties drivenProperties) { }
+		public void Clear() { }
+	}
 }
