@@ -181,6 +181,42 @@ public class RenderPhysicsTests
 	}
 
 	[Fact]
+	public void FencerSummon_ShowsTheCastSpriteBrieflySpinsAndHidesAfterItsDuration()
+	{
+		FencerSummon fs = null;
+		SpriteRenderer cast = null;
+		Transform spin = null;
+		EngineLoop.Deferred(() =>
+		{
+			fs = new GameObject("summon").AddComponent<FencerSummon>();
+			spin = new GameObject("spin").transform;
+			spin.SetParent(fs.transform);
+			fs.rotationTransf = spin;
+			cast = fs.gameObject.AddComponent<SpriteRenderer>();
+			fs.castSprite = cast;
+			fs.fireColor = Color.red;
+			fs.iceColor = Color.blue;
+		});
+		Assert.False(fs.gameObject.activeSelf);
+
+		fs.Play(true);
+		Assert.True(fs.gameObject.activeSelf);
+		Assert.Equal(Color.red, cast.color);
+		EngineLoop.RunFor(0.1f);
+		Assert.True(cast.enabled);
+		EngineLoop.RunFor(0.1f);
+		Assert.False(cast.enabled);
+		Assert.InRange(spin.localEulerAngles.z, 14.9f, 15.1f);
+		EngineLoop.RunFor(0.35f);
+		Assert.False(fs.gameObject.activeSelf);
+
+		fs.Play(false);
+		Assert.Equal(Color.blue, cast.color);
+		Assert.True(cast.enabled);
+		Assert.InRange(spin.localEulerAngles.z, 0f, 0.01f);
+	}
+
+	[Fact]
 	public void WindGust_SweepsBushAndLeafItPassesThroughOnlyWhenTaggedWind()
 	{
 		foreach (var tag in new[] { "Obstacle", "Wind" })
