@@ -55,7 +55,7 @@ namespace ChromaSDK
 				a.Stop();
 				if (done == null) continue;
 				try { done(); }
-				catch (Exception e) { Debug.LogException(e); }
+				catch (Exception e) { EngineLoop.ReportException(e); }
 			}
 		}
 	}

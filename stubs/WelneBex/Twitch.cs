@@ -1,14 +1,14 @@
 // Stand-in for WelneBex.Twitch (the game's Twitch chat library): the streamer's session with the
 // Twitch service stand-in (TwitchService). TryLogin/RevokeAccessToken answer on a later frame,
 // never inside the call; chat lines put into TwitchService reach OnChatRecieved from Update while
-// ONLINE. A saved token is tried at Start.
+// ONLINE. A saved token is tried at Start. The twitchInteraction field is in Twitch.Interaction.cs(.pending).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace WelneBex
 {
-	public class Twitch : MonoBehaviour
+	public partial class Twitch : MonoBehaviour
 	{
 		public enum TwitchState { OFFLINE, INITIALIZING, ONLINE }
 
@@ -16,7 +16,6 @@ namespace WelneBex
 		public static event Action<TwitchChatter.TwitchChatMessage> OnChatRecieved;
 
 		public TwitchAccountDetails accountDetails;
-		public TwitchInteraction twitchInteraction;
 		[NonSerialized] public TwitchState state = TwitchState.OFFLINE;
 
 		readonly List<KeyValuePair<int, Action>> replies = new List<KeyValuePair<int, Action>>();
