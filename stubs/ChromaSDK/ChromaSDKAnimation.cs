@@ -23,7 +23,6 @@ namespace ChromaSDK
 		[NonSerialized] Action onComplete;
 
 		protected abstract string DeviceName { get; }
-		public bool IsPlaying() { return playing.Contains(this); }
 
 		protected void Begin(Action complete)
 		{

@@ -10,23 +10,21 @@ namespace Rewired
 	public class Controller
 	{
 		public readonly ControllerType type;
-		public readonly string name;
 
-		internal Controller(ControllerType type, string name)
+		internal Controller(ControllerType type)
 		{
 			this.type = type;
-			this.name = name;
 		}
 	}
 
 	public sealed class Keyboard : Controller
 	{
-		internal Keyboard() : base(ControllerType.Keyboard, "Keyboard") { }
+		internal Keyboard() : base(ControllerType.Keyboard) { }
 	}
 
 	public sealed class Joystick : Controller
 	{
-		internal Joystick(int n) : base(ControllerType.Joystick, "Joystick " + n) { }
+		internal Joystick() : base(ControllerType.Joystick) { }
 	}
 
 	/// <summary>Button times are unscaled seconds; a button never pressed has been up since time 0.</summary>
@@ -35,18 +33,13 @@ namespace Rewired
 		readonly Dictionary<int, float> releasedAt = new Dictionary<int, float>();
 		readonly HashSet<int> held = new HashSet<int>();
 
-		internal Mouse() : base(ControllerType.Mouse, "Mouse") { }
+		internal Mouse() : base(ControllerType.Mouse) { }
 
 		/// <summary>Extra (host/tests): presses or releases a mouse button now.</summary>
 		public void SetButton(int button, bool pressed)
 		{
 			if (pressed) held.Add(button);
 			else if (held.Remove(button)) releasedAt[button] = Time.unscaledTime;
-		}
-
-		public bool GetButton(int button)
-		{
-			return held.Contains(button);
 		}
 
 		/// <summary>Seconds since the button was released; 0 while it is held.</summary>

@@ -55,8 +55,6 @@ namespace Rewired
 			return actions.TryGetValue(action, out s) ? s.axis : 0f;
 		}
 
-		public float GetAxisRaw(string action) { return GetAxis(action); }
-
 		/// <summary>True when the action's last change came from a controller of this type.</summary>
 		public bool IsCurrentInputSource(string action, ControllerType controllerType)
 		{

@@ -40,7 +40,7 @@ namespace Rewired
 		/// <summary>Connects a new joystick and gives it to the lowest player 0-3 without one.</summary>
 		public static Joystick ConnectJoystick()
 		{
-			Joystick j = new Joystick(controllers.joysticks.Count);
+			Joystick j = new Joystick();
 			controllers.joysticks.Add(j);
 			for (int i = 0; i < 4; i++)
 			{
