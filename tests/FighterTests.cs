@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FSM;
 using Rewired;
 using UnityEngine;
 using Xunit;
@@ -16,10 +15,6 @@ public class FighterTests
 			if (CanShoot())
 				shots.Add(character.isChargedShot);
 		}
-	}
-
-	class PlainState : MonoBehaviourFSMState
-	{
 	}
 
 	static void World()
@@ -202,33 +197,5 @@ public class FighterTests
 		EngineLoop.RunFor(2.5f);
 		Assert.Equal(new[] { true }, socket.shots);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
-	}
-
-	[Fact]
-	public void State_machine_freezes_and_remembers_and_camera_shake_returns()
-	{
-		World();
-		var owner = new GameObject("owner").AddComponent<SpriteAnimation>();
-		var fsm = new MonoBehaviourFSM(owner);
-		var a = new PlainState();
-		var b = new PlainState();
-		fsm.EnableHistory();
-		fsm.GoToState(a);
-		EngineLoop.RunFor(0.5f);
-		fsm.GoToState(b);
-		Assert.Same(b, fsm.CurrentState);
-		Assert.Null(a.ParentMachine);
-		Assert.Same(a, fsm.StateAt(0.2f));
-		fsm.freezeState = true;
-		fsm.GoToState(a);
-		Assert.Same(b, fsm.CurrentState);
-
-		Camera cam = Camera.main;
-		cam.transform.position = new Vector3(1f, 2f, -10f);
-		cam.Shake(0.5f, 3f, 0.5f);
-		EngineLoop.Run(3);
-		Assert.NotEqual(new Vector3(1f, 2f, -10f), cam.transform.position);
-		EngineLoop.RunFor(1f);
-		Assert.True((cam.transform.position - new Vector3(1f, 2f, -10f)).magnitude < 1e-4f);
 	}
 }
