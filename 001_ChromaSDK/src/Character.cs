@@ -184,6 +184,9 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 		EnsureState();
 
 		CurrentStamina += staminaRegen * Time.deltaTime;
+		shootCooldown = Mathf.Max(0f, shootCooldown - Time.deltaTime);
+		dodgeCooldown = Mathf.Max(0f, dodgeCooldown - Time.deltaTime);
+		blockCooldown = Mathf.Max(0f, blockCooldown - Time.deltaTime);
 
 		if (pushedBySoldier && Time.time - pushedTime > 1f)
 			pushedBySoldier = false;
@@ -377,37 +380,27 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 	#endregion
 
 	#region Cooldowns and charge
+	// The cooldowns count down in Update; these start one and last while it runs, so a restart
+	// while one is running does not make it run faster.
 	public IEnumerator UpdateShootCooldown()
 	{
 		shootCooldown = shootCooldownTime;
 		while (shootCooldown > 0f)
-		{
 			yield return null;
-			shootCooldown -= Time.deltaTime;
-		}
-		shootCooldown = 0f;
 	}
 
 	public IEnumerator UpdateDodgeCooldown()
 	{
 		dodgeCooldown = dodgeCooldownTime;
 		while (dodgeCooldown > 0f)
-		{
 			yield return null;
-			dodgeCooldown -= Time.deltaTime;
-		}
-		dodgeCooldown = 0f;
 	}
 
 	public IEnumerator UpdateBlockCooldown()
 	{
 		blockCooldown = blockCooldownTime;
 		while (blockCooldown > 0f)
-		{
 			yield return null;
-			blockCooldown -= Time.deltaTime;
-		}
-		blockCooldown = 0f;
 	}
 
 	public bool isChargedShot { get { return timeCharging >= timeForChargedShot; } }
