@@ -589,6 +589,7 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 				StageManager.instance.FreezeOnHit(isCharged || hitType == HitType.CRITICAL, this);
 		}
 
+		// A hit does not interrupt the ultimate's cast; it only hurts.
 		if (currentHP <= 0)
 			Die(weapon, damageVec, damage, hitType, headshot, physical, false, damageId);
 		else if (physical && FSM.CurrentState != charStates.ultimate)
