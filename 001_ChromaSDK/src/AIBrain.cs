@@ -86,7 +86,7 @@ public class AIBrain : MonoBehaviour
 	}
 
 	/// <summary>Sum of the danger levels whose area reaches the point.</summary>
-	public float DangerAt(Vector2 p)
+	float DangerAt(Vector2 p)
 	{
 		float sum = 0f;
 		foreach (Danger d in dangers)

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Plays a list of sprites at framesPerSecond on the SpriteRenderer (or UI Image) of its object,
-/// like ImageUIAnimation. Play shows it, Stop hides it; a non-looping run stops after the last
+/// like ImageUIAnimation. Play shows it, Stop hides it; a non-looping run hides after the last
 /// frame.
 /// </summary>
 public class SpriteAnimation : MonoBehaviour
@@ -12,7 +12,6 @@ public class SpriteAnimation : MonoBehaviour
     public float framesPerSecond = 12f;
     public bool loop = true;
     public bool playOnAwake = true;
-    public bool destroyAfterPlay;
     public List<Sprite> sprites = new List<Sprite>();
 
     float timePassed;
@@ -48,7 +47,7 @@ public class SpriteAnimation : MonoBehaviour
         if (index >= sprites.Count && !loop)
         {
             Show(sprites[sprites.Count - 1]);
-            Finish();
+            Stop();
             return;
         }
         Show(sprites[index % sprites.Count]);
@@ -86,22 +85,6 @@ public class SpriteAnimation : MonoBehaviour
     {
         running = true;
         SetOpacity(1f);
-    }
-
-    void Finish()
-    {
-        if (!destroyAfterPlay)
-        {
-            Stop();
-            return;
-        }
-
-        FPPoolObject pooled = GetComponent<FPPoolObject>();
-        if (pooled != null)
-            FPPoolManager.instance.RecycleObject(pooled);
-        else
-            Destroy(gameObject);
-        Stop();
     }
 
     void Show(Sprite sprite)
