@@ -37,7 +37,7 @@ namespace DG.Tweening
 			for (int i = 0; i < n; i++)
 			{
 				Tween t = running[i];
-				if (t.active && t.parent == null && t.playing)
+				if (t.active && t.parent == null)
 					t.Advance(dt);
 			}
 			running.RemoveAll(t => !t.active || t.parent != null);
@@ -58,7 +58,7 @@ namespace DG.Tweening
 		internal LoopType loopType;
 		internal Ease ease = Ease.OutQuad;
 		internal TweenCallback onComplete;
-		internal bool active = true, playing = true, started;
+		internal bool active = true, started;
 		internal Sequence parent;
 
 		internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : delay + duration * loops; } }
@@ -82,8 +82,8 @@ namespace DG.Tweening
 		internal abstract bool TargetGone();
 		internal abstract void Rewind();
 
-		public void Play() { playing = true; }
-		public bool IsPlaying() { return active && playing; }
+		public void Play() { } // tweens play from creation and nothing pauses them
+		public bool IsPlaying() { return active; }
 		public void Kill() { active = false; }
 
 		public void Restart()
@@ -91,7 +91,6 @@ namespace DG.Tweening
 			if (!active) return;
 			Rewind();
 			elapsed = 0f;
-			playing = true;
 		}
 	}
 
@@ -136,7 +135,7 @@ namespace DG.Tweening
 
 		readonly List<Entry> entries = new List<Entry>();
 
-		internal Sequence() { ease = Ease.Linear; }
+		internal Sequence() { }
 
 		public Sequence Append(Tween t) { return Insert(duration, t); }
 
