@@ -152,4 +152,45 @@ public class VisualTests
 		Assert.Equal(0f, ring.color.a);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	[Fact]
+	public void LocalizedLabelRebuildsItsMeshOnlyAfterARealChange()
+	{
+		EngineLoop.Reset();
+		new GameObject("localization").AddComponent<LocalizationManager>();
+		LocalizationElement element = null;
+		EngineLoop.Deferred(() =>
+		{
+			element = Ui<TextMeshProUGUI>("label").gameObject.AddComponent<LocalizationElement>();
+			element.textKey = "TITLE";
+		});
+		var label = element.GetComponent<TextMeshProUGUI>();
+		Assert.Equal("TITLE", label.text);
+		Assert.True(EngineLoop.RunUntil(() => label.text == "TITLE ", 0.25f));
+		EngineLoop.RunFor(1f);
+		Assert.Equal("TITLE", label.text);
+		Assert.Contains(element, LocalizationManager.Instance.localizationObjects);
+
+		element.Refresh();
+		Assert.False(EngineLoop.RunUntil(() => label.text != "TITLE", 0.5f));
+		Object.Destroy(element);
+		EngineLoop.Step();
+		Assert.DoesNotContain(element, LocalizationManager.Instance.localizationObjects);
+	}
+
+	[Fact]
+	public void DamageFontFollowsTheModifierInTheSharedEntry()
+	{
+		EngineLoop.Reset();
+		var types = new GameObject("damage").AddComponent<DamageType>();
+		types.normalTextFont = ScriptableObject.CreateInstance<TMP_FontAsset>();
+		types.criticalTextFont = ScriptableObject.CreateInstance<TMP_FontAsset>();
+		types.fontStyles = new[] { new DamageFont { type = DamageType.Type.FIRE }, new DamageFont { type = DamageType.Type.FIRE } };
+		var normal = types.GetFontStyleForDamageType(DamageType.Type.FIRE, DamageType.Modifier.NORMAL);
+		Assert.Same(types.fontStyles[0], normal);
+		Assert.Same(types.normalTextFont, normal.font);
+		types.GetFontStyleForDamageType(DamageType.Type.FIRE, DamageType.Modifier.CRITICAL);
+		Assert.Same(types.criticalTextFont, normal.font);
+		Assert.Null(types.GetFontStyleForDamageType(DamageType.Type.ICE, DamageType.Modifier.NORMAL));
+	}
 }

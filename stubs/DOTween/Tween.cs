@@ -7,7 +7,8 @@
 // tick. On completion it is killed and its OnComplete runs from the loop, never inside the registering call.
 // A Sequence places tweens on its own timeline (Append at its current end, Insert at a time), applies the
 // ones whose start has been reached in order of start time, and runs nested OnCompletes as they finish.
-// A tween (or a sequence holding one) whose target object is destroyed is killed. EngineLoop.WorldReset
+// Restart puts the start values back and runs again from the delay; IsPlaying holds until it completes or
+// is killed. A tween (or a sequence holding one) whose target object is destroyed is killed. EngineLoop.WorldReset
 // drops every tween.
 using System;
 using System.Collections.Generic;
