@@ -48,6 +48,7 @@ public class UiTests
 		EngineLoop.Step();
 		foreach (var c in cells)
 			Assert.Equal(new Vector2((2 - c.gridCellIndex % 3) * 110 + 50, -((1 - c.gridCellIndex / 3) * 60) - 25), ((RectTransform)c.transform).anchoredPosition);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
 	[Fact]
@@ -76,6 +77,7 @@ public class UiTests
 		panelGo.SetActive(true);
 		EngineLoop.RunFor(0.2f);
 		Assert.Same(buttons[0].gameObject, es.currentSelectedGameObject);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
 	[Fact]
@@ -114,5 +116,6 @@ public class UiTests
 		shown = content.GetComponentsInChildren<UiTestCell>();
 		Assert.Equal(18, shown.Length);
 		Assert.Subset(new HashSet<int>(shown.Select(c => c.index)), new HashSet<int>(Enumerable.Range(15, 15)));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
