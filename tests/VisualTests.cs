@@ -193,4 +193,34 @@ public class VisualTests
 		Assert.Same(types.criticalTextFont, normal.font);
 		Assert.Null(types.GetFontStyleForDamageType(DamageType.Type.ICE, DamageType.Modifier.NORMAL));
 	}
+
+	[Fact]
+	public void DialogTypesItsTextAndScrollsPastTheBoxHeight()
+	{
+		EngineLoop.Reset();
+		DialogBox box = null;
+		EngineLoop.Deferred(() =>
+		{
+			box = Ui<CanvasGroup>("dialog").gameObject.AddComponent<DialogBox>();
+			box.text = Ui<TextMeshProUGUI>("text", box.transform);
+			box.scrollText = Ui<TextMeshProUGUI>("scroll", box.transform);
+			box.title = Ui<TextMeshProUGUI>("title", box.transform);
+			box.portraitImage = Ui<Image>("portrait", box.transform);
+			box.portraits = new DialogBox.Portrait[0];
+			box.textAppearTime = 0f;
+		});
+		Assert.False(box.text.gameObject.activeSelf);
+
+		box.Say("nobody", "A\nB\nC");
+		Assert.True(box.talking && box.text.gameObject.activeSelf);
+		Assert.Equal("A<#00000000>\nB\nC", box.text.text);
+		Assert.Equal("A", box.scrollText.text);
+		EngineLoop.Step();
+		Assert.Equal(0f, box.text.rectTransform.localPosition.y);
+
+		EngineLoop.Run(8);
+		Assert.False(box.talking);
+		Assert.Equal("A\nB\nC", box.text.text);
+		Assert.Equal(3 * box.scrollText.fontSize - box.textHeight, box.text.rectTransform.localPosition.y);
+	}
 }
