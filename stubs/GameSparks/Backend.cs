@@ -246,11 +246,6 @@ namespace GameSparks
 			steamTickets[ticketHex] = new KeyValuePair<string, string>(steamId.ToString(CultureInfo.InvariantCulture), personaName);
 		}
 
-		public static Player FindPlayer(string idOrUserName)
-		{
-			return players.Find(p => p.Id == idOrUserName || p.UserName == idOrUserName);
-		}
-
 		public static void MakeFriends(Player a, Player b)
 		{
 			if (!a.Friends.Contains(b))

@@ -1,7 +1,8 @@
-// Stand-in for GameSparks RT (GameSparks real-time SDK): RTData (indexed values; number getters convert any
-// stored number, int getters truncate; other kinds or absent indexes give null), RTPacket, and the two
-// DeliveryIntent enums: the namespace GameSparksRT (what RemoteCtrl's `GameSparksRT.DeliveryIntent` binds
-// to) and the one nested in GameSparks.RT.GameSparksRT. Every intent is delivered, in order.
+// Stand-in for GameSparks RT (GameSparks real-time SDK) and GameSparksSettings: RTData (indexed values;
+// number getters convert any stored number, int getters truncate; other kinds or absent indexes give
+// null), RTPacket, and the two DeliveryIntent enums: the namespace GameSparksRT (what RemoteCtrl's
+// `GameSparksRT.DeliveryIntent` binds to) and the one nested in GameSparks.RT.GameSparksRT. Every intent
+// is delivered, in order.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,11 +32,10 @@ namespace GameSparks.RT
 			values.Clear();
 		}
 
-		public RTData SetInt(uint index, int value) { values[index] = value; return this; }
-		public RTData SetFloat(uint index, float value) { values[index] = value; return this; }
-		public RTData SetDouble(uint index, double value) { values[index] = value; return this; }
-		public RTData SetString(uint index, string value) { values[index] = value; return this; }
-		public RTData SetVector2(uint index, Vector2 value) { values[index] = value; return this; }
+		public void SetInt(uint index, int value) { values[index] = value; }
+		public void SetFloat(uint index, float value) { values[index] = value; }
+		public void SetString(uint index, string value) { values[index] = value; }
+		public void SetVector2(uint index, Vector2 value) { values[index] = value; }
 
 		double? Num(uint index)
 		{
