@@ -30,37 +30,42 @@ namespace GameSparks.Api.Messages
 		}
 	}
 
-	// The challenge a Challenge* message is about.
+	// A challenge as the backend reports it (the Challenge* messages and ListChallengeResponse).
+	public class GSChallengeData
+	{
+		internal GSChallengeData(GSData d)
+		{
+			ShortCode = d.GetString("shortCode");
+			ChallengeId = d.GetString("challengeId");
+			Challenger = new _PlayerDetail(d.GetGSData("challenger"));
+			Challenged = d.GetGSDataList("challenged").ConvertAll(p => new _PlayerDetail(p));
+		}
+
+		public string ShortCode { get; private set; }
+		public string ChallengeId { get; private set; }
+		public _PlayerDetail Challenger { get; private set; }
+		public List<_PlayerDetail> Challenged { get; private set; }
+
+		public class _PlayerDetail
+		{
+			internal _PlayerDetail(GSData d)
+			{
+				Id = d.GetString("id");
+				Name = d.GetString("name");
+			}
+
+			public string Id { get; private set; }
+			public string Name { get; private set; }
+		}
+	}
+
 	public abstract class GSChallengeMessage<T> : GSMessage<T> where T : GSChallengeMessage<T>
 	{
 		public _Challenge Challenge { get; internal set; }
 
-		public class _Challenge
+		public class _Challenge : GSChallengeData
 		{
-			internal _Challenge(GSData d)
-			{
-				ShortCode = d.GetString("shortCode");
-				ChallengeId = d.GetString("challengeId");
-				Challenger = new _PlayerDetail(d.GetGSData("challenger"));
-				Challenged = d.GetGSDataList("challenged").ConvertAll(p => new _PlayerDetail(p));
-			}
-
-			public string ShortCode { get; private set; }
-			public string ChallengeId { get; private set; }
-			public _PlayerDetail Challenger { get; private set; }
-			public List<_PlayerDetail> Challenged { get; private set; }
-
-			public class _PlayerDetail
-			{
-				internal _PlayerDetail(GSData d)
-				{
-					Id = d.GetString("id");
-					Name = d.GetString("name");
-				}
-
-				public string Id { get; private set; }
-				public string Name { get; private set; }
-			}
+			internal _Challenge(GSData d) : base(d) { }
 		}
 	}
 

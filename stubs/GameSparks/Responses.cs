@@ -1,6 +1,7 @@
 // Stand-in for GameSparks.Api.Responses (GameSparks client SDK): typed views over the backend's answer
 // (a GSData body: "error" when it failed, "scriptData", and the fields each response reads).
 using System.Collections.Generic;
+using GameSparks.Api.Messages;
 using GameSparks.Core;
 
 namespace GameSparks.Api.Responses
@@ -45,30 +46,9 @@ namespace GameSparks.Api.Responses
 			get { return Items(body, "challengeInstances", d => new _Challenge(d)); }
 		}
 
-		public class _Challenge
+		public class _Challenge : GSChallengeData
 		{
-			internal _Challenge(GSData d)
-			{
-				ShortCode = d.GetString("shortCode");
-				ChallengeId = d.GetString("challengeId");
-				Challenger = new _PlayerDetail(d.GetGSData("challenger"));
-			}
-
-			public string ShortCode { get; private set; }
-			public string ChallengeId { get; private set; }
-			public _PlayerDetail Challenger { get; private set; }
-
-			public class _PlayerDetail
-			{
-				internal _PlayerDetail(GSData d)
-				{
-					Id = d.GetString("id");
-					Name = d.GetString("name");
-				}
-
-				public string Id { get; private set; }
-				public string Name { get; private set; }
-			}
+			internal _Challenge(GSData d) : base(d) { }
 		}
 	}
 
