@@ -8,9 +8,11 @@ using GameSparks.Api.Responses;
 using GameSparks.Core;
 using GameSparks.RT;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// The game's online data code (ELORating, StructuredData, NetworkDefs) against the GameSparks stand-in.
+// The game's online data code (ELORating, StructuredData, NetworkDefs, the TestElo screen) against the
+// GameSparks stand-in.
 public class BackendTests
 {
 	static BackendTests()
@@ -130,5 +132,42 @@ public class BackendTests
 			NetworkDefs.MESSAGE_SERVER_CLIENT_READY, NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, NetworkDefs.MESSAGE_SERVER_LOG });
 		Assert.Equal(NetworkDefs.AttrType.ARRAY_DATA, NetworkDefs.gAttrDecls[NetworkDefs.UPDATE_OBJECTS].type);
 		Assert.True(NetworkDefs.gMessageDecls[NetworkDefs.MESSAGE_EVENT].attrs.ContainsKey(NetworkDefs.MESSAGE_ID));
+	}
+
+	[Fact]
+	public void TestEloScreenShowsEachPlayersRatingAndItsChangeAfterAMatch()
+	{
+		List<string> ids = new List<string>();
+		foreach (string name in new[] { "p1", "p2" })
+		{
+			Backend.Client c = Backend.NewClient();
+			ids.Add(Wait<AuthenticationResponse>(cb => c.Act(() => new AuthenticationRequest().SetUserName(name).SetPassword("x").Send(cb))).UserId);
+		}
+		TestElo screen = null;
+		List<Text> shown = new List<Text>();
+		EngineLoop.Deferred(() =>
+		{
+			screen = new GameObject("TestElo").AddComponent<TestElo>();
+			screen.matchType = new GameObject("MatchType").AddComponent<Dropdown>();
+			screen.matchType.value = 2;
+			screen.winner = new GameObject("Winner").AddComponent<Dropdown>();
+			screen.players = new List<GameObject>();
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject player = new GameObject("Player" + i);
+				new GameObject("Id").AddComponent<InputField>().transform.SetParent(player.transform);
+				player.GetComponentInChildren<InputField>().text = ids[i];
+				new GameObject("Team").AddComponent<Dropdown>().transform.SetParent(player.transform);
+				player.GetComponentInChildren<Dropdown>().value = i;
+				shown.Add(new GameObject("Rating").AddComponent<Text>());
+				shown[i].transform.SetParent(player.transform);
+				screen.players.Add(player);
+			}
+		});
+		Assert.True(EngineLoop.RunUntil(() => shown.TrueForAll(t => t.text == "Rating: 800 (800)"), 1f));
+
+		screen.PlayGame();
+		Assert.True(EngineLoop.RunUntil(() => shown[0].text == "Rating: 816 (16)" && shown[1].text == "Rating: 784 (-16)", 1f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }

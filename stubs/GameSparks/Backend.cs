@@ -5,9 +5,10 @@
 // - Requests are handled on a later frame (EngineLoop.AfterUpdate), then their callback runs; pushed
 //   messages are delivered on the frame after they are made. A world reset empties everything and puts the
 //   settings back to their defaults.
-// - Sign-in: SteamConnect maps a session ticket registered with AddSteamTicket to a Steam id (the player is
-//   made on first sign-in, user name = Steam id); Authentication makes the user on first sign-in with that
-//   password, and then wants the same password.
+// - Sign-in: SteamConnect asks the Steam stand-in whose session ticket it is (SteamStandIn.TicketOwner);
+//   the player is made on first sign-in (user name = Steam id, display name = the persona name when the
+//   owner is Steam's signed-in user, else the Steam id). Authentication makes the user on first sign-in
+//   with that password, and then wants the same password.
 // - Parties are teams "<leaderId>.party" (up to 4). Invites are challenges "InviteQuickParty" that expire
 //   after ChallengeExpiry seconds. Joining a party sends team chat UPDATE_PARTY, leaving or being removed
 //   REMOVE_FROM_PARTY:<id>. Team chat reaches every member, the sender too.
@@ -27,6 +28,7 @@ using System.Linq;
 using GameSparks.Api.Messages;
 using GameSparks.Core;
 using GameSparks.RT;
+using Steamworks;
 using UnityEngine;
 
 namespace GameSparks
@@ -180,8 +182,6 @@ namespace GameSparks
 
 		static readonly List<Client> clients = new List<Client>();
 		static readonly List<Player> players = new List<Player>();
-		static readonly Dictionary<string, KeyValuePair<string, string>> steamTickets =
-			new Dictionary<string, KeyValuePair<string, string>>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<Party> parties = new List<Party>();
 		static readonly List<Challenge> challenges = new List<Challenge>();
 		static readonly List<Queued> queue = new List<Queued>();
@@ -217,7 +217,6 @@ namespace GameSparks
 			EloWindowGrowth = 10f;
 			clients.Clear();
 			players.Clear();
-			steamTickets.Clear();
 			parties.Clear();
 			challenges.Clear();
 			queue.Clear();
@@ -238,12 +237,6 @@ namespace GameSparks
 			Client c = new Client();
 			clients.Add(c);
 			return c;
-		}
-
-		// The Steam side's part: a session ticket (hex, as the game sends it) stands for this Steam user.
-		public static void AddSteamTicket(string ticketHex, ulong steamId, string personaName)
-		{
-			steamTickets[ticketHex] = new KeyValuePair<string, string>(steamId.ToString(CultureInfo.InvariantCulture), personaName);
 		}
 
 		public static void MakeFriends(Player a, Player b)
@@ -385,12 +378,14 @@ namespace GameSparks
 		{
 			if (type == "SteamConnect")
 			{
-				KeyValuePair<string, string> steam;
-				if (!steamTickets.TryGetValue(a.GetString("sessionTicket") ?? "", out steam))
+				ulong owner = SteamStandIn.TicketOwner(a.GetString("sessionTicket"));
+				if (owner == 0)
 					return Error("INVALID_TICKET");
-				Player p = players.Find(x => x.ExternalId == steam.Key) ?? AddPlayer(steam.Key, steam.Value, null, steam.Key);
+				string steamId = owner.ToString(CultureInfo.InvariantCulture);
+				string persona = owner == SteamStandIn.SteamId ? SteamStandIn.PersonaName : steamId;
+				Player p = players.Find(x => x.ExternalId == steamId) ?? AddPlayer(steamId, persona, null, steamId);
 				if (a.GetBoolean("syncDisplayName") == true)
-					p.DisplayName = steam.Value;
+					p.DisplayName = persona;
 				return SignIn(c, p);
 			}
 			if (type == "Authentication")
