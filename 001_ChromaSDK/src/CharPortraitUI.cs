@@ -199,7 +199,7 @@ public class CharPortraitUI : MonoBehaviour
         if (StageManager.instance.stageUI.scorePanel.charPortraitAnimators.ContainsKey(player.selectedCharString))
         {
             pInfo = player;
-            charPortrait.runtimeAnimatorController = StageManager.instance.stageUI.scorePanel.charPortraitAnimators[player.selectedCharString];
+            charPortrait.runtimeAnimatorController = (RuntimeAnimatorController)StageManager.instance.stageUI.scorePanel.charPortraitAnimators[player.selectedCharString];
         }
         else
         {

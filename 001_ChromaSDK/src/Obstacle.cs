@@ -171,7 +171,7 @@ public class Obstacle : MonoBehaviour {
         }
     }
 
-	public virtual void Die(Vector2 speedAtImpact, Weapon weapon) {
+	public virtual void Die(Vector2 speedAtImpact, Weapon weapon = null) {
         // Guards against a second death from several hits in one frame.
         if (this.isDead) {
             return;
