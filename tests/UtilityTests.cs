@@ -1,11 +1,54 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using ZenteTec.Matrioska.Util;
 
 public class UtilityTests
 {
+	[Fact]
+	public void FPMath_angle_rules()
+	{
+		Assert.Equal(330f, FPMath.ClampAngle(-30f));
+		Assert.Equal(5f, FPMath.ClampAngle(725f));
+		Assert.Equal(0f, FPMath.ClampAngle(360f));
+		// Left half mirrored onto the right half.
+		Assert.Equal(60f, FPMath.ClampAngleTo180(120f));
+		Assert.Equal(340f, FPMath.ClampAngleTo180(200f));
+		Assert.Equal(45f, FPMath.ClampAngleTo180(405f));
+		Assert.Equal(-20f, FPMath.ClampAngle90_to_Negative90(200f));
+		Assert.Equal(270f, FPMath.AbsoluteAngleBetweenTwoVectors(Vector2.right, Vector2.up), 3);
+		Assert.Equal(90f, FPMath.AbsoluteAngleBetweenTwoVectors(Vector2.right, Vector2.down), 3);
+	}
+
+	[Fact]
+	public void FPMath_vectors_and_angles_round_trip()
+	{
+		for (float a = 0f; a < 360f; a += 15f)
+		{
+			Vector2 v = FPMath.Vector2FromAngle(a);
+			Assert.Equal(1f, v.magnitude, 4);
+			Assert.Equal(a, FPMath.AngleFromVector2(v * 3f), 3);
+		}
+		Assert.Equal(270f, FPMath.AngleFromVector2(new Vector2(0f, -2f)), 3);
+		Vector2 r = FPMath.RotateVector2(new Vector2(2f, 0f), 90f);
+		Assert.Equal(0f, r.x, 4);
+		Assert.Equal(2f, r.y, 4);
+		r = FPMath.RotateVector2(new Vector2(1f, 1f), -45f);
+		Assert.Equal(Mathf.Sqrt(2f), r.x, 4);
+		Assert.Equal(0f, r.y, 4);
+	}
+
+	[Fact]
+	public void FPMath_RandomRangeExcept_never_returns_the_excluded_value()
+	{
+		var seen = new HashSet<int>();
+		for (int i = 0; i < 300; i++)
+			seen.Add(FPMath.RandomRangeExcept(0, 3, 1));
+		Assert.Equal(new[] { 0, 2 }, seen.OrderBy(x => x));
+	}
+
 	[Fact]
 	public void RndGenerator_ranges_and_seeds()
 	{
