@@ -72,7 +72,7 @@ namespace UnityEngine
 		static float Wrap360(float a)
 		{
 			a = Mathf.Repeat(a, 360f);
-			return a >= 360f ? 0f : a;
+			return a >= 360f || a == 0f ? 0f : a; // never -0 or 360
 		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
