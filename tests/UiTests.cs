@@ -25,6 +25,91 @@ public class UiTests
 		return rt;
 	}
 
+	static EventSystem es;
+
+	// A column of three buttons at y = 100, 0, -100.
+	static Button[] Column(Transform parent)
+	{
+		return new[] { 100, 0, -100 }.Select(y =>
+		{
+			var rt = Rect("b" + y, parent, 160, 40);
+			rt.anchoredPosition = new Vector2(0, y);
+			return rt.gameObject.AddComponent<Button>();
+		}).ToArray();
+	}
+
+	static T Group<T>() where T : Component
+	{
+		EngineLoop.Reset();
+		es = new GameObject("EventSystem").AddComponent<EventSystem>();
+		return Rect("group", Rect("canvas", null, 800, 600), 400, 400).gameObject.AddComponent<T>();
+	}
+
+	[Fact]
+	public void GroupLinksItsChildrenAndWrapsAround()
+	{
+		var group = Group<FPNavigationGroup>();
+		var b = Column(group.transform);
+		group.RebuildNavigation();
+		Assert.Same(b[1], b[0].FindSelectableOnDown());
+		Assert.Null(b[2].FindSelectableOnDown());
+
+		group.shouldWrap = true;
+		group.RebuildNavigation();
+		b[2].Select();
+		es.Move(MoveDirection.Down);
+		Assert.Same(b[0].gameObject, es.currentSelectedGameObject);
+		es.Move(MoveDirection.Up);
+		Assert.Same(b[2].gameObject, es.currentSelectedGameObject);
+
+		// A disabled child is skipped by its neighbours and gets no links of its own.
+		b[1].interactable = false;
+		group.RebuildNavigation();
+		Assert.Same(b[2], b[0].FindSelectableOnDown());
+		Assert.Null(b[1].FindSelectableOnUp());
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void SelectingGroupFocusesItsFirstInteractableChild()
+	{
+		var group = Group<FPNavigationGroup>();
+		group.focusFirstEnabledChild = true;
+		var b = Column(group.transform);
+		b[0].interactable = false;
+		EngineLoop.Step();
+		es.SetSelectedGameObject(group.gameObject);
+		Assert.True(group.isChildSelected);
+		EngineLoop.Step();
+		Assert.Same(b[1].gameObject, es.currentSelectedGameObject);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void PanelReportsChildSelectionOncePerChange()
+	{
+		var panel = Group<FocusChildsPanel>();
+		panel.focusFirstEnabledChild = true;
+		panel.onChildSelected = new OnChildSelected();
+		panel.onChildDeselected = new OnChildDeselected();
+		int selected = 0, deselected = 0;
+		panel.onChildSelected.AddListener(() => selected++);
+		panel.onChildDeselected.AddListener(() => deselected++);
+		var b = Column(panel.transform);
+		EngineLoop.Step();
+		es.SetSelectedGameObject(panel.gameObject);
+		panel.changeState = true;
+		EngineLoop.RunFor(0.2f);
+		Assert.Same(b[0].gameObject, es.currentSelectedGameObject);
+		es.Move(MoveDirection.Down);
+		EngineLoop.RunFor(0.1f);
+		Assert.Equal(1, selected);
+		es.SetSelectedGameObject(null);
+		EngineLoop.RunFor(0.1f);
+		Assert.Equal(1, deselected);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
 	[Fact]
 	public void GridPlacesCellsByTheirIndexFromTheStartCorner()
 	{
@@ -54,15 +139,7 @@ public class UiTests
 	[Fact]
 	public void MenuFocusesFirstButtonOrTheOneBelowWhenItIsDisabled()
 	{
-		EngineLoop.Reset();
-		var es = new GameObject("EventSystem").AddComponent<EventSystem>();
-		var canvas = Rect("canvas", null, 800, 600);
-		var buttons = new[] { 100, 0, -100 }.Select(y =>
-		{
-			var rt = Rect("b" + y, canvas, 160, 40);
-			rt.anchoredPosition = new Vector2(0, y);
-			return rt.gameObject.AddComponent<Button>();
-		}).ToArray();
+		var buttons = Column(Group<RectTransform>().transform);
 		buttons[0].interactable = false;
 		var panelGo = new GameObject("panel");
 		panelGo.SetActive(false);
