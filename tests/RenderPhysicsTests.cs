@@ -7,6 +7,13 @@ public class RenderPhysicsTests
 {
 	public RenderPhysicsTests() { EngineLoop.Reset(); }
 
+	class Hits : MonoBehaviour
+	{
+		public string log = "";
+		void OnTriggerEnter2D(Collider2D c) { log += "enter " + c.name + ";"; }
+		void OnTriggerExit2D(Collider2D c) { log += "exit " + c.name + ";"; }
+	}
+
 	class LeafRoot : MonoBehaviour
 	{
 		public int hits;
@@ -214,6 +221,33 @@ public class RenderPhysicsTests
 		Assert.Equal(Color.blue, cast.color);
 		Assert.True(cast.enabled);
 		Assert.InRange(spin.localEulerAngles.z, 0f, 0.01f);
+	}
+
+	[Fact]
+	public void FastObject_ReportsTheThinWallAFastBodyWouldTunnelThrough()
+	{
+		foreach (bool fast in new[] { false, true })
+		{
+			EngineLoop.Reset();
+			var wall = new GameObject("wall");
+			wall.transform.position = new Vector3(10, 0, 0);
+			wall.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 10f);
+			var wallHits = wall.AddComponent<Hits>();
+
+			var bullet = new GameObject("bullet");
+			bullet.AddComponent<CircleCollider2D>().isTrigger = true;
+			var body = bullet.AddComponent<Rigidbody2D>();
+			body.isKinematic = true;
+			body.velocity = new Vector2(900, 0);
+			var bulletHits = bullet.AddComponent<Hits>();
+			if (fast)
+				bullet.AddComponent<FastObject>().layers = LayerMask.GetMask("Default");
+
+			EngineLoop.Run(10);
+			Assert.True(bullet.transform.position.x > 100f);
+			Assert.Equal(fast ? "enter bullet;exit bullet;" : "", wallHits.log);
+			Assert.Equal(fast ? "enter wall;exit wall;" : "", bulletHits.log);
+		}
 	}
 
 	[Fact]
