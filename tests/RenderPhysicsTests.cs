@@ -250,6 +250,126 @@ public class RenderPhysicsTests
 		}
 	}
 
+	static Texture2D Palette(params Color32[] rows)
+	{
+		var tex = new Texture2D(rows.Length / 2, 2, TextureFormat.RGBA32, false);
+		tex.SetPixels32(rows);
+		return tex;
+	}
+
+	[Fact]
+	public void SpriteColorRemap_BuildsTheLutFromSourceAndReplacementRowsAndWiresItIntoItsMaterial()
+	{
+		// Row 0 holds the replacements (green, blue), row 1 the source colours (red, half blue).
+		var palette = Palette(new Color32(0, 255, 0, 255), new Color32(0, 0, 255, 255), new Color32(255, 0, 0, 255), new Color32(0, 0, 128, 255));
+		var lut = SpriteColorRemap.BuildRemapTexture(palette, 8 / 256f, 1);
+		Assert.Equal(8, lut.depth);
+		Assert.Equal(FilterMode.Point, lut.filterMode);
+		Assert.Equal(TextureWrapMode.Clamp, lut.wrapMode);
+		var px = lut.GetPixels();
+		Func<int, int, int, Color> at = (x, y, z) => px[x + y * 8 + z * 64];
+		Assert.Equal(Color.green, at(7, 0, 0));
+		Assert.Equal(Color.green, at(6, 1, 1));
+		Assert.Equal(new Color(5 / 7f, 0, 0, 0), at(5, 0, 0));
+		Assert.Equal(Color.blue, at(0, 0, 3));
+		Assert.Equal(Color.blue, at(1, 1, 4));
+		Assert.Equal(Color.blue, at(0, 1, 2));
+		Assert.Equal(new Color(0, 0, 5 / 7f, 0), at(0, 0, 5));
+		Assert.Equal(16, SpriteColorRemap.BuildRemapTexture(null, 0f, 1).depth);
+
+		var sr = new GameObject("fighter").AddComponent<SpriteRenderer>();
+		var remap = sr.gameObject.AddComponent<SpriteColorRemap>();
+		remap.remapPrecision = 8 / 256f;
+		remap.remapTexture = palette;
+		remap.remapModulate = Color.red;
+		EngineLoop.Step();
+		var mat = sr.sharedMaterial;
+		Assert.EndsWith("/SpriteColorRemap", mat.shader.name);
+		Assert.Same(remap.remapTexture3d, mat.GetTexture("_RemapTex"));
+		Assert.Equal(Color.green, ((Texture3D)mat.GetTexture("_RemapTex")).GetPixels()[7]);
+		Assert.Equal(Color.red, mat.GetColor("_RemapColor"));
+
+		remap.secondaryRemapTexture = palette;
+		EngineLoop.Step();
+		Assert.EndsWith("/SpriteColorRemapDual", mat.shader.name);
+		Assert.Same(remap.secondaryRemapTexture3d, mat.GetTexture("_RemapTex2"));
+		var first = remap.remapTexture3d;
+		remap.remapTexture = Palette(new Color32(9, 9, 9, 255), new Color32(255, 255, 255, 255));
+		EngineLoop.Step();
+		Assert.NotSame(first, mat.GetTexture("_RemapTex"));
+	}
+
+	[Fact]
+	public void AuraFX_BuildsAGridMeshOverTheLinkedSpriteAndRebuildsItWhenTheFrameChanges()
+	{
+		var tex = new Texture2D(400, 200, TextureFormat.RGBA32, false);
+		var linked = new GameObject("fighter").AddComponent<SpriteRenderer>();
+		linked.sprite = Sprite.Create(tex, new Rect(100, 0, 200, 100), new Vector2(0.5f, 0.5f));
+		AuraFX aura = null;
+		EngineLoop.Deferred(() =>
+		{
+			aura = new GameObject("aura").AddComponent<AuraFX>();
+			aura.linkedObject = linked.gameObject;
+		});
+		var mesh = aura.GetComponent<MeshFilter>().mesh;
+		Assert.Equal(16, mesh.vertices.Length);
+		Near(new Vector3(-1f, -0.5f, 0), mesh.vertices[0]);
+		Near(new Vector3(1f, 0.5f, 0), mesh.vertices[15]);
+		Near(new Vector2(0.25f, 0f), mesh.uv[0]);
+		Near(new Vector2(0.75f, 0.5f), mesh.uv[15]);
+		Assert.Equal(54, mesh.triangles.Length);
+		Assert.Equal(new[] { 0, 1, 5, 0, 5, 4 }, new[] { mesh.triangles[0], mesh.triangles[1], mesh.triangles[2], mesh.triangles[3], mesh.triangles[4], mesh.triangles[5] });
+
+		aura.auraColor = Color.cyan;
+		EngineLoop.Step();
+		var mat = aura.GetComponent<MeshRenderer>().sharedMaterial;
+		Assert.EndsWith("/Aura", mat.shader.name);
+		Assert.Same(tex, mat.GetTexture("_MainTex"));
+		Assert.Equal(Color.cyan, mat.GetColor("_AuraColor"));
+
+		linked.sprite = Sprite.Create(tex, new Rect(0, 0, 400, 200), new Vector2(0f, 0f));
+		EngineLoop.Step();
+		mesh = aura.GetComponent<MeshFilter>().mesh;
+		Near(new Vector3(4f, 2f, 0), mesh.vertices[15]);
+	}
+
+	[Fact]
+	public void ShadowObj_IsLaunchedByAnImpulseBouncesAboveItsShadowSlowsEachFrameAndDies()
+	{
+		ShadowObj so = null;
+		Rigidbody2D body = null;
+		int bounces = 0;
+		EngineLoop.Deferred(() =>
+		{
+			var root = new GameObject("debris");
+			body = root.AddComponent<Rigidbody2D>();
+			so = root.AddComponent<ShadowObj>();
+			so.coll = root.AddComponent<CircleCollider2D>();
+			so.obj = new GameObject("obj").AddComponent<SpriteRenderer>();
+			so.obj.transform.SetParent(root.transform);
+			so.shadow = new GameObject("shadow").AddComponent<SpriteRenderer>();
+			so.shadow.transform.SetParent(root.transform);
+			so.sprites = new Sprite[1];
+			so.aliveTimeRand = new Vector2(1f, 1f);
+			so.startSpeedRand = new Vector2(200f, 200f);
+			so.startAngle = new Vector2(90f, 90f);
+			so.startHeightRand = new Vector2(10f, 10f);
+			so.bouncinessRand = new Vector2(10f, 10f);
+			so.onBounceAction = new UnityEngine.Events.UnityEvent();
+			so.onBounceAction.AddListener(() => bounces++);
+		});
+		Near(new Vector3(0f, 200f, 0f), body.velocity);
+		Assert.Equal(10f, so.obj.transform.position.y);
+
+		EngineLoop.Run(30);
+		Assert.InRange(body.velocity.y, 200f * Mathf.Pow(0.99f, 30) - 0.01f, 200f * Mathf.Pow(0.99f, 30) + 0.01f);
+		Assert.True(so.transform.position.y > 50f);
+		Assert.True(so.obj.transform.position.y > so.shadow.transform.position.y);
+		EngineLoop.RunFor(1f);
+		Assert.True(bounces > 0);
+		Assert.True(so == null);
+	}
+
 	[Fact]
 	public void WindGust_SweepsBushAndLeafItPassesThroughOnlyWhenTaggedWind()
 	{
