@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AudioSource and UnityEngine.AudioClip (Unity engine): nothing is heard. A source
-// keeps clip, volume, pitch and play head; while playing (and enabled on an active object) the play head
-// moves by Time.unscaledDeltaTime * pitch each frame, and the source stops at the clip's end.
+// keeps clip, volume, pitch, pan, loop and play head; while playing (and enabled on an active object) the
+// play head moves by Time.unscaledDeltaTime * pitch each frame; at the clip's end a looping source starts
+// the clip over, another one stops.
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -23,6 +24,8 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
+		public float panStereo { get; set; }
+		public bool loop { get; set; }
 		public bool isPlaying { get { return playing && clip != null; } }
 
 		public float time
@@ -44,7 +47,11 @@ namespace UnityEngine
 			if (!isPlaying)
 				return;
 			head += Time.unscaledDeltaTime * pitch;
-			if (head >= clip.length)
+			if (head < clip.length)
+				return;
+			if (loop && clip.length > 0f)
+				head %= clip.length;
+			else
 				Stop();
 		}
 	}
