@@ -22,6 +22,7 @@ public class ArenaEvents : MonoBehaviour
     [Header("---Defense Zones---")]
     public PowerUp recoverBlockPUP;
 
+    public float timeDefendingForBlockPUP = 10f;
     float leftTimeDefending = 0;
     float rightTimeDefending = 0;
 
@@ -191,6 +192,15 @@ public class ArenaEvents : MonoBehaviour
 
     void HandleOnCharacterDefense(Character character, float timeDefending, TeamInfo team)
     {
+        // Team 1 holds the left side.
+        bool isLeft = team.teamNumber == 1;
+        if (isLeft) leftTimeDefending += timeDefending; else rightTimeDefending += timeDefending;
+
+        if ((isLeft ? leftTimeDefending : rightTimeDefending) >= timeDefendingForBlockPUP && (isLeft ? leftPowerUpsSpawned : rightPowerUpsSpawned).Count == 0)
+        {
+            if (isLeft) leftTimeDefending = 0; else rightTimeDefending = 0;
+            SpawnBlockPowerUp(isLeft);
+        }
     }
 
     void SpawnBlockPowerUp(bool isLeft)

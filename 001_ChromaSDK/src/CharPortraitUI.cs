@@ -209,6 +209,18 @@ public class CharPortraitUI : MonoBehaviour
 
     private void HandleOnUltimateChanged(int currentUltimate, int maxUltimateValue, int ultimateGained, TeamInfo team, TeamInfo.UltimatePointsType type, PlayerInfo player)
     {
+        if (player == null || teamNumber != player.team || playerNumberOnTeam != player.playerNumberOnTeam)
+            return;
+
+        if (type == TeamInfo.UltimatePointsType.GET_HIT || type == TeamInfo.UltimatePointsType.GET_HIT_CHARGE)
+        {
+            StartCoroutine(DisplayCharHit());
+        }
+        else if (ultimateGained > 0)
+        {
+            DisplayUltimateText("+" + ultimateGained);
+            StartCoroutine(ChangeBGForDuration(0.75f, ultimateBG));
+        }
     }
 
     private void HandleOnCharacterDeath(Character character, float timeToRevive)

@@ -636,6 +636,10 @@ public class StageManager : MonoBehaviour
     private void HandleOnUltimateChanged(int currentUltimate, int maxUltimateValue, int ultimateGained, TeamInfo team, TeamInfo.UltimatePointsType type, PlayerInfo player)
     {
         stageUI.scorePanel.UpdateUltimateBar(currentUltimate, maxUltimateValue, team.teamNumber, type);
+
+        UltimateBarOrbsManager orbs = FindObjectOfType<UltimateBarOrbsManager>();
+        if (orbs != null && player != null)
+            orbs.SpawnUltimateOrbs(ultimateGained, team.teamNumber, player.playerNumber);
     }
 
     public void ForceMatchEnd(int teamWins, int playerDC)

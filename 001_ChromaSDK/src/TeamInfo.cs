@@ -22,6 +22,7 @@ public class TeamInfo
     public bool lastRoundWon;
 
     public int ultimateMaxValue = 100;
+    public int ultimatePointsPerAction = 5;
     int _currentUltimate = 0;
     int _currentUltimatePercent = 0;
     #endregion
@@ -132,8 +133,11 @@ public class TeamInfo
 
     public void AddUltimatePoints( PlayerInfo player, UltimatePointsType type, int enforcedValue = -1)
     {
+        int gained = enforcedValue >= 0 ? enforcedValue : ultimatePointsPerAction;
+        CurrentUltimate += gained;
+
         if (OnUltimateChanged != null)
-            OnUltimateChanged(CurrentUltimate, ultimateMaxValue, 0, this, type, player);
+            OnUltimateChanged(CurrentUltimate, ultimateMaxValue, gained, this, type, player);
     }
 
     public void ResetUltimatePoints()
