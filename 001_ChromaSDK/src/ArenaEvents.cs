@@ -328,7 +328,7 @@ public class ArenaEvents : MonoBehaviour
         RemovePlayer(GameManager.instance.player3);
         RemovePlayer(GameManager.instance.player4);
 
-        if (!SoundManager.instance.isSingleSfxPlaying(GameManager.instance.stageInfo.currentLoadedStage.environmentSound))
+        if (SoundManager.instance.isSingleSfxPlaying(GameManager.instance.stageInfo.currentLoadedStage.environmentSound))
         {
             SoundManager.instance.FadeSfx(GameManager.instance.stageInfo.currentLoadedStage.environmentSound, 1.0f);
         }

@@ -543,8 +543,8 @@ public class CharInfoPanel : MonoBehaviour
 
         // This value is later read by other panels' Update to pick their join hint.
         inputMethodAtCharLockTime = pInfo.charController.playerInput.IsCurrentInputSource("Submit", ControllerType.Joystick)
-            ? GameInputManager.UIInputMethod.MOUSE
-            : GameInputManager.UIInputMethod.CONTROLLER_XBOX;
+            ? GameInputManager.UIInputMethod.CONTROLLER_XBOX
+            : GameInputManager.UIInputMethod.MOUSE;
     }
 
     public void CharUnlocked()

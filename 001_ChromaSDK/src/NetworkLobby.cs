@@ -987,9 +987,9 @@ public class NetworkLobby : MonoBehaviour {
                     Debug.LogError("Failed to accept invite!");
                     Debug.LogError("error: " + responseAccept.JSONString);
                 } else {
-                    SetStriker(character, false);
                     inParty = true;
                     partyLeader = sourceId;
+                    SetStriker(character, false);
                     RefreshNoPartyLeader();
                     partyRequests.RemoveAll(pr => {
                         return (pr.challengeId == challengeId);
@@ -1103,7 +1103,7 @@ public class NetworkLobby : MonoBehaviour {
         }
         else if (elems[0] == "SCREEN_JOIN") {
             if (OnJoinScreen != null && elems[1] != GetLocalID()) {
-                LobbyUI.SelectionPanels p = elems[2] == "CHAR_SELECT" ? LobbyUI.SelectionPanels.CHAR_SELECT : LobbyUI.SelectionPanels.TEAM_SELECT;
+                LobbyUI.SelectionPanels p = elems[2] == "CHAR_SELECT" ? LobbyUI.SelectionPanels.CHAR_SELECT : LobbyUI.SelectionPanels.STAGE_SELECT;
                 GameManager.GameMode m = GameManager.GameMode.PLAY_ONLINE_NORMAL;
                 if (elems[3] == "QUICK")
                     m = GameManager.GameMode.PLAY_ONLINE_NORMAL;
