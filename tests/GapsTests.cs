@@ -26,6 +26,7 @@ public class GapsTests
 			Assert.Equal(5, gained);
 			team.AddUltimatePoints(null, TeamInfo.UltimatePointsType.BLOCK, 500);
 			Assert.Equal(team.ultimateMaxValue, team.CurrentUltimate);
+			Assert.Equal(95, gained);
 			team.ResetUltimatePoints();
 			Assert.Equal(0, team.CurrentUltimate);
 		}
@@ -109,5 +110,28 @@ public class GapsTests
 			Assert.Equal(LobbyUI.SelectionPanels.STAGE_SELECT, screen);
 		}
 		finally { NetworkLobby.OnJoinScreen -= seen; lobby.enabled = false; }
+	}
+
+	[Fact]
+	public void UltimateGainsSendOrbsFromThePortraitToTheTeamsBar()
+	{
+		StageManager stage = Make<StageManager>();
+		stage.stageUI = Make<StageUI>();
+		ScoreUI score = Make<ScoreUI>();
+		score.gameObject.SetActive(false);
+		stage.stageUI.scorePanel = score;
+		UltimateBarOrbsManager orbs = Make<UltimateBarOrbsManager>();
+		orbs.orbPrefab = Make<UltimateBarOrb>().gameObject;
+		EngineLoop.MarkAsset(orbs.orbPrefab);
+		Transform bar = new GameObject("Bar").transform, portrait = new GameObject("Portrait").transform;
+		orbs.team1UltimateEndPoints = orbs.team2UltimateEndPoints = new[] { bar };
+		orbs.playerPortraitSpawnPoints = new[] { portrait, portrait, portrait, portrait };
+		PlayerInfo player = Make<PlayerInfo>();
+		try
+		{
+			new TeamInfo(1).AddUltimatePoints(player, TeamInfo.UltimatePointsType.HIT);   // 5 points: 2 orbs
+			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<UltimateBarOrb>().Length);
+		}
+		finally { stage.enabled = player.enabled = false; }
 	}
 }

@@ -133,11 +133,11 @@ public class TeamInfo
 
     public void AddUltimatePoints( PlayerInfo player, UltimatePointsType type, int enforcedValue = -1)
     {
-        int gained = enforcedValue >= 0 ? enforcedValue : ultimatePointsPerAction;
-        CurrentUltimate += gained;
+        int before = CurrentUltimate;
+        CurrentUltimate += enforcedValue >= 0 ? enforcedValue : ultimatePointsPerAction;
 
         if (OnUltimateChanged != null)
-            OnUltimateChanged(CurrentUltimate, ultimateMaxValue, gained, this, type, player);
+            OnUltimateChanged(CurrentUltimate, ultimateMaxValue, CurrentUltimate - before, this, type, player);
     }
 
     public void ResetUltimatePoints()
