@@ -192,13 +192,17 @@ public class ArenaEvents : MonoBehaviour
 
     void HandleOnCharacterDefense(Character character, float timeDefending, TeamInfo team)
     {
-        // Team 1 holds the left side.
+        // Team 1 holds the left side; each side has one block power-up at a time.
         bool isLeft = team.teamNumber == 1;
-        if (isLeft) leftTimeDefending += timeDefending; else rightTimeDefending += timeDefending;
+        float timeOnSide = isLeft ? (leftTimeDefending += timeDefending) : (rightTimeDefending += timeDefending);
 
-        if ((isLeft ? leftTimeDefending : rightTimeDefending) >= timeDefendingForBlockPUP && (isLeft ? leftPowerUpsSpawned : rightPowerUpsSpawned).Count == 0)
+        if (timeOnSide >= timeDefendingForBlockPUP && (isLeft ? leftPowerUpsSpawned : rightPowerUpsSpawned).Count == 0)
         {
-            if (isLeft) leftTimeDefending = 0; else rightTimeDefending = 0;
+            if (isLeft)
+                leftTimeDefending = 0;
+            else
+                rightTimeDefending = 0;
+
             SpawnBlockPowerUp(isLeft);
         }
     }
