@@ -134,4 +134,32 @@ public class GapsTests
 		}
 		finally { stage.enabled = player.enabled = false; }
 	}
+
+	[Fact]
+	public void ClearingTheArenaFadesItsAmbienceOut()
+	{
+		EngineLoop.Deferred(() =>
+		{
+			GameObject gm = new GameObject("GameManager");
+			FPDictionariesGroup dicts = gm.AddComponent<FPDictionariesGroup>();
+			dicts.AddDict("Characters");
+			dicts.AddDict("Stages");
+			dicts.AddDict("Weather");
+			gm.AddComponent<MatchInfo>();
+			gm.AddComponent<StageInfo>();
+			gm.AddComponent<GameManager>();
+		});
+		SoundManager sound = Make<SoundManager>();
+		ArenaEvents arena = Make<ArenaEvents>();
+		arena.environmentSound = new AudioClip("ambience", 3f);
+		GameManager.instance.stageInfo.currentLoadedStage = arena;
+		sound.PlaySingleSfx(0.7f, true, arena.environmentSound);
+		try
+		{
+			arena.DestroyArena();
+			EngineLoop.RunFor(1.5f);
+			Assert.False(sound.isSingleSfxPlaying(arena.environmentSound));
+		}
+		finally { arena.enabled = false; }
+	}
 }
