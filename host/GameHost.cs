@@ -1,0 +1,82 @@
+// The engine's part of a run: a fresh world, the scenes and assets, LobbyScene first, then frames,
+// with Rewired input pressed and released as an input script says.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using Rewired;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class GameHost
+{
+	/// <summary>Fresh world, blank assets, the four scenes registered, LobbyScene loaded.</summary>
+	public static void Boot()
+	{
+		EngineLoop.Reset();
+		Watch.Clear();
+		Assets.Make();
+		Scenes.Register();
+		SceneManager.LoadScene("LobbyScene");
+	}
+
+	/// <summary>
+	/// Runs frames while applying the script's lines in time order. A line is
+	/// "&lt;seconds&gt; &lt;player&gt; &lt;action&gt; press|release|&lt;axis value&gt;" (player: the
+	/// Rewired player id, 0 for the first) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
+	/// unscaled seconds since the boot. The run stops at the "end" line, or one second after the
+	/// last line.
+	/// </summary>
+	public static void RunScript(TextReader script)
+	{
+		List<string[]> lines = new List<string[]>();
+		float end = 0f;
+		bool hasEnd = false;
+		string line;
+		while ((line = script.ReadLine()) != null)
+		{
+			int hash = line.IndexOf('#');
+			if (hash >= 0)
+				line = line.Substring(0, hash);
+			string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0)
+				continue;
+			float t = float.Parse(parts[0], CultureInfo.InvariantCulture);
+			if (parts.Length == 2 && parts[1] == "end")
+			{
+				end = t;
+				hasEnd = true;
+				break;
+			}
+			if (parts.Length != 4)
+				throw new FormatException("bad script line: " + line);
+			lines.Add(parts);
+			end = Math.Max(end, t + 1f);
+		}
+		lines.Sort((x, y) => float.Parse(x[0], CultureInfo.InvariantCulture).CompareTo(float.Parse(y[0], CultureInfo.InvariantCulture)));
+		if (!hasEnd && lines.Count == 0)
+			end = 1f;
+
+		int next = 0;
+		while (Time.unscaledTime < end && !EngineLoop.QuitRequested)
+		{
+			while (next < lines.Count && float.Parse(lines[next][0], CultureInfo.InvariantCulture) <= Time.unscaledTime)
+				Apply(lines[next++]);
+			EngineLoop.Step();
+			Watch.Frame();
+		}
+	}
+
+	static void Apply(string[] l)
+	{
+		int player = int.Parse(l[1], CultureInfo.InvariantCulture);
+		string action = l[2];
+		Debug.Log("[input] " + l[0] + "s player " + player + " " + action + " " + l[3]);
+		if (l[3] == "press")
+			ReInput.Press(player, action);
+		else if (l[3] == "release")
+			ReInput.Release(player, action);
+		else
+			ReInput.SetAxis(player, action, float.Parse(l[3], CultureInfo.InvariantCulture));
+	}
+}

@@ -1,0 +1,28 @@
+// The start: dotnet run --project host -- <input script>
+using System;
+using System.IO;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		if (args.Length != 1)
+		{
+			Console.Error.WriteLine("usage: dotnet run --project host -- <input script>");
+			return 2;
+		}
+		// HOST_TRACE=1 adds the first stack frames to each exception the engine logs.
+		if (Environment.GetEnvironmentVariable("HOST_TRACE") == "1")
+			UnityEngine.Application.logMessageReceived += (text, stack, type) =>
+			{
+				if (type == UnityEngine.LogType.Exception)
+					foreach (string l in stack.Split('\n'))
+						if (l.Contains(" in "))
+							Console.WriteLine("   " + l.Trim());
+			};
+		GameHost.Boot();
+		using (StreamReader script = File.OpenText(args[0]))
+			GameHost.RunScript(script);
+		return 0;
+	}
+}

@@ -1,0 +1,404 @@
+// The scenes the game loads, built in code as their scene files would hold them (there are none):
+// the objects of ../shared/gaps/jobs.md §2 with their serialized references and the persistent
+// managers of the first scene. Button onClick listeners stand for the scenes' persistent listeners.
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using WelneBex;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("LobbyScene", Lobby);
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("StageScene", () => Stage(false));
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("TutorialScene", () => Stage(true));
+		UnityEngine.SceneManagement.SceneManager.RegisterScene("StoryScene", Story);
+	}
+
+	static readonly List<GameObject> roots = new List<GameObject>();
+
+	static GameObject Root(string name, params Type[] components)
+	{
+		GameObject go = Kit.Go(name, null, components);
+		roots.Add(go);
+		return go;
+	}
+
+	static RectTransform UiRoot(string name)
+	{
+		RectTransform rt = Kit.Canvas(name);
+		roots.Add(rt.gameObject);
+		return rt;
+	}
+
+	/// <summary>Fills the references of everything built (see Kit.Fill) once all objects exist.</summary>
+	static void FillRoots()
+	{
+		foreach (GameObject go in roots)
+			Kit.Fill(go);
+		roots.Clear();
+	}
+
+	static Camera MainCamera(params Type[] effects)
+	{
+		GameObject go = Root("Main Camera", typeof(Camera));
+		go.tag = "MainCamera";
+		Camera cam = go.GetComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 180f;
+		go.transform.position = new Vector3(0f, 0f, -10f);
+		foreach (Type t in effects)
+			go.AddComponent(t);
+		return cam;
+	}
+
+	static void EventSystemObject()
+	{
+		Root("EventSystem", typeof(EventSystem), typeof(FPInputModule));
+	}
+
+	#region Lobby
+	/// <summary>
+	/// The first scene: the persistent managers (each keeps the first instance and drops the
+	/// copies a later lobby load makes) and the menus.
+	/// </summary>
+	static void Lobby()
+	{
+		Assets a = Assets.Current;
+		MainCamera(typeof(HSLProcess));
+		EventSystemObject();
+		Managers(a);
+
+		RectTransform canvas = UiRoot("LobbyCanvas");
+		LobbyUI ui = canvas.gameObject.AddComponent<LobbyUI>();
+		GameObject lm = Root("LobbyManager", typeof(LobbyManager), typeof(LobbyInput));
+		LobbyManager lobby = lm.GetComponent<LobbyManager>();
+		lobby.uiManager = ui;
+		lobby.lobbyInput = lm.GetComponent<LobbyInput>();
+		Kit.Rect(canvas, "MenusTopBar", 0f, 500f, 1920f, 80f, typeof(MenusTopBar));
+		Kit.Rect(canvas, "OnlineStatusBar", 700f, 500f, 400f, 60f, typeof(OnlineStatusBar));
+		Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer));
+		ui.logoAnim = Kit.Rect(canvas, "Logo", 0f, 200f, 600f, 300f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
+
+		ui.titlePanel = Title(canvas);
+		ui.mainMenuPanel = MainMenu(canvas);
+		ui.playLocalPanel = Panel<PlayLocalPanel>(canvas, "PlayLocalPanel");
+		ui.playOnlinePanel = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		ui.campaignPanel = Panel<CampaignPanel>(canvas, "CampaignPanel");
+		ui.optionsPanel = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		ui.extrasPanel = Extras(canvas, a);
+		ui.charSelectPanel = CharSelect(canvas, a);
+		ui.stageSelectPanel = StageSelect(canvas);
+		ui.onlinePanel = Kit.Rect(canvas, "OnlinePanel", 0f, 0f, 1920f, 1080f, typeof(OnlinePanel)).GetComponent<OnlinePanel>();
+		ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
+		ui.onlinePanel.friendsListPanel = ui.friendsListPanel;
+		RectTransform friends = Kit.Rect(ui.friendsListPanel.transform, "FriendsScroll", 0f, -100f, 500f, 600f, typeof(FriendsScrollView));
+		ui.friendsListPanel.friendsContainer = Kit.Rect(friends, "FriendsContainer", 0f, 0f, 500f, 600f);
+		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
+		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
+		ui.friendsListPanel.friendCellPrefab = Kit.Prefab(Kit.Go("FriendCell", null, typeof(RectTransform), typeof(Button), typeof(FriendCellBtn)));
+		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
+		ui.campaignStartPanel.gameObject.SetActive(false);
+
+		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
+		// panels that LobbyUI hides.
+		for (int i = 1; i <= 4; i++)
+			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
+
+		FillRoots();
+	}
+
+	static void Managers(Assets a)
+	{
+		GameObject gmo = Root("GameManager", typeof(FPDictionariesGroup), typeof(MatchInfo), typeof(StageInfo), typeof(LocalizationManager), typeof(AchievementsManager), typeof(GameManager));
+		FPDictionariesGroup dicts = gmo.GetComponent<FPDictionariesGroup>();
+		Dictionary(dicts, "Characters", a.characters);
+		Dictionary(dicts, "Stages", a.stages);
+		Dictionary(dicts, "Weather", a.weather);
+		Dictionary(dicts, "AI", a.ai);
+		LocalizationManager loc = gmo.GetComponent<LocalizationManager>();
+		loc.languages.Add(new LocalizationManager.Language { name = "English", language = "eng", xml = a.english });
+		loc.languages.Add(new LocalizationManager.Language { name = "Português", language = "por", xml = a.portuguese });
+		StageInfo stage = gmo.GetComponent<StageInfo>();
+		stage.weatherManagerPrefab = a.weatherManager;
+		GameManager gm = gmo.GetComponent<GameManager>();
+		gm.version = a.version;
+		gm.localizationManager = loc;
+		gm.achievementsManager = gmo.GetComponent<AchievementsManager>();
+		gm.storyManagerPrefab = a.storyManager;
+		// Player1 is persistent: a later lobby load keeps the first one, so only the first gets made.
+		GameObject p1 = GameObject.Find("Player1");
+		gm.player1 = p1 != null ? p1.GetComponent<PlayerInfo>() : Kit.Go("Player1", null, typeof(PlayerInfo)).GetComponent<PlayerInfo>();
+
+		SoundManager sound = Root("SoundManager", typeof(SoundManager)).GetComponent<SoundManager>();
+		sound.sfxClips.AddRange(a.sfx);
+		sound.musicClips.AddRange(a.music);
+		Root("GameInputManager", typeof(GameInputManager));
+		Root("FPPoolManager", typeof(FPPoolManager));
+		VFXManager vfx = Root("VFXManager", typeof(VFXManager), typeof(DamageType)).GetComponent<VFXManager>();
+		vfx.damageManager = vfx.GetComponent<DamageType>();
+		vfx.effectPrefabs = Repeat(a.effect, Enum.GetValues(typeof(VFXManager.effects)).Length);
+		vfx.aoeTelegraphPrefabs = Repeat(a.effect, Enum.GetValues(typeof(VFXManager.aoeTelegraph)).Length);
+		vfx.wepVsWepClashPrefab = a.effect;
+		foreach (StageInfo.Arenas arena in Enum.GetValues(typeof(StageInfo.Arenas)))
+			vfx.arenaBasedEffects.Add(new VFXManager.ArenaBasedEffects { arena = arena, smokePuffContinuousPrefab = a.effect, smokePuffGoUpAndDestroyPrefab = a.effect, snapTrailSprite = Kit.Sprite("snapTrail") });
+		Root("NotificationManager", typeof(NotificationManager));
+
+		RectTransform loading = UiRoot("LoadingScreen");
+		LoadingScreen ls = loading.gameObject.AddComponent<LoadingScreen>();
+		ls.loadingScreenImage = Kit.Rect(loading, "Image", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		ls.progressBar = Kit.Rect(loading, "ProgressBar", 0f, -400f, 1200f, 20f, typeof(Image)).GetComponent<Image>();
+		ls.text = Kit.Rect(loading, "Text", 0f, -350f, 600f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+
+		GameObject transition = Root("TransitionCanvas");
+		Kit.Go("Transition", transition.transform, typeof(SpriteRenderer), typeof(Transition)).GetComponent<SpriteRenderer>().material = new Material(Shader.Find("Transition"));
+
+		Root("NetworkLobby", typeof(NetworkLobby));
+		Root("RemoteCtrl", typeof(RemoteCtrlSE));
+		Root("RazerStrikers", typeof(RazerStrikers));
+		GameObject twitch = Root("Twitch", typeof(Twitch), typeof(TwitchInteraction));
+		twitch.GetComponent<Twitch>().twitchInteraction = twitch.GetComponent<TwitchInteraction>();
+		twitch.GetComponent<Twitch>().accountDetails = ScriptableObject.CreateInstance<TwitchAccountDetails>();
+	}
+
+	static GameObject[] Repeat(GameObject o, int n)
+	{
+		GameObject[] arr = new GameObject[n];
+		for (int i = 0; i < n; i++)
+			arr[i] = o;
+		return arr;
+	}
+
+	static void Dictionary(FPDictionariesGroup group, string name, Dictionary<string, UnityEngine.Object> entries)
+	{
+		group.AddDict(name);
+		FPDictionary d = group.fpDictionaries[group.fpDictionaries.Count - 1];
+		foreach (KeyValuePair<string, UnityEngine.Object> e in entries)
+		{
+			d.keys.Add(e.Key);
+			d.values.Add(e.Value);
+		}
+	}
+
+	static T Panel<T>(Transform canvas, string name) where T : MenuPanel
+	{
+		return Kit.Rect(canvas, name, 0f, 0f, 1920f, 1080f, typeof(CanvasGroup), typeof(T)).GetComponent<T>();
+	}
+
+	/// <summary>Two intro screens (the logo animation, then a plain one) and the press-start prompt.</summary>
+	static TitleMenuPanel Title(Transform canvas)
+	{
+		TitleMenuPanel title = Panel<TitleMenuPanel>(canvas, "TitlePanel");
+		title.screens = new TitlePanel[]
+		{
+			Kit.Rect(title.transform, "StudioScreen", 0f, 0f, 1920f, 1080f, typeof(CanvasGroup), typeof(TitlePanel)).GetComponent<TitlePanel>(),
+			Kit.Rect(title.transform, "LogoScreen", 0f, 0f, 1920f, 1080f, typeof(CanvasGroup), typeof(AudioSource), typeof(DrareTiaAnim), typeof(Animator)).GetComponent<TitlePanel>()
+		};
+		foreach (TitlePanel s in title.screens)
+			s.canvas = s.GetComponent<CanvasGroup>();
+		title.pressToStartBtn = Kit.Rect(title.transform, "PressToStart", 0f, -300f, 400f, 60f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
+		return title;
+	}
+
+	/// <summary>The main menu's buttons, top to bottom; Play Local is focused first.</summary>
+	static MainMenuPanel MainMenu(Transform canvas)
+	{
+		MainMenuPanel menu = Panel<MainMenuPanel>(canvas, "MainMenuPanel");
+		Button local = Kit.Button(menu.transform, "PlayLocalBtn", 0f, 200f, menu.PlayLocalPressed);
+		Button online = Kit.Button(menu.transform, "PlayOnlineBtn", 0f, 120f, menu.PlayOnlinePressed);
+		Kit.Button(menu.transform, "CampaignBtn", 0f, 40f, menu.CampaignPressed);
+		Kit.Button(menu.transform, "TutorialBtn", 0f, -40f, menu.TutorialPressed);
+		Kit.Button(menu.transform, "OptionsBtn", 0f, -120f, menu.OptionsPressed);
+		Kit.Button(menu.transform, "ExtrasBtn", 0f, -200f, menu.ExtrasPressed);
+		Button friends = Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
+		Kit.Button(menu.transform, "QuitBtn", 0f, -360f, menu.QuitPressed);
+		menu.firstButtonToFocus = local;
+		menu.leaderOnlyButtons = new Selectable[] { local, online };
+		return menu;
+	}
+
+	/// <summary>Extras, with the snap scroll view between it and the Twitch panel.</summary>
+	static ExtrasPanel Extras(Transform canvas, Assets a)
+	{
+		ExtrasPanel extras = Panel<ExtrasPanel>(canvas, "ExtrasPanel");
+		extras.creditsData = a.credits;
+		RectTransform scroll = Kit.Rect(extras.transform, "ScrollView", 0f, 0f, 1200f, 800f, typeof(ScrollRect), typeof(FPSnapScrollView), typeof(FPNavigationGroup));
+		extras.scrollRect = scroll.GetComponent<ScrollRect>();
+		extras.scrollRect.content = Kit.Rect(scroll, "Content", 0f, 0f, 1200f, 800f);
+		extras.scrollRect.verticalScrollbar = Kit.Rect(scroll, "Scrollbar", 620f, 0f, 20f, 800f, typeof(Scrollbar)).GetComponent<Scrollbar>();
+		extras.statsPanel = Kit.Rect(extras.scrollRect.content, "StatsPanel", 0f, 0f, 1200f, 800f);
+		extras.creditsPanel = Kit.Rect(extras.scrollRect.content, "CreditsPanel", 1200f, 0f, 1200f, 800f);
+		extras.twitchPanel = Kit.Rect(scroll, "TwitchPanel", 2400f, 0f, 1200f, 800f, typeof(TwitchPanel));
+		extras.sectionHeaderPrefabs.Add(Kit.Prefab(Kit.Go("SectionHeader", null, typeof(RectTransform), typeof(TextMeshProUGUI))));
+		extras.sectionDividerPrefab.Add(Kit.Prefab(Kit.Go("SectionDivider", null, typeof(RectTransform), typeof(Image))));
+		extras.namePrefab = Kit.Prefab(Kit.Go("Name", null, typeof(RectTransform), typeof(TextMeshProUGUI)));
+		return extras;
+	}
+
+	/// <summary>
+	/// Character select: the panel prefab, the two team containers, four player chips and the eight
+	/// character slots (in Strikers order).
+	/// </summary>
+	static CharSelectPanel CharSelect(Transform canvas, Assets a)
+	{
+		CharSelectPanel cs = Panel<CharSelectPanel>(canvas, "CharSelectPanel");
+		cs.charPanelPrefab = a.charInfoPanel;
+		cs.team1Container = Kit.Rect(cs.transform, "Team1Container", -480f, -200f, 900f, 600f);
+		cs.team2Container = Kit.Rect(cs.transform, "Team2Container", 480f, -200f, 900f, 600f);
+		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
+		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
+		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		cs.menuPlayerChips = new PlayerChip[4];
+		for (int i = 0; i < 4; i++)
+		{
+			RectTransform chip = Kit.Rect(cs.transform, "PlayerChip" + (i + 1), 0f, 0f, 40f, 40f, typeof(Image), typeof(PlayerChip));
+			PlayerChip pc = chip.GetComponent<PlayerChip>();
+			pc.chip = chip.GetComponent<Image>();
+			pc.reinforceImg = Kit.Rect(chip, "Reinforce", 0f, 0f, 40f, 40f, typeof(Image)).GetComponent<Image>();
+			cs.menuPlayerChips[i] = pc;
+		}
+		RectTransform slots = Kit.Rect(cs.transform, "CharSlots", 0f, 300f, 1600f, 200f);
+		cs.charactersData = new CharSelectPanel.CharPanelSingleData[8];
+		for (int i = 0; i < 8; i++)
+		{
+			string name = PlayerInfo.StrikerEnumToString((PlayerInfo.Strikers)i);
+			RectTransform slot = Kit.Rect(slots, name + "Slot", -700f + 200f * i, 0f, 180f, 180f, typeof(Image), typeof(Button), typeof(CharSlotIcon));
+			slot.GetComponent<CharSlotIcon>().index = i;
+			cs.charactersData[i].charSlotImage = slot.GetComponent<Image>();
+			cs.charactersData[i].charAnimator = (RuntimeAnimatorController)a.portraits[name];
+			cs.charactersData[i].charSelectionType = (PlayerInfo.Strikers)i;
+			cs.charactersData[i].charName = name;
+			cs.charactersData[i].charType = name + "Type";
+			cs.charactersData[i].charSkills = new CharSelectPanel.CharPanelSkills { title1 = "Throw", title2 = "Charge", title3 = "Special", title4 = "Ultimate" };
+		}
+		return cs;
+	}
+
+	/// <summary>Stage select: one button per arena (top to bottom) and the map.</summary>
+	static StageSelectPanel StageSelect(Transform canvas)
+	{
+		StageSelectPanel ss = Panel<StageSelectPanel>(canvas, "StageSelectPanel");
+		ss.buttonsContainer = Kit.Rect(ss.transform, "Buttons", -600f, 0f, 400f, 600f);
+		ss.arenaButtons = new Button[4];
+		for (int i = 0; i < 4; i++)
+			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, ss.StageButtonPressed);
+		ss.firstButtonToFocus = ss.arenaButtons[0];
+		ss.stagesProperties = new List<StageSelectPanel.StageSelectionProperties>();
+		for (int i = 0; i < 4; i++)
+			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { bgImage = Kit.Sprite("arenaBg" + i) });
+		RectTransform yes = Kit.Rect(ss.transform, "LeaveWarning", 0f, 0f, 600f, 300f);
+		ss.leaveWarningPanel = yes;
+		Kit.Button(yes, "YesBtn", -100f, -100f, ss.LeaveStageSelectBtnPressed);
+		Kit.Button(yes, "NoBtn", 100f, -100f, ss.CancelLeaveStageSelectPressed);
+		yes.gameObject.SetActive(false);
+		ss.map = Kit.Rect(ss.transform, "Map", 300f, 0f, 1000f, 800f, typeof(Image), typeof(StagesMap)).GetComponent<StagesMap>();
+		return ss;
+	}
+	#endregion
+
+	#region Stage
+	/// <summary>
+	/// The arena scene (and the tutorial, which adds its manager): stage manager, HUD, camera with
+	/// its image effects, replay system. The arena itself comes from StageInfo.UnpackLevel.
+	/// </summary>
+	static void Stage(bool tutorial)
+	{
+		Assets a = Assets.Current;
+		Camera cam = MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration));
+		EventSystemObject();
+
+		GameObject smo = Root("StageManager", typeof(StageManager));
+		StageManager sm = smo.GetComponent<StageManager>();
+		sm.noDayCicleCam = Kit.Go("NoDayCycleCamera", smo.transform, typeof(Camera), typeof(FPCamera)).GetComponent<FPCamera>();
+		sm.crowdManager = Kit.Go("CrowdManager", smo.transform, typeof(CrowdManager)).GetComponent<CrowdManager>();
+		sm.ultimateQuad = Kit.Go("UltimateQuad", smo.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		Root("ReplaySystem", typeof(ReplaySystem));
+		Root("NotificationManager", typeof(NotificationManager));
+
+		RectTransform canvas = UiRoot("StageCanvas");
+		StageUI ui = canvas.gameObject.AddComponent<StageUI>();
+		sm.stageUI = ui;
+		RectTransform score = Kit.Rect(canvas, "ScorePanel", 0f, 480f, 1920f, 120f, typeof(FPDictionariesGroup), typeof(ScoreUI));
+		Dictionary(score.GetComponent<FPDictionariesGroup>(), "Characters", a.portraits);
+		ui.scorePanel = score.GetComponent<ScoreUI>();
+		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock");
+		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock");
+		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round");
+		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round");
+		RectTransform combat = Kit.Rect(canvas, "CombatText", 0f, 0f, 1920f, 1080f, typeof(CombatTextDisplayer));
+		combat.GetComponent<CombatTextDisplayer>().combatTextPrefab = Kit.Prefab(Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Animator), typeof(CombatText)));
+		ui.combatTextDisplayer = combat.GetComponent<CombatTextDisplayer>();
+		ui.roundWonUI = Kit.Rect(canvas, "RoundWonUI", 0f, 0f, 1920f, 1080f, typeof(Animator), typeof(RoundWonUI)).GetComponent<RoundWonUI>();
+		ui.gameWonUI = GameWon(canvas, ui);
+		ui.pausePanelLocal = Pause<PausePanelLocal>(canvas, "PausePanelLocal");
+		ui.pausePanelCampaign = Pause<PausePanelCampaign>(canvas, "PausePanelCampaign");
+		ui.pausePanelOnline = Kit.Rect(canvas, "PausePanelOnline", 0f, 0f, 800f, 600f, typeof(PausePanelOnline)).GetComponent<PausePanelOnline>();
+		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
+
+		if (tutorial)
+			Root("TutorialManager", typeof(TutorialManager));
+		FillRoots();
+	}
+
+	static Animator[] Gems(Transform parent, string name)
+	{
+		Animator[] gems = new Animator[3];
+		for (int i = 0; i < gems.Length; i++)
+			gems[i] = Kit.Rect(parent, name + i, 0f, 0f, 30f, 30f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
+		return gems;
+	}
+
+	static T Pause<T>(Transform canvas, string name) where T : PausePanelLocal
+	{
+		T pause = Kit.Rect(canvas, name, 0f, 0f, 800f, 600f, typeof(T)).GetComponent<T>();
+		pause.resumeButtonRef = Kit.Button(pause.transform, "ResumeBtn", 0f, 100f, pause.ResumeBtnPressed);
+		pause.restartRoundButtonRef = Kit.Button(pause.transform, "RestartBtn", 0f, 0f, pause.RestartBtnPressed);
+		pause.exitButtonRef = Kit.Button(pause.transform, "ExitBtn", 0f, -100f, pause.BackToMenuBtnPressed);
+		pause.firstButtonToFocus = pause.resumeButtonRef;
+		return pause;
+	}
+
+	/// <summary>The results screen: per-player frames, the balance bar and the four option buttons.</summary>
+	static GameWonUI GameWon(Transform canvas, StageUI ui)
+	{
+		GameWonUI won = Kit.Rect(canvas, "GameWonUI", 0f, 0f, 1920f, 1080f, typeof(Animator), typeof(GameWonUI)).GetComponent<GameWonUI>();
+		won.anim = won.GetComponent<Animator>();
+		won.endGameAnimations = Kit.Rect(won.transform, "EndGameAnimations", 0f, 0f, 1920f, 1080f, typeof(EndGameAnimations)).GetComponent<EndGameAnimations>();
+		won.playerFramesTeam1 = Frames(won.transform, "Team1Frame");
+		won.playerFramesTeam2 = Frames(won.transform, "Team2Frame");
+		won.groupButton = new Button[]
+		{
+			Kit.Button(won.transform, "ContinueBtn", 0f, -200f, ui.CampaignContinuePressed),
+			Kit.Button(won.transform, "RematchBtn", 0f, -280f, ui.RematchPressed),
+			Kit.Button(won.transform, "CharSelectBtn", 0f, -360f, ui.BackToCharSelectPressed),
+			Kit.Button(won.transform, "MenuBtn", 0f, -440f, ui.BackToMenuPressed)
+		};
+		won.firstOptionsBtnCampaign = won.groupButton[0];
+		won.firstOptionsBtnOffline = won.groupButton[1];
+		won.firstOptionsBtnOnline = won.groupButton[1];
+		return won;
+	}
+
+	static PlayerEndGameFrame[] Frames(Transform parent, string name)
+	{
+		PlayerEndGameFrame[] frames = new PlayerEndGameFrame[2];
+		for (int i = 0; i < frames.Length; i++)
+			frames[i] = Kit.Rect(parent, name + i, 0f, 0f, 300f, 500f, typeof(PlayerEndGameFrame)).GetComponent<PlayerEndGameFrame>();
+		return frames;
+	}
+	#endregion
+
+	/// <summary>The campaign's map scene: camera, event system and a canvas.</summary>
+	static void Story()
+	{
+		MainCamera();
+		EventSystemObject();
+		UiRoot("StoryCanvas");
+		FillRoots();
+	}
+}
