@@ -97,11 +97,22 @@ public static class Scenes
 		ui.onlinePanel = Kit.Rect(canvas, "OnlinePanel", 0f, 0f, 1920f, 1080f, typeof(OnlinePanel)).GetComponent<OnlinePanel>();
 		ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
 		ui.onlinePanel.friendsListPanel = ui.friendsListPanel;
-		RectTransform friends = Kit.Rect(ui.friendsListPanel.transform, "FriendsScroll", 0f, -100f, 500f, 600f, typeof(FriendsScrollView));
-		ui.friendsListPanel.friendsContainer = Kit.Rect(friends, "FriendsContainer", 0f, 0f, 500f, 600f);
+		// The local player's card (name, avatar, leader crown) is part of the main menu screen.
+		RectTransform card = Kit.Rect(ui.mainMenuPanel.transform, "PlayerCard", -700f, 400f, 400f, 100f);
+		ui.onlinePanel.playerNameText = Kit.Rect(card, "Name", 0f, 0f, 300f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		ui.onlinePanel.playerAvatar = Kit.Rect(card, "Avatar", -180f, 0f, 80f, 80f, typeof(Image)).GetComponent<Image>();
+		ui.onlinePanel.playerLeaderIcon = Kit.Rect(card, "LeaderIcon", -180f, 50f, 40f, 40f, typeof(Image)).GetComponent<Image>();
+		ui.onlinePanel.playerLeaderIcon.gameObject.SetActive(false);
+		FriendsScrollView friends = Kit.Rect(ui.friendsListPanel.transform, "FriendsScroll", 0f, -100f, 500f, 600f, typeof(FriendsScrollView)).GetComponent<FriendsScrollView>();
+		ScrollRect friendsScroll = friends.GetComponent<ScrollRect>();
+		friendsScroll.viewport = Kit.Rect(friends.transform, "Viewport", 0f, 0f, 500f, 600f);
+		friendsScroll.content = Kit.Rect(friendsScroll.viewport, "FriendsContainer", 0f, 0f, 500f, 600f, typeof(GridLayoutGroup));
+		friends.cellContainer = friendsScroll.content.GetComponent<GridLayoutGroup>();
+		friends.cellPrefab = Kit.Prefab(Kit.Go("FriendCell", null, typeof(RectTransform), typeof(Image), typeof(Button), typeof(Animator), typeof(FriendCellBtn)));
+		ui.friendsListPanel.friendsContainer = friendsScroll.content;
+		ui.friendsListPanel.friendCellPrefab = friends.cellPrefab;
 		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
-		ui.friendsListPanel.friendCellPrefab = Kit.Prefab(Kit.Go("FriendCell", null, typeof(RectTransform), typeof(Button), typeof(FriendCellBtn)));
 		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
 		ui.campaignStartPanel.gameObject.SetActive(false);
 
