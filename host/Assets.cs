@@ -20,7 +20,7 @@ public class Assets
 	public readonly Dictionary<string, Object> portraits = new Dictionary<string, Object>();
 	public readonly List<AudioClip> sfx = new List<AudioClip>();
 	public readonly List<AudioClip> music = new List<AudioClip>();
-	public GameObject weatherManager, storyManager, charInfoPanel, effect;
+	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember;
 	public TextAsset version, english, portuguese, story, credits;
 
 	/// <summary>Sound effects and music the game asks SoundManager for by name.</summary>
@@ -72,7 +72,8 @@ public class Assets
 		foreach (string n in musicNames)
 			music.Add(Kit.Clip(n, 30f));
 
-		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem)));
+		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+		crowdMember = Kit.Prefab(Kit.Go("CrowdMember", null, typeof(SpriteRenderer), typeof(Animator), typeof(SpriteColorRemap), typeof(CrowdMember)));
 
 		Character("Valkyrie", typeof(Valkyrie), typeof(WeaponValkyrie), typeof(Spear), typeof(Spear));
 		Character("Spartan", typeof(Spartan), typeof(WeaponSpartan), typeof(SpartanShield), typeof(SpartanShield));
@@ -118,7 +119,8 @@ public class Assets
 		panel.AddComponent<RectTransform>().sizeDelta = new Vector2(400f, 800f);
 		panel.AddComponent<Image>();
 		panel.AddComponent<CanvasGroup>();
-		panel.AddComponent<CharInfoPanel>();
+		CharInfoPanel info = panel.AddComponent<CharInfoPanel>();
+		info.teamBanner = Kit.Rect(panel.transform, "TeamBanner", 0f, 300f, 400f, 100f, typeof(Image), typeof(SpriteAnimation)).GetComponent<Image>();
 		charInfoPanel = Kit.Prefab(panel);
 	}
 

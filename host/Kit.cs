@@ -106,7 +106,8 @@ public static class Kit
 	/// Gives every game component under root the references a scene author assigns: a null
 	/// inspector-visible field (public or [SerializeField], not [HideInInspector]) of an object type gets
 	/// the singleton already in the scene, a component of that type inside root, or a blank child
-	/// object / blank asset; empty arrays of objects get a few blanks. Fields already set stay.
+	/// object / blank asset; empty arrays and lists of objects get a few blanks. Fields already set
+	/// stay.
 	/// </summary>
 	public static void Fill(GameObject root)
 	{
@@ -135,6 +136,7 @@ public static class Kit
 		{ "ExitCampaignPanel", typeof(FPNavigationGroup) },
 		{ "WarningLeaveCharSelectPanel", typeof(FPNavigationGroup) },
 		{ "PartyMemberSlab", typeof(Button) },
+		{ "SpriteColorRemap", typeof(SpriteRenderer) },
 	};
 
 	/// <summary>Pop-ups a scene keeps inactive until the game opens them.</summary>
@@ -215,6 +217,14 @@ public static class Kit
 						f.SetValue(o, filled);
 					}
 				}
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+				{
+					System.Collections.IList list = (System.Collections.IList)v;
+					Type et = ft.GetGenericArguments()[0];
+					if (list != null && list.Count == 0)
+						for (int i = 0, n = et == typeof(Sprite) ? 12 : 1; i < n; i++)
+							list.Add(Make(et, f.Name + i, owner, root, depth, true));
+				}
 				else if (ft.IsArray && IsGame(ft.GetElementType()) && v != null)
 				{
 					Array a = (Array)v;
@@ -254,8 +264,9 @@ public static class Kit
 	{
 		if (ft == typeof(GameObject))
 		{
+			// A blank prefab is a poolable sprite effect: what the game spawns from such fields.
 			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
-				return Prefab(Go(name, null));
+				return Prefab(Go(name, null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
 			return Go(name, owner);
 		}
 		if (typeof(Component).IsAssignableFrom(ft))
@@ -282,6 +293,8 @@ public static class Kit
 			Component c = ft == typeof(RectTransform) ? go.AddComponent<RectTransform>() : go.AddComponent(ft);
 			if (c is Selectable)
 				Companions(go, typeof(Image), typeof(Animator));
+			else if (c is SpriteRenderer)
+				Companions(go, typeof(Animator));
 			else if (IsGame(ft) || ft == typeof(RectTransform))
 				Companions(go);
 			if (Array.IndexOf(popups, ft.Name) >= 0)

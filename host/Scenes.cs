@@ -163,6 +163,8 @@ public static class Scenes
 		RectTransform loading = UiRoot("LoadingScreen");
 		LoadingScreen ls = loading.gameObject.AddComponent<LoadingScreen>();
 		ls.loadingScreenImage = Kit.Rect(loading, "Image", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		ls.loadingScreenImage.gameObject.SetActive(false);
+		ls.maxSpeedInPercentage = 1.5f;
 		ls.progressBar = Kit.Rect(loading, "ProgressBar", 0f, -400f, 1200f, 20f, typeof(Image)).GetComponent<Image>();
 		ls.text = Kit.Rect(loading, "Text", 0f, -350f, 600f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 
@@ -297,7 +299,7 @@ public static class Scenes
 		ss.buttonsContainer = Kit.Rect(ss.transform, "Buttons", -600f, 0f, 400f, 600f);
 		ss.arenaButtons = new Button[4];
 		for (int i = 0; i < 4; i++)
-			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, ss.StageButtonPressed);
+			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, null);
 		ss.firstButtonToFocus = ss.arenaButtons[0];
 		ss.stagesProperties = new List<StageSelectPanel.StageSelectionProperties>();
 		for (int i = 0; i < 4; i++)
@@ -327,6 +329,9 @@ public static class Scenes
 		StageManager sm = smo.GetComponent<StageManager>();
 		sm.noDayCicleCam = Kit.Go("NoDayCycleCamera", smo.transform, typeof(Camera), typeof(FPCamera)).GetComponent<FPCamera>();
 		sm.crowdManager = Kit.Go("CrowdManager", smo.transform, typeof(CrowdManager)).GetComponent<CrowdManager>();
+		sm.crowdManager.crowdCharacters = ScriptableObject.CreateInstance<CrowdCharacters>();
+		sm.crowdManager.crowdCharacters.commonCharacters = new[] { new CrowdCharacters.CrowdChar { prefab = a.crowdMember, rarity = 1 } };
+		sm.crowdManager.crowdCharacters.unlockedCharacters = sm.crowdManager.crowdCharacters.commonCharacters;
 		sm.ultimateQuad = Kit.Go("UltimateQuad", smo.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		Root("ReplaySystem", typeof(ReplaySystem));
 		Root("NotificationManager", typeof(NotificationManager));
@@ -342,13 +347,14 @@ public static class Scenes
 		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round");
 		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round");
 		RectTransform combat = Kit.Rect(canvas, "CombatText", 0f, 0f, 1920f, 1080f, typeof(CombatTextDisplayer));
-		combat.GetComponent<CombatTextDisplayer>().combatTextPrefab = Kit.Prefab(Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Animator), typeof(CombatText)));
+		combat.GetComponent<CombatTextDisplayer>().combatTextPrefab = Kit.Prefab(Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Animator), typeof(FPPoolObject), typeof(CombatText)));
 		ui.combatTextDisplayer = combat.GetComponent<CombatTextDisplayer>();
 		ui.roundWonUI = Kit.Rect(canvas, "RoundWonUI", 0f, 0f, 1920f, 1080f, typeof(Animator), typeof(RoundWonUI)).GetComponent<RoundWonUI>();
 		ui.gameWonUI = GameWon(canvas, ui);
 		ui.pausePanelLocal = Pause<PausePanelLocal>(canvas, "PausePanelLocal");
 		ui.pausePanelCampaign = Pause<PausePanelCampaign>(canvas, "PausePanelCampaign");
 		ui.pausePanelOnline = Kit.Rect(canvas, "PausePanelOnline", 0f, 0f, 800f, 600f, typeof(PausePanelOnline)).GetComponent<PausePanelOnline>();
+		ui.gameWonUI.gameObject.SetActive(false);
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
 		if (tutorial)

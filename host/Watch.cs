@@ -34,13 +34,24 @@ public static class Watch
 			See("lobby screen", ui.currentScreen.ToString());
 			See("selection panel", ui.currentSelectionMenuOpen.ToString());
 		}
+		GameManager gm = Object.FindObjectOfType<GameManager>();
+		if (gm != null)
+		{
+			string players = "";
+			foreach (PlayerInfo p in gm.PlayersPlaying)
+				players += (players.Length > 0 ? ", " : "") + "P" + p.playerNumber + " team " + p.team + " " + (p.selectedCharacter == PlayerInfo.Strikers.NONE ? "-" : p.selectedCharString) + (LobbyManager.instance != null && p.menuPlayer != null && p.menuPlayer.isTeamSelected ? " (team locked)" : "");
+			See("players", players);
+		}
+		LoadingScreen loading = LoadingScreen.s_loadingScreen;
+		if (loading != null)
+			See("loading screen", loading.loadingScreenImage.gameObject.activeInHierarchy ? loading.text.text : "hidden");
+		See("DBG transition", Transition.IsTransition().ToString());
 		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
 		See("focus", selected != null ? selected.name : null);
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;
 		See("match", stage.matchState.ToString());
-		GameManager gm = Object.FindObjectOfType<GameManager>();
 		if (gm != null)
 		{
 			See("score", gm.team1.CurrentPoints + " - " + gm.team2.CurrentPoints);

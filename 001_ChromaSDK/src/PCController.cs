@@ -5,7 +5,8 @@ using UnityEngine;
 /// A local human player: reads the Rewired actions every frame and passes them to the character.
 /// Actions: MoveHorizontal/MoveVertical and AimHorizontal/AimVertical (axes), Shoot (held to
 /// charge, released to throw), Block, Dodge, Special, Ultimate, Pause, and Cancel (closes the
-/// pause). A Shoot release while shooting is frozen plays the fake throw instead.
+/// pause). A Shoot release while shooting is frozen plays the fake throw instead. In character
+/// select the same player moves its menu cursor (Left/Right/Up/Down, Submit, Cancel).
 /// </summary>
 public class PCController : CharController
 {
@@ -39,6 +40,9 @@ public class PCController : CharController
             UpdateInputMode();
         if (GameInputManager.instance)
             rumbleEnable = GameInputManager.instance.rumble;
+
+        if (UpdateMenu())
+            return;
 
         StageManager stage = StageManager.instance;
         if (stage)
@@ -88,6 +92,30 @@ public class PCController : CharController
             shootHeld = false;
             character.PlayerInput(freezeShoot ? Character.PlayerButton.FAKE_RELEASED : Character.PlayerButton.SHOOT_RELEASED);
         }
+    }
+
+    /// <summary>
+    /// In character select the player's menu cursor takes the input: Left/Right/Up/Down move it,
+    /// Submit locks the character (then the team), Cancel steps back. True while that screen is open.
+    /// </summary>
+    bool UpdateMenu()
+    {
+        LobbyManager lobby = LobbyManager.instance;
+        if (menuPlayer == null || lobby == null || lobby.uiManager == null || lobby.uiManager.currentSelectionMenuOpen != LobbyUI.SelectionPanels.CHAR_SELECT)
+            return false;
+        if (playerInput.GetButtonDown("Right"))
+            menuPlayer.MoveIndexRight();
+        else if (playerInput.GetButtonDown("Left"))
+            menuPlayer.MoveIndexLeft();
+        else if (playerInput.GetButtonDown("Up"))
+            menuPlayer.MoveIndexUp();
+        else if (playerInput.GetButtonDown("Down"))
+            menuPlayer.MoveIndexDown();
+        if (playerInput.GetButtonDown("Submit"))
+            menuPlayer.SubmitBtnPressed();
+        else if (playerInput.GetButtonDown("Cancel"))
+            menuPlayer.CancelBtnPressed();
+        return true;
     }
 
     /// <summary>With both devices, the device of the axis being moved picks the aiming mode.</summary>
