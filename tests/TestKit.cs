@@ -1,0 +1,63 @@
+using System;
+using Rewired;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Shared navigation for the job tests: taps of Rewired actions and a local match start.</summary>
+public static class TestKit
+{
+	/// <summary>One press (Down for one frame) and its release.</summary>
+	public static void Tap(int player, string action)
+	{
+		ReInput.Press(player, action);
+		EngineLoop.Step();
+		ReInput.Release(player, action);
+		EngineLoop.Step();
+	}
+
+	public static void Until(Func<bool> done, float maxSeconds = 5f)
+	{
+		Assert.True(EngineLoop.RunUntil(done, maxSeconds));
+	}
+
+	/// <summary>
+	/// Boots, skips the intro and takes Play Local; joins players 2..players (Rewired ids 1..), who
+	/// move right by their index in chars and lock it and their default team; player 1 locks chars[0].
+	/// Returns in character select with everyone locked.
+	/// </summary>
+	public static void LocalCharSelect(params int[] chars)
+	{
+		GameHost.Boot();
+		EngineLoop.Step();
+		LobbyUI ui = LobbyManager.instance.uiManager;
+		Until(() => { Tap(0, "Submit"); return ui.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN; }, 10f);
+		EngineLoop.RunFor(0.5f);
+		Tap(0, "Submit");
+		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.CHAR_SELECT);
+		EngineLoop.RunFor(0.2f);
+		for (int p = 0; p < chars.Length; p++)
+		{
+			if (p > 0)
+				Tap(p, "Submit");
+			for (int i = 0; i < chars[p]; i++)
+				Tap(p, "Right");
+			Tap(p, "Submit");
+			Tap(p, "Submit");
+		}
+	}
+
+	/// <summary>LocalCharSelect, then Fight, the arena at index arena, and the countdown to ONGOING.</summary>
+	public static StageManager StartLocalMatch(int arena, params int[] chars)
+	{
+		LocalCharSelect(chars);
+		LobbyUI ui = LobbyManager.instance.uiManager;
+		Tap(0, "Submit");
+		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.STAGE_SELECT);
+		EngineLoop.RunFor(0.2f);
+		for (int i = 0; i < arena; i++)
+			Tap(0, "Down");
+		Tap(0, "Submit");
+		Until(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.ONGOING, 10f);
+		return StageManager.instance;
+	}
+}
