@@ -190,6 +190,8 @@ public class Assets
 	{
 		GameObject go = Kit.Go(name, null, typeof(Rigidbody2D));
 		go.tag = "Weapon";
+		// Light, so that the throw force (baseSpeed) sends it across the arena in about a second.
+		go.GetComponent<Rigidbody2D>().mass = 0.01f;
 		GameObject sprite = Kit.Go("Sprite", go.transform, typeof(SpriteRenderer), typeof(Animator));
 		GameObject projectile = Kit.Go("Projectile", go.transform, typeof(CircleCollider2D));
 		projectile.tag = "Weapon";

@@ -21,6 +21,8 @@ public static class Program
 							Console.WriteLine("   " + l.Trim());
 			};
 		GameHost.Boot();
+		// No Razer Chroma service unless HOST_CHROMA=1: its per-frame lighting changes would fill the log.
+		ChromaSDK.ChromaDevices.ServiceAvailable = Environment.GetEnvironmentVariable("HOST_CHROMA") == "1";
 		using (StreamReader script = File.OpenText(args[0]))
 			GameHost.RunScript(script);
 		return 0;

@@ -347,9 +347,12 @@ public static class Scenes
 		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round");
 		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round");
 		RectTransform combat = Kit.Rect(canvas, "CombatText", 0f, 0f, 1920f, 1080f, typeof(CombatTextDisplayer));
-		combat.GetComponent<CombatTextDisplayer>().combatTextPrefab = Kit.Prefab(Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Animator), typeof(FPPoolObject), typeof(CombatText)));
+		GameObject combatText = Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(FPPoolObject), typeof(CombatText));
+		Kit.Go("Label", combatText.transform, typeof(TextMeshProUGUI));
+		combat.GetComponent<CombatTextDisplayer>().combatTextPrefab = Kit.Prefab(combatText);
 		ui.combatTextDisplayer = combat.GetComponent<CombatTextDisplayer>();
 		ui.roundWonUI = Kit.Rect(canvas, "RoundWonUI", 0f, 0f, 1920f, 1080f, typeof(Animator), typeof(RoundWonUI)).GetComponent<RoundWonUI>();
+		ui.roundWonUI.endGameAnims = Kit.Rect(ui.roundWonUI.transform, "EndGameAnimations", 0f, 0f, 1920f, 1080f, typeof(EndGameAnimations)).GetComponent<EndGameAnimations>();
 		ui.gameWonUI = GameWon(canvas, ui);
 		ui.pausePanelLocal = Pause<PausePanelLocal>(canvas, "PausePanelLocal");
 		ui.pausePanelCampaign = Pause<PausePanelCampaign>(canvas, "PausePanelCampaign");

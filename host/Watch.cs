@@ -45,7 +45,6 @@ public static class Watch
 		LoadingScreen loading = LoadingScreen.s_loadingScreen;
 		if (loading != null)
 			See("loading screen", loading.loadingScreenImage.gameObject.activeInHierarchy ? loading.text.text : "hidden");
-		See("DBG transition", Transition.IsTransition().ToString());
 		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
 		See("focus", selected != null ? selected.name : null);
 		StageManager stage = Object.FindObjectOfType<StageManager>();
@@ -62,7 +61,17 @@ public static class Watch
 					See("P" + p.playerNumber + " " + p.selectedCharString + " HP", c.currentHP.ToString());
 			}
 		}
-		if (stage.stageUI != null && stage.stageUI.gameWonUI != null)
-			See("results screen", stage.stageUI.gameWonUI.gameObject.activeInHierarchy ? "shown" : "hidden");
+		GameWonUI won = stage.stageUI != null ? stage.stageUI.gameWonUI : null;
+		if (won == null)
+			return;
+		See("results screen", won.gameObject.activeInHierarchy ? "shown" : "hidden");
+		if (!won.gameObject.activeInHierarchy)
+			return;
+		List<PlayerEndGameFrame> frames = new List<PlayerEndGameFrame>(won.playerFramesTeam1);
+		frames.AddRange(won.playerFramesTeam2);
+		foreach (PlayerEndGameFrame f in frames)
+			if (f.gameObject.activeInHierarchy)
+				See("results " + f.name, string.Join(" | ", f.playerText.text, f.winnerText.text, f.damageText.text, f.headshotText.text, f.blocksText.text, f.accuracyText.text, f.dodgesText.text));
+		See("results balance", won.matchBalanceText.text);
 	}
 }

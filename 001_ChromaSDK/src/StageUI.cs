@@ -124,6 +124,10 @@ public class StageUI : MonoBehaviour
             p.FreezeCharge(hold);
             p.FreezeBlock(hold);
             p.FreezeDodge(hold);
+            // Fighters spawn (and reset between rounds) harmless; the fight start makes them
+            // vulnerable.
+            if (!hold && p.charController != null && p.charController.character != null)
+                p.charController.character.SetHarmless(false);
         }
     }
 

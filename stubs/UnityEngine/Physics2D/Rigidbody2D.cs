@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Rigidbody2D and ForceMode2D (Unity engine), moved by the plain 2D physics in
 // Physics2D.cs: each fixed step a simulated body moves its transform by velocity * fixedDeltaTime and turns
-// by angularVelocity (degrees per second) about z. Mass is 1 and there is no gravity or drag: an Impulse
-// adds to velocity at once, a Force adds force * fixedDeltaTime at the next step. A kinematic body moves
+// by angularVelocity (degrees per second) about z. There is no gravity or drag: an Impulse adds
+// impulse / mass to velocity at once, a Force adds force / mass * fixedDeltaTime at the next step (mass:
+// settable extra for the host's prefabs, 1 by default). A kinematic body moves
 // by its velocity but forces and collisions leave it be; a body that is not simulated neither moves nor
 // touches anything, and its colliders are out of the physics world.
 namespace UnityEngine
@@ -18,6 +19,8 @@ namespace UnityEngine
 		public float angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool simulated { get; set; } = true;
+		/// <summary>Extra: prefab data the host sets (the game never reads it); scales forces and impulses.</summary>
+		public float mass { get; set; } = 1f;
 
 		internal bool Dynamic { get { return simulated && !isKinematic; } }
 
@@ -26,9 +29,9 @@ namespace UnityEngine
 			if (isKinematic)
 				return;
 			if (mode == ForceMode2D.Impulse)
-				velocity += f;
+				velocity += f / mass;
 			else
-				force += f;
+				force += f / mass;
 		}
 
 		internal void Step(float dt)
