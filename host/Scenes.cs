@@ -299,11 +299,17 @@ public static class Scenes
 		ss.buttonsContainer = Kit.Rect(ss.transform, "Buttons", -600f, 0f, 400f, 600f);
 		ss.arenaButtons = new Button[4];
 		for (int i = 0; i < 4; i++)
+		{
+			int index = i;
 			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, null);
+			// The panel moves the selection itself (Up/Down); the buttons take no navigation.
+			ss.arenaButtons[i].navigation = new Navigation { mode = Navigation.Mode.None };
+			ss.arenaButtons[i].gameObject.AddComponent<OnSelectListener>().selected = () => ss.ButtonSelected(index);
+		}
 		ss.firstButtonToFocus = ss.arenaButtons[0];
 		ss.stagesProperties = new List<StageSelectPanel.StageSelectionProperties>();
 		for (int i = 0; i < 4; i++)
-			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { bgImage = Kit.Sprite("arenaBg" + i) });
+			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { arenaToSelect = (StageInfo.Arenas)i, bgImage = Kit.Sprite("arenaBg" + i) });
 		RectTransform yes = Kit.Rect(ss.transform, "LeaveWarning", 0f, 0f, 600f, 300f);
 		ss.leaveWarningPanel = yes;
 		Kit.Button(yes, "YesBtn", -100f, -100f, ss.LeaveStageSelectBtnPressed);
@@ -420,5 +426,16 @@ public static class Scenes
 		EventSystemObject();
 		UiRoot("StoryCanvas");
 		FillRoots();
+	}
+}
+
+/// <summary>A select listener a scene sets on a button (an event trigger's Select entry).</summary>
+public class OnSelectListener : MonoBehaviour, ISelectHandler
+{
+	public Action selected;
+
+	public void OnSelect(BaseEventData eventData)
+	{
+		selected();
 	}
 }
