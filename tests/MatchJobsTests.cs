@@ -10,28 +10,43 @@ public class MatchJobsTests
 {
 	static GameManager Gm { get { return GameManager.instance; } }
 
+	static PlayerInfo P(int i) { return Gm.PlayersPlaying[i]; }
+	static Character F(int i) { return P(i).charController.character; }
+	static string State(int i) { return F(i).FSM.CurrentState.GetType().Name; }
+	static void Kill(int i) { F(i).GotHit(false, 500f, Vector2.zero, Character.HitType.NORMAL, false, true); }
+	static float Stat(int i, PlayerInfo.PlayerStats s) { float v; P(i).playerMatchStats.TryGetValue(s, out v); return v; }
+	static bool Shown(Component c) { return c.gameObject.activeInHierarchy; }
+
 	[Fact]
-	public void PlayLocalSetsUpAVersusMatchAndLoadsTheChosenArena()
+	public void PlayLocalSetsUpAVersusMatchOnTheChosenArena()
 	{
-		StageManager stage = StartLocalMatch(1, 0, 3);
+		StartLocalMatch(1, 0, 3);
 		Assert.Equal("StageScene", SceneManager.GetActiveScene().name);
-		var players = Gm.PlayersPlaying;
-		Assert.Equal(2, players.Count);
-		Assert.Equal(PlayerInfo.Strikers.VALKYRIE, players[0].selectedCharacter);
+		Assert.Equal(2, Gm.PlayersPlaying.Count);
+		Assert.Equal(new[] { PlayerInfo.Strikers.VALKYRIE, PlayerInfo.Strikers.ARCHER }, Gm.PlayersPlaying.Select(p => p.selectedCharacter));
+		Assert.Equal(new[] { 1, 2 }, Gm.PlayersPlaying.Select(p => p.team));
+		Assert.Equal(StageInfo.Arenas.SNOW, Gm.stageInfo.selectedArena);
+		Assert.False(Gm.is2v2);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
-}
-public class MatchProbe
-{
+
 	[Fact]
-	public void Probe()
+	public void TheArenaLoadsWithFightersAtTheirSpawnsAndFourPlayersScoreOnPoints()
 	{
-		StartLocalMatch(0, 0, 3);
-		var ps = GameManager.instance.PlayersPlaying;
-		Character a = ps[0].charController.character, b = ps[1].charController.character;
-		System.Console.WriteLine("PROBE a " + a.transform.position + " b " + b.transform.position + " tgt " + ps[0].charController.target.transform.position + " " + a.FSM.CurrentState);
-		TestKit.Tap(0, "Shoot");
-		for (int i = 0; i < 40; i++) { EngineLoop.Run(3); var w = Object.FindObjectsOfType<Weapon>(); System.Console.WriteLine("PROBE " + i + " " + a.FSM.CurrentState + " hp " + b.currentHP + " w " + string.Join(";", w.Select(x => x.transform.position + "/" + x.isHarmful))); }
-		System.Console.WriteLine("PROBE exc " + EngineLoop.ExceptionCount);
+		StartLocalMatch(1, 0, 3, 5, 7);
+		Assert.True(Gm.is2v2);
+		Assert.StartsWith("Snow2v2", Gm.stageInfo.currentLoadedStage.name);
+		Assert.NotNull(Object.FindObjectOfType<WeatherManager>());
+		Assert.Equal(MatchInfo.GameMode.POINTS, Gm.matchInfo.gameMode);
+		Assert.IsType<Viking>(F(2));
+		for (int t = 1; t <= 2; t++)
+		{
+			TeamInfo team = t == 1 ? Gm.team1 : Gm.team2;
+			Assert.Equal(2, team.members.Count);
+			for (int n = 0; n < 2; n++)
+				Assert.Equal(GameObject.Find("spT" + t + "." + (n + 1)).transform.position, team.members[n].charController.character.transform.position);
+		}
+		Assert.Equal("CharMovingState", State(0));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }

@@ -21,14 +21,26 @@ public static class TestKit
 	}
 
 	/// <summary>
+	/// GameHost.Boot, after the last world's objects are destroyed with their messages: Reset drops
+	/// them silently, and their handlers would stay on the game's static events.
+	/// </summary>
+	public static void Boot()
+	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t != null && t.parent == null)
+				UnityEngine.Object.DestroyImmediate(t.gameObject);
+		GameHost.Boot();
+		EngineLoop.Step();
+	}
+
+	/// <summary>
 	/// Boots, skips the intro and takes Play Local; joins players 2..players (Rewired ids 1..), who
 	/// move right by their index in chars and lock it and their default team; player 1 locks chars[0].
 	/// Returns in character select with everyone locked.
 	/// </summary>
 	public static void LocalCharSelect(params int[] chars)
 	{
-		GameHost.Boot();
-		EngineLoop.Step();
+		Boot();
 		LobbyUI ui = LobbyManager.instance.uiManager;
 		Until(() => { Tap(0, "Submit"); return ui.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN; }, 10f);
 		EngineLoop.RunFor(0.5f);
@@ -53,7 +65,7 @@ public static class TestKit
 		LobbyUI ui = LobbyManager.instance.uiManager;
 		Tap(0, "Submit");
 		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.STAGE_SELECT);
-		EngineLoop.RunFor(0.2f);
+		EngineLoop.RunFor(0.5f);
 		for (int i = 0; i < arena; i++)
 			Tap(0, "Down");
 		Tap(0, "Submit");
