@@ -75,7 +75,8 @@ namespace UnityEngine
 		internal override void Shape(out Vector2 c, out Vector2 e, out float r)
 		{
 			c = transform.TransformPoint(Vector3.zero);
-			Vector3 sx = transform.TransformPoint(Vector3.right) - (Vector3)c, sy = transform.TransformPoint(Vector3.up) - (Vector3)c;
+			// The scale is measured in the plane: a depth (z) does not widen the circle.
+			Vector2 sx = (Vector2)transform.TransformPoint(Vector3.right) - c, sy = (Vector2)transform.TransformPoint(Vector3.up) - c;
 			r = radius * Mathf.Max(sx.magnitude, sy.magnitude);
 			e = Vector2.zero;
 		}
