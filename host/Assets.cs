@@ -145,6 +145,8 @@ public class Assets
 		c.charCenter = center;
 		c.shootPoint = shoot;
 		c.sounds = ScriptableObject.CreateInstance<CharacterSounds>();
+		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "CharEffects");
+		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail)));
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
@@ -205,6 +207,7 @@ public class Assets
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
 		w.sounds = ScriptableObject.CreateInstance<WeaponSounds>();
+		w.impactSparkEffect = effect;
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
