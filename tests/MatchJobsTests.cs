@@ -49,4 +49,70 @@ public class MatchJobsTests
 		Assert.Equal("CharMovingState", State(0));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	static Weapon Flying() { return Object.FindObjectsOfType<Weapon>().FirstOrDefault(w => w.isHarmful); }
+
+	/// <summary>Player 0 throws; when the weapon is at x, player 1 presses action (null: nothing); waits until it lands.</summary>
+	static void ThrowAt1(float x, string action)
+	{
+		ThrowAt1(x, () => { if (action != null) Tap(1, action); });
+		Until(() => Flying() == null, 3f);
+		EngineLoop.RunFor(1f);
+	}
+
+	static void ThrowAt1(float x, System.Action act)
+	{
+		Tap(0, "Shoot");
+		Until(() => Flying() != null);
+		Until(() => Flying() == null || Flying().transform.position.x > x, 3f);
+		act();
+	}
+
+	[Fact]
+	public void ThrownWeaponsHurtUnlessBlockedOrDodged()
+	{
+		StartLocalMatch(0, 0, 3);
+		Character a = F(0), b = F(1);
+		ThrowAt1(0f, (string)null);
+		Assert.Equal(90, b.currentHP);
+		Assert.Equal(10f, Stat(0, PlayerInfo.PlayerStats.DAMAGE_DONE));
+
+		ThrowAt1(110f, "Block");
+		Assert.Equal(90, b.currentHP);
+		Assert.Equal(1f, Stat(1, PlayerInfo.PlayerStats.BLOCK));
+
+		ThrowAt1(80f, () => { ReInput.SetAxis(1, "MoveVertical", 1f); EngineLoop.Run(3); Tap(1, "Dodge"); });
+		Assert.Equal("CharRollingState", State(1));
+		Assert.Equal(b.maxStamina - b.staminaDodgeCost, b.CurrentStamina, 0);
+		Until(() => Flying() == null || Flying().transform.position.x > 250f, 3f);
+		Assert.Equal(90, b.currentHP);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void AChargedThrowHitsHarderAndAFullMeterCastsTheUltimate()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3);
+		Character a = F(0), b = F(1);
+		ReInput.Press(0, "Shoot");
+		EngineLoop.RunFor(a.timeForChargedShot + 0.8f);
+		Assert.Equal("CharChargingState", State(0));
+		ReInput.Release(0, "Shoot");
+		Until(() => Flying() != null);
+		Assert.True(Flying().isCharged);
+		Assert.True(a.CurrentStamina < a.maxStamina - a.staminaChargeCost + 0.5f);
+		Until(() => Flying() == null, 3f);
+		Assert.Equal(87, b.currentHP);
+
+		Until(() => State(0) == "CharMovingState");
+		Tap(0, "Ultimate");
+		Assert.NotEqual("CharUltimateState", State(0));
+		Gm.team1.AddUltimatePoints(P(0), TeamInfo.UltimatePointsType.HIT, 100);
+		Tap(0, "Ultimate");
+		Assert.Equal("CharUltimateState", State(0));
+		Assert.False(stage.CanUltimate());
+		Until(() => stage.CanUltimate(), 10f);
+		Assert.Equal(0, Gm.team1.CurrentUltimate);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
