@@ -20,7 +20,7 @@ public class Assets
 	public readonly Dictionary<string, Object> portraits = new Dictionary<string, Object>();
 	public readonly List<AudioClip> sfx = new List<AudioClip>();
 	public readonly List<AudioClip> music = new List<AudioClip>();
-	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember;
+	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember, notificationCell;
 	public TextAsset version, english, portuguese, story, credits;
 
 	/// <summary>Sound effects and music the game asks SoundManager for by name.</summary>
@@ -73,6 +73,7 @@ public class Assets
 			music.Add(Kit.Clip(n, 30f));
 
 		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+		notificationCell = Kit.Prefab(Kit.Go("NotificationCell", null, typeof(RectTransform), typeof(NotificationCell)));
 		crowdMember = Kit.Prefab(Kit.Go("CrowdMember", null, typeof(SpriteRenderer), typeof(Animator), typeof(SpriteColorRemap), typeof(CrowdMember)));
 
 		Character("Valkyrie", typeof(Valkyrie), typeof(WeaponValkyrie), typeof(Spear), typeof(Spear));

@@ -82,7 +82,7 @@ public static class Scenes
 		lobby.lobbyInput = lm.GetComponent<LobbyInput>();
 		Kit.Rect(canvas, "MenusTopBar", 0f, 500f, 1920f, 80f, typeof(MenusTopBar));
 		Kit.Rect(canvas, "OnlineStatusBar", 700f, 500f, 400f, 60f, typeof(OnlineStatusBar));
-		Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer));
+		Notifications(canvas, a);
 		ui.logoAnim = Kit.Rect(canvas, "Logo", 0f, 200f, 600f, 300f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
 
 		ui.titlePanel = Title(canvas);
@@ -340,9 +340,10 @@ public static class Scenes
 		sm.crowdManager.crowdCharacters.unlockedCharacters = sm.crowdManager.crowdCharacters.commonCharacters;
 		sm.ultimateQuad = Kit.Go("UltimateQuad", smo.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		Root("ReplaySystem", typeof(ReplaySystem));
-		Root("NotificationManager", typeof(NotificationManager));
+		NotificationManager notifications = Root("NotificationManager", typeof(NotificationManager)).GetComponent<NotificationManager>();
 
 		RectTransform canvas = UiRoot("StageCanvas");
+		notifications.container = Notifications(canvas, a);
 		StageUI ui = canvas.gameObject.AddComponent<StageUI>();
 		sm.stageUI = ui;
 		RectTransform score = Kit.Rect(canvas, "ScorePanel", 0f, 480f, 1920f, 120f, typeof(FPDictionariesGroup), typeof(ScoreUI));
@@ -371,6 +372,14 @@ public static class Scenes
 		FillRoots();
 	}
 
+	/// <summary>The notification bubbles' column, with its left and right cell prefabs.</summary>
+	static NotificationContainer Notifications(Transform canvas, Assets a)
+	{
+		NotificationContainer c = Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer)).GetComponent<NotificationContainer>();
+		c.cellPrefabLeft = c.cellPrefabRight = a.notificationCell;
+		return c;
+	}
+
 	static Animator[] Gems(Transform parent, string name)
 	{
 		Animator[] gems = new Animator[3];
@@ -385,6 +394,7 @@ public static class Scenes
 		pause.resumeButtonRef = Kit.Button(pause.transform, "ResumeBtn", 0f, 100f, pause.ResumeBtnPressed);
 		pause.restartRoundButtonRef = Kit.Button(pause.transform, "RestartBtn", 0f, 0f, pause.RestartBtnPressed);
 		pause.exitButtonRef = Kit.Button(pause.transform, "ExitBtn", 0f, -100f, pause.BackToMenuBtnPressed);
+		Kit.Rect(pause.exitButtonRef.transform, "Label", 0f, 0f, 300f, 60f, typeof(TextMeshProUGUI));
 		pause.firstButtonToFocus = pause.resumeButtonRef;
 		return pause;
 	}
