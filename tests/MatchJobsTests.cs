@@ -2,6 +2,7 @@ using System.Linq;
 using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.EventSystems;
 using Xunit;
 using static TestKit;
 
@@ -113,6 +114,113 @@ public class MatchJobsTests
 		Assert.False(stage.CanUltimate());
 		Until(() => stage.CanUltimate(), 10f);
 		Assert.Equal(0, Gm.team1.CurrentUltimate);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	static void NextRound(StageManager stage)
+	{
+		EngineLoop.RunFor(1f);
+		Tap(0, "Submit");
+		Until(() => stage.matchState == StageManager.MatchState.ONGOING, 8f);
+	}
+
+	[Fact]
+	public void AKillWinsTheRoundAndTheSecondWinTakesTheMatch()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3);
+		StageUI ui = stage.stageUI;
+		Kill(1);
+		Until(() => Shown(ui.roundWonUI), 5f);
+		Assert.Equal(new[] { 1, 0 }, new[] { Gm.team1.CurrentPoints, Gm.team2.CurrentPoints });
+		Assert.True(Gm.team1.DidTeamWinRound());
+		NextRound(stage);
+		Assert.False(Shown(ui.roundWonUI));
+		Assert.Equal(100, F(1).currentHP);
+		Assert.Equal("CharMovingState", State(1));
+
+		Kill(1);
+		Until(() => Shown(ui.gameWonUI), 5f);
+		Assert.Equal(2, Gm.team1.CurrentPoints);
+		Assert.Equal(StageManager.MatchState.ENDED, stage.matchState);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheResultsShowEachPlayersStatsAndRematchStartsOver()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3);
+		GameWonUI won = stage.stageUI.gameWonUI;
+		ThrowAt1(0f, (string)null);
+		Kill(1);
+		Until(() => Shown(stage.stageUI.roundWonUI), 5f);
+		NextRound(stage);
+		Kill(1);
+		Until(() => Shown(won), 5f);
+		EngineLoop.RunFor(2f);
+		PlayerEndGameFrame winner = won.playerFramesTeam1[0], loser = won.playerFramesTeam2[0];
+		Assert.True(Shown(winner) && Shown(loser) && !Shown(won.playerFramesTeam1[1]));
+		Assert.Equal(LocalizationManager.Get("WINNER"), winner.winnerText.text);
+		Assert.Equal(LocalizationManager.Get("LOSER"), loser.winnerText.text);
+		Assert.Equal(string.Format(LocalizationManager.Get("DAMAGE"), 10), winner.damageText.text);
+		Assert.Equal(string.Format(LocalizationManager.Get("ACCURACY"), 100), winner.accuracyText.text);
+
+		EventSystem.current.Click(won.groupButton[1].gameObject);
+		Until(() => stage.matchState == StageManager.MatchState.ONGOING, 8f);
+		Assert.False(Shown(won));
+		Assert.Equal(new[] { 0, 0 }, new[] { Gm.team1.CurrentPoints, Gm.team2.CurrentPoints });
+		Assert.Equal(0f, Stat(0, PlayerInfo.PlayerStats.DAMAGE_DONE));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void OnlyThePlayerWhoPausedResumesAndThePauseMenuRestartsOrExits()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3);
+		PausePanelLocal pause = stage.stageUI.pausePanelLocal;
+		Tap(1, "Pause");
+		Assert.True(stage.isPaused && Shown(pause));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(string.Format(LocalizationManager.Get("PLAYERNO"), 2), pause.playerNameLabel.text);
+		Tap(0, "Pause");
+		Tap(0, "Cancel");
+		Assert.True(stage.isPaused);
+		Tap(1, "Cancel");
+		Assert.False(stage.isPaused || Shown(pause));
+		Assert.Equal(1f, Time.timeScale);
+
+		F(1).GotHit(false, 30f, Vector2.zero, Character.HitType.NORMAL, false, false);
+		Tap(0, "Pause");
+		EventSystem.current.Click(pause.restartRoundButtonRef.gameObject);
+		Until(() => stage.matchState == StageManager.MatchState.ONGOING, 8f);
+		Assert.False(stage.isPaused);
+		Assert.Equal(100, F(1).currentHP);
+
+		Tap(0, "Pause");
+		EventSystem.current.Click(pause.exitButtonRef.gameObject);
+		Until(() => SceneManager.GetActiveScene().name == "LobbyScene" && LobbyManager.instance != null && LobbyManager.instance.uiManager.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN, 10f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Single(Gm.PlayersPlaying);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void APadPlayerCyclesTheAimingModeWithANotification()
+	{
+		StartLocalMatch(0, 0, 3);
+		PlayerInfo pad = P(1);
+		pad.useKeyboard = false;
+		pad.controlType = Target.TargetControlType.ANGULAR_INCREMENTAL;
+		pad.ToggleAimingControl();
+		Assert.Equal(Target.TargetControlType.ANGULAR_TWINSTICK, pad.controlType);
+		pad.ToggleAimingControl();
+		pad.ToggleAimingControl();
+		Assert.Equal(Target.TargetControlType.ANGULAR_INCREMENTAL, pad.controlType);
+		EngineLoop.RunFor(0.5f);
+		Assert.Contains(Object.FindObjectsOfType<NotificationCell>(), c => c.notifText.text == LocalizationManager.Get("NOTIF_SWAPPEDTARGETTOTWINSTICK"));
+		P(0).useKeyboard = true;
+		Target.TargetControlType before = P(0).controlType;
+		P(0).ToggleAimingControl();
+		Assert.Equal(before, P(0).controlType);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
