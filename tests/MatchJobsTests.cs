@@ -7,8 +7,10 @@ using Xunit;
 using static TestKit;
 
 // Jobs 5-10 and 15 of shared/gaps/jobs.md: a local versus match from Play Local to its results.
-public class MatchJobsTests
+public class MatchJobsTests : System.IDisposable
 {
+	public void Dispose() { Teardown(); }
+
 	static GameManager Gm { get { return GameManager.instance; } }
 
 	static PlayerInfo P(int i) { return Gm.PlayersPlaying[i]; }

@@ -21,14 +21,21 @@ public static class TestKit
 	}
 
 	/// <summary>
-	/// GameHost.Boot, after the last world's objects are destroyed with their messages: Reset drops
-	/// them silently, and their handlers would stay on the game's static events.
+	/// Destroys the world's objects with their messages (EngineLoop.Reset drops them silently), so
+	/// their handlers leave the game's static events before the next test's world.
 	/// </summary>
-	public static void Boot()
+	public static void Teardown()
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 			if (t != null && t.parent == null)
 				UnityEngine.Object.DestroyImmediate(t.gameObject);
+		EngineLoop.Reset();
+	}
+
+	/// <summary>GameHost.Boot on a torn-down world, one frame run.</summary>
+	public static void Boot()
+	{
+		Teardown();
 		GameHost.Boot();
 		EngineLoop.Step();
 	}
