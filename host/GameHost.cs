@@ -4,16 +4,25 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public static class GameHost
 {
-	/// <summary>Fresh world, blank assets, the four scenes registered, LobbyScene loaded.</summary>
+	/// <summary>
+	/// Fresh world (as a new process: the game's static events hold no handlers), blank assets, the
+	/// four scenes registered, LobbyScene loaded.
+	/// </summary>
 	public static void Boot()
 	{
 		EngineLoop.Reset();
+		foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+			if (string.IsNullOrEmpty(t.Namespace) && !t.IsGenericTypeDefinition)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly)
+						f.SetValue(null, null);
 		Watch.Clear();
 		Assets.Make();
 		Scenes.Register();
@@ -65,6 +74,19 @@ public static class GameHost
 			EngineLoop.Step();
 			Watch.Frame();
 		}
+	}
+
+	/// <summary>
+	/// Ends the run as quitting does: every live object is destroyed with its OnDisable/OnDestroy,
+	/// so the game lets go of its static event subscriptions.
+	/// </summary>
+	public static void Quit()
+	{
+		GameObject[] all = UnityEngine.Object.FindObjectsOfType<GameObject>();
+		// Newest first, so the managers made at boot outlive the objects that call them on the way out.
+		for (int i = all.Length - 1; i >= 0; i--)
+			if (all[i] != null && all[i].transform.parent == null)
+				UnityEngine.Object.DestroyImmediate(all[i]);
 	}
 
 	static void Apply(string[] l)

@@ -25,6 +25,7 @@ public static class Program
 		ChromaSDK.ChromaDevices.ServiceAvailable = Environment.GetEnvironmentVariable("HOST_CHROMA") == "1";
 		using (StreamReader script = File.OpenText(args[0]))
 			GameHost.RunScript(script);
+		GameHost.Quit();
 		return 0;
 	}
 }

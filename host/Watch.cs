@@ -21,7 +21,7 @@ public static class Watch
 		if (last.TryGetValue(what, out before) && before == value)
 			return;
 		last[what] = value;
-		if (value != null)
+		if (!string.IsNullOrEmpty(value))
 			Debug.Log("[host] " + Time.unscaledTime.ToString("0.00") + "s " + what + ": " + value);
 	}
 
