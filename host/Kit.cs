@@ -120,6 +120,9 @@ public static class Kit
 			Companions(c.gameObject);
 			FillObject(c, c.transform, root, 0);
 		}
+		// The menus' navigation groups build their links and focus their first child.
+		foreach (FPNavigationGroup nav in root.GetComponentsInChildren<FPNavigationGroup>(true))
+			nav.buildNav = nav.focusFirstEnabledChild = true;
 	}
 
 	/// <summary>
@@ -170,8 +173,13 @@ public static class Kit
 			|| ns.StartsWith("Steamworks") || ns.StartsWith("GameSparks") || ns.StartsWith("PigeonCoopToolkit"));
 	}
 
+	/// <summary>Optional references a scene leaves empty: the game falls back when they are null.</summary>
+	static readonly string[] leftEmpty = { "MenuPanel.firstButtonToFocus", "FPNavigationGroup.firstSelectable", "FPNavigationGroup.forceUp", "FPNavigationGroup.forceDown", "FPNavigationGroup.forceLeft", "FPNavigationGroup.forceRight" };
+
 	static bool Visible(FieldInfo f)
 	{
+		if (Array.IndexOf(leftEmpty, f.DeclaringType.Name + "." + f.Name) >= 0)
+			return false;
 		if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
 			return false;
 		if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)

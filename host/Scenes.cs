@@ -113,8 +113,15 @@ public static class Scenes
 		ui.friendsListPanel.friendCellPrefab = friends.cellPrefab;
 		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
+		ui.friendsListPanel.gameObject.SetActive(false);
 		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
+		ui.campaignStartPanel.newButton = Kit.Button(ui.campaignStartPanel.transform, "NewBtn", 0f, 50f, ui.campaignStartPanel.NewPressed);
+		ui.campaignStartPanel.continueButton = Kit.Button(ui.campaignStartPanel.transform, "ContinueBtn", 0f, -50f, ui.campaignStartPanel.ContinuePressed);
 		ui.campaignStartPanel.gameObject.SetActive(false);
+
+		// The screens start hidden; LobbyUI shows one at a time.
+		foreach (MenuPanel panel in new MenuPanel[] { ui.titlePanel, ui.mainMenuPanel, ui.playLocalPanel, ui.playOnlinePanel, ui.campaignPanel, ui.optionsPanel, ui.extrasPanel, ui.charSelectPanel })
+			panel.gameObject.SetActive(false);
 
 		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
 		// panels that LobbyUI hides.
@@ -266,6 +273,15 @@ public static class Scenes
 		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
 		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
 		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		cs.difficultyPickerPanel = Kit.Rect(cs.transform, "DifficultyPicker", 0f, 0f, 600f, 400f, typeof(DifficultyPickerPanel)).GetComponent<DifficultyPickerPanel>();
+		Kit.Button(cs.difficultyPickerPanel.transform, "EasyBtn", 0f, 100f, cs.difficultyPickerPanel.EasyPressed);
+		Kit.Button(cs.difficultyPickerPanel.transform, "NormalBtn", 0f, 0f, cs.difficultyPickerPanel.NormalPressed);
+		Kit.Button(cs.difficultyPickerPanel.transform, "HardBtn", 0f, -100f, cs.difficultyPickerPanel.HardPressed);
+		cs.difficultyPickerPanel.gameObject.SetActive(false);
+		cs.leaveWarningPanel = Kit.Rect(cs.transform, "LeaveWarning", 0f, 0f, 600f, 300f, typeof(WarningLeaveCharSelectPanel)).GetComponent<WarningLeaveCharSelectPanel>();
+		cs.leaveWarningPanel.firstButton = Kit.Button(cs.leaveWarningPanel.transform, "YesBtn", -100f, -100f, cs.LeaveCharSelectBtnPressed);
+		Kit.Button(cs.leaveWarningPanel.transform, "NoBtn", 100f, -100f, cs.CancelLeaveCharSelectPressed);
+		cs.leaveWarningPanel.gameObject.SetActive(false);
 		cs.menuPlayerChips = new PlayerChip[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -310,6 +326,7 @@ public static class Scenes
 		Kit.Button(yes, "NoBtn", 100f, -100f, ss.CancelLeaveStageSelectPressed);
 		yes.gameObject.SetActive(false);
 		ss.map = Kit.Rect(ss.transform, "Map", 300f, 0f, 1000f, 800f, typeof(Image), typeof(StagesMap)).GetComponent<StagesMap>();
+		ss.gameObject.SetActive(false);
 		return ss;
 	}
 	#endregion
@@ -322,7 +339,7 @@ public static class Scenes
 	static void Stage(bool tutorial)
 	{
 		Assets a = Assets.Current;
-		Camera cam = MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration));
+		MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration), typeof(DistortEffect), typeof(Ethereal));
 		EventSystemObject();
 
 		GameObject smo = Root("StageManager", typeof(StageManager));
@@ -360,6 +377,13 @@ public static class Scenes
 		ui.gameWonUI.gameObject.SetActive(false);
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
+		// The dialogue box of the tutorial and the campaign's cutscenes, with a portrait per fighter.
+		DialogBox dialog = Kit.Rect(canvas, "DialogBox", 0f, -380f, 1600f, 240f, typeof(CanvasGroup), typeof(DialogBox)).GetComponent<DialogBox>();
+		Kit.Rect(dialog.transform, "Lines", 0f, 0f, 1400f, 200f, typeof(HorizontalLayoutGroup));
+		List<DialogBox.Portrait> portraits = new List<DialogBox.Portrait>();
+		foreach (string name in a.characters.Keys)
+			portraits.Add(new DialogBox.Portrait { name = name, textID = name + "Name", image = Kit.Sprite(name) });
+		dialog.portraits = portraits.ToArray();
 		if (tutorial)
 			Root("TutorialManager", typeof(TutorialManager));
 		FillRoots();
