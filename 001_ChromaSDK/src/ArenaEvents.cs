@@ -22,6 +22,7 @@ public class ArenaEvents : MonoBehaviour
     [Header("---Defense Zones---")]
     public PowerUp recoverBlockPUP;
 
+    public float timeDefendingForBlockPUP = 10f;
     float leftTimeDefending = 0;
     float rightTimeDefending = 0;
 
@@ -191,6 +192,19 @@ public class ArenaEvents : MonoBehaviour
 
     void HandleOnCharacterDefense(Character character, float timeDefending, TeamInfo team)
     {
+        // Team 1 holds the left side; each side has one block power-up at a time.
+        bool isLeft = team.teamNumber == 1;
+        float timeOnSide = isLeft ? (leftTimeDefending += timeDefending) : (rightTimeDefending += timeDefending);
+
+        if (timeOnSide >= timeDefendingForBlockPUP && (isLeft ? leftPowerUpsSpawned : rightPowerUpsSpawned).Count == 0)
+        {
+            if (isLeft)
+                leftTimeDefending = 0;
+            else
+                rightTimeDefending = 0;
+
+            SpawnBlockPowerUp(isLeft);
+        }
     }
 
     void SpawnBlockPowerUp(bool isLeft)
@@ -318,7 +332,7 @@ public class ArenaEvents : MonoBehaviour
         RemovePlayer(GameManager.instance.player3);
         RemovePlayer(GameManager.instance.player4);
 
-        if (!SoundManager.instance.isSingleSfxPlaying(GameManager.instance.stageInfo.currentLoadedStage.environmentSound))
+        if (SoundManager.instance.isSingleSfxPlaying(GameManager.instance.stageInfo.currentLoadedStage.environmentSound))
         {
             SoundManager.instance.FadeSfx(GameManager.instance.stageInfo.currentLoadedStage.environmentSound, 1.0f);
         }
