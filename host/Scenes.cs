@@ -94,6 +94,30 @@ public static class Scenes
 		ui.extrasPanel = Extras(canvas, a);
 		ui.charSelectPanel = CharSelect(canvas, a);
 		ui.stageSelectPanel = StageSelect(canvas);
+		Online(canvas, ui);
+		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
+		ui.campaignStartPanel.newButton = Kit.Button(ui.campaignStartPanel.transform, "NewBtn", 0f, 50f, ui.campaignStartPanel.NewPressed);
+		ui.campaignStartPanel.continueButton = Kit.Button(ui.campaignStartPanel.transform, "ContinueBtn", 0f, -50f, ui.campaignStartPanel.ContinuePressed);
+		ui.campaignStartPanel.gameObject.SetActive(false);
+
+		// The screens start hidden; LobbyUI shows one at a time.
+		foreach (MenuPanel panel in new MenuPanel[] { ui.titlePanel, ui.mainMenuPanel, ui.playLocalPanel, ui.playOnlinePanel, ui.campaignPanel, ui.optionsPanel, ui.extrasPanel, ui.charSelectPanel })
+			panel.gameObject.SetActive(false);
+
+		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
+		// panels that LobbyUI hides.
+		for (int i = 1; i <= 4; i++)
+			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
+
+		FillRoots();
+	}
+
+	/// <summary>
+	/// The party and friends widgets: the player card sits in the main menu screen; the friends list
+	/// (a scroll view of friend cells) opens over it.
+	/// </summary>
+	static void Online(RectTransform canvas, LobbyUI ui)
+	{
 		ui.onlinePanel = Kit.Rect(canvas, "OnlinePanel", 0f, 0f, 1920f, 1080f, typeof(OnlinePanel)).GetComponent<OnlinePanel>();
 		ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
 		ui.onlinePanel.friendsListPanel = ui.friendsListPanel;
@@ -114,21 +138,6 @@ public static class Scenes
 		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.gameObject.SetActive(false);
-		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
-		ui.campaignStartPanel.newButton = Kit.Button(ui.campaignStartPanel.transform, "NewBtn", 0f, 50f, ui.campaignStartPanel.NewPressed);
-		ui.campaignStartPanel.continueButton = Kit.Button(ui.campaignStartPanel.transform, "ContinueBtn", 0f, -50f, ui.campaignStartPanel.ContinuePressed);
-		ui.campaignStartPanel.gameObject.SetActive(false);
-
-		// The screens start hidden; LobbyUI shows one at a time.
-		foreach (MenuPanel panel in new MenuPanel[] { ui.titlePanel, ui.mainMenuPanel, ui.playLocalPanel, ui.playOnlinePanel, ui.campaignPanel, ui.optionsPanel, ui.extrasPanel, ui.charSelectPanel })
-			panel.gameObject.SetActive(false);
-
-		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
-		// panels that LobbyUI hides.
-		for (int i = 1; i <= 4; i++)
-			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
-
-		FillRoots();
 	}
 
 	static void Managers(Assets a)
@@ -235,7 +244,7 @@ public static class Scenes
 		Kit.Button(menu.transform, "TutorialBtn", 0f, -40f, menu.TutorialPressed);
 		Kit.Button(menu.transform, "OptionsBtn", 0f, -120f, menu.OptionsPressed);
 		Kit.Button(menu.transform, "ExtrasBtn", 0f, -200f, menu.ExtrasPressed);
-		Button friends = Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
+		Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
 		Kit.Button(menu.transform, "QuitBtn", 0f, -360f, menu.QuitPressed);
 		menu.firstButtonToFocus = local;
 		menu.leaderOnlyButtons = new Selectable[] { local, online };
