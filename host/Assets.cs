@@ -35,21 +35,13 @@ public class Assets
 		return Current;
 	}
 
-	/// <summary>Where the data files ship (001_ChromaSDK/src/Data), found from the working directory up.</summary>
+	/// <summary>Where the data files ship (001_ChromaSDK/src/Data), found from the working or program directory up.</summary>
 	static string DataDir()
 	{
-		for (string d = Directory.GetCurrentDirectory(); d != null; d = Path.GetDirectoryName(d))
-		{
-			string p = Path.Combine(d, "001_ChromaSDK", "src", "Data");
-			if (Directory.Exists(p))
-				return p;
-		}
-		for (string d = AppContext.BaseDirectory; d != null; d = Path.GetDirectoryName(d))
-		{
-			string p = Path.Combine(d, "001_ChromaSDK", "src", "Data");
-			if (Directory.Exists(p))
-				return p;
-		}
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (string d = start; d != null; d = Path.GetDirectoryName(d))
+				if (Directory.Exists(Path.Combine(d, "001_ChromaSDK", "src", "Data")))
+					return Path.Combine(d, "001_ChromaSDK", "src", "Data");
 		throw new DirectoryNotFoundException("001_ChromaSDK/src/Data");
 	}
 

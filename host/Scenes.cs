@@ -88,9 +88,9 @@ public static class Scenes
 		ui.titlePanel = Title(canvas);
 		ui.mainMenuPanel = MainMenu(canvas);
 		ui.playLocalPanel = Panel<PlayLocalPanel>(canvas, "PlayLocalPanel");
-		ui.playOnlinePanel = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		ui.playOnlinePanel = PlayOnline(canvas);
 		ui.campaignPanel = Panel<CampaignPanel>(canvas, "CampaignPanel");
-		ui.optionsPanel = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		ui.optionsPanel = Options(canvas, a);
 		ui.extrasPanel = Extras(canvas, a);
 		ui.charSelectPanel = CharSelect(canvas, a);
 		ui.stageSelectPanel = StageSelect(canvas);
@@ -249,6 +249,45 @@ public static class Scenes
 		menu.firstButtonToFocus = local;
 		menu.leaderOnlyButtons = new Selectable[] { local, online };
 		return menu;
+	}
+
+	/// <summary>
+	/// Play Online: the Normal, Competitive and Custom banners, then the 1v1 and 2v2 banners they
+	/// fold out to; each holds its banner, highlight, title, description and button.
+	/// </summary>
+	static PlayOnlinePanel PlayOnline(Transform canvas)
+	{
+		PlayOnlinePanel online = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		UnityEngine.Events.UnityAction[] pressed = { () => online.NormalGamePressed(true), () => online.CompetitiveGamePressed(true), () => online.CustomGamePressed(true), online.Play1v1Pressed, online.Play2v2Pressed };
+		string[] names = { "Normal", "Competitive", "Custom", "1v1", "2v2" };
+		online.buttonTransforms = new RectTransform[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			RectTransform banner = Kit.Rect(online.transform, names[i], -600f + 300f * i, i < 3 ? 30f : 320f, 280f, 500f, i < 3 ? new Type[0] : new[] { typeof(GameModeBanner) });
+			foreach (string part in new[] { "banner", "highlight", "title", "description" })
+				Kit.Rect(banner, part, 0f, 0f, 280f, 100f, typeof(Image));
+			Kit.Button(banner, names[i] + "Btn", 0f, -200f, pressed[i]);
+			online.buttonTransforms[i] = banner;
+		}
+		online.firstButtonToFocus = online.buttonTransforms[0].GetComponentInChildren<Button>();
+		return online;
+	}
+
+	/// <summary>Options: one cell per setting, top to bottom.</summary>
+	static OptionsPanel Options(Transform canvas, Assets a)
+	{
+		OptionsPanel options = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		foreach (OptionsPanel.OptionType type in Enum.GetValues(typeof(OptionsPanel.OptionType)))
+		{
+			RectTransform cell = Kit.Rect(options.transform, type.ToString(), 0f, 200f - 100f * (int)type, 600f, 80f, typeof(Button), typeof(OptionsCell));
+			OptionsCell c = cell.GetComponent<OptionsCell>();
+			c.optionType = type;
+			c.propertyText = Kit.Rect(cell, "Value", 200f, 0f, 200f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+			c.referenceSound = a.sfx[0];
+			options.optionCells.Add(c);
+		}
+		options.firstButtonToFocus = options.optionCells[0].GetComponent<Selectable>();
+		return options;
 	}
 
 	/// <summary>Extras, with the snap scroll view between it and the Twitch panel.</summary>
