@@ -136,7 +136,6 @@ public class Assets
 		Character c = (Character)body.AddComponent(charType);
 		c.charCenter = center;
 		c.shootPoint = shoot;
-		c.sounds = ScriptableObject.CreateInstance<CharacterSounds>();
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
@@ -196,12 +195,16 @@ public class Assets
 		w.projectileCollider = projectile.GetComponent<CircleCollider2D>();
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
-		w.sounds = ScriptableObject.CreateInstance<WeaponSounds>();
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
+			// The chain: a tip with its sprite and trigger, a start point, and a link prefab.
 			ChainHook chain = go.AddComponent<ChainHook>();
 			hook.chainHook = chain;
+			chain.hookTip = Kit.Go("HookTip", go.transform, typeof(SpriteRenderer), typeof(CircleCollider2D)).transform;
+			chain.hookTip.GetComponent<CircleCollider2D>().isTrigger = true;
+			chain.hookStart = Kit.Go("HookStart", go.transform).transform;
+			chain.chainPointPrefab = Kit.Prefab(Kit.Go("ChainPoint", null, typeof(SpriteRenderer), typeof(ChainCP)));
 		}
 		return Kit.Prefab(go);
 	}
