@@ -53,10 +53,12 @@ public static class Kit
 		return rt;
 	}
 
+	/// <summary>A button with its label; onClick stands for the scene's persistent listener.</summary>
 	public static Button Button(Transform parent, string name, float x, float y, UnityEngine.Events.UnityAction onClick)
 	{
 		RectTransform rt = Rect(parent, name, x, y, 300f, 60f, typeof(Image), typeof(Button));
 		Button b = rt.GetComponent<Button>();
+		Rect(rt, "Text", 0f, 0f, 280f, 50f, typeof(TMPro.TextMeshProUGUI));
 		if (onClick != null)
 			b.onClick.AddListener(onClick);
 		return b;

@@ -50,7 +50,7 @@ public static class Watch
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;
-		See("match", stage.matchState.ToString());
+		See("match", stage.matchState + (stage.isPaused ? " (paused)" : ""));
 		if (gm != null)
 		{
 			See("score", gm.team1.CurrentPoints + " - " + gm.team2.CurrentPoints);
