@@ -88,12 +88,36 @@ public static class Scenes
 		ui.titlePanel = Title(canvas);
 		ui.mainMenuPanel = MainMenu(canvas);
 		ui.playLocalPanel = Panel<PlayLocalPanel>(canvas, "PlayLocalPanel");
-		ui.playOnlinePanel = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		ui.playOnlinePanel = PlayOnline(canvas);
 		ui.campaignPanel = Panel<CampaignPanel>(canvas, "CampaignPanel");
-		ui.optionsPanel = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		ui.optionsPanel = Options(canvas, a);
 		ui.extrasPanel = Extras(canvas, a);
 		ui.charSelectPanel = CharSelect(canvas, a);
 		ui.stageSelectPanel = StageSelect(canvas);
+		Online(canvas, ui);
+		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
+		ui.campaignStartPanel.newButton = Kit.Button(ui.campaignStartPanel.transform, "NewBtn", 0f, 50f, ui.campaignStartPanel.NewPressed);
+		ui.campaignStartPanel.continueButton = Kit.Button(ui.campaignStartPanel.transform, "ContinueBtn", 0f, -50f, ui.campaignStartPanel.ContinuePressed);
+		ui.campaignStartPanel.gameObject.SetActive(false);
+
+		// The screens start hidden; LobbyUI shows one at a time.
+		foreach (MenuPanel panel in new MenuPanel[] { ui.titlePanel, ui.mainMenuPanel, ui.playLocalPanel, ui.playOnlinePanel, ui.campaignPanel, ui.optionsPanel, ui.extrasPanel, ui.charSelectPanel })
+			panel.gameObject.SetActive(false);
+
+		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
+		// panels that LobbyUI hides.
+		for (int i = 1; i <= 4; i++)
+			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
+
+		FillRoots();
+	}
+
+	/// <summary>
+	/// The party and friends widgets: the player card sits in the main menu screen; the friends list
+	/// (a scroll view of friend cells) opens over it.
+	/// </summary>
+	static void Online(RectTransform canvas, LobbyUI ui)
+	{
 		ui.onlinePanel = Kit.Rect(canvas, "OnlinePanel", 0f, 0f, 1920f, 1080f, typeof(OnlinePanel)).GetComponent<OnlinePanel>();
 		ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
 		ui.onlinePanel.friendsListPanel = ui.friendsListPanel;
@@ -113,15 +137,7 @@ public static class Scenes
 		ui.friendsListPanel.friendCellPrefab = friends.cellPrefab;
 		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
-		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
-		ui.campaignStartPanel.gameObject.SetActive(false);
-
-		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
-		// panels that LobbyUI hides.
-		for (int i = 1; i <= 4; i++)
-			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
-
-		FillRoots();
+		ui.friendsListPanel.gameObject.SetActive(false);
 	}
 
 	static void Managers(Assets a)
@@ -228,11 +244,50 @@ public static class Scenes
 		Kit.Button(menu.transform, "TutorialBtn", 0f, -40f, menu.TutorialPressed);
 		Kit.Button(menu.transform, "OptionsBtn", 0f, -120f, menu.OptionsPressed);
 		Kit.Button(menu.transform, "ExtrasBtn", 0f, -200f, menu.ExtrasPressed);
-		Button friends = Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
+		Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
 		Kit.Button(menu.transform, "QuitBtn", 0f, -360f, menu.QuitPressed);
 		menu.firstButtonToFocus = local;
 		menu.leaderOnlyButtons = new Selectable[] { local, online };
 		return menu;
+	}
+
+	/// <summary>
+	/// Play Online: the Normal, Competitive and Custom banners, then the 1v1 and 2v2 banners they
+	/// fold out to; each holds its banner, highlight, title, description and button.
+	/// </summary>
+	static PlayOnlinePanel PlayOnline(Transform canvas)
+	{
+		PlayOnlinePanel online = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		UnityEngine.Events.UnityAction[] pressed = { () => online.NormalGamePressed(true), () => online.CompetitiveGamePressed(true), () => online.CustomGamePressed(true), online.Play1v1Pressed, online.Play2v2Pressed };
+		string[] names = { "Normal", "Competitive", "Custom", "1v1", "2v2" };
+		online.buttonTransforms = new RectTransform[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			RectTransform banner = Kit.Rect(online.transform, names[i], -600f + 300f * i, i < 3 ? 30f : 320f, 280f, 500f, i < 3 ? new Type[0] : new[] { typeof(GameModeBanner) });
+			foreach (string part in new[] { "banner", "highlight", "title", "description" })
+				Kit.Rect(banner, part, 0f, 0f, 280f, 100f, typeof(Image));
+			Kit.Button(banner, names[i] + "Btn", 0f, -200f, pressed[i]);
+			online.buttonTransforms[i] = banner;
+		}
+		online.firstButtonToFocus = online.buttonTransforms[0].GetComponentInChildren<Button>();
+		return online;
+	}
+
+	/// <summary>Options: one cell per setting, top to bottom.</summary>
+	static OptionsPanel Options(Transform canvas, Assets a)
+	{
+		OptionsPanel options = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		foreach (OptionsPanel.OptionType type in Enum.GetValues(typeof(OptionsPanel.OptionType)))
+		{
+			RectTransform cell = Kit.Rect(options.transform, type.ToString(), 0f, 200f - 100f * (int)type, 600f, 80f, typeof(Button), typeof(OptionsCell));
+			OptionsCell c = cell.GetComponent<OptionsCell>();
+			c.optionType = type;
+			c.propertyText = Kit.Rect(cell, "Value", 200f, 0f, 200f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+			c.referenceSound = a.sfx[0];
+			options.optionCells.Add(c);
+		}
+		options.firstButtonToFocus = options.optionCells[0].GetComponent<Selectable>();
+		return options;
 	}
 
 	/// <summary>Extras, with the snap scroll view between it and the Twitch panel.</summary>
@@ -266,6 +321,15 @@ public static class Scenes
 		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
 		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
 		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		cs.difficultyPickerPanel = Kit.Rect(cs.transform, "DifficultyPicker", 0f, 0f, 600f, 400f, typeof(DifficultyPickerPanel)).GetComponent<DifficultyPickerPanel>();
+		Kit.Button(cs.difficultyPickerPanel.transform, "EasyBtn", 0f, 100f, cs.difficultyPickerPanel.EasyPressed);
+		Kit.Button(cs.difficultyPickerPanel.transform, "NormalBtn", 0f, 0f, cs.difficultyPickerPanel.NormalPressed);
+		Kit.Button(cs.difficultyPickerPanel.transform, "HardBtn", 0f, -100f, cs.difficultyPickerPanel.HardPressed);
+		cs.difficultyPickerPanel.gameObject.SetActive(false);
+		cs.leaveWarningPanel = Kit.Rect(cs.transform, "LeaveWarning", 0f, 0f, 600f, 300f, typeof(WarningLeaveCharSelectPanel)).GetComponent<WarningLeaveCharSelectPanel>();
+		cs.leaveWarningPanel.firstButton = Kit.Button(cs.leaveWarningPanel.transform, "YesBtn", -100f, -100f, cs.LeaveCharSelectBtnPressed);
+		Kit.Button(cs.leaveWarningPanel.transform, "NoBtn", 100f, -100f, cs.CancelLeaveCharSelectPressed);
+		cs.leaveWarningPanel.gameObject.SetActive(false);
 		cs.menuPlayerChips = new PlayerChip[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -316,6 +380,7 @@ public static class Scenes
 		Kit.Button(yes, "NoBtn", 100f, -100f, ss.CancelLeaveStageSelectPressed);
 		yes.gameObject.SetActive(false);
 		ss.map = Kit.Rect(ss.transform, "Map", 300f, 0f, 1000f, 800f, typeof(Image), typeof(StagesMap)).GetComponent<StagesMap>();
+		ss.gameObject.SetActive(false);
 		return ss;
 	}
 	#endregion
@@ -328,7 +393,7 @@ public static class Scenes
 	static void Stage(bool tutorial)
 	{
 		Assets a = Assets.Current;
-		Camera cam = MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration));
+		MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration), typeof(DistortEffect), typeof(Ethereal));
 		EventSystemObject();
 
 		GameObject smo = Root("StageManager", typeof(StageManager));
@@ -367,6 +432,13 @@ public static class Scenes
 		ui.gameWonUI.gameObject.SetActive(false);
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
+		// The dialogue box of the tutorial and the campaign's cutscenes, with a portrait per fighter.
+		DialogBox dialog = Kit.Rect(canvas, "DialogBox", 0f, -380f, 1600f, 240f, typeof(CanvasGroup), typeof(DialogBox)).GetComponent<DialogBox>();
+		Kit.Rect(dialog.transform, "Lines", 0f, 0f, 1400f, 200f, typeof(HorizontalLayoutGroup));
+		List<DialogBox.Portrait> portraits = new List<DialogBox.Portrait>();
+		foreach (string name in a.characters.Keys)
+			portraits.Add(new DialogBox.Portrait { name = name, textID = name + "Name", image = Kit.Sprite(name) });
+		dialog.portraits = portraits.ToArray();
 		if (tutorial)
 			Root("TutorialManager", typeof(TutorialManager));
 		FillRoots();

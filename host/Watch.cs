@@ -21,7 +21,7 @@ public static class Watch
 		if (last.TryGetValue(what, out before) && before == value)
 			return;
 		last[what] = value;
-		if (value != null)
+		if (!string.IsNullOrEmpty(value))
 			Debug.Log("[host] " + Time.unscaledTime.ToString("0.00") + "s " + what + ": " + value);
 	}
 
@@ -50,7 +50,7 @@ public static class Watch
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;
-		See("match", stage.matchState.ToString());
+		See("match", stage.matchState + (stage.isPaused ? " (paused)" : ""));
 		if (gm != null)
 		{
 			See("score", gm.team1.CurrentPoints + " - " + gm.team2.CurrentPoints);
