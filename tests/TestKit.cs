@@ -20,16 +20,10 @@ public static class TestKit
 		Assert.True(EngineLoop.RunUntil(done, maxSeconds));
 	}
 
-	/// <summary>
-	/// Destroys the world's objects with their messages (EngineLoop.Reset drops them silently), so
-	/// their handlers leave the game's static events before the next test's world.
-	/// </summary>
+	/// <summary>GameHost.Quit: the world's objects leave the game's static events before the next test.</summary>
 	public static void Teardown()
 	{
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t != null && t.parent == null)
-				UnityEngine.Object.DestroyImmediate(t.gameObject);
-		EngineLoop.Reset();
+		GameHost.Quit();
 	}
 
 	/// <summary>GameHost.Boot on a torn-down world, one frame run.</summary>
