@@ -687,14 +687,15 @@ public class StageManager : MonoBehaviour
 
     private void AbortFreezeOnHit()
     {
-        // Stopping the freeze does not restore the time scale, so a freeze cut short leaves it at
-        // 0.1 until something else sets it. The white blink is hidden only when a freeze was
-        // running.
+        // A freeze cut short gives the speed back unless a slow motion has taken it over. The
+        // white blink is hidden only when a freeze was running.
         if (freezeOnHit != null)
         {
             StopCoroutine(freezeOnHit);
             freezeOnHit = null;
             stageUI.whiteBlink.enabled = false;
+            if (slowMoRoutine == null)
+                SlowMotion.Set(1f);
         }
     }
 
