@@ -414,10 +414,11 @@ public static class Scenes
 		RectTransform score = Kit.Rect(canvas, "ScorePanel", 0f, 480f, 1920f, 120f, typeof(FPDictionariesGroup), typeof(ScoreUI));
 		Dictionary(score.GetComponent<FPDictionariesGroup>(), "Characters", a.portraits);
 		ui.scorePanel = score.GetComponent<ScoreUI>();
-		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock");
-		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock");
-		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round");
-		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round");
+		int stock = GameManager.instance.matchInfo.stockLives;
+		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock", stock);
+		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock", stock);
+		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round", 3);
+		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round", 3);
 		RectTransform combat = Kit.Rect(canvas, "CombatText", 0f, 0f, 1920f, 1080f, typeof(CombatTextDisplayer));
 		GameObject combatText = Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(FPPoolObject), typeof(CombatText));
 		Kit.Go("Label", combatText.transform, typeof(TextMeshProUGUI));
@@ -452,9 +453,9 @@ public static class Scenes
 		return c;
 	}
 
-	static Animator[] Gems(Transform parent, string name)
+	static Animator[] Gems(Transform parent, string name, int count)
 	{
-		Animator[] gems = new Animator[3];
+		Animator[] gems = new Animator[count];
 		for (int i = 0; i < gems.Length; i++)
 			gems[i] = Kit.Rect(parent, name + i, 0f, 0f, 30f, 30f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
 		return gems;
