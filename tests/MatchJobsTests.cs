@@ -225,4 +225,93 @@ public class MatchJobsTests : System.IDisposable
 		Assert.Equal(before, P(0).controlType);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	// Rules the jobs rest on.
+
+	[Fact]
+	public void AWeaponStillFlyingFromTheFallenCanTurnTheRoundIntoATie()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3);
+		F(0).GotHit(false, 95f, Vector2.zero, Character.HitType.NORMAL, false, false);
+		EngineLoop.RunFor(1.5f);
+		Tap(1, "Shoot");
+		Until(() => Flying() != null);
+		Kill(1);
+		Until(() => Shown(stage.stageUI.roundWonUI), 6f);
+		Assert.Equal(0, F(0).currentHP);
+		Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { Gm.team1.CurrentPoints, Gm.team2.CurrentPoints, Gm.team1.ties, Gm.team2.ties });
+		Assert.False(Gm.team1.DidTeamWinRound() || Gm.team2.DidTeamWinRound());
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void InPointsModeKillsScoreTheFallenReviveAndTeammatesAreSpared()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3, 5, 7);
+		F(2).transform.position = new Vector3(0f, F(0).transform.position.y, 0f);
+		ThrowAt1(0f, (string)null);
+		Assert.Equal(100, F(2).currentHP);
+		Assert.Equal(90, F(1).currentHP);
+
+		Kill(1);
+		Assert.Equal(1, Gm.team1.CurrentPoints);
+		Assert.Equal(3, Gm.team2.stockLives);
+		EngineLoop.RunFor(F(1).reviveTime + 0.5f);
+		Assert.Equal("CharMovingState", State(1));
+		Assert.False(Shown(stage.stageUI.roundWonUI));
+		Kill(1);
+		Kill(3);
+		EngineLoop.RunFor(F(1).reviveTime + 0.5f);
+		Kill(3);
+		Until(() => Shown(stage.stageUI.gameWonUI), 5f);
+		Assert.Equal(4, Gm.team1.CurrentPoints);
+		Assert.Equal("CharDyingState", State(3));
+		Assert.Equal(StageManager.MatchState.ENDED, stage.matchState);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ThrowsAndRollsCostStaminaThatComesBackOverTime()
+	{
+		StartLocalMatch(0, 0, 3);
+		Character a = F(0);
+		a.CurrentStamina = 0f;
+		Tap(0, "Shoot");
+		EngineLoop.RunFor(0.3f);
+		Assert.Null(Flying());
+		a.CurrentStamina = a.staminaDodgeCost - 0.5f;
+		ReInput.SetAxis(0, "MoveVertical", 1f);
+		EngineLoop.Run(3);
+		Tap(0, "Dodge");
+		Assert.Equal("CharMovingState", State(0));
+		Tap(0, "Shoot");
+		Until(() => Flying() != null);
+		ReInput.SetAxis(0, "MoveVertical", 0f);
+		EngineLoop.RunFor(a.maxStamina / a.staminaRegen);
+		Assert.Equal(a.maxStamina, a.CurrentStamina);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void PauseOpensOnlyWithPauseInTheFightAndFreezesTheFighters()
+	{
+		StageManager stage = StartLocalMatch(0, 0, 3);
+		Tap(0, "Cancel");
+		Assert.False(stage.isPaused);
+		Tap(0, "Pause");
+		Tap(0, "Shoot");
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal("CharMovingState", State(0));
+		Tap(0, "Pause");
+		Assert.False(stage.isPaused);
+
+		Kill(1);
+		Until(() => Time.timeScale < 1f, 1f);
+		Tap(0, "Pause");
+		Assert.False(stage.isPaused);
+		Until(() => Shown(stage.stageUI.roundWonUI), 5f);
+		Tap(0, "Pause");
+		Assert.False(stage.isPaused);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
