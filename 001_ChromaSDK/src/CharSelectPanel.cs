@@ -721,6 +721,9 @@ public class CharSelectPanel : MenuPanel
     /// </summary>
     private IEnumerator CheckForAdvanceScreenConditions()
     {
+        // FightBtnPressed stores this routine as its guard only once StartCoroutine returns; a
+        // check that ran to its end inside that call would leave the guard set for good.
+        yield return null;
         if (GameManager.instance.gameModeHasTeamSelect)
         {
             yield return CheckTeamSetupAcceptable();
