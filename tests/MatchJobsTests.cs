@@ -23,7 +23,12 @@ public class MatchJobsTests : System.IDisposable
 	[Fact]
 	public void PlayLocalSetsUpAVersusMatchOnTheChosenArena()
 	{
-		StartLocalMatch(1, 0, 3);
+		LocalCharSelect(0);
+		Tap(0, "Submit");
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(LobbyUI.SelectionPanels.CHAR_SELECT, LobbyManager.instance.uiManager.currentSelectionMenuOpen);
+		Pick(1, 3);
+		Fight(1);
 		Assert.Equal("StageScene", SceneManager.GetActiveScene().name);
 		Assert.Equal(2, Gm.PlayersPlaying.Count);
 		Assert.Equal(new[] { PlayerInfo.Strikers.VALKYRIE, PlayerInfo.Strikers.ARCHER }, Gm.PlayersPlaying.Select(p => p.selectedCharacter));

@@ -34,12 +34,8 @@ public static class TestKit
 		EngineLoop.Step();
 	}
 
-	/// <summary>
-	/// Boots, skips the intro and takes Play Local; joins players 2..players (Rewired ids 1..), who
-	/// move right by their index in chars and lock it and their default team; player 1 locks chars[0].
-	/// Returns in character select with everyone locked.
-	/// </summary>
-	public static void LocalCharSelect(params int[] chars)
+	/// <summary>Boots, skips the intro and takes Play Local: character select with player 1 in.</summary>
+	public static void OpenCharSelect()
 	{
 		Boot();
 		LobbyUI ui = LobbyManager.instance.uiManager;
@@ -48,21 +44,30 @@ public static class TestKit
 		Tap(0, "Submit");
 		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.CHAR_SELECT);
 		EngineLoop.RunFor(0.2f);
-		for (int p = 0; p < chars.Length; p++)
-		{
-			if (p > 0)
-				Tap(p, "Submit");
-			for (int i = 0; i < chars[p]; i++)
-				Tap(p, "Right");
-			Tap(p, "Submit");
-			Tap(p, "Submit");
-		}
 	}
 
-	/// <summary>LocalCharSelect, then Fight, the arena at index arena, and the countdown to ONGOING.</summary>
-	public static StageManager StartLocalMatch(int arena, params int[] chars)
+	/// <summary>Player p (Rewired id; above 0 joins first) moves right to slot ch and locks it and its default team.</summary>
+	public static void Pick(int p, int ch)
 	{
-		LocalCharSelect(chars);
+		if (p > 0)
+			Tap(p, "Submit");
+		for (int i = 0; i < ch; i++)
+			Tap(p, "Right");
+		Tap(p, "Submit");
+		Tap(p, "Submit");
+	}
+
+	/// <summary>Character select where player i locks slot chars[i].</summary>
+	public static void LocalCharSelect(params int[] chars)
+	{
+		OpenCharSelect();
+		for (int p = 0; p < chars.Length; p++)
+			Pick(p, chars[p]);
+	}
+
+	/// <summary>Fight from character select, the arena at index arena, and the countdown to ONGOING.</summary>
+	public static StageManager Fight(int arena)
+	{
 		LobbyUI ui = LobbyManager.instance.uiManager;
 		Tap(0, "Submit");
 		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.STAGE_SELECT);
@@ -72,5 +77,11 @@ public static class TestKit
 		Tap(0, "Submit");
 		Until(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.ONGOING, 10f);
 		return StageManager.instance;
+	}
+
+	public static StageManager StartLocalMatch(int arena, params int[] chars)
+	{
+		LocalCharSelect(chars);
+		return Fight(arena);
 	}
 }
