@@ -80,7 +80,7 @@ public class MatchJobsTests : System.IDisposable
 	public void ThrownWeaponsHurtUnlessBlockedOrDodged()
 	{
 		StartLocalMatch(0, 0, 3);
-		Character a = F(0), b = F(1);
+		Character b = F(1);
 		ThrowAt1(0f, (string)null);
 		Assert.Equal(90, b.currentHP);
 		Assert.Equal(10f, Stat(0, PlayerInfo.PlayerStats.DAMAGE_DONE));
