@@ -70,7 +70,8 @@ public static class Scenes
 	static void Lobby()
 	{
 		Assets a = Assets.Current;
-		MainCamera(typeof(HSLProcess));
+		// FPCamera: the Twitch modifier vote places chat floaters inside the view.
+		MainCamera(typeof(HSLProcess), typeof(FPCamera));
 		EventSystemObject();
 		Managers(a);
 
@@ -247,6 +248,7 @@ public static class Scenes
 		extras.statsPanel = Kit.Rect(extras.scrollRect.content, "StatsPanel", 0f, 0f, 1200f, 800f);
 		extras.creditsPanel = Kit.Rect(extras.scrollRect.content, "CreditsPanel", 1200f, 0f, 1200f, 800f);
 		extras.twitchPanel = Kit.Rect(scroll, "TwitchPanel", 2400f, 0f, 1200f, 800f, typeof(TwitchPanel));
+		TwitchPanel(extras.twitchPanel.GetComponent<TwitchPanel>());
 		extras.sectionHeaderPrefabs.Add(Kit.Prefab(Kit.Go("SectionHeader", null, typeof(RectTransform), typeof(TextMeshProUGUI))));
 		extras.sectionDividerPrefab.Add(Kit.Prefab(Kit.Go("SectionDivider", null, typeof(RectTransform), typeof(Image))));
 		extras.namePrefab = Kit.Prefab(Kit.Go("Name", null, typeof(RectTransform), typeof(TextMeshProUGUI)));
@@ -266,6 +268,7 @@ public static class Scenes
 		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
 		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
 		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		cs.modifiersPanel = ModifiersPanel(cs.transform);
 		cs.menuPlayerChips = new PlayerChip[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -310,7 +313,36 @@ public static class Scenes
 		Kit.Button(yes, "NoBtn", 100f, -100f, ss.CancelLeaveStageSelectPressed);
 		yes.gameObject.SetActive(false);
 		ss.map = Kit.Rect(ss.transform, "Map", 300f, 0f, 1000f, 800f, typeof(Image), typeof(StagesMap)).GetComponent<StagesMap>();
+		ss.modifiersPanel = ModifiersPanel(ss.transform);
 		return ss;
+	}
+
+	/// <summary>
+	/// The Twitch tab: the login panel (the default sub-panel, and the token form holding the input
+	/// field), the logged-in panel with the option rows, and the notice colours.
+	/// </summary>
+	static void TwitchPanel(TwitchPanel tw)
+	{
+		tw.errorColor = Color.red;
+		tw.normalColor = Color.white;
+		tw.loginPanel = Kit.Rect(tw.transform, "LoginPanel", 0f, 0f, 1200f, 600f);
+		tw.preLoginSubPanel = Kit.Rect(tw.loginPanel, "PreLogin", 0f, 0f, 1200f, 600f);
+		tw.tokenSubPanel = Kit.Rect(tw.loginPanel, "TokenForm", 0f, 0f, 1200f, 600f);
+		tw.inputPanel = Kit.Rect(tw.tokenSubPanel, "Input", 0f, 0f, 800f, 80f);
+		tw.inputField = Kit.Rect(tw.inputPanel, "Field", 0f, 0f, 800f, 80f, typeof(TMP_InputField)).GetComponent<TMP_InputField>();
+		tw.logoutPanel = Kit.Rect(tw.transform, "LogoutPanel", 0f, 0f, 1200f, 600f);
+		foreach (TwitchAccountDetails.TwitchUserOptionsList o in Enum.GetValues(typeof(TwitchAccountDetails.TwitchUserOptionsList)))
+			Kit.Rect(tw.logoutPanel, o + "Cell", 0f, 0f, 1000f, 80f, typeof(TwitchOptionCell)).GetComponent<TwitchOptionCell>().option = o;
+	}
+
+	/// <summary>The chat's modifier vote (closed): a grid for the eight cells, the timer, chat floaters.</summary>
+	static RectTransform ModifiersPanel(Transform parent)
+	{
+		TwitchModsPanel mods = Kit.Rect(parent, "TwitchModsPanel", 0f, 0f, 1200f, 600f, typeof(TwitchModsPanel)).GetComponent<TwitchModsPanel>();
+		mods.modCellPrefab = Kit.Prefab(Kit.Go("ModifierCell", null, typeof(RectTransform), typeof(TwitchModifierCell)));
+		mods.messagePrefab = Kit.Prefab(Kit.Go("ChatFloater", null, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(TwitchFloaterMessage)));
+		mods.gameObject.SetActive(false);
+		return (RectTransform)mods.transform;
 	}
 	#endregion
 
