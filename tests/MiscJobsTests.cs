@@ -103,3 +103,52 @@ public class MiscJobsTests
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
+
+public class MiscJobsTwitchVoteTests
+{
+	[Fact]
+	public void ChatVotesPickTheTwoTopModifiersBeforeAnOnlineGame()
+	{
+		GameHost.Boot();
+		PlayerPrefs.SetString("token", "good-token");   // a saved token logs in at start
+		TwitchService.AcceptToken("good-token", "streamer");
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(Twitch.TwitchState.ONLINE, Twitch.instance.state);
+		Twitch.instance.accountDetails.userOptions.modifierVoteTime = 2;
+		LobbyUI ui = LobbyManager.instance.uiManager;
+		GameManager.instance.gameMode = GameManager.GameMode.PLAY_ONLINE_CUSTOM;
+		ui.ShowSelectionPanel(LobbyUI.SelectionPanels.STAGE_SELECT);
+		EngineLoop.RunFor(1f);
+
+		ui.stageSelectPanel.StageButtonPressed();
+		EngineLoop.Step();
+		TwitchModsPanel mods = ui.stageSelectPanel.modifiersPanel.GetComponent<TwitchModsPanel>();
+		FPInputModule input = (FPInputModule)EventSystem.current.currentInputModule;
+		Assert.True(mods.gameObject.activeInHierarchy);
+		Assert.Equal(8, mods.modCells.Count);
+		Assert.True(GameInputManager.instance.lockPlayersInput && !input.inputEnabled);
+		foreach (string m in new[] { "!vote3", "!vote3", "!VOTE3", "!vote5", "!vote5", "!vote1", "hello" })
+			TwitchService.Chat("viewer", m);
+		EngineLoop.Run(2);
+		Assert.Equal("3", mods.modCells[2].votesLabel.text);
+		Assert.Equal(new[] { 1, 0, 3, 0, 2, 0, 0, 0 }, mods.modCells.Select(c => c.votes));
+
+		EngineLoop.RunFor(2f);
+		TwitchInteraction ti = Twitch.instance.twitchInteraction;
+		Assert.True(ti.modifiersChosen);
+		Assert.Equal("00", mods.timerLabel.text);
+		TwitchService.Chat("late", "!vote1");   // votes close with the timer
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(1, ti.twitchMods.modifiersData[0].votes);
+		TwitchInteraction.TwitchModifiers t = ti.twitchMods;
+		Assert.True(t.autoAim && t.spamMode);
+		Assert.False(t.slipperyFloors || t.oneShot || t.oversizeWeps || t.quickCharge || t.miniChars || t.lightsOut);
+		Assert.Equal(0f, mods.modCells[0].GetComponent<CanvasGroup>().alpha);
+		Assert.Equal(1f, mods.modCells[2].GetComponent<CanvasGroup>().alpha);
+
+		EngineLoop.RunFor(6f);   // the picks are shown for 5 s, then the game is started again
+		Assert.False(mods.gameObject.activeInHierarchy);
+		Assert.True(!GameInputManager.instance.lockPlayersInput && input.inputEnabled);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+}
