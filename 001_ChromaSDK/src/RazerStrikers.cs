@@ -74,6 +74,8 @@ public class RazerStrikers : MonoBehaviour
         // driving the devices.
         if(razerStriker != null)
         {
+            // Disabled too: Update would otherwise still run this frame without a connection manager.
+            enabled = false;
             Destroy(gameObject);
             return;
         }
