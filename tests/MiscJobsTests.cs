@@ -152,3 +152,143 @@ public class MiscJobsTwitchVoteTests
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
+
+public class MiscJobsDevToolsTests
+{
+	public MiscJobsDevToolsTests() { EngineLoop.Reset(); }
+
+	[Fact]
+	public void NetworkTestPushesItsBodyUpOnSubmitAndStopsItsSync()
+	{
+		GameHost.Boot();
+		EngineLoop.Step();
+		NetworkTest t = new GameObject("NetworkTest").AddComponent<NetworkTest>();
+		t.rigidBodyObject = new GameObject("Ball", typeof(Rigidbody2D), typeof(NetworkObject)).GetComponent<Rigidbody2D>();
+		EngineLoop.Run(2);
+		Assert.Equal(0f, t.rigidBodyObject.velocity.y);
+		ReInput.Press(0, "Submit");
+		EngineLoop.Step();
+		Assert.Equal(800f / t.rigidBodyObject.mass, t.rigidBodyObject.velocity.y, 3);
+		Assert.False(t.rigidBodyObject.GetComponent<NetworkObject>().enabled);
+	}
+
+	[Fact]
+	public void TestDepsFiresItsEventOnStartAndTestSchedulleLogsWhileAWeaponFlies()
+	{
+		GameHost.Boot();
+		EngineLoop.Step();
+		TestDeps deps = new GameObject("TestDeps").AddComponent<TestDeps>();
+		int fired = 0;
+		deps.m_MyEvent = new UnityEvent();
+		deps.m_MyEvent.AddListener(() => fired++);
+		new GameObject("TestSchedulle").AddComponent<TestSchedulle>();
+		int updates = 0, fixedUpdates = 0;
+		Application.LogCallback count = (msg, st, type) =>
+		{
+			if (msg.EndsWith(":Update")) updates++;
+			if (msg.EndsWith(":FixedUpdate")) fixedUpdates++;
+		};
+		Application.logMessageReceived += count;
+		try
+		{
+			EngineLoop.Run(3);
+			Assert.Equal(1, fired);
+			Assert.Equal(0, updates + fixedUpdates);
+			SceneManager.LoadScene("LobbyScene");   // the logger outlives the scene
+			EngineLoop.Step();
+			Object.Instantiate(((GameObject)Assets.Current.characters["Valkyrie"]).GetComponentInChildren<WeaponSocket>().weaponPrefab);
+			EngineLoop.RunFor(0.5f);
+		}
+		finally { Application.logMessageReceived -= count; }
+		Assert.InRange(updates, 29, 31);
+		Assert.InRange(fixedUpdates, 24, 26);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void AutoStartCountdownStartsTheMatchOfAStageOpenedDirectly()
+	{
+		GameHost.Boot();
+		EngineLoop.Step();   // the lobby is built; GameManager starts next frame, in the stage
+		GameManager.instance.autoStartCountdown = true;
+		SceneManager.LoadScene("StageScene");
+		StageUI.SetDebugData("MatchID: m1 / 2");
+		EngineLoop.RunFor(2.4f);
+		Assert.NotEqual(StageManager.MatchState.COUNTDOWN, StageManager.instance.matchState);
+		EngineLoop.RunFor(0.2f);
+		Assert.Equal(StageManager.MatchState.COUNTDOWN, StageManager.instance.matchState);
+		Assert.Equal("MatchID: m1 / 2", StageUI.instance.debugText.text);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void DebugPlaceholdersLeaveAndPowerUpManagerDropsItsFirstPowerUp()
+	{
+		PlayerInfo placeholder = null;
+		EngineLoop.Deferred(() =>
+		{
+			placeholder = new GameObject("Player2").AddComponent<PlayerInfo>();
+			placeholder.isDebug = true;
+		});
+		GameObject pup = new GameObject("Pup");
+		EngineLoop.MarkAsset(pup);
+		new GameObject("PowerUps").AddComponent<PowerUpManager>().powerUpsToSpawn = new[] { pup };
+		EngineLoop.Step();
+		Assert.True(placeholder == null);
+		EngineLoop.RunFor(3.9f);
+		Assert.Null(GameObject.Find("Pup(Clone)"));
+		EngineLoop.RunFor(0.2f);
+		Assert.Equal(new Vector3(400f, 400f, 0f), GameObject.Find("Pup(Clone)").transform.position);
+	}
+
+	static LocalizationManager Loc(string template)
+	{
+		LocalizationManager loc = new GameObject("Loc").AddComponent<LocalizationManager>();
+		TextAsset xml = new TextAsset(template);
+		loc.languages.Add(new LocalizationManager.Language { name = "English", language = "eng", xml = xml });
+		return loc;
+	}
+
+	const string Template = "<?xml version=\"1.0\"?><translation language=\"eng\">"
+		+ "<text custom=\"true\"><name>OK</name><value>Okay</value></text>"
+		+ "<text><name>PLAY</name><value>Play</value></text>"
+		+ "<text custom=\"true\"><name>BACK</name><value>Back &amp; out</value></text>"
+		+ "<text custom=\"yes\"><name>NO</name><value>No</value></text></translation>";
+
+	[Fact]
+	public void TemplateImportKeepsTheCustomEntriesOnce()
+	{
+		LocalizationManager loc = Loc(Template);
+		loc.extraEntries.Add(new LocalizationManager.ExtraEntry { name = "OK", defaultText = "old" });
+		loc.ImportFromTemplateXML();
+		loc.ImportFromTemplateXML();
+		Assert.Equal(new[] { "OK=Okay", "BACK=Back & out" }, loc.extraEntries.Select(e => e.name + "=" + e.defaultText));
+	}
+
+	[Fact]
+	public void DiffFileListsTheEntriesThatChangedOrAreNew()
+	{
+		LocalizationManager loc = Loc(Template.Replace(" custom=\"yes\"", ""));
+		typeof(LocalizationManager).GetField("diffFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(loc, new TextAsset("<translation><text><name>OK</name><value>Okay</value></text><text><name>PLAY</name><value>Go</value></text></translation>"));
+		string dir = Path.Combine(Path.GetTempPath(), "diff" + System.Guid.NewGuid().ToString("N")), cwd = Directory.GetCurrentDirectory();
+		Directory.CreateDirectory(Path.Combine(dir, "Assets", "Localization"));
+		try
+		{
+			Directory.SetCurrentDirectory(dir);
+			loc.CreateDiffFile();
+			Loc(File.ReadAllText("Assets/Localization/DiffLocalization.eng.xml")).ImportFromTemplateXML();
+		}
+		finally
+		{
+			Directory.SetCurrentDirectory(cwd);
+		}
+		LocalizationManager diff = Object.FindObjectsOfType<LocalizationManager>().Last();
+		string text = File.ReadAllText(Path.Combine(dir, "Assets", "Localization", "DiffLocalization.eng.xml"));
+		Directory.Delete(dir, true);
+		Assert.Contains("<name>PLAY</name>", text);
+		Assert.Contains("<name>NO</name>", text);
+		Assert.DoesNotContain("<name>OK</name>", text);
+		Assert.Equal(new[] { "BACK=Back & out" }, diff.extraEntries.Select(e => e.name + "=" + e.defaultText));
+	}
+}
