@@ -292,3 +292,115 @@ public class MiscJobsDevToolsTests
 		Assert.Equal(new[] { "BACK=Back & out" }, diff.extraEntries.Select(e => e.name + "=" + e.defaultText));
 	}
 }
+
+public class MiscJobsHelpersTests
+{
+	public MiscJobsHelpersTests() { EngineLoop.Reset(); }
+
+	[Fact]
+	public void VersionCheckAcceptsClientsAsNewAsTheServer()
+	{
+		GameHost.Boot();
+		EngineLoop.Run(2);
+		GameManager gm = GameManager.instance;
+		gm.version = new TextAsset("V1.4.12");
+		gm.ParseVersion();
+		Assert.True(gm.AcceptVersion(1, 4, 12) && gm.AcceptVersion(1, 4, 10) && gm.AcceptVersion(1, 3, 99) && gm.AcceptVersion(0, 9, 99));
+		Assert.False(gm.AcceptVersion(1, 4, 13) || gm.AcceptVersion(1, 5, 0) || gm.AcceptVersion(2, 0, 0));
+	}
+
+	class PoolProbe : MonoBehaviour
+	{
+		public int inits, recycles;
+		void InitFromPool() { inits++; }
+		void RecycleToPool() { recycles++; }
+	}
+
+	[Fact]
+	public void PooledObjectsAndTheirListedChildrenHearInitAndRecycle()
+	{
+		GameObject prefab = new GameObject("Group");
+		FPPoolObjectsParent group = prefab.AddComponent<FPPoolObjectsParent>();
+		prefab.AddComponent<PoolProbe>();
+		GameObject child = new GameObject("Child");
+		child.transform.SetParent(prefab.transform);
+		group.children = new FPPoolObject[] { child.AddComponent<FPPoolObject>() };
+		child.AddComponent<PoolProbe>();
+		EngineLoop.MarkAsset(prefab);
+		GameObject holder = new GameObject("Holder");
+		FPPoolType type = new FPPoolType(prefab, holder, 1);
+
+		FPPoolObject a = type.RetrieveObject();   // first use: no InitFromPool
+		PoolProbe self = a.GetComponent<PoolProbe>(), kid = a.transform.GetChild(0).GetComponent<PoolProbe>();
+		Assert.Equal(prefab.GetInstanceID(), a.typeID);
+		Assert.Equal(0, kid.inits);
+		type.DepositObject(a);
+		Assert.False(a.gameObject.activeSelf);
+		Assert.Same(holder.transform, a.transform.parent);
+		Assert.Same(a, type.RetrieveObject());
+		Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { self.inits, self.recycles, kid.inits, kid.recycles });
+
+		FPPoolObject plain = a.transform.GetChild(0).GetComponent<FPPoolObject>();
+		plain.Init();
+		plain.Recycle();
+		plain.Init();
+		Assert.Equal(new[] { 2, 2 }, new[] { kid.inits, kid.recycles });
+		FPPoolType grows = new FPPoolType(prefab, holder, 0);
+		Assert.NotNull(grows.RetrieveObject());
+	}
+
+	[Fact]
+	public void SlowMotionScalesGameTimeAndChildrenAreFoundByNameOrTag()
+	{
+		SlowMotion.Set(0.25f);
+		float t = Time.time;
+		EngineLoop.RunFor(1f);
+		Assert.Equal(0.25f, Time.time - t, 2);
+
+		GameObject root = new GameObject("Root");
+		GameObject a = new GameObject("A"), deep = new GameObject("Target"), shallow = new GameObject("Target");
+		a.transform.SetParent(root.transform);
+		deep.transform.SetParent(a.transform);
+		shallow.transform.SetParent(root.transform);
+		deep.tag = "Player";
+		Assert.Null(root.GetChildByName("Missing", true));
+		Assert.Same(shallow, root.GetChildByName("Target", true));
+		Assert.Same(deep, a.GetChildByName("Target"));
+		Assert.Null(root.GetChildByTag("Player"));
+		Assert.Same(deep, root.GetChildByTag("Player", true));
+		RectTransform ui = new GameObject("UI").AddComponent<RectTransform>();
+		RectTransform label = new GameObject("Label").AddComponent<RectTransform>();
+		label.SetParent(ui);
+		Assert.Same(label.gameObject, ui.gameObject.GetChildByName("Label"));
+	}
+
+	[Fact]
+	public void MenuSoundsPlayOneClipPerCall()
+	{
+		SoundManager sound = new GameObject("Sound").AddComponent<SoundManager>();
+		LobbyInput input = new GameObject("LobbyInput").AddComponent<LobbyInput>();
+		var calls = new System.Collections.Generic.Dictionary<string, System.Action>
+		{
+			{ "uiSelect", input.ButtonPressedConfirm },
+			{ "uiLockChar", () => input.ButtonPressedConfirmCharacterSelect(true) },
+			{ "uiSelectChar", () => input.ButtonPressedConfirmCharacterSelect(false) },
+			{ "uiDeny", input.ButtonPressedDeny },
+			{ "uiJoinChar", input.ButtonPressedCharacterJoinedIn },
+			{ "uiBack", input.ButtonPressedBack },
+			{ "uiHover", () => input.ButtonPressedNavigation(true) },
+			{ "uiSwitch", () => input.ButtonPressedNavigation(false) },
+			{ "uiHoverChar", () => input.ButtonPressedNavigationCharSelect(true) },
+		};
+		foreach (string n in calls.Keys)
+			sound.sfxClips.Add(new AudioClip(n, 0.1f));
+		sound.UpdateValuesFromPlayerPrefs();
+		foreach (var c in calls)
+		{
+			c.Value();
+			Assert.Equal(new[] { c.Key }, sound.sfxClips.Where(sound.isSingleSfxPlaying).Select(x => x.name));
+			EngineLoop.RunFor(0.2f);
+		}
+		input.ButtonPressedNavigationCharSelect(false);
+		Assert.True(sound.isSingleSfxPlaying(sound.sfxClips.First(x => x.name == "uiSwitch")));
+	}
+}
