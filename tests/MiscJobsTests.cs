@@ -222,6 +222,18 @@ public class MiscJobsDevToolsTests
 	}
 
 	[Fact]
+	public void AutoLogonSignsInAndAutoJoinQueuesForAMatch()
+	{
+		GameHost.Boot();
+		EngineLoop.Step();   // the lobby is built; NetworkLobby starts next frame
+		NetworkLobby.Instance.autoLogon = true;
+		NetworkLobby.Instance.autoJoin = true;
+		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.Instance.queueState == NetworkLobby.QueueState.WAIT, 5f));
+		Assert.True(NetworkLobby.Instance.loggedOn);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
 	public void DebugPlaceholdersLeaveAndPowerUpManagerDropsItsFirstPowerUp()
 	{
 		PlayerInfo placeholder = null;
