@@ -178,6 +178,47 @@ public static class Scenes
 		GameObject twitch = Root("Twitch", typeof(Twitch), typeof(TwitchInteraction));
 		twitch.GetComponent<Twitch>().twitchInteraction = twitch.GetComponent<TwitchInteraction>();
 		twitch.GetComponent<Twitch>().accountDetails = ScriptableObject.CreateInstance<TwitchAccountDetails>();
+		TwitchArena(twitch.GetComponent<TwitchInteraction>(), a);
+	}
+
+	/// <summary>
+	/// What the chat sends into the arena: the viewers' name tags, cheer and boo throwables, the three
+	/// vote keys (Q, W, E) on the left with their mirrors on the right, the throw spots of each side
+	/// and the prefab of each key power (the spear is Valkyrie's).
+	/// </summary>
+	static void TwitchArena(TwitchInteraction ti, Assets a)
+	{
+		GameObject tag = Kit.Go("TwitchUserName", null, typeof(RectTransform), typeof(Canvas));
+		Kit.Rect(tag.transform, "Name", 0f, 0f, 200f, 30f, typeof(TextMeshProUGUI));
+		ti.twitchUserNameCanvasPrefab = Kit.Prefab(tag);
+		ti.cheerPrefabs.Add(Kit.Prefab(Kit.Go("Cheer", null, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(TwitchThrowable))));
+		ti.booPrefabs.Add(Kit.Prefab(Kit.Go("Boo", null, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(TwitchThrowable))));
+		TwitchArenaObjects arena = Kit.Go("TwitchArenaObjects", ti.transform, typeof(TwitchArenaObjects)).GetComponent<TwitchArenaObjects>();
+		ti.twitchArenaObjects = arena;
+		arena.twitchActionKeys = new TwitchIngameKey[3];
+		for (int i = 0; i < 3; i++)
+		{
+			TwitchIngameKey key = Kit.Go("Key" + i, arena.transform, typeof(TwitchIngameKey)).GetComponent<TwitchIngameKey>();
+			key.mirrorKey = Kit.Go("MirrorKey" + i, arena.transform, typeof(TwitchIngameKey)).GetComponent<TwitchIngameKey>();
+			key.mirrorKey.mirrorKey = key;
+			key.fireStartPos = Kit.Go("FireStart", key.transform).transform;
+			key.fireStartPos.position = new Vector3(-330f, 100f - 100f * i, 0f);
+			key.mirrorKey.fireStartPos = Kit.Go("FireStart", key.mirrorKey.transform).transform;
+			key.mirrorKey.fireStartPos.position = new Vector3(330f, 100f - 100f * i, 0f);
+			arena.twitchActionKeys[i] = key;
+			arena.team1ThrowSpots.Add(Kit.Go("Team1Spot" + i, arena.transform).transform);
+			arena.team1ThrowSpots[i].position = new Vector3(-150f, 100f - 100f * i, 0f);
+			arena.team2ThrowSpots.Add(Kit.Go("Team2Spot" + i, arena.transform).transform);
+			arena.team2ThrowSpots[i].position = new Vector3(150f, 100f - 100f * i, 0f);
+		}
+		arena.ToggleKeys(false);
+		GameObject spear = ((GameObject)a.characters["Valkyrie"]).GetComponentInChildren<WeaponSocket>().weaponPrefab;
+		ti.twitchActions = new TwitchInteraction.TwitchVoteAction[]
+		{
+			new TwitchInteraction.TwitchVoteAction { power = TwitchInteraction.TwitchKeyAction.SPEAR, prefab = spear },
+			new TwitchInteraction.TwitchVoteAction { power = TwitchInteraction.TwitchKeyAction.PUP_HEAL, prefab = Kit.Prefab(Kit.Go("PupHeal", null, typeof(PowerUp))) },
+			new TwitchInteraction.TwitchVoteAction { power = TwitchInteraction.TwitchKeyAction.PUP_BLOCK, prefab = Kit.Prefab(Kit.Go("PupBlock", null, typeof(PowerUp))) },
+		};
 	}
 
 	static GameObject[] Repeat(GameObject o, int n)
