@@ -626,14 +626,14 @@ public class TwitchInteraction : MonoBehaviour
     }
 
     /// <summary>
-    /// An empty payload splits to a single "", and Int32.Parse throws on it. Flags are only set to
-    /// true here, so earlier state is cleared only by ResetModifierVotes.
+    /// An empty payload (no modifier chosen) turns nothing on. Flags are only set to true here, so
+    /// earlier state is cleared only by ResetModifierVotes.
     /// </summary>
     void SyncModifiers(string data)
     {
         List<ModifierData> activeMods = new List<ModifierData>();
 
-        string[] numDatas = data.Split(':');
+        string[] numDatas = data.Split(new[] { ':' }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < numDatas.Length; i++)
         {
             TwitchInteraction.Modifiers mod = (TwitchInteraction.Modifiers)System.Int32.Parse(numDatas[i]);
