@@ -416,3 +416,79 @@ public class MiscJobsHelpersTests
 		Assert.True(sound.isSingleSfxPlaying(sound.sfxClips.First(x => x.name == "uiSwitch")));
 	}
 }
+
+public class MiscJobsTwitchArenaTests
+{
+	static T Got<T>(GameSparks.Backend.Client c) where T : GameSparks.Api.Messages.GSMessage
+	{
+		T m = null;
+		Assert.True(EngineLoop.RunUntil(() => (m = c.Received.OfType<T>().FirstOrDefault()) != null, 5f));
+		c.Received.Remove(m);
+		return m;
+	}
+
+	[Fact]
+	public void ChatViewersJoinTheCrowdReactAndVoteKeysThatThrowPowers()
+	{
+		GameHost.Boot();
+		ChromaSDK.ChromaDevices.ServiceAvailable = false;
+		PlayerPrefs.SetString("token", "good-token");
+		TwitchService.AcceptToken("good-token", "streamer");
+		EngineLoop.Run(2);
+		NetworkLobby lobby = NetworkLobby.Instance;
+		lobby.Login();
+		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isLogged, 2f));
+		GameSparks.Backend.Client bob = GameSparks.Backend.NewClient();
+		bob.Act(() => new GameSparks.Api.Requests.AuthenticationRequest().SetUserName("bob").SetPassword("x").Send(r => { }));
+		Assert.True(EngineLoop.RunUntil(() => bob.Player != null, 1f));
+
+		GameManager.instance.gameMode = GameManager.GameMode.PLAY_ONLINE_NORMAL;
+		GameManager.instance.player1.selectedCharacter = PlayerInfo.Strikers.VALKYRIE;
+		lobby.SetStriker(PlayerInfo.Strikers.VALKYRIE, true);
+		bob.Act(() => new GameSparks.Api.Requests.LogEventRequest().SetEventKey("SetStriker").SetEventAttribute("Character", "Knight").Send(r => { }));
+		EngineLoop.Run(3);
+		lobby.RandomMatchmaking(0);
+		bob.Act(() => new GameSparks.Api.Requests.LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", 0).Send(r => { }));
+		GameSparks.Core.GSData found = Got<GameSparks.Api.Messages.ScriptMessage>(bob).Data;
+		GameSparksRTUnity link = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
+		Object.DontDestroyOnLoad(link.gameObject);
+		link.Configure(new GameSparks.Api.Responses.FindMatchResponse(new GameSparks.Core.GSRequestData().AddNumber("port", found.GetDouble("port").Value)
+			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { });
+		link.Connect();
+		GameSparks.Backend.RTSession session = GameSparks.Backend.SessionOf(found.GetString("matchID"));
+		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 5f));
+		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_CLIENT_READY, GameSparks.RT.RTData.Get(), 1);
+		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY), 2f));
+		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, GameSparks.RT.RTData.Get(), 1);
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ONGOING, 6f));
+
+		TwitchInteraction ti = Twitch.instance.twitchInteraction;
+		foreach (string[] m in new[] { new[] { "ann", "!join" }, new[] { "ann", "!join" }, new[] { "zed", "!cheer" } })
+			TwitchService.Chat(m[0], m[1]);
+		EngineLoop.Run(2);
+		Assert.Equal("ann", Object.FindObjectsOfType<CrowdSpot>().Single(c => c.twitchUserName == "ann").GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+		Assert.Null(GameObject.Find("Cheer(Clone)"));
+		TwitchService.Chat("ann", "!boo");
+		Twitch.instance.accountDetails.userOptions.crowdSubsOnly = true;
+		TwitchService.Chat("kim", "!join");
+		TwitchService.Chat("sue", "!join", true);
+		EngineLoop.Run(2);
+		Assert.NotNull(GameObject.Find("Boo(Clone)"));
+		Assert.Null(StageManager.instance.crowdManager.GetCrowdSpotForUser("kim"));
+		Assert.NotNull(StageManager.instance.crowdManager.GetCrowdSpotForUser("sue"));
+
+		TwitchIngameKey key = ti.twitchArenaObjects.twitchActionKeys[0];
+		Assert.True(key.gameObject.activeSelf && key.mirrorKey.gameObject.activeSelf);
+		string thrown = key.action.prefab.name + "(Clone)";
+		foreach (string v in new[] { "q", "Q", "w", "q" })
+			TwitchService.Chat("viewer", v);
+		EngineLoop.Run(2);
+		Assert.Equal(3, key.voteCount);
+		Assert.DoesNotContain(ti.GetComponentsInChildren<Transform>(), t => t.name == thrown);
+		TwitchService.Chat("viewer", "q");
+		EngineLoop.Run(3);
+		Assert.Contains(ti.GetComponentsInChildren<Transform>(), t => t.name == thrown);
+		Assert.Equal(0, key.voteCount);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+}
