@@ -11,6 +11,20 @@ using UnityEngine.SceneManagement;
 
 public static class GameHost
 {
+	// Every later fresh world (Boot's, and a test's own EngineLoop.Reset after a boot) starts as a new
+	// process: the game's static events hold no handlers of the last world's objects.
+	static GameHost()
+	{
+		EngineLoop.WorldReset += () =>
+		{
+			foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+				if (string.IsNullOrEmpty(t.Namespace) && !t.IsGenericTypeDefinition)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly)
+							f.SetValue(null, null);
+		};
+	}
+
 	/// <summary>
 	/// Fresh world (as a new process: the game's static events hold no handlers), blank assets, the
 	/// four scenes registered, LobbyScene loaded.
@@ -18,11 +32,6 @@ public static class GameHost
 	public static void Boot()
 	{
 		EngineLoop.Reset();
-		foreach (Type t in typeof(GameManager).Assembly.GetTypes())
-			if (string.IsNullOrEmpty(t.Namespace) && !t.IsGenericTypeDefinition)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly)
-						f.SetValue(null, null);
 		Watch.Clear();
 		Assets.Make();
 		Scenes.Register();
