@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using GameSparks;
+using GameSparks.Api.Requests;
+using GameSparks.Core;
 using Rewired;
 using UnityEngine;
 using UnityEngine.Events;
@@ -419,14 +422,6 @@ public class MiscJobsHelpersTests
 
 public class MiscJobsTwitchArenaTests
 {
-	static T Got<T>(GameSparks.Backend.Client c) where T : GameSparks.Api.Messages.GSMessage
-	{
-		T m = null;
-		Assert.True(EngineLoop.RunUntil(() => (m = c.Received.OfType<T>().FirstOrDefault()) != null, 5f));
-		c.Received.Remove(m);
-		return m;
-	}
-
 	[Fact]
 	public void ChatViewersJoinTheCrowdReactAndVoteKeysThatThrowPowers()
 	{
@@ -438,24 +433,25 @@ public class MiscJobsTwitchArenaTests
 		NetworkLobby lobby = NetworkLobby.Instance;
 		lobby.Login();
 		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isLogged, 2f));
-		GameSparks.Backend.Client bob = GameSparks.Backend.NewClient();
-		bob.Act(() => new GameSparks.Api.Requests.AuthenticationRequest().SetUserName("bob").SetPassword("x").Send(r => { }));
+		Backend.Client bob = Backend.NewClient();
+		bob.Act(() => new AuthenticationRequest().SetUserName("bob").SetPassword("x").Send(r => { }));
 		Assert.True(EngineLoop.RunUntil(() => bob.Player != null, 1f));
 
 		GameManager.instance.gameMode = GameManager.GameMode.PLAY_ONLINE_NORMAL;
 		GameManager.instance.player1.selectedCharacter = PlayerInfo.Strikers.VALKYRIE;
 		lobby.SetStriker(PlayerInfo.Strikers.VALKYRIE, true);
-		bob.Act(() => new GameSparks.Api.Requests.LogEventRequest().SetEventKey("SetStriker").SetEventAttribute("Character", "Knight").Send(r => { }));
+		bob.Act(() => new LogEventRequest().SetEventKey("SetStriker").SetEventAttribute("Character", "Knight").Send(r => { }));
 		EngineLoop.Run(3);
 		lobby.RandomMatchmaking(0);
-		bob.Act(() => new GameSparks.Api.Requests.LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", 0).Send(r => { }));
-		GameSparks.Core.GSData found = Got<GameSparks.Api.Messages.ScriptMessage>(bob).Data;
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", 0).Send(r => { }));
+		GameSparks.Api.Messages.ScriptMessage found = null;
+		Assert.True(EngineLoop.RunUntil(() => (found = bob.Received.OfType<GameSparks.Api.Messages.ScriptMessage>().FirstOrDefault()) != null, 5f));
 		GameSparksRTUnity link = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
 		Object.DontDestroyOnLoad(link.gameObject);
-		link.Configure(new GameSparks.Api.Responses.FindMatchResponse(new GameSparks.Core.GSRequestData().AddNumber("port", found.GetDouble("port").Value)
-			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { });
+		link.Configure(new GameSparks.Api.Responses.FindMatchResponse(new GSRequestData().AddNumber("port", found.Data.GetDouble("port").Value)
+			.AddString("host", found.Data.GetString("host")).AddString("accessToken", found.Data.GetString("token"))), p => { }, p => { }, r => { }, p => { });
 		link.Connect();
-		GameSparks.Backend.RTSession session = GameSparks.Backend.SessionOf(found.GetString("matchID"));
+		Backend.RTSession session = Backend.SessionOf(found.Data.GetString("matchID"));
 		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 5f));
 		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_CLIENT_READY, GameSparks.RT.RTData.Get(), 1);
 		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY), 2f));
