@@ -70,7 +70,8 @@ public static class Scenes
 	static void Lobby()
 	{
 		Assets a = Assets.Current;
-		MainCamera(typeof(HSLProcess));
+		// FPCamera: the Twitch modifier vote places chat floaters inside the view.
+		MainCamera(typeof(HSLProcess), typeof(FPCamera));
 		EventSystemObject();
 		Managers(a);
 
@@ -193,6 +194,47 @@ public static class Scenes
 		GameObject twitch = Root("Twitch", typeof(Twitch), typeof(TwitchInteraction));
 		twitch.GetComponent<Twitch>().twitchInteraction = twitch.GetComponent<TwitchInteraction>();
 		twitch.GetComponent<Twitch>().accountDetails = ScriptableObject.CreateInstance<TwitchAccountDetails>();
+		TwitchArena(twitch.GetComponent<TwitchInteraction>(), a);
+	}
+
+	/// <summary>
+	/// What the chat sends into the arena: the viewers' name tags, cheer and boo throwables, the three
+	/// vote keys (Q, W, E) on the left with their mirrors on the right, the throw spots of each side
+	/// and the prefab of each key power (the spear is Valkyrie's).
+	/// </summary>
+	static void TwitchArena(TwitchInteraction ti, Assets a)
+	{
+		GameObject tag = Kit.Go("TwitchUserName", null, typeof(RectTransform), typeof(Canvas));
+		Kit.Rect(tag.transform, "Name", 0f, 0f, 200f, 30f, typeof(TextMeshProUGUI));
+		ti.twitchUserNameCanvasPrefab = Kit.Prefab(tag);
+		ti.cheerPrefabs.Add(Kit.Prefab(Kit.Go("Cheer", null, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(TwitchThrowable))));
+		ti.booPrefabs.Add(Kit.Prefab(Kit.Go("Boo", null, typeof(SpriteRenderer), typeof(ParticleSystem), typeof(TwitchThrowable))));
+		TwitchArenaObjects arena = Kit.Go("TwitchArenaObjects", ti.transform, typeof(TwitchArenaObjects)).GetComponent<TwitchArenaObjects>();
+		ti.twitchArenaObjects = arena;
+		arena.twitchActionKeys = new TwitchIngameKey[3];
+		for (int i = 0; i < 3; i++)
+		{
+			TwitchIngameKey key = Kit.Go("Key" + i, arena.transform, typeof(TwitchIngameKey)).GetComponent<TwitchIngameKey>();
+			key.mirrorKey = Kit.Go("MirrorKey" + i, arena.transform, typeof(TwitchIngameKey)).GetComponent<TwitchIngameKey>();
+			key.mirrorKey.mirrorKey = key;
+			key.fireStartPos = Kit.Go("FireStart", key.transform).transform;
+			key.fireStartPos.position = new Vector3(-330f, 100f - 100f * i, 0f);
+			key.mirrorKey.fireStartPos = Kit.Go("FireStart", key.mirrorKey.transform).transform;
+			key.mirrorKey.fireStartPos.position = new Vector3(330f, 100f - 100f * i, 0f);
+			arena.twitchActionKeys[i] = key;
+			arena.team1ThrowSpots.Add(Kit.Go("Team1Spot" + i, arena.transform).transform);
+			arena.team1ThrowSpots[i].position = new Vector3(-150f, 100f - 100f * i, 0f);
+			arena.team2ThrowSpots.Add(Kit.Go("Team2Spot" + i, arena.transform).transform);
+			arena.team2ThrowSpots[i].position = new Vector3(150f, 100f - 100f * i, 0f);
+		}
+		arena.ToggleKeys(false);
+		GameObject spear = ((GameObject)a.characters["Valkyrie"]).GetComponentInChildren<WeaponSocket>().weaponPrefab;
+		ti.twitchActions = new TwitchInteraction.TwitchVoteAction[]
+		{
+			new TwitchInteraction.TwitchVoteAction { power = TwitchInteraction.TwitchKeyAction.SPEAR, prefab = spear },
+			new TwitchInteraction.TwitchVoteAction { power = TwitchInteraction.TwitchKeyAction.PUP_HEAL, prefab = Kit.Prefab(Kit.Go("PupHeal", null, typeof(PowerUp))) },
+			new TwitchInteraction.TwitchVoteAction { power = TwitchInteraction.TwitchKeyAction.PUP_BLOCK, prefab = Kit.Prefab(Kit.Go("PupBlock", null, typeof(PowerUp))) },
+		};
 	}
 
 	static GameObject[] Repeat(GameObject o, int n)
@@ -302,6 +344,7 @@ public static class Scenes
 		extras.statsPanel = Kit.Rect(extras.scrollRect.content, "StatsPanel", 0f, 0f, 1200f, 800f);
 		extras.creditsPanel = Kit.Rect(extras.scrollRect.content, "CreditsPanel", 1200f, 0f, 1200f, 800f);
 		extras.twitchPanel = Kit.Rect(scroll, "TwitchPanel", 2400f, 0f, 1200f, 800f, typeof(TwitchPanel));
+		TwitchPanel(extras.twitchPanel.GetComponent<TwitchPanel>());
 		extras.sectionHeaderPrefabs.Add(Kit.Prefab(Kit.Go("SectionHeader", null, typeof(RectTransform), typeof(TextMeshProUGUI))));
 		extras.sectionDividerPrefab.Add(Kit.Prefab(Kit.Go("SectionDivider", null, typeof(RectTransform), typeof(Image))));
 		extras.namePrefab = Kit.Prefab(Kit.Go("Name", null, typeof(RectTransform), typeof(TextMeshProUGUI)));
@@ -321,6 +364,7 @@ public static class Scenes
 		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
 		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
 		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		cs.modifiersPanel = ModifiersPanel(cs.transform);
 		cs.difficultyPickerPanel = Kit.Rect(cs.transform, "DifficultyPicker", 0f, 0f, 600f, 400f, typeof(DifficultyPickerPanel)).GetComponent<DifficultyPickerPanel>();
 		Kit.Button(cs.difficultyPickerPanel.transform, "EasyBtn", 0f, 100f, cs.difficultyPickerPanel.EasyPressed);
 		Kit.Button(cs.difficultyPickerPanel.transform, "NormalBtn", 0f, 0f, cs.difficultyPickerPanel.NormalPressed);
@@ -380,8 +424,37 @@ public static class Scenes
 		Kit.Button(yes, "NoBtn", 100f, -100f, ss.CancelLeaveStageSelectPressed);
 		yes.gameObject.SetActive(false);
 		ss.map = Kit.Rect(ss.transform, "Map", 300f, 0f, 1000f, 800f, typeof(Image), typeof(StagesMap)).GetComponent<StagesMap>();
+		ss.modifiersPanel = ModifiersPanel(ss.transform);
 		ss.gameObject.SetActive(false);
 		return ss;
+	}
+
+	/// <summary>
+	/// The Twitch tab: the login panel (the default sub-panel, and the token form holding the input
+	/// field), the logged-in panel with the option rows, and the notice colours.
+	/// </summary>
+	static void TwitchPanel(TwitchPanel tw)
+	{
+		tw.errorColor = Color.red;
+		tw.normalColor = Color.white;
+		tw.loginPanel = Kit.Rect(tw.transform, "LoginPanel", 0f, 0f, 1200f, 600f);
+		tw.preLoginSubPanel = Kit.Rect(tw.loginPanel, "PreLogin", 0f, 0f, 1200f, 600f);
+		tw.tokenSubPanel = Kit.Rect(tw.loginPanel, "TokenForm", 0f, 0f, 1200f, 600f);
+		tw.inputPanel = Kit.Rect(tw.tokenSubPanel, "Input", 0f, 0f, 800f, 80f);
+		tw.inputField = Kit.Rect(tw.inputPanel, "Field", 0f, 0f, 800f, 80f, typeof(TMP_InputField)).GetComponent<TMP_InputField>();
+		tw.logoutPanel = Kit.Rect(tw.transform, "LogoutPanel", 0f, 0f, 1200f, 600f);
+		foreach (TwitchAccountDetails.TwitchUserOptionsList o in Enum.GetValues(typeof(TwitchAccountDetails.TwitchUserOptionsList)))
+			Kit.Rect(tw.logoutPanel, o + "Cell", 0f, 0f, 1000f, 80f, typeof(TwitchOptionCell)).GetComponent<TwitchOptionCell>().option = o;
+	}
+
+	/// <summary>The chat's modifier vote (closed): a grid for the eight cells, the timer, chat floaters.</summary>
+	static RectTransform ModifiersPanel(Transform parent)
+	{
+		TwitchModsPanel mods = Kit.Rect(parent, "TwitchModsPanel", 0f, 0f, 1200f, 600f, typeof(TwitchModsPanel)).GetComponent<TwitchModsPanel>();
+		mods.modCellPrefab = Kit.Prefab(Kit.Go("ModifierCell", null, typeof(RectTransform), typeof(TwitchModifierCell)));
+		mods.messagePrefab = Kit.Prefab(Kit.Go("ChatFloater", null, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(TwitchFloaterMessage)));
+		mods.gameObject.SetActive(false);
+		return (RectTransform)mods.transform;
 	}
 	#endregion
 
