@@ -114,7 +114,10 @@ public static class Scenes
 		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
-		ui.campaignStartPanel.gameObject.SetActive(false);
+		StartCampaignPanel start = ui.campaignStartPanel;
+		start.newButton = Kit.Button(start.transform, "NewBtn", 0f, 40f, start.NewPressed);
+		start.continueButton = Kit.Button(start.transform, "ContinueBtn", 0f, -40f, start.ContinuePressed);
+		start.gameObject.SetActive(false);
 
 		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
 		// panels that LobbyUI hides.
@@ -266,6 +269,12 @@ public static class Scenes
 		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
 		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
 		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		DifficultyPickerPanel picker = Kit.Rect(cs.transform, "DifficultyPicker", 0f, 0f, 600f, 400f, typeof(DifficultyPickerPanel)).GetComponent<DifficultyPickerPanel>();
+		Kit.Button(picker.transform, "EasyBtn", 0f, 100f, picker.EasyPressed);
+		Kit.Button(picker.transform, "NormalBtn", 0f, 0f, picker.NormalPressed);
+		Kit.Button(picker.transform, "HardBtn", 0f, -100f, picker.HardPressed);
+		picker.gameObject.SetActive(false);
+		cs.difficultyPickerPanel = picker;
 		cs.menuPlayerChips = new PlayerChip[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -360,6 +369,7 @@ public static class Scenes
 		ui.gameWonUI.gameObject.SetActive(false);
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
+		Dialog(canvas);
 		if (tutorial)
 			Root("TutorialManager", typeof(TutorialManager));
 		FillRoots();
@@ -413,12 +423,47 @@ public static class Scenes
 	}
 	#endregion
 
-	/// <summary>The campaign's map scene: camera, event system and a canvas.</summary>
+	/// <summary>
+	/// The campaign's map scene: the world map with a place per arena, the lore text, the dialogue
+	/// box and the exit panel.
+	/// </summary>
 	static void Story()
 	{
 		MainCamera();
 		EventSystemObject();
-		UiRoot("StoryCanvas");
+		RectTransform canvas = UiRoot("StoryCanvas");
+		StoryMapPanel panel = canvas.gameObject.AddComponent<StoryMapPanel>();
+		RectTransform view = Kit.Rect(canvas, "MapView", 0f, 0f, 1920f, 1080f);
+		panel.map = Kit.Rect(view, "Map", 0f, 0f, 1920f, 1080f, typeof(StagesMap)).GetComponent<StagesMap>();
+		StagesMap map = panel.map;
+		map.mapBg = Kit.Rect(view, "MapBg", 0f, 0f, 2400f, 1400f, typeof(Image)).GetComponent<Image>();
+		map.playerMarker = Kit.Rect(map.mapBg.transform, "PlayerMarker", 0f, 0f, 60f, 60f);
+		map.sacredTreeMapPos = Kit.Rect(map.mapBg.transform, "SacredTree", -500f, 200f, 10f, 10f);
+		map.snowMapPos = Kit.Rect(map.mapBg.transform, "Snow", 400f, 400f, 10f, 10f);
+		map.shipsMapPos = Kit.Rect(map.mapBg.transform, "Ships", 600f, -300f, 10f, 10f);
+		map.forestMapPos = Kit.Rect(map.mapBg.transform, "Forest", -300f, -350f, 10f, 10f);
+		map.sacredTreeGlobalPos = Kit.Rect(canvas, "SacredTreeGlobal", 200f, 400f, 10f, 10f);
+		map.snowGlobalPos = Kit.Rect(canvas, "SnowGlobal", 1100f, 600f, 10f, 10f);
+		map.shipsGlobalPos = Kit.Rect(canvas, "ShipsGlobal", 1300f, -100f, 10f, 10f);
+		map.forestGlobalPos = Kit.Rect(canvas, "ForestGlobal", 400f, -150f, 10f, 10f);
+		panel.loreText = Kit.Rect(canvas, "Lore", 0f, 200f, 1400f, 500f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		Dialog(canvas);
+		ExitCampaignPanel exit = Kit.Rect(canvas, "ExitCampaignPanel", 0f, 0f, 600f, 300f, typeof(ExitCampaignPanel)).GetComponent<ExitCampaignPanel>();
+		exit.cancelButton = Kit.Button(exit.transform, "CancelBtn", -160f, -80f, exit.CancelPressed);
+		exit.exitButton = Kit.Button(exit.transform, "ExitBtn", 160f, -80f, exit.ExitPressed);
+		exit.gameObject.SetActive(false);
+		panel.exitPanel = exit;
 		FillRoots();
+	}
+
+	/// <summary>The speech box of the campaign and the tutorial, with a portrait per character.</summary>
+	static void Dialog(Transform canvas)
+	{
+		DialogBox box = Kit.Rect(canvas, "DialogBox", 0f, -380f, 1400f, 240f, typeof(CanvasGroup), typeof(DialogBox)).GetComponent<DialogBox>();
+		box.textAppearTime = 0.02f;
+		List<DialogBox.Portrait> portraits = new List<DialogBox.Portrait>();
+		foreach (string name in Assets.Current.portraits.Keys)
+			portraits.Add(new DialogBox.Portrait { name = name, textID = name + "Name", image = Kit.Sprite(name) });
+		box.portraits = portraits.ToArray();
 	}
 }
