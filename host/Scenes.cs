@@ -409,6 +409,8 @@ public static class Scenes
 			Kit.Button(won.transform, "MenuBtn", 0f, -440f, ui.BackToMenuPressed)
 		};
 		won.firstOptionsBtnCampaign = won.groupButton[0];
+		// The campaign button reads "CONTINUE" or "RETRY".
+		Kit.Rect(won.groupButton[0].transform, "Label", 0f, 0f, 300f, 60f, typeof(TextMeshProUGUI));
 		won.firstOptionsBtnOffline = won.groupButton[1];
 		won.firstOptionsBtnOnline = won.groupButton[1];
 		return won;
