@@ -130,6 +130,9 @@ public class RazerStrikers : MonoBehaviour
 
     void Update()
     {
+        // A duplicate destroyed in Start still gets this frame's Update, without a connection.
+        if (connectionManager == null)
+            return;
         connected = !connectionManager.Connecting && connectionManager.Connected;
     }
 
