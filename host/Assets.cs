@@ -96,7 +96,7 @@ public class Assets
 		stages["Tutorial"] = Arena("Tutorial", false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
-			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(ParticleSystem)));
+			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(ParticleSystem), typeof(FPPoolObject)));   // WeatherManager pools them
 		GameObject wm = Kit.Go("WeatherManager", null, typeof(WeatherManager));
 		Kit.Add<Rigidbody2D>(wm.transform, "windCollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		wm.GetComponent<WeatherManager>().windCollider = wm.transform.Find("windCollider").gameObject;
