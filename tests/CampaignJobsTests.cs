@@ -25,7 +25,6 @@ public class CampaignJobsTests
 	static void Menu()
 	{
 		GameHost.Boot();
-		Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) System.Console.WriteLine("DBG " + t + "\n" + st); };
 		said.Clear();
 		EngineLoop.RunFor(8f);
 		Tap("Submit");
@@ -64,18 +63,23 @@ public class CampaignJobsTests
 
 	static StageUI Stage() { return StageManager.instance.stageUI; }
 
-	/// <summary>A saved campaign, continued from the main menu's campaign popup.</summary>
-	static void Continue(string striker, int stage, string skill)
+	static void Save(string striker, int stage, string skill)
 	{
-		Menu();
 		Storage.SetString("StoryCharacter", striker);
 		Storage.SetInt("StoryStage", stage);
 		Storage.SetString("StorySkill", skill);
-		Click("CampaignBtn");
-		EngineLoop.RunFor(1.2f);
-		Assert.True(Ui.campaignStartPanel.continueButton.interactable);
-		Click("ContinueBtn");
-		Until(() => In("StageScene"));
+	}
+
+	/// <summary>A saved campaign's stage, loaded as Continue does.</summary>
+	static void Play(string striker, int stage, string skill)
+	{
+		GameHost.Boot();
+		said.Clear();
+		EngineLoop.RunFor(2f);   // the lobby has started
+		Save(striker, stage, skill);
+		Story.Load();
+		Story.Setup(true);
+		Wait("StageScene");
 	}
 
 	[Fact]
@@ -107,7 +111,13 @@ public class CampaignJobsTests
 	[Fact]
 	public void ContinueLoadsTheSavedStageStraightAway()
 	{
-		Continue("Knight", 2, "EASY");
+		Menu();
+		Save("Knight", 2, "EASY");
+		Click("CampaignBtn");
+		EngineLoop.RunFor(1.2f);
+		Assert.True(Ui.campaignStartPanel.continueButton.interactable);
+		Click("ContinueBtn");
+		Wait("StageScene");
 		Assert.True(Story.isCampaign);
 		Assert.Equal(PlayerInfo.Strikers.KNIGHT, Gm.player1.selectedCharacter);
 		Assert.Equal(PlayerInfo.Strikers.SPARTAN, Gm.player2.selectedCharacter);
@@ -192,7 +202,7 @@ public class CampaignJobsTests
 	[Fact]
 	public void ALostStageIsRetriedWithoutProgress()
 	{
-		Continue("Valkyrie", 1, "NORMAL");
+		Play("Valkyrie", 1, "NORMAL");
 		WinRound(Gm.team2, Gm.player1);
 		WinRound(Gm.team2, Gm.player1);
 		Assert.Equal(LocalizationManager.Get("STORY_LOSE"), said[said.Count - 1]);
@@ -209,7 +219,7 @@ public class CampaignJobsTests
 	[Fact]
 	public void WinningTheLastStageMarksTheStrikerAndSkillDoneAndEndsTheCampaign()
 	{
-		Continue("Valkyrie", 3, "HARD");
+		Play("Valkyrie", 3, "HARD");
 		WinRound(Gm.team1, Gm.player2);
 		WinRound(Gm.team1, Gm.player2);
 		Assert.True(Storage.GetBool("VALKYRIE_Finish_HARD"));
@@ -237,7 +247,7 @@ public class CampaignJobsTests
 			Story.storyStage = hard ? 3 : 0;
 			StageManager before = StageManager.instance;
 			Story.Setup(true);
-			Until(() => StageManager.instance != before && In("StageScene"));
+			Assert.True(EngineLoop.RunUntil(() => StageManager.instance != before && In("StageScene"), 6f));
 			Character c = Gm.player2.charController.character;
 			float speed = ((GameObject)Assets.Current.characters[PlayerInfo.StrikerEnumToString(Gm.player2.selectedCharacter)]).GetComponentInChildren<Character>(true).maxSpeed;
 			AIParameters ai = Gm.player2.aiBrain.config;
@@ -251,9 +261,9 @@ public class CampaignJobsTests
 	}
 
 	[Fact]
-	public void BarbarianFinalStagePlaysTheExtraSceneOnceWhenTheFoeNearlyFalls()
+	public void VikingFinalStagePlaysTheExtraSceneOnceWhenTheFoeNearlyFalls()
 	{
-		Continue("Barbarian", 3, "NORMAL");
+		Play("Viking", 3, "NORMAL");
 		WinRound(Gm.team1, Gm.player2);
 		Character foe = Gm.player2.charController.character;
 		foe.GotHit(false, foe.maxHP * 0.8f, Vector2.zero, Character.HitType.NORMAL, false, false);
