@@ -617,9 +617,6 @@ public class StoryManager : MonoBehaviour
 
         if (storyStage >= 4) // Game Finished
         {
-            // Over before the lobby loads: its stage map shows the campaign's portrait only
-            // during a campaign, and the player was just cleared.
-            isCampaign = false;
             GameManager.instance.LoadScene("LobbyScene");
             DeleteSave();
             return;
