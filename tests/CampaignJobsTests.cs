@@ -21,12 +21,17 @@ public class CampaignJobsTests
 	static void Click(string name) { EventSystem.current.Click(GameObject.Find(name)); }
 	static bool In(string scene) { return SceneManager.GetActiveScene().name == scene && LoadingScreen.s_loadingScreen != null && !LoadingScreen.s_loadingScreen.loadingScreenImage.gameObject.activeSelf; }
 
-	/// <summary>Boots to the main menu.</summary>
-	static void Menu()
+	static void Boot(float seconds)
 	{
 		GameHost.Boot();
 		said.Clear();
-		EngineLoop.RunFor(8f);
+		EngineLoop.RunFor(seconds);
+	}
+
+	/// <summary>Past the title screens to the main menu.</summary>
+	static void Menu()
+	{
+		Boot(8f);
 		Tap("Submit");
 		EngineLoop.RunFor(1.5f);
 	}
@@ -73,9 +78,7 @@ public class CampaignJobsTests
 	/// <summary>A saved campaign's stage, loaded as Continue does.</summary>
 	static void Play(string striker, int stage, string skill)
 	{
-		GameHost.Boot();
-		said.Clear();
-		EngineLoop.RunFor(2f);   // the lobby has started
+		Boot(2f);   // the lobby has started
 		Save(striker, stage, skill);
 		Story.Load();
 		Story.Setup(true);
@@ -130,7 +133,7 @@ public class CampaignJobsTests
 	[Fact]
 	public void AStageIsTalkedThroughFoughtAndWonThenTheMapShowsTheNextOne()
 	{
-		Menu();
+		Boot(2f);
 		Story.New(PlayerInfo.Strikers.VALKYRIE, StoryManager.SkillLevel.NORMAL);
 		Gm.LoadScene("StoryScene");
 		Wait("StoryScene");
@@ -156,7 +159,7 @@ public class CampaignJobsTests
 	[Fact]
 	public void ExitFromTheMapGoesBackToTheMainMenu()
 	{
-		Menu();
+		Boot(2f);
 		Story.New(PlayerInfo.Strikers.NINJA, StoryManager.SkillLevel.HARD);
 		Gm.LoadScene("StoryScene");
 		Wait("StoryScene");
@@ -164,8 +167,7 @@ public class CampaignJobsTests
 		EngineLoop.RunFor(1f);
 		Assert.True(UnityEngine.Object.FindObjectOfType<StoryMapPanel>().exitPanel.gameObject.activeSelf);
 		Click("ExitBtn");
-		EngineLoop.RunUntil(() => In("LobbyScene"), 6f);
-		Assert.True(In("LobbyScene"), SceneManager.GetActiveScene().name + EngineLoop.ExceptionCount);
+		Wait("LobbyScene");
 		Assert.False(Story.isCampaign);
 		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, Ui.currentScreen);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
@@ -174,8 +176,7 @@ public class CampaignJobsTests
 	[Fact]
 	public void ASaveCountsOnlyForStagesZeroToThreeAndADeletedOneDoesNotLoad()
 	{
-		GameHost.Boot();
-		EngineLoop.Step();
+		Boot(0.1f);
 		Story.New(PlayerInfo.Strikers.FENCER, StoryManager.SkillLevel.HARD);
 		List<bool> has = new List<bool>();
 		foreach (int stage in new[] { -1, 0, 3, 4 })
@@ -185,18 +186,14 @@ public class CampaignJobsTests
 		}
 		Assert.Equal(new[] { false, true, true, false }, has);
 
-		Storage.SetInt("StoryStage", 2);
 		Story.New(PlayerInfo.Strikers.NINJA, StoryManager.SkillLevel.EASY);
-		Storage.SetString("StoryCharacter", "Fencer");
-		Storage.SetInt("StoryStage", 2);
-		Storage.SetString("StorySkill", "HARD");
+		Save("Fencer", 2, "HARD");
 		Assert.True(Story.Load());
 		Assert.Equal(new object[] { PlayerInfo.Strikers.FENCER, 2, StoryManager.SkillLevel.HARD }, new object[] { Story.characterSelected, Story.storyStage, Story.skill });
 		Storage.SetString("StorySkill", "IMPOSSIBLE");
 		Assert.False(Story.Load());
 		Story.DeleteSave();
-		Assert.False(Story.HasSave());
-		Assert.False(Story.Load());
+		Assert.False(Story.HasSave() || Story.Load());
 	}
 
 	[Fact]
@@ -236,7 +233,7 @@ public class CampaignJobsTests
 	[Fact]
 	public void SkillScalesTheOpponentFromTheStoryValues()
 	{
-		Menu();
+		Boot(2f);
 		AIParameters easy = Story.easyParameters;
 		float aggression = easy.aggression, error = easy.targetError;
 		List<string> seen = new List<string>();
