@@ -35,21 +35,13 @@ public class Assets
 		return Current;
 	}
 
-	/// <summary>Where the data files ship (001_ChromaSDK/src/Data), found from the working directory up.</summary>
+	/// <summary>Where the data files ship (001_ChromaSDK/src/Data), found from the working or program directory up.</summary>
 	static string DataDir()
 	{
-		for (string d = Directory.GetCurrentDirectory(); d != null; d = Path.GetDirectoryName(d))
-		{
-			string p = Path.Combine(d, "001_ChromaSDK", "src", "Data");
-			if (Directory.Exists(p))
-				return p;
-		}
-		for (string d = AppContext.BaseDirectory; d != null; d = Path.GetDirectoryName(d))
-		{
-			string p = Path.Combine(d, "001_ChromaSDK", "src", "Data");
-			if (Directory.Exists(p))
-				return p;
-		}
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (string d = start; d != null; d = Path.GetDirectoryName(d))
+				if (Directory.Exists(Path.Combine(d, "001_ChromaSDK", "src", "Data")))
+					return Path.Combine(d, "001_ChromaSDK", "src", "Data");
 		throw new DirectoryNotFoundException("001_ChromaSDK/src/Data");
 	}
 
@@ -144,7 +136,6 @@ public class Assets
 		Character c = (Character)body.AddComponent(charType);
 		c.charCenter = center;
 		c.shootPoint = shoot;
-		c.sounds = ScriptableObject.CreateInstance<CharacterSounds>();
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
@@ -204,13 +195,17 @@ public class Assets
 		w.projectileCollider = projectile.GetComponent<CircleCollider2D>();
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
-		w.sounds = ScriptableObject.CreateInstance<WeaponSounds>();
-		w.impactSparkEffect = effect;
+		w.impactSparkEffect = effect;   // BounceCR reads its particle system
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
+			// The chain: a tip with its sprite and trigger, a start point, and a link prefab.
 			ChainHook chain = go.AddComponent<ChainHook>();
 			hook.chainHook = chain;
+			chain.hookTip = Kit.Go("HookTip", go.transform, typeof(SpriteRenderer), typeof(CircleCollider2D)).transform;
+			chain.hookTip.GetComponent<CircleCollider2D>().isTrigger = true;
+			chain.hookStart = Kit.Go("HookStart", go.transform).transform;
+			chain.chainPointPrefab = Kit.Prefab(Kit.Go("ChainPoint", null, typeof(SpriteRenderer), typeof(ChainCP)));
 		}
 		return Kit.Prefab(go);
 	}
