@@ -9,8 +9,11 @@ using UnityEngine.UI;
 using Xunit;
 
 // The story campaign (jobs 16-19): start, continue, play and progress, exit; its save and skill rules.
-public class CampaignJobsTests
+public class CampaignJobsTests : IDisposable
 {
+	public void Dispose() { GameHost.Quit(); }   // the game lets go of its static events
+
+
 	static StoryManager Story { get { return StoryManager.Instance; } }
 	static GameManager Gm { get { return GameManager.instance; } }
 	static LobbyUI Ui { get { return LobbyManager.instance.uiManager; } }
