@@ -130,7 +130,7 @@ public class RazerStrikers : MonoBehaviour
 
     void Update()
     {
-        // A duplicate destroyed in Start still gets this frame's Update, without a connection.
+        // A duplicate that destroyed itself in Start has no connection manager.
         if (connectionManager == null)
             return;
         connected = !connectionManager.Connecting && connectionManager.Connected;
