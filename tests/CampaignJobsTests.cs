@@ -11,7 +11,7 @@ using Xunit;
 // The story campaign (jobs 16-19): start, continue, play and progress, exit; its save and skill rules.
 public class CampaignJobsTests : IDisposable
 {
-	public void Dispose() { GameHost.Quit(); }   // the game lets go of its static events
+	public void Dispose() { TestKit.Teardown(); }
 
 
 	static StoryManager Story { get { return StoryManager.Instance; } }
@@ -20,7 +20,6 @@ public class CampaignJobsTests : IDisposable
 	static StageManager.MatchState State { get { return StageManager.instance.matchState; } }
 	static readonly List<string> said = new List<string>();
 
-	static void Tap(string action) { ReInput.Press(0, action); EngineLoop.Step(); ReInput.Release(0, action); EngineLoop.Step(); }
 	static void Click(string name) { EventSystem.current.Click(GameObject.Find(name)); }
 	static bool In(string scene) { return SceneManager.GetActiveScene().name == scene && LoadingScreen.s_loadingScreen != null && !LoadingScreen.s_loadingScreen.loadingScreenImage.gameObject.activeSelf; }
 
@@ -34,9 +33,9 @@ public class CampaignJobsTests : IDisposable
 	/// <summary>Past the title screens to the main menu.</summary>
 	static void Menu()
 	{
-		Boot(8f);
-		Tap("Submit");
-		EngineLoop.RunFor(1.5f);
+		Boot(0f);
+		TestKit.Until(() => { TestKit.Tap(0, "Submit"); return Ui.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN; }, 10f);
+		EngineLoop.RunFor(1f);
 	}
 
 	/// <summary>The player mashes Submit (skipping speech, taking round results) until done; the lines said are kept.</summary>
@@ -102,7 +101,7 @@ public class CampaignJobsTests : IDisposable
 		CampaignBook book = Ui.charSelectPanel.campaignBook;
 		Assert.Equal(new[] { 0f, 0f, 1f }, new[] { book.easyBadge.color.a, book.normalBadge.color.a, book.hardBadge.color.a });
 
-		Tap("Submit");   // Valkyrie locked: the difficulty picker opens instead of the ready bar
+		TestKit.Tap(0, "Submit");   // Valkyrie locked: the difficulty picker opens instead of the ready bar
 		EngineLoop.RunFor(1f);
 		Assert.True(Ui.charSelectPanel.difficultyPickerPanel.gameObject.activeSelf);
 		Click("NormalBtn");
@@ -166,7 +165,7 @@ public class CampaignJobsTests : IDisposable
 		Story.New(PlayerInfo.Strikers.NINJA, StoryManager.SkillLevel.HARD);
 		Gm.LoadScene("StoryScene");
 		Wait("StoryScene");
-		Tap("Cancel");
+		TestKit.Tap(0, "Cancel");
 		EngineLoop.RunFor(1f);
 		Assert.True(UnityEngine.Object.FindObjectOfType<StoryMapPanel>().exitPanel.gameObject.activeSelf);
 		Click("ExitBtn");
