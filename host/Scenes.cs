@@ -84,6 +84,7 @@ public static class Scenes
 		Kit.Rect(canvas, "OnlineStatusBar", 700f, 500f, 400f, 60f, typeof(OnlineStatusBar));
 		Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer));
 		ui.logoAnim = Kit.Rect(canvas, "Logo", 0f, 200f, 600f, 300f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
+		ui.logoAnim.gameObject.SetActive(false);   // shown once the intro screens are over
 
 		ui.titlePanel = Title(canvas);
 		ui.mainMenuPanel = MainMenu(canvas);
