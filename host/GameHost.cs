@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,11 +14,25 @@ public static class GameHost
 	/// <summary>Fresh world, blank assets, the four scenes registered, LobbyScene loaded.</summary>
 	public static void Boot()
 	{
+		ClearGameEvents();
 		EngineLoop.Reset();
 		Watch.Clear();
 		Assets.Make();
 		Scenes.Register();
 		SceneManager.LoadScene("LobbyScene");
+	}
+
+	/// <summary>
+	/// Drops the handlers left on the game's static events (its own classes sit in the global
+	/// namespace) by the objects of an earlier world, which a reset destroys without OnDestroy.
+	/// </summary>
+	static void ClearGameEvents()
+	{
+		foreach (Type t in typeof(GameManager).Assembly.GetTypes())
+			if (t.Namespace == null && !t.ContainsGenericParameters)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.IsLiteral)
+						f.SetValue(null, null);
 	}
 
 	/// <summary>
