@@ -103,7 +103,6 @@ public class MenuJobsTests
 	[Fact]
 	public void SceneLoadsBehindTheLoadingScreenWithInputLockedThenCountsDown()
 	{
-		Application.logMessageReceived += (t, st, ty) => { if (ty == LogType.Exception) System.Console.WriteLine("DBG " + st); };
 		StartLocalMatch();
 		Assert.True(Transition.IsTransition());
 		Assert.True(EngineLoop.RunUntil(Loader.isLoading, 2f));
