@@ -91,7 +91,7 @@ public static class Scenes
 		ui.playLocalPanel = Panel<PlayLocalPanel>(canvas, "PlayLocalPanel");
 		ui.playOnlinePanel = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
 		ui.campaignPanel = Panel<CampaignPanel>(canvas, "CampaignPanel");
-		ui.optionsPanel = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		ui.optionsPanel = Options(canvas, a);
 		ui.extrasPanel = Extras(canvas, a);
 		ui.charSelectPanel = CharSelect(canvas, a);
 		ui.stageSelectPanel = StageSelect(canvas);
@@ -236,6 +236,28 @@ public static class Scenes
 		return menu;
 	}
 
+	/// <summary>Options: one cell per setting, top to bottom, showing its value; volumes play a reference sound.</summary>
+	static OptionsPanel Options(Transform canvas, Assets a)
+	{
+		OptionsPanel options = Panel<OptionsPanel>(canvas, "OptionsPanel");
+		foreach (OptionsPanel.OptionType type in Enum.GetValues(typeof(OptionsPanel.OptionType)))
+		{
+			RectTransform row = Kit.Rect(options.transform, type + "Cell", 0f, 200f - 100f * (int)type, 800f, 80f, typeof(Image), typeof(Button), typeof(OptionsCell));
+			// Left and Right change the value, so they must not move the focus.
+			row.GetComponent<Button>().navigation = new Navigation { mode = Navigation.Mode.Vertical };
+			OptionsCell cell = row.GetComponent<OptionsCell>();
+			cell.optionType = type;
+			cell.propertyText = Kit.Rect(row, "Value", 300f, 0f, 200f, 80f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+			if (type == OptionsPanel.OptionType.RUMBLE_ON)
+				cell.propertyText.gameObject.AddComponent<LocalizationElement>().textKey = "ON";
+			else if (type != OptionsPanel.OptionType.LANGUAGE)
+				cell.referenceSound = a.sfx.Find(c => c.name == "uiSelect");
+			options.optionCells.Add(cell);
+		}
+		options.firstButtonToFocus = options.optionCells[0].GetComponent<Selectable>();
+		return options;
+	}
+
 	/// <summary>Extras, with the snap scroll view between it and the Twitch panel.</summary>
 	static ExtrasPanel Extras(Transform canvas, Assets a)
 	{
@@ -243,7 +265,7 @@ public static class Scenes
 		extras.creditsData = a.credits;
 		RectTransform scroll = Kit.Rect(extras.transform, "ScrollView", 0f, 0f, 1200f, 800f, typeof(ScrollRect), typeof(FPSnapScrollView), typeof(FPNavigationGroup));
 		extras.scrollRect = scroll.GetComponent<ScrollRect>();
-		extras.scrollRect.content = Kit.Rect(scroll, "Content", 0f, 0f, 1200f, 800f);
+		extras.scrollRect.content = Kit.Rect(scroll, "Content", 0f, -800f, 1200f, 2400f);   // taller than the view: the credits scroll
 		extras.scrollRect.verticalScrollbar = Kit.Rect(scroll, "Scrollbar", 620f, 0f, 20f, 800f, typeof(Scrollbar)).GetComponent<Scrollbar>();
 		extras.statsPanel = Kit.Rect(extras.scrollRect.content, "StatsPanel", 0f, 0f, 1200f, 800f);
 		extras.creditsPanel = Kit.Rect(extras.scrollRect.content, "CreditsPanel", 1200f, 0f, 1200f, 800f);
@@ -251,6 +273,15 @@ public static class Scenes
 		extras.sectionHeaderPrefabs.Add(Kit.Prefab(Kit.Go("SectionHeader", null, typeof(RectTransform), typeof(TextMeshProUGUI))));
 		extras.sectionDividerPrefab.Add(Kit.Prefab(Kit.Go("SectionDivider", null, typeof(RectTransform), typeof(Image))));
 		extras.namePrefab = Kit.Prefab(Kit.Go("Name", null, typeof(RectTransform), typeof(TextMeshProUGUI)));
+		// One row per career stat: a title and a text per column, found by name.
+		string[] stats = { "timePlayed", "gamesPlayed", "gamesWon", "ties", "damageDone", "damageTaken", "kills", "deaths", "shotsFired", "shotsHit", "accuracy", "headshots", "blocks" };
+		for (int i = 0; i < stats.Length; i++)
+		{
+			RectTransform row = Kit.Rect(extras.statsPanel, stats[i], 0f, 350f - 60f * i, 1200f, 50f);
+			foreach (string column in new[] { "title", "Overall", "Local", "Online_QP", "Online_Ranked" })
+				Kit.Rect(row, column, 0f, 0f, 200f, 50f, typeof(TextMeshProUGUI));
+			typeof(ExtrasPanel).GetField(stats[i]).SetValue(extras, row);
+		}
 		return extras;
 	}
 
