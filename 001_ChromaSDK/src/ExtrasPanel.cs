@@ -442,6 +442,7 @@ public class ExtrasPanel : MenuPanel
             else
             {
                 string decimals = string.Empty;
+                string suffix = specialCharacter;
                 // Values shown in thousands keep three decimals: 12345 gives "12.345K". Exactly
                 // 1000 is not above 1000, so it stays "1000".
                 if(val > 1000 && val < 1000000)
@@ -449,16 +450,14 @@ public class ExtrasPanel : MenuPanel
                     int rest = val % 1000;
                     decimals = "." + rest.ToString("000");
                     val = val / 1000;
-                    // Overwriting the parameter carries the suffix on to later texts in the same
-                    // loop, so a small value after a large one also gets "K" or "M".
-                    specialCharacter = "K";
+                    suffix = "K";
                 }
                 else if(val >= 1000000)
                 {
                     int rest = val % 1000000;
                     decimals = "." + rest.ToString("000000");
                     val = val / 1000000;
-                    specialCharacter = "M";
+                    suffix = "M";
                 }
 
                 // Millions are cut to three decimals: 2345678 gives ".345678", cut to ".345",
@@ -466,7 +465,7 @@ public class ExtrasPanel : MenuPanel
                 if (decimals.Length > 4)
                     decimals = decimals.Substring(0, 4);
 
-                text.text = val + decimals + specialCharacter;
+                text.text = val + decimals + suffix;
             }
         }
     }
