@@ -35,6 +35,7 @@ public class MenuJobsTests
 		Assert.True(EngineLoop.RunUntil(() => Ui.logoAnim.gameObject.activeSelf, 10f));
 		Tap(0, "Submit");
 		Assert.True(EngineLoop.RunUntil(() => Ui.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN, 1f));
+		EngineLoop.RunFor(0.5f);   // the screen-change cooldown
 	}
 
 	/// <summary>Two local players as character and stage select leave them, then the arena load.</summary>
@@ -42,6 +43,7 @@ public class MenuJobsTests
 	{
 		ToMainMenu();
 		Gm.player1.selectedCharacter = PlayerInfo.Strikers.VALKYRIE;
+		Gm.player1.team = 1;
 		Gm.CreateLocalPlayer(2, 1).selectedCharacter = PlayerInfo.Strikers.SPARTAN;
 		Gm.stageInfo.selectedArena = StageInfo.Arenas.SACRED_TREE;
 		Assert.True(Gm.LoadScene("StageScene"));
@@ -141,5 +143,163 @@ public class MenuJobsTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(GameManager.GameMode.PLAY_LOCAL, Gm.gameMode);
 		Assert.False(GameInputManager.instance.lockPlayersInput);
+	}
+
+	static void Open(string mainMenuButton)
+	{
+		EventSystem.current.Click(GameObject.Find(mainMenuButton));
+		EngineLoop.RunFor(0.3f);
+	}
+
+	static int[] Slots(string key)
+	{
+		int[] v = new int[4];
+		Storage.GetInt(key, v);
+		return v;
+	}
+
+	static string Cell(ExtrasPanel extras, string stat, string column)
+	{
+		RectTransform row = (RectTransform)typeof(ExtrasPanel).GetField(stat).GetValue(extras);
+		return row.Find(column).GetComponent<TextMeshProUGUI>().text;
+	}
+
+	static bool Running(StageManager.MatchState state)
+	{
+		return EngineLoop.RunUntil(() => StageManager.instance != null && StageManager.instance.matchState == state, 8f);
+	}
+
+	[Fact]
+	public void WonLocalMatchAddsCareerStatsToTotalAndLocalSlotsAndUnlocksAchievements()
+	{
+		StartLocalMatch();
+		Assert.True(Running(StageManager.MatchState.ONGOING));
+		PlayerInfo p1 = Gm.player1;
+		p1.AddStat(PlayerInfo.PlayerStats.SHOT_COUNT, 4);
+		p1.AddStat(PlayerInfo.PlayerStats.HIT_DONE, 2);
+		p1.AddStat(PlayerInfo.PlayerStats.HEADSHOT_DONE, 1);
+		Assert.Equal(1, PlayerPrefs.GetInt("ACH_BOOM_HEADSHOT"));
+
+		Gm.player2.charController.character.GotHit(false, 500f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		Assert.True(Running(StageManager.MatchState.ENDED));
+		Assert.Equal(new int[4], Slots("games_played"));   // a round is not a match
+		EngineLoop.RunFor(2f);
+		Tap(0, "Submit");
+		Assert.True(Running(StageManager.MatchState.ONGOING));
+		Gm.player2.charController.character.GotHit(false, 500f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		Assert.True(Running(StageManager.MatchState.ENDED));
+
+		Assert.Equal(new[] { 1, 1, 0, 0 }, Slots("games_played"));
+		Assert.Equal(new[] { 1, 1, 0, 0 }, Slots("games_won"));
+		Assert.Equal(new[] { 4, 4, 0, 0 }, Slots("shots_fired"));
+		Assert.Equal(new[] { 2, 2, 0, 0 }, Slots("shots_hit"));
+		Assert.Equal(new[] { 1, 1, 0, 0 }, Slots("headshots"));
+		Assert.Equal(1, Storage.GetInt("characters_used"));   // Valkyrie's bit
+	}
+
+	[Fact]
+	public void ExtrasShowsCareerStatsPerColumnFormatted()
+	{
+		ToMainMenu();
+		Storage.SetInt("time_played", 135, 45);
+		Storage.SetInt("shots_fired", 120, 0, 3);
+		Storage.SetInt("shots_hit", 37, 0, 3);
+		Storage.SetInt("damage_done", 12345, 5, 2345678, 1000);
+		Open("ExtrasBtn");
+		ExtrasPanel extras = Ui.extrasPanel;
+
+		Assert.Equal("2h15m", Cell(extras, "timePlayed", "Overall"));
+		Assert.Equal("45m", Cell(extras, "timePlayed", "Local"));
+		Assert.Equal("30%", Cell(extras, "accuracy", "Overall"));
+		Assert.Equal("0%", Cell(extras, "accuracy", "Local"));
+		Assert.Equal("100%", Cell(extras, "accuracy", "Online_QP"));
+		Assert.Equal("12.345K", Cell(extras, "damageDone", "Overall"));
+		Assert.Equal("5", Cell(extras, "damageDone", "Local"));
+		Assert.Equal("2.345M", Cell(extras, "damageDone", "Online_QP"));
+		Assert.Equal("1000", Cell(extras, "damageDone", "Online_Ranked"));
+		Assert.Equal("0", Cell(extras, "kills", "Overall"));
+	}
+
+	[Fact]
+	public void CreditsTabListsTheSectionsAndScrollsDownUntilLeft()
+	{
+		ToMainMenu();
+		Open("ExtrasBtn");
+		ExtrasPanel extras = Ui.extrasPanel;
+		Assert.Equal("Version 1.0.0(STEAM) / 1.0.0(NETWORK)", extras.version.text);
+		string[] lines = extras.creditsPanel.GetComponentsInChildren<TextMeshProUGUI>(true).Select(t => t.text).ToArray();
+		Assert.Equal(new[] { LocalizationManager.Get("CREDITS_PROGRAMMING"), "The development team" }, lines.Take(2));
+		Assert.Contains("Testing", lines);
+		Assert.Contains(LocalizationManager.Get("CREDITS_PLAYERS"), lines);
+		Assert.DoesNotContain("CREDITS_ART", lines);
+
+		Tap(0, "Navleft");
+		Assert.True(extras.creditsPanel.gameObject.activeSelf);
+		Assert.False(extras.statsPanel.gameObject.activeSelf);
+		EngineLoop.RunFor(3f);
+		float y = extras.scrollRect.normalizedPosition.y;
+		Assert.InRange(y, 0.001f, 0.985f);
+		EngineLoop.RunFor(1f);
+		Assert.True(extras.scrollRect.normalizedPosition.y < y);
+
+		Tap(0, "NavRight");   // back to the stats: the credits stop at the top
+		Assert.True(extras.statsPanel.gameObject.activeSelf);
+		EngineLoop.RunFor(2f);
+		Assert.True(extras.scrollRect.normalizedPosition.y > 0.99f);
+	}
+
+	[Fact]
+	public void LanguageOptionSwitchesEveryTextAndIsSaved()
+	{
+		ToMainMenu();
+		Open("OptionsBtn");
+		OptionsCell[] cells = Ui.optionsPanel.optionCells.ToArray();
+		TextMeshProUGUI rumble = cells[(int)OptionsPanel.OptionType.RUMBLE_ON].propertyText;
+		Assert.True(EngineLoop.RunUntil(() => rumble.text == "On", 1f));
+		EventSystem.current.SetSelectedGameObject(cells[(int)OptionsPanel.OptionType.LANGUAGE].gameObject);
+		Tap(0, "Right");
+		Assert.Equal("Português", cells[(int)OptionsPanel.OptionType.LANGUAGE].propertyText.text);
+		Assert.Equal("por", Storage.GetString("Language"));
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal("Ligado", rumble.text);
+		Assert.Equal("Carregando", LocalizationManager.Get("Loading"));
+
+		Tap(0, "Right");   // wraps round to the first language
+		EngineLoop.Step();
+		Assert.Equal("eng", Storage.GetString("Language"));
+		Assert.Equal("On", rumble.text);
+		Assert.Equal("NO_SUCH_KEY", LocalizationManager.Get("NO_SUCH_KEY"));
+	}
+
+	[Fact]
+	public void VolumeCellsStepByFiveRepeatWhileHeldAndRumbleToggles()
+	{
+		ToMainMenu();
+		Open("OptionsBtn");
+		OptionsCell[] cells = Ui.optionsPanel.optionCells.ToArray();
+		Assert.Same(cells[0].gameObject, EventSystem.current.currentSelectedGameObject);
+		Assert.Equal("100", cells[0].propertyText.text);
+		Tap(0, "Right");   // already full
+		Assert.Equal("100", cells[0].propertyText.text);
+		Tap(0, "Left");
+		Assert.Equal("95", cells[0].propertyText.text);
+		Assert.True(SfxPlaying("uiSelect"));
+
+		ReInput.Press(0, "Left");
+		EngineLoop.RunFor(1f);   // one step, then one more every 0.4 s held
+		ReInput.Release(0, "Left");
+		EngineLoop.Step();
+		Assert.Equal("80", cells[0].propertyText.text);
+		Assert.Equal(0.8f, PlayerPrefs.GetFloat("masterVolume"), 3);
+
+		Tap(0, "Down");
+		Tap(0, "Left");
+		Assert.Equal("95", cells[1].propertyText.text);
+		Assert.Equal(0.95f, SoundManager.instance.musicVolume, 3);
+		EventSystem.current.SetSelectedGameObject(cells[(int)OptionsPanel.OptionType.RUMBLE_ON].gameObject);
+		Tap(0, "Left");
+		Assert.False(GameInputManager.instance.rumble);
+		Assert.Equal(0, PlayerPrefs.GetInt("rumble"));
+		Assert.Equal("Off", cells[(int)OptionsPanel.OptionType.RUMBLE_ON].propertyText.text);
 	}
 }
