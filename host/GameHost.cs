@@ -17,7 +17,6 @@ public static class GameHost
 	/// </summary>
 	public static void Boot()
 	{
-		ClearGameEvents();
 		EngineLoop.Reset();
 		foreach (Type t in typeof(GameManager).Assembly.GetTypes())
 			if (string.IsNullOrEmpty(t.Namespace) && !t.IsGenericTypeDefinition)
@@ -28,19 +27,6 @@ public static class GameHost
 		Assets.Make();
 		Scenes.Register();
 		SceneManager.LoadScene("LobbyScene");
-	}
-
-	/// <summary>
-	/// Drops the handlers left on the game's static events (its own classes sit in the global
-	/// namespace) by the objects of an earlier world, which a reset destroys without OnDestroy.
-	/// </summary>
-	static void ClearGameEvents()
-	{
-		foreach (Type t in typeof(GameManager).Assembly.GetTypes())
-			if (t.Namespace == null && !t.ContainsGenericParameters)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.IsLiteral)
-						f.SetValue(null, null);
 	}
 
 	/// <summary>
