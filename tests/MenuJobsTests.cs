@@ -8,8 +8,11 @@ using Xunit;
 
 // Start-up, title, scene changes and the lobby return; career stats, extras, options and language
 // (jobs 1-4 and 33-37), booted as the host boots the game.
-public class MenuJobsTests
+public class MenuJobsTests : System.IDisposable
 {
+	/// <summary>Ends each run as quitting does, so the game's static events hold none of its objects.</summary>
+	public void Dispose() { GameHost.Quit(); }
+
 	static LobbyUI Ui { get { return LobbyManager.instance.uiManager; } }
 	static GameManager Gm { get { return GameManager.instance; } }
 	static LoadingScreen Loader { get { return LoadingScreen.s_loadingScreen; } }
