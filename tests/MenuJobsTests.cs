@@ -305,4 +305,99 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(0, PlayerPrefs.GetInt("rumble"));
 		Assert.Equal("Off", cells[(int)OptionsPanel.OptionType.RUMBLE_ON].propertyText.text);
 	}
+
+	// ---- rules the jobs rest on
+
+	[Fact]
+	public void VersionTextParsesWithOrWithoutVAndOnlyOlderClientsAreRefused()
+	{
+		GameHost.Boot();
+		EngineLoop.Step();
+		Gm.version = new TextAsset("V1.4.12");
+		Gm.ParseVersion();
+		Assert.Equal(new[] { 1, 4, 12 }, new[] { Gm.clientMajor, Gm.clientMinor, Gm.clientBuild });
+		Assert.True(Gm.AcceptVersion(1, 4, 12));
+		Assert.True(Gm.AcceptVersion(1, 4, 10));
+		Assert.True(Gm.AcceptVersion(0, 9, 99));
+		Assert.False(Gm.AcceptVersion(1, 5, 0));
+		Assert.False(Gm.AcceptVersion(1, 4, 13));
+		Assert.False(Gm.AcceptVersion(2, 0, 0));
+		Gm.version = new TextAsset("2.0.3");
+		Gm.ParseVersion();
+		Assert.Equal(new[] { 2, 0, 3 }, new[] { Gm.clientMajor, Gm.clientMinor, Gm.clientBuild });
+	}
+
+	[Fact]
+	public void LocalizationFallsBackToTheKeyAndToEnglish()
+	{
+		EngineLoop.Reset();
+		const string eng = "<translation><text><name>HI</name><value>Hello</value></text><text><name>TWO</name><value>a\\nb</value></text><text><name>BLANK</name><value></value></text></translation>";
+		LocalizationManager loc = null;
+		EngineLoop.Deferred(() =>
+		{
+			loc = new GameObject("loc").AddComponent<LocalizationManager>();
+			loc.languages.Add(new LocalizationManager.Language { name = "Korean", language = "kor", xml = new TextAsset("") });
+			loc.languages.Add(new LocalizationManager.Language { name = "English", language = "eng", xml = new TextAsset(eng) });
+			loc.languages.Add(new LocalizationManager.Language { name = "Deutsch", language = "ger", xml = new TextAsset("<translation/>") });
+		});
+		Assert.Equal(new[] { "eng", "ger" }, loc.languages.Select(l => l.language));
+		Assert.Equal("HI", LocalizationManager.Get("HI"));   // nothing loaded yet
+
+		Storage.SetString("Language", "xx");   // saved language no longer offered
+		loc.UpdateLangFromPlayerPrefs();
+		EngineLoop.Step();
+		Assert.Equal("eng", loc.currentLanguage);
+		Assert.Equal("Hello", LocalizationManager.Get("HI"));
+		Assert.Equal("a\nb", LocalizationManager.Get("TWO"));
+		Assert.Equal("BLANK", LocalizationManager.Get("BLANK"));
+		Assert.Equal("MISSING", LocalizationManager.Get("MISSING"));
+
+		loc.ChangeLanguage(false);   // wraps to the last
+		EngineLoop.Step();
+		Assert.Equal("ger", Storage.GetString("Language"));
+		Assert.Equal("HI", LocalizationManager.Get("HI"));
+		Storage.SetString("Language", "");
+		loc.UpdateLangFromPlayerPrefs();
+		Assert.Equal("eng", loc.currentLanguage);
+	}
+
+	[Fact]
+	public void VolumeReadoutRoundsDownToFivesAndStopsAtZero()
+	{
+		EngineLoop.Reset();
+		SoundManager sound = new GameObject("sound").AddComponent<SoundManager>();
+		OptionsCell cell = new GameObject("cell").AddComponent<OptionsCell>();
+		cell.propertyText = new GameObject("text").AddComponent<TextMeshProUGUI>();
+		cell.optionType = OptionsPanel.OptionType.SFX_VOLUME;
+		sound.sfxVolume = 0.63f;
+		cell.UpdateData();
+		Assert.Equal("60", cell.propertyText.text);
+		sound.sfxVolume = 0.02f;
+		cell.OptionsChanged(true);
+		Assert.Equal(0f, sound.sfxVolume);
+		Assert.Equal("0", cell.propertyText.text);
+		cell.OptionsChanged(false);
+		Assert.Equal("5", cell.propertyText.text);
+	}
+
+	[Fact]
+	public void MainMenuAskedForDuringALoadWaitsForTheSceneThenLoadsTheLobbyWithoutAFade()
+	{
+		StartLocalMatch();
+		Assert.True(EngineLoop.RunUntil(Loader.isLoading, 2f));
+		LoadingScreen.SetMessage("Custom");
+		LoadingScreen.ForceMainMenu(2f);
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "StageScene", 3f));
+		Assert.Equal("Custom", Loader.text.text);   // not replaced by the ready text
+		// After the 2 s the caller asks for, the lobby load starts behind the screen.
+		Assert.True(EngineLoop.RunUntil(() => Loader.text.text == "Loading", 3f));
+		Assert.True(Loader.isLoading());
+		Assert.False(Transition.IsTransition());
+		Assert.True(GameInputManager.instance.lockPlayersInput);
+
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "LobbyScene" && !Loader.isLoading(), 5f));
+		Assert.False(GameInputManager.instance.lockPlayersInput);
+		Assert.True(((FPInputModule)EventSystem.current.currentInputModule).inputEnabled);
+		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, Ui.currentScreen);
+	}
 }
