@@ -80,15 +80,17 @@ public class Assets
 		Character("Gnaeus", typeof(Spartan), typeof(WeaponSpartan), typeof(SpartanShield), typeof(SpartanShield));
 		Character("Netherfiend", typeof(Knight), typeof(WeaponKnight), typeof(SwordLance), typeof(SwordLance));
 
-		foreach (string arena in new[] { "SacredTree", "Snow", "ForsakenShips", "DreadGrove" })
+		string[] arenas = { "SacredTree", "Snow", "ForsakenShips", "DreadGrove" };
+		Type[] kinds = { typeof(SacredTreeArena), typeof(SnowArena), typeof(ShipsArena), typeof(ForestArena) };
+		for (int i = 0; i < arenas.Length; i++)
 		{
-			stages[arena] = Arena(arena, false);
-			stages[arena + "2v2"] = Arena(arena + "2v2", true);
+			stages[arenas[i]] = Arena(arenas[i], kinds[i], false);
+			stages[arenas[i] + "2v2"] = Arena(arenas[i] + "2v2", kinds[i], true);
 		}
-		stages["Tutorial"] = Arena("Tutorial", false);
+		stages["Tutorial"] = Arena("Tutorial", typeof(ArenaEvents), false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
-			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(ParticleSystem)));
+			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(SpriteRenderer), typeof(SpriteAnimation), typeof(FPPoolObject)));
 		GameObject wm = Kit.Go("WeatherManager", null, typeof(WeatherManager));
 		Kit.Add<Rigidbody2D>(wm.transform, "windCollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		wm.GetComponent<WeatherManager>().windCollider = wm.transform.Find("windCollider").gameObject;
@@ -210,12 +212,12 @@ public class Assets
 	}
 
 	/// <summary>
-	/// An arena: ArenaEvents with the two spawn groups and their points "spT&lt;team&gt;.&lt;n&gt;",
+	/// An arena: its ArenaEvents kind (hazards) with the two spawn groups and their points "spT&lt;team&gt;.&lt;n&gt;",
 	/// the power-up points and zones, crowd stands, and walls and kill zones around a 640x360 floor.
 	/// </summary>
-	GameObject Arena(string name, bool twoVsTwo)
+	GameObject Arena(string name, Type kind, bool twoVsTwo)
 	{
-		GameObject root = Kit.Go(name, null, typeof(ArenaEvents));
+		GameObject root = Kit.Go(name, null, kind);
 		ArenaEvents ae = root.GetComponent<ArenaEvents>();
 		ae.spawnGroupTeam1 = Kit.Go("SpawnGroupTeam1", root.transform);
 		ae.spawnGroupTeam2 = Kit.Go("SpawnGroupTeam2", root.transform);

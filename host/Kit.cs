@@ -108,7 +108,7 @@ public static class Kit
 	/// Gives every game component under root the references a scene author assigns: a null
 	/// inspector-visible field (public or [SerializeField], not [HideInInspector]) of an object type gets
 	/// the singleton already in the scene, a component of that type inside root, or a blank child
-	/// object / blank asset; empty arrays and lists of objects get a few blanks. Fields already set
+	/// object / blank asset; empty arrays and lists of objects get a few blanks (points: 8). Fields already set
 	/// stay.
 	/// </summary>
 	public static void Fill(GameObject root)
@@ -142,6 +142,14 @@ public static class Kit
 		{ "WarningLeaveCharSelectPanel", typeof(FPNavigationGroup) },
 		{ "PartyMemberSlab", typeof(Button) },
 		{ "SpriteColorRemap", typeof(SpriteRenderer) },
+	};
+
+	static readonly Dictionary<string, Type[]> hazards = new Dictionary<string, Type[]>
+	{
+		{ "poisonProjectilePrefab", new[] { typeof(CircleCollider2D), typeof(PoisonPool) } },
+		{ "iciclePrefab", new[] { typeof(BoxCollider2D), typeof(Icicle), typeof(IcicleSpawn) } },
+		{ "debrisPrefab", new[] { typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ShadowObj) } },
+		{ "bigDebrisPrefab", new[] { typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ShadowObj) } },
 	};
 
 	/// <summary>Pop-ups a scene keeps inactive until the game opens them.</summary>
@@ -220,7 +228,7 @@ public static class Kit
 					if (a == null || a.Length == 0)
 					{
 						Type et = ft.GetElementType();
-						int n = et == typeof(Sprite) ? 12 : (et == typeof(AudioClip) || !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject)) ? 1 : 4;
+						int n = et == typeof(Sprite) ? 12 : et == typeof(Transform) ? 8 : (et == typeof(AudioClip) || !typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject)) ? 1 : 4;
 						Array filled = Array.CreateInstance(et, n);
 						for (int i = 0; i < n; i++)
 							filled.SetValue(Make(et, f.Name + i, owner, root, depth, true), i);
@@ -235,7 +243,9 @@ public static class Kit
 						for (int i = 0, n = et == typeof(Sprite) ? 12 : 1; i < n; i++)
 							list.Add(Make(et, f.Name + i, owner, root, depth, true));
 				}
-				else if (ft.IsArray && IsGame(ft.GetElementType()) && v != null)
+				else if (ft.IsArray && v == null)
+					f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsArray && IsGame(ft.GetElementType()))
 				{
 					Array a = (Array)v;
 					for (int i = 0; i < a.Length; i++)
@@ -274,9 +284,17 @@ public static class Kit
 	{
 		if (ft == typeof(GameObject))
 		{
-			// A blank prefab is a poolable sprite effect: what the game spawns from such fields.
+			// A blank prefab is a poolable sprite effect (what the game spawns from such fields), plus
+			// the behaviour of the arena hazards.
 			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
-				return Prefab(Go(name, null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+			{
+				GameObject prefab = Go(name, null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject));
+				Type[] behaviour;
+				if (hazards.TryGetValue(name, out behaviour))
+					foreach (Type b in behaviour)
+						prefab.AddComponent(b);
+				return Prefab(prefab);
+			}
 			return Go(name, owner);
 		}
 		if (typeof(Component).IsAssignableFrom(ft))

@@ -362,12 +362,17 @@ public static class Scenes
 		StageSelectPanel ss = Panel<StageSelectPanel>(canvas, "StageSelectPanel");
 		ss.buttonsContainer = Kit.Rect(ss.transform, "Buttons", -600f, 0f, 400f, 600f);
 		ss.arenaButtons = new Button[4];
-		for (int i = 0; i < 4; i++)
-			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, null);
-		ss.firstButtonToFocus = ss.arenaButtons[0];
 		ss.stagesProperties = new List<StageSelectPanel.StageSelectionProperties>();
 		for (int i = 0; i < 4; i++)
-			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { bgImage = Kit.Sprite("arenaBg" + i) });
+		{
+			// The panel reads Up/Down/Submit itself (no UI navigation); selecting a button shows its arena.
+			int index = i;
+			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, null);
+			ss.arenaButtons[i].navigation = new Navigation { mode = Navigation.Mode.None };
+			ss.arenaButtons[i].gameObject.AddComponent<SelectRelay>().onSelect.AddListener(() => ss.ButtonSelected(index));
+			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { arenaToSelect = (StageInfo.Arenas)i, bgImage = Kit.Sprite("arenaBg" + i) });
+		}
+		ss.firstButtonToFocus = ss.arenaButtons[0];
 		RectTransform yes = Kit.Rect(ss.transform, "LeaveWarning", 0f, 0f, 600f, 300f);
 		ss.leaveWarningPanel = yes;
 		Kit.Button(yes, "YesBtn", -100f, -100f, ss.LeaveStageSelectBtnPressed);

@@ -50,6 +50,7 @@ public static class Watch
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;
+		See("arena", gm != null ? gm.stageInfo.selectedArenaString : null);
 		See("match", stage.matchState + (stage.isPaused ? " (paused)" : ""));
 		if (gm != null)
 		{
