@@ -20,7 +20,7 @@ public class Assets
 	public readonly Dictionary<string, Object> portraits = new Dictionary<string, Object>();
 	public readonly List<AudioClip> sfx = new List<AudioClip>();
 	public readonly List<AudioClip> music = new List<AudioClip>();
-	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember;
+	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember, notificationCell;
 	public TextAsset version, english, portuguese, story, credits;
 
 	/// <summary>Sound effects and music the game asks SoundManager for by name.</summary>
@@ -65,6 +65,7 @@ public class Assets
 			music.Add(Kit.Clip(n, 30f));
 
 		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+		notificationCell = Kit.Prefab(Kit.Go("NotificationCell", null, typeof(RectTransform), typeof(NotificationCell)));
 		crowdMember = Kit.Prefab(Kit.Go("CrowdMember", null, typeof(SpriteRenderer), typeof(Animator), typeof(SpriteColorRemap), typeof(CrowdMember)));
 
 		Character("Valkyrie", typeof(Valkyrie), typeof(WeaponValkyrie), typeof(Spear), typeof(Spear));
@@ -90,7 +91,7 @@ public class Assets
 		stages["Tutorial"] = Arena("Tutorial", typeof(ArenaEvents), false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
-			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(SpriteRenderer), typeof(SpriteAnimation), typeof(FPPoolObject)));
+			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(SpriteRenderer), typeof(SpriteAnimation), typeof(ParticleSystem), typeof(FPPoolObject)));
 		GameObject wm = Kit.Go("WeatherManager", null, typeof(WeatherManager));
 		Kit.Add<Rigidbody2D>(wm.transform, "windCollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		wm.GetComponent<WeatherManager>().windCollider = wm.transform.Find("windCollider").gameObject;
@@ -138,6 +139,8 @@ public class Assets
 		Character c = (Character)body.AddComponent(charType);
 		c.charCenter = center;
 		c.shootPoint = shoot;
+		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "CharEffects");
+		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail)));
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
@@ -197,6 +200,7 @@ public class Assets
 		w.projectileCollider = projectile.GetComponent<CircleCollider2D>();
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
+		w.impactSparkEffect = effect;
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
