@@ -20,7 +20,7 @@ public class Assets
 	public readonly Dictionary<string, Object> portraits = new Dictionary<string, Object>();
 	public readonly List<AudioClip> sfx = new List<AudioClip>();
 	public readonly List<AudioClip> music = new List<AudioClip>();
-	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember;
+	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember, notificationCell;
 	public TextAsset version, english, portuguese, story, credits;
 
 	/// <summary>Sound effects and music the game asks SoundManager for by name.</summary>
@@ -35,21 +35,13 @@ public class Assets
 		return Current;
 	}
 
-	/// <summary>Where the data files ship (001_ChromaSDK/src/Data), found from the working directory up.</summary>
+	/// <summary>Where the data files ship (001_ChromaSDK/src/Data), found from the working or program directory up.</summary>
 	static string DataDir()
 	{
-		for (string d = Directory.GetCurrentDirectory(); d != null; d = Path.GetDirectoryName(d))
-		{
-			string p = Path.Combine(d, "001_ChromaSDK", "src", "Data");
-			if (Directory.Exists(p))
-				return p;
-		}
-		for (string d = AppContext.BaseDirectory; d != null; d = Path.GetDirectoryName(d))
-		{
-			string p = Path.Combine(d, "001_ChromaSDK", "src", "Data");
-			if (Directory.Exists(p))
-				return p;
-		}
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (string d = start; d != null; d = Path.GetDirectoryName(d))
+				if (Directory.Exists(Path.Combine(d, "001_ChromaSDK", "src", "Data")))
+					return Path.Combine(d, "001_ChromaSDK", "src", "Data");
 		throw new DirectoryNotFoundException("001_ChromaSDK/src/Data");
 	}
 
@@ -73,6 +65,7 @@ public class Assets
 			music.Add(Kit.Clip(n, 30f));
 
 		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+		notificationCell = Kit.Prefab(Kit.Go("NotificationCell", null, typeof(RectTransform), typeof(NotificationCell)));
 		crowdMember = Kit.Prefab(Kit.Go("CrowdMember", null, typeof(SpriteRenderer), typeof(Animator), typeof(SpriteColorRemap), typeof(CrowdMember)));
 
 		Character("Valkyrie", typeof(Valkyrie), typeof(WeaponValkyrie), typeof(Spear), typeof(Spear));
@@ -88,15 +81,17 @@ public class Assets
 		Character("Gnaeus", typeof(Spartan), typeof(WeaponSpartan), typeof(SpartanShield), typeof(SpartanShield));
 		Character("Netherfiend", typeof(Knight), typeof(WeaponKnight), typeof(SwordLance), typeof(SwordLance));
 
-		foreach (string arena in new[] { "SacredTree", "Snow", "ForsakenShips", "DreadGrove" })
+		string[] arenas = { "SacredTree", "Snow", "ForsakenShips", "DreadGrove" };
+		Type[] kinds = { typeof(SacredTreeArena), typeof(SnowArena), typeof(ShipsArena), typeof(ForestArena) };
+		for (int i = 0; i < arenas.Length; i++)
 		{
-			stages[arena] = Arena(arena, false);
-			stages[arena + "2v2"] = Arena(arena + "2v2", true);
+			stages[arenas[i]] = Arena(arenas[i], kinds[i], false);
+			stages[arenas[i] + "2v2"] = Arena(arenas[i] + "2v2", kinds[i], true);
 		}
-		stages["Tutorial"] = Arena("Tutorial", false);
+		stages["Tutorial"] = Arena("Tutorial", typeof(ArenaEvents), false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
-			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(ParticleSystem)));
+			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(SpriteRenderer), typeof(SpriteAnimation), typeof(ParticleSystem), typeof(FPPoolObject)));
 		GameObject wm = Kit.Go("WeatherManager", null, typeof(WeatherManager));
 		Kit.Add<Rigidbody2D>(wm.transform, "windCollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		wm.GetComponent<WeatherManager>().windCollider = wm.transform.Find("windCollider").gameObject;
@@ -144,7 +139,8 @@ public class Assets
 		Character c = (Character)body.AddComponent(charType);
 		c.charCenter = center;
 		c.shootPoint = shoot;
-		c.sounds = ScriptableObject.CreateInstance<CharacterSounds>();
+		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "CharEffects");
+		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail)));
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
@@ -204,23 +200,28 @@ public class Assets
 		w.projectileCollider = projectile.GetComponent<CircleCollider2D>();
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
-		w.sounds = ScriptableObject.CreateInstance<WeaponSounds>();
+		w.impactSparkEffect = effect;
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
+			// The chain: a tip with its sprite and trigger, a start point, and a link prefab.
 			ChainHook chain = go.AddComponent<ChainHook>();
 			hook.chainHook = chain;
+			chain.hookTip = Kit.Go("HookTip", go.transform, typeof(SpriteRenderer), typeof(CircleCollider2D)).transform;
+			chain.hookTip.GetComponent<CircleCollider2D>().isTrigger = true;
+			chain.hookStart = Kit.Go("HookStart", go.transform).transform;
+			chain.chainPointPrefab = Kit.Prefab(Kit.Go("ChainPoint", null, typeof(SpriteRenderer), typeof(ChainCP)));
 		}
 		return Kit.Prefab(go);
 	}
 
 	/// <summary>
-	/// An arena: ArenaEvents with the two spawn groups and their points "spT&lt;team&gt;.&lt;n&gt;",
+	/// An arena: its ArenaEvents kind (hazards) with the two spawn groups and their points "spT&lt;team&gt;.&lt;n&gt;",
 	/// the power-up points and zones, crowd stands, and walls and kill zones around a 640x360 floor.
 	/// </summary>
-	GameObject Arena(string name, bool twoVsTwo)
+	GameObject Arena(string name, Type kind, bool twoVsTwo)
 	{
-		GameObject root = Kit.Go(name, null, typeof(ArenaEvents));
+		GameObject root = Kit.Go(name, null, kind);
 		ArenaEvents ae = root.GetComponent<ArenaEvents>();
 		ae.spawnGroupTeam1 = Kit.Go("SpawnGroupTeam1", root.transform);
 		ae.spawnGroupTeam2 = Kit.Go("SpawnGroupTeam2", root.transform);

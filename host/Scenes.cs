@@ -82,19 +82,43 @@ public static class Scenes
 		lobby.lobbyInput = lm.GetComponent<LobbyInput>();
 		Kit.Rect(canvas, "MenusTopBar", 0f, 500f, 1920f, 80f, typeof(MenusTopBar));
 		Kit.Rect(canvas, "OnlineStatusBar", 700f, 500f, 400f, 60f, typeof(OnlineStatusBar));
-		Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer));
+		Notifications(canvas, a);
 		ui.logoAnim = Kit.Rect(canvas, "Logo", 0f, 200f, 600f, 300f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
 		ui.logoAnim.gameObject.SetActive(false);   // shown once the intro screens are over
 
 		ui.titlePanel = Title(canvas);
 		ui.mainMenuPanel = MainMenu(canvas);
 		ui.playLocalPanel = Panel<PlayLocalPanel>(canvas, "PlayLocalPanel");
-		ui.playOnlinePanel = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		ui.playOnlinePanel = PlayOnline(canvas);
 		ui.campaignPanel = Panel<CampaignPanel>(canvas, "CampaignPanel");
 		ui.optionsPanel = Options(canvas, a);
 		ui.extrasPanel = Extras(canvas, a);
 		ui.charSelectPanel = CharSelect(canvas, a);
 		ui.stageSelectPanel = StageSelect(canvas);
+		Online(canvas, ui);
+		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
+		ui.campaignStartPanel.newButton = Kit.Button(ui.campaignStartPanel.transform, "NewBtn", 0f, 50f, ui.campaignStartPanel.NewPressed);
+		ui.campaignStartPanel.continueButton = Kit.Button(ui.campaignStartPanel.transform, "ContinueBtn", 0f, -50f, ui.campaignStartPanel.ContinuePressed);
+		ui.campaignStartPanel.gameObject.SetActive(false);
+
+		// The screens start hidden; LobbyUI shows one at a time.
+		foreach (MenuPanel panel in new MenuPanel[] { ui.titlePanel, ui.mainMenuPanel, ui.playLocalPanel, ui.playOnlinePanel, ui.campaignPanel, ui.optionsPanel, ui.extrasPanel, ui.charSelectPanel })
+			panel.gameObject.SetActive(false);
+
+		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
+		// panels that LobbyUI hides.
+		for (int i = 1; i <= 4; i++)
+			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
+
+		FillRoots();
+	}
+
+	/// <summary>
+	/// The party and friends widgets: the player card sits in the main menu screen; the friends list
+	/// (a scroll view of friend cells) opens over it.
+	/// </summary>
+	static void Online(RectTransform canvas, LobbyUI ui)
+	{
 		ui.onlinePanel = Kit.Rect(canvas, "OnlinePanel", 0f, 0f, 1920f, 1080f, typeof(OnlinePanel)).GetComponent<OnlinePanel>();
 		ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
 		ui.onlinePanel.friendsListPanel = ui.friendsListPanel;
@@ -114,15 +138,7 @@ public static class Scenes
 		ui.friendsListPanel.friendCellPrefab = friends.cellPrefab;
 		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
 		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
-		ui.campaignStartPanel = Kit.Rect(canvas, "CampaignStartPanel", 0f, 0f, 800f, 400f, typeof(StartCampaignPanel)).GetComponent<StartCampaignPanel>();
-		ui.campaignStartPanel.gameObject.SetActive(false);
-
-		// PlayerInfo.menuPlayer finds these by name (active objects only), so they sit outside the
-		// panels that LobbyUI hides.
-		for (int i = 1; i <= 4; i++)
-			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
-
-		FillRoots();
+		ui.friendsListPanel.gameObject.SetActive(false);
 	}
 
 	static void Managers(Assets a)
@@ -229,11 +245,33 @@ public static class Scenes
 		Kit.Button(menu.transform, "TutorialBtn", 0f, -40f, menu.TutorialPressed);
 		Kit.Button(menu.transform, "OptionsBtn", 0f, -120f, menu.OptionsPressed);
 		Kit.Button(menu.transform, "ExtrasBtn", 0f, -200f, menu.ExtrasPressed);
-		Button friends = Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
+		Kit.Button(menu.transform, "FriendsBtn", 0f, -280f, menu.FriendsPressed);
 		Kit.Button(menu.transform, "QuitBtn", 0f, -360f, menu.QuitPressed);
 		menu.firstButtonToFocus = local;
 		menu.leaderOnlyButtons = new Selectable[] { local, online };
 		return menu;
+	}
+
+	/// <summary>
+	/// Play Online: the Normal, Competitive and Custom banners, then the 1v1 and 2v2 banners they
+	/// fold out to; each holds its banner, highlight, title, description and button.
+	/// </summary>
+	static PlayOnlinePanel PlayOnline(Transform canvas)
+	{
+		PlayOnlinePanel online = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		UnityEngine.Events.UnityAction[] pressed = { () => online.NormalGamePressed(true), () => online.CompetitiveGamePressed(true), () => online.CustomGamePressed(true), online.Play1v1Pressed, online.Play2v2Pressed };
+		string[] names = { "Normal", "Competitive", "Custom", "1v1", "2v2" };
+		online.buttonTransforms = new RectTransform[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			RectTransform banner = Kit.Rect(online.transform, names[i], -600f + 300f * i, i < 3 ? 30f : 320f, 280f, 500f, i < 3 ? new Type[0] : new[] { typeof(GameModeBanner) });
+			foreach (string part in new[] { "banner", "highlight", "title", "description" })
+				Kit.Rect(banner, part, 0f, 0f, 280f, 100f, typeof(Image));
+			Kit.Button(banner, names[i] + "Btn", 0f, -200f, pressed[i]);
+			online.buttonTransforms[i] = banner;
+		}
+		online.firstButtonToFocus = online.buttonTransforms[0].GetComponentInChildren<Button>();
+		return online;
 	}
 
 	/// <summary>Options: one cell per setting, top to bottom, showing its value; volumes play a reference sound.</summary>
@@ -298,6 +336,15 @@ public static class Scenes
 		cs.fightButton = Kit.Rect(cs.transform, "FightButton", 0f, -480f, 300f, 80f, typeof(Image), typeof(FightButton)).GetComponent<FightButton>();
 		cs.readyBar = Kit.Rect(cs.transform, "ReadyBar", 0f, -420f, 1920f, 60f, typeof(Image), typeof(ReadyBar)).GetComponent<ReadyBar>();
 		cs.bgImage = Kit.Rect(cs.transform, "Bg", 0f, 0f, 1920f, 1080f, typeof(Image)).GetComponent<Image>();
+		cs.difficultyPickerPanel = Kit.Rect(cs.transform, "DifficultyPicker", 0f, 0f, 600f, 400f, typeof(DifficultyPickerPanel)).GetComponent<DifficultyPickerPanel>();
+		Kit.Button(cs.difficultyPickerPanel.transform, "EasyBtn", 0f, 100f, cs.difficultyPickerPanel.EasyPressed);
+		Kit.Button(cs.difficultyPickerPanel.transform, "NormalBtn", 0f, 0f, cs.difficultyPickerPanel.NormalPressed);
+		Kit.Button(cs.difficultyPickerPanel.transform, "HardBtn", 0f, -100f, cs.difficultyPickerPanel.HardPressed);
+		cs.difficultyPickerPanel.gameObject.SetActive(false);
+		cs.leaveWarningPanel = Kit.Rect(cs.transform, "LeaveWarning", 0f, 0f, 600f, 300f, typeof(WarningLeaveCharSelectPanel)).GetComponent<WarningLeaveCharSelectPanel>();
+		cs.leaveWarningPanel.firstButton = Kit.Button(cs.leaveWarningPanel.transform, "YesBtn", -100f, -100f, cs.LeaveCharSelectBtnPressed);
+		Kit.Button(cs.leaveWarningPanel.transform, "NoBtn", 100f, -100f, cs.CancelLeaveCharSelectPressed);
+		cs.leaveWarningPanel.gameObject.SetActive(false);
 		cs.menuPlayerChips = new PlayerChip[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -331,17 +378,24 @@ public static class Scenes
 		ss.buttonsContainer = Kit.Rect(ss.transform, "Buttons", -600f, 0f, 400f, 600f);
 		ss.arenaButtons = new Button[4];
 		for (int i = 0; i < 4; i++)
+		{
+			int index = i;
 			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, null);
+			// The panel moves the selection itself (Up/Down); the buttons take no navigation.
+			ss.arenaButtons[i].navigation = new Navigation { mode = Navigation.Mode.None };
+			ss.arenaButtons[i].gameObject.AddComponent<OnSelectListener>().selected = () => ss.ButtonSelected(index);
+		}
 		ss.firstButtonToFocus = ss.arenaButtons[0];
 		ss.stagesProperties = new List<StageSelectPanel.StageSelectionProperties>();
 		for (int i = 0; i < 4; i++)
-			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { bgImage = Kit.Sprite("arenaBg" + i) });
+			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { arenaToSelect = (StageInfo.Arenas)i, bgImage = Kit.Sprite("arenaBg" + i) });
 		RectTransform yes = Kit.Rect(ss.transform, "LeaveWarning", 0f, 0f, 600f, 300f);
 		ss.leaveWarningPanel = yes;
 		Kit.Button(yes, "YesBtn", -100f, -100f, ss.LeaveStageSelectBtnPressed);
 		Kit.Button(yes, "NoBtn", 100f, -100f, ss.CancelLeaveStageSelectPressed);
 		yes.gameObject.SetActive(false);
 		ss.map = Kit.Rect(ss.transform, "Map", 300f, 0f, 1000f, 800f, typeof(Image), typeof(StagesMap)).GetComponent<StagesMap>();
+		ss.gameObject.SetActive(false);
 		return ss;
 	}
 	#endregion
@@ -354,7 +408,7 @@ public static class Scenes
 	static void Stage(bool tutorial)
 	{
 		Assets a = Assets.Current;
-		Camera cam = MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration));
+		MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration), typeof(DistortEffect), typeof(Ethereal));
 		EventSystemObject();
 
 		GameObject smo = Root("StageManager", typeof(StageManager));
@@ -366,18 +420,20 @@ public static class Scenes
 		sm.crowdManager.crowdCharacters.unlockedCharacters = sm.crowdManager.crowdCharacters.commonCharacters;
 		sm.ultimateQuad = Kit.Go("UltimateQuad", smo.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		Root("ReplaySystem", typeof(ReplaySystem));
-		Root("NotificationManager", typeof(NotificationManager));
+		NotificationManager notifications = Root("NotificationManager", typeof(NotificationManager)).GetComponent<NotificationManager>();
 
 		RectTransform canvas = UiRoot("StageCanvas");
+		notifications.container = Notifications(canvas, a);
 		StageUI ui = canvas.gameObject.AddComponent<StageUI>();
 		sm.stageUI = ui;
 		RectTransform score = Kit.Rect(canvas, "ScorePanel", 0f, 480f, 1920f, 120f, typeof(FPDictionariesGroup), typeof(ScoreUI));
 		Dictionary(score.GetComponent<FPDictionariesGroup>(), "Characters", a.portraits);
 		ui.scorePanel = score.GetComponent<ScoreUI>();
-		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock");
-		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock");
-		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round");
-		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round");
+		int stock = GameManager.instance.matchInfo.stockLives;
+		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock", stock);
+		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock", stock);
+		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round", 3);
+		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round", 3);
 		RectTransform combat = Kit.Rect(canvas, "CombatText", 0f, 0f, 1920f, 1080f, typeof(CombatTextDisplayer));
 		GameObject combatText = Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(FPPoolObject), typeof(CombatText));
 		Kit.Go("Label", combatText.transform, typeof(TextMeshProUGUI));
@@ -392,14 +448,29 @@ public static class Scenes
 		ui.gameWonUI.gameObject.SetActive(false);
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
+		// The dialogue box of the tutorial and the campaign's cutscenes, with a portrait per fighter.
+		DialogBox dialog = Kit.Rect(canvas, "DialogBox", 0f, -380f, 1600f, 240f, typeof(CanvasGroup), typeof(DialogBox)).GetComponent<DialogBox>();
+		Kit.Rect(dialog.transform, "Lines", 0f, 0f, 1400f, 200f, typeof(HorizontalLayoutGroup));
+		List<DialogBox.Portrait> portraits = new List<DialogBox.Portrait>();
+		foreach (string name in a.characters.Keys)
+			portraits.Add(new DialogBox.Portrait { name = name, textID = name + "Name", image = Kit.Sprite(name) });
+		dialog.portraits = portraits.ToArray();
 		if (tutorial)
 			Root("TutorialManager", typeof(TutorialManager));
 		FillRoots();
 	}
 
-	static Animator[] Gems(Transform parent, string name)
+	/// <summary>The notification bubbles' column, with its left and right cell prefabs.</summary>
+	static NotificationContainer Notifications(Transform canvas, Assets a)
 	{
-		Animator[] gems = new Animator[3];
+		NotificationContainer c = Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer)).GetComponent<NotificationContainer>();
+		c.cellPrefabLeft = c.cellPrefabRight = a.notificationCell;
+		return c;
+	}
+
+	static Animator[] Gems(Transform parent, string name, int count)
+	{
+		Animator[] gems = new Animator[count];
 		for (int i = 0; i < gems.Length; i++)
 			gems[i] = Kit.Rect(parent, name + i, 0f, 0f, 30f, 30f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
 		return gems;
@@ -452,5 +523,16 @@ public static class Scenes
 		EventSystemObject();
 		UiRoot("StoryCanvas");
 		FillRoots();
+	}
+}
+
+/// <summary>A select listener a scene sets on a button (an event trigger's Select entry).</summary>
+public class OnSelectListener : MonoBehaviour, ISelectHandler
+{
+	public Action selected;
+
+	public void OnSelect(BaseEventData eventData)
+	{
+		selected();
 	}
 }
