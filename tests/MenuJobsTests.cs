@@ -17,14 +17,6 @@ public class MenuJobsTests : System.IDisposable
 	static GameManager Gm { get { return GameManager.instance; } }
 	static LoadingScreen Loader { get { return LoadingScreen.s_loadingScreen; } }
 
-	static void Tap(int player, string action)
-	{
-		ReInput.Press(player, action);
-		EngineLoop.Step();
-		ReInput.Release(player, action);
-		EngineLoop.Step();
-	}
-
 	static bool SfxPlaying(string clip)
 	{
 		return SoundManager.instance.GetComponents<AudioSource>().Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
@@ -36,7 +28,7 @@ public class MenuJobsTests : System.IDisposable
 		GameHost.Boot();
 		EngineLoop.Step();
 		Assert.True(EngineLoop.RunUntil(() => Ui.logoAnim.gameObject.activeSelf, 10f));
-		Tap(0, "Submit");
+		TestKit.Tap(0, "Submit");
 		Assert.True(EngineLoop.RunUntil(() => Ui.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN, 1f));
 		EngineLoop.RunFor(0.5f);   // the screen-change cooldown
 	}
@@ -85,20 +77,20 @@ public class MenuJobsTests : System.IDisposable
 		GameHost.Boot();
 		EngineLoop.Step();
 		TitlePanel studio = Ui.titlePanel.screens[0], logo = Ui.titlePanel.screens[1];
-		Tap(0, "Submit");   // too early to skip
+		TestKit.Tap(0, "Submit");   // too early to skip
 		EngineLoop.RunFor(2f);
 		Assert.True(logo.gameObject.activeSelf);
 		Assert.True(EngineLoop.RunUntil(() => !logo.gameObject.activeSelf, 1.5f));
 		Assert.True(studio.gameObject.activeSelf);
 
 		EngineLoop.RunFor(2.1f);
-		Tap(0, "Submit");   // skips the last screen at once
+		TestKit.Tap(0, "Submit");   // skips the last screen at once
 		EngineLoop.Run(3);
 		Assert.False(studio.gameObject.activeSelf);
 		Assert.True(EngineLoop.RunUntil(() => Ui.logoAnim.gameObject.activeSelf, 1f));
 		Assert.Equal(LobbyUI.MenuScreens.TITLE_SCREEN, Ui.currentScreen);
 
-		Tap(0, "Submit");
+		TestKit.Tap(0, "Submit");
 		Assert.True(SfxPlaying("pressToStart") && SfxPlaying("strikersAnounce"));
 		EngineLoop.RunFor(0.2f);
 		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, Ui.currentScreen);
@@ -135,7 +127,7 @@ public class MenuJobsTests : System.IDisposable
 	{
 		StartLocalMatch();
 		Assert.True(EngineLoop.RunUntil(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.ONGOING, 8f));
-		Tap(0, "Pause");
+		TestKit.Tap(0, "Pause");
 		Assert.Equal(0f, Time.timeScale);
 		EventSystem.current.Click(StageManager.instance.stageUI.pausePanelLocal.exitButtonRef.gameObject);
 
@@ -187,7 +179,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(Running(StageManager.MatchState.ENDED));
 		Assert.Equal(new int[4], Slots("games_played"));   // a round is not a match
 		EngineLoop.RunFor(2f);
-		Tap(0, "Submit");
+		TestKit.Tap(0, "Submit");
 		Assert.True(Running(StageManager.MatchState.ONGOING));
 		Gm.player2.charController.character.GotHit(false, 500f, Vector2.zero, Character.HitType.NORMAL, false, true);
 		Assert.True(Running(StageManager.MatchState.ENDED));
@@ -236,7 +228,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Contains(LocalizationManager.Get("CREDITS_PLAYERS"), lines);
 		Assert.DoesNotContain("CREDITS_ART", lines);
 
-		Tap(0, "Navleft");
+		TestKit.Tap(0, "Navleft");
 		Assert.True(extras.creditsPanel.gameObject.activeSelf);
 		Assert.False(extras.statsPanel.gameObject.activeSelf);
 		EngineLoop.RunFor(3f);
@@ -245,7 +237,7 @@ public class MenuJobsTests : System.IDisposable
 		EngineLoop.RunFor(1f);
 		Assert.True(extras.scrollRect.normalizedPosition.y < y);
 
-		Tap(0, "NavRight");   // back to the stats: the credits stop at the top
+		TestKit.Tap(0, "NavRight");   // back to the stats: the credits stop at the top
 		Assert.True(extras.statsPanel.gameObject.activeSelf);
 		EngineLoop.RunFor(2f);
 		Assert.True(extras.scrollRect.normalizedPosition.y > 0.99f);
@@ -260,14 +252,14 @@ public class MenuJobsTests : System.IDisposable
 		TextMeshProUGUI rumble = cells[(int)OptionsPanel.OptionType.RUMBLE_ON].propertyText;
 		Assert.True(EngineLoop.RunUntil(() => rumble.text == "On", 1f));
 		EventSystem.current.SetSelectedGameObject(cells[(int)OptionsPanel.OptionType.LANGUAGE].gameObject);
-		Tap(0, "Right");
+		TestKit.Tap(0, "Right");
 		Assert.Equal("Português", cells[(int)OptionsPanel.OptionType.LANGUAGE].propertyText.text);
 		Assert.Equal("por", Storage.GetString("Language"));
 		EngineLoop.RunFor(0.5f);
 		Assert.Equal("Ligado", rumble.text);
 		Assert.Equal("Carregando", LocalizationManager.Get("Loading"));
 
-		Tap(0, "Right");   // wraps round to the first language
+		TestKit.Tap(0, "Right");   // wraps round to the first language
 		EngineLoop.Step();
 		Assert.Equal("eng", Storage.GetString("Language"));
 		Assert.Equal("On", rumble.text);
@@ -282,9 +274,9 @@ public class MenuJobsTests : System.IDisposable
 		OptionsCell[] cells = Ui.optionsPanel.optionCells.ToArray();
 		Assert.Same(cells[0].gameObject, EventSystem.current.currentSelectedGameObject);
 		Assert.Equal("100", cells[0].propertyText.text);
-		Tap(0, "Right");   // already full
+		TestKit.Tap(0, "Right");   // already full
 		Assert.Equal("100", cells[0].propertyText.text);
-		Tap(0, "Left");
+		TestKit.Tap(0, "Left");
 		Assert.Equal("95", cells[0].propertyText.text);
 		Assert.True(SfxPlaying("uiSelect"));
 
@@ -295,12 +287,12 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal("80", cells[0].propertyText.text);
 		Assert.Equal(0.8f, PlayerPrefs.GetFloat("masterVolume"), 3);
 
-		Tap(0, "Down");
-		Tap(0, "Left");
+		TestKit.Tap(0, "Down");
+		TestKit.Tap(0, "Left");
 		Assert.Equal("95", cells[1].propertyText.text);
 		Assert.Equal(0.95f, SoundManager.instance.musicVolume, 3);
 		EventSystem.current.SetSelectedGameObject(cells[(int)OptionsPanel.OptionType.RUMBLE_ON].gameObject);
-		Tap(0, "Left");
+		TestKit.Tap(0, "Left");
 		Assert.False(GameInputManager.instance.rumble);
 		Assert.Equal(0, PlayerPrefs.GetInt("rumble"));
 		Assert.Equal("Off", cells[(int)OptionsPanel.OptionType.RUMBLE_ON].propertyText.text);
