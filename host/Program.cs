@@ -1,0 +1,30 @@
+// The start: dotnet run --project host -- <input script>
+using System;
+using System.IO;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		if (args.Length != 1)
+		{
+			Console.Error.WriteLine("usage: dotnet run --project host -- <input script>");
+			return 2;
+		}
+		// HOST_TRACE=1 adds the first stack frames to each exception the engine logs.
+		if (Environment.GetEnvironmentVariable("HOST_TRACE") == "1")
+			UnityEngine.Application.logMessageReceived += (text, stack, type) =>
+			{
+				if (type == UnityEngine.LogType.Exception)
+					foreach (string l in stack.Split('\n'))
+						if (l.Contains(" in "))
+							Console.WriteLine("   " + l.Trim());
+			};
+		GameHost.Boot();
+		// No Razer Chroma service unless HOST_CHROMA=1: its per-frame lighting changes would fill the log.
+		ChromaSDK.ChromaDevices.ServiceAvailable = Environment.GetEnvironmentVariable("HOST_CHROMA") == "1";
+		using (StreamReader script = File.OpenText(args[0]))
+			GameHost.RunScript(script);
+		return 0;
+	}
+}

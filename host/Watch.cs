@@ -1,0 +1,77 @@
+// What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
+// screen and selection panel, the focused UI element, the match state, scores, fighters' HP and the
+// results screen. Only reads the game's state.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public static class Watch
+{
+	static readonly Dictionary<string, string> last = new Dictionary<string, string>();
+
+	public static void Clear()
+	{
+		last.Clear();
+	}
+
+	static void See(string what, string value)
+	{
+		string before;
+		if (last.TryGetValue(what, out before) && before == value)
+			return;
+		last[what] = value;
+		if (value != null)
+			Debug.Log("[host] " + Time.unscaledTime.ToString("0.00") + "s " + what + ": " + value);
+	}
+
+	public static void Frame()
+	{
+		See("scene", SceneManager.GetActiveScene().name);
+		if (LobbyManager.instance != null && LobbyManager.instance.uiManager != null)
+		{
+			LobbyUI ui = LobbyManager.instance.uiManager;
+			See("lobby screen", ui.currentScreen.ToString());
+			See("selection panel", ui.currentSelectionMenuOpen.ToString());
+		}
+		GameManager gm = Object.FindObjectOfType<GameManager>();
+		if (gm != null)
+		{
+			string players = "";
+			foreach (PlayerInfo p in gm.PlayersPlaying)
+				players += (players.Length > 0 ? ", " : "") + "P" + p.playerNumber + " team " + p.team + " " + (p.selectedCharacter == PlayerInfo.Strikers.NONE ? "-" : p.selectedCharString) + (LobbyManager.instance != null && p.menuPlayer != null && p.menuPlayer.isTeamSelected ? " (team locked)" : "");
+			See("players", players);
+		}
+		LoadingScreen loading = LoadingScreen.s_loadingScreen;
+		if (loading != null)
+			See("loading screen", loading.loadingScreenImage.gameObject.activeInHierarchy ? loading.text.text : "hidden");
+		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+		See("focus", selected != null ? selected.name : null);
+		StageManager stage = Object.FindObjectOfType<StageManager>();
+		if (stage == null)
+			return;
+		See("match", stage.matchState.ToString());
+		if (gm != null)
+		{
+			See("score", gm.team1.CurrentPoints + " - " + gm.team2.CurrentPoints);
+			foreach (PlayerInfo p in gm.PlayersPlaying)
+			{
+				Character c = p.charController != null ? p.charController.character : null;
+				if (c != null)
+					See("P" + p.playerNumber + " " + p.selectedCharString + " HP", c.currentHP.ToString());
+			}
+		}
+		GameWonUI won = stage.stageUI != null ? stage.stageUI.gameWonUI : null;
+		if (won == null)
+			return;
+		See("results screen", won.gameObject.activeInHierarchy ? "shown" : "hidden");
+		if (!won.gameObject.activeInHierarchy)
+			return;
+		List<PlayerEndGameFrame> frames = new List<PlayerEndGameFrame>(won.playerFramesTeam1);
+		frames.AddRange(won.playerFramesTeam2);
+		foreach (PlayerEndGameFrame f in frames)
+			if (f.gameObject.activeInHierarchy)
+				See("results " + f.name, string.Join(" | ", f.playerText.text, f.winnerText.text, f.damageText.text, f.headshotText.text, f.blocksText.text, f.accuracyText.text, f.dodgesText.text));
+		See("results balance", won.matchBalanceText.text);
+	}
+}
