@@ -88,7 +88,7 @@ public static class Scenes
 		ui.titlePanel = Title(canvas);
 		ui.mainMenuPanel = MainMenu(canvas);
 		ui.playLocalPanel = Panel<PlayLocalPanel>(canvas, "PlayLocalPanel");
-		ui.playOnlinePanel = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		ui.playOnlinePanel = PlayOnline(canvas);
 		ui.campaignPanel = Panel<CampaignPanel>(canvas, "CampaignPanel");
 		ui.optionsPanel = Panel<OptionsPanel>(canvas, "OptionsPanel");
 		ui.extrasPanel = Extras(canvas, a);
@@ -233,6 +233,33 @@ public static class Scenes
 		menu.firstButtonToFocus = local;
 		menu.leaderOnlyButtons = new Selectable[] { local, online };
 		return menu;
+	}
+
+	/// <summary>
+	/// Play Online: the Normal, Ranked and Custom buttons, the 1v1 and 2v2 banners (each a button with
+	/// its banner, highlight, title and description) and the fun mode checkbox.
+	/// </summary>
+	static PlayOnlinePanel PlayOnline(Transform canvas)
+	{
+		PlayOnlinePanel po = Panel<PlayOnlinePanel>(canvas, "PlayOnlinePanel");
+		string[] names = { "Normal", "Ranked", "Custom", "1v1", "2v2" };
+		UnityEngine.Events.UnityAction[] presses = { () => po.NormalGamePressed(true), () => po.CompetitiveGamePressed(true), () => po.CustomGamePressed(true), po.Play1v1Pressed, po.Play2v2Pressed };
+		po.buttonTransforms = new RectTransform[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			RectTransform bt = Kit.Rect(po.transform, names[i], -400f + 400f * (i % 3), i < 3 ? 0f : -290f, 360f, 500f);
+			Kit.Button(bt, names[i] + "Btn", 0f, 0f, presses[i]);
+			foreach (string part in new[] { "banner", "highlight", "title", "description" })
+				Kit.Rect(bt, part, 0f, 0f, 360f, 60f, typeof(Image));
+			if (i >= 3)
+				bt.gameObject.AddComponent<GameModeBanner>();
+			po.buttonTransforms[i] = bt;
+		}
+		po.firstButtonToFocus = po.buttonTransforms[0].GetComponentInChildren<Button>();
+		po.funModePanel = Kit.Rect(po.transform, "FunModePanel", 0f, -450f, 300f, 60f);
+		FunModeCheckbox fun = Kit.Rect(po.funModePanel, "FunModeCheckbox", 0f, 0f, 60f, 60f, typeof(Image), typeof(FunModeCheckbox)).GetComponent<FunModeCheckbox>();
+		fun.checkImage = Kit.Rect(fun.transform, "Check", 0f, 0f, 40f, 40f, typeof(Image)).GetComponent<Image>();
+		return po;
 	}
 
 	/// <summary>Extras, with the snap scroll view between it and the Twitch panel.</summary>
