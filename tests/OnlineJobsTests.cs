@@ -1,20 +1,24 @@
-using System;
 using System.Linq;
 using GameSparks;
 using GameSparks.Api.Messages;
 using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+using GameSparks.Core;
+using GameSparks.RT;
+using Rewired;
 using Steamworks;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
-using Xunit.Abstractions;
 
+// Online jobs (jobs.md 20-32) through the lobby as the host builds it: the game signs in through the
+// Steam stand-in to the GameSparks backend stand-in; other players are backend clients the test acts
+// for, and the test answers for the real-time server.
 public class OnlineJobsTests
 {
-	readonly ITestOutputHelper o;
-	public OnlineJobsTests(ITestOutputHelper o) { this.o = o; }
-
 	static NetworkLobby Lobby { get { return NetworkLobby.Instance; } }
 	static LobbyUI UI { get { return LobbyManager.instance.uiManager; } }
+	static OnlineStatusBar Bar { get { return Object.FindObjectOfType<OnlineStatusBar>(); } }
 
 	static void Boot()
 	{
@@ -26,7 +30,7 @@ public class OnlineJobsTests
 	static void Login()
 	{
 		Lobby.Login();
-		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isLogged, 1f));
+		Assert.True(EngineLoop.RunUntil(() => !NetworkLobby.isLogging && Lobby.state != NetworkLobby.NetworkState.STATE_AUTH, 1f));
 	}
 
 	static Backend.Client Player(string name)
@@ -40,35 +44,164 @@ public class OnlineJobsTests
 	static T Got<T>(Backend.Client c) where T : GSMessage
 	{
 		T m = null;
-		Assert.True(EngineLoop.RunUntil(() => (m = c.Received.OfType<T>().LastOrDefault()) != null, 1f));
+		Assert.True(EngineLoop.RunUntil(() => (m = c.Received.OfType<T>().FirstOrDefault()) != null, 1f));
 		c.Received.Remove(m);
 		return m;
 	}
 
-	[Fact]
-	public void Probe()
+	static void Event(Backend.Client c, string key, string attr, string value)
 	{
-		Boot();
-		Login();
-		Backend.Client bob = Player("bob");
-		UI.ShowScreen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		c.Act(() => new LogEventRequest().SetEventKey(key).SetEventAttribute(attr, value).Send(r => { }));
+	}
+
+	static void Press(string action)
+	{
+		ReInput.Press(0, action);
+		EngineLoop.Step();
+		ReInput.Release(0, action);
+		EngineLoop.RunFor(0.4f);
+	}
+
+	static void Screen(LobbyUI.MenuScreens s)
+	{
+		UI.ShowScreen(s);
 		EngineLoop.RunFor(0.6f);
+	}
+
+	static bool BarSays(string key)
+	{
+		return Bar.stateText.text == LocalizationManager.Get(key);
+	}
+
+	// The game (leader) invites each friend from the friends list; each accepts.
+	static void Party(params Backend.Client[] friends)
+	{
+		Login();
+		foreach (Backend.Client f in friends)
+			Backend.MakeFriends(Backend.Game.Player, f.Player);
+		Login();
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).FriendsPressed();
+		EngineLoop.RunFor(0.2f);
+		foreach (Backend.Client f in friends)
+		{
+			FriendCellBtn cell = UI.friendsListPanel.GetComponentsInChildren<FriendCellBtn>().First(c => c.userInfo.userId == f.Player.Id);
+			cell.InviteFriendButtonPressed();
+			Assert.True(cell.spinner.gameObject.activeSelf);
+			Event(f, "PartyAccept", "partyRequestId", Got<ChallengeIssuedMessage>(f).Challenge.ChallengeId);
+			Assert.True(EngineLoop.RunUntil(() => !cell.spinner.gameObject.activeSelf, 2f));
+		}
+		EngineLoop.RunFor(1f);
+	}
+
+	static PartyMemberSlab SlabOf(Backend.Client c)
+	{
+		return UI.onlinePanel.friendsListPanel.memberSlabs.FirstOrDefault(s => s.isActive && s.pInfo.userID == c.Player.Id);
+	}
+
+	// From the main menu to a 1v1 queue of the given kind with the first striker locked.
+	static void Queue(bool ranked)
+	{
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
 		((MainMenuPanel)UI.mainMenuPanel).PlayOnlinePressed();
 		EngineLoop.RunFor(0.6f);
-		o.WriteLine("screen " + UI.currentScreen + " ex " + EngineLoop.ExceptionCount);
-		UI.playOnlinePanel.NormalGamePressed(true);
+		if (ranked)
+			UI.playOnlinePanel.CompetitiveGamePressed(true);
+		else
+			UI.playOnlinePanel.NormalGamePressed(true);
 		EngineLoop.RunFor(0.8f);
-		o.WriteLine("mode " + GameManager.instance.gameMode + " ex " + EngineLoop.ExceptionCount);
 		UI.playOnlinePanel.Play1v1Pressed();
 		EngineLoop.RunFor(0.8f);
-		o.WriteLine("sel " + UI.currentSelectionMenuOpen + " ex " + EngineLoop.ExceptionCount);
-		Rewired.ReInput.Press(0, "Submit"); EngineLoop.Step(); Rewired.ReInput.Release(0, "Submit");
-		EngineLoop.RunFor(0.5f);
-		Rewired.ReInput.Press(0, "Submit"); EngineLoop.Step(); Rewired.ReInput.Release(0, "Submit");
-		EngineLoop.RunFor(0.5f);
-		o.WriteLine("p1 " + GameManager.instance.player1.selectedCharacter + " q " + Lobby.queueState + " st " + Lobby.state + " ex " + EngineLoop.ExceptionCount);
-		Rewired.ReInput.Press(0, "Submit"); EngineLoop.Step(); Rewired.ReInput.Release(0, "Submit");
-		EngineLoop.RunFor(0.5f);
-		o.WriteLine("p1 " + GameManager.instance.player1.selectedCharacter + " q " + Lobby.queueState + " st " + Lobby.state + " ex " + EngineLoop.ExceptionCount);
+		Press("Submit");
+		Assert.True(EngineLoop.RunUntil(() => Lobby.queueState == NetworkLobby.QueueState.WAIT, 1f));
+	}
+
+	// Bob queues for the same match; both load the arena, join the real-time session, and the test,
+	// as the server, answers the ready handshake so the countdown starts.
+	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink)
+	{
+		Event(bob, "SetStriker", "Character", "Knight");
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", type).SetEventAttribute("FunMode", Lobby.funMode).Send(r => { }));
+		GSData found = Got<ScriptMessage>(bob).Data;
+		GameSparksRTUnity link = bobLink = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
+		Object.DontDestroyOnLoad(link.gameObject);
+		link.Configure(new FindMatchResponse(new GSRequestData().AddNumber("port", found.GetDouble("port").Value)
+			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { });
+		link.Connect();
+		Backend.RTSession session = Backend.SessionOf(found.GetString("matchID"));
+		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 3f));
+		Assert.Equal("StageScene", SceneManager.GetActiveScene().name);
+		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_CLIENT_READY, RTData.Get(), 1);
+		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY), 1f));
+		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, RTData.Get(), 1);
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ONGOING, 6f));
+		return session;
+	}
+
+	[Fact]
+	public void LoginTakesTheStatusBarOnlineWithTheSteamNameAndAvatar()
+	{
+		Boot();
+		SteamStandIn.PersonaName = "Ann";
+		Lobby.Login();
+		Assert.True(BarSays("OnlineBar_Login"));
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_LoginOk"), 1f));
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_Online"), 2f));
+		Assert.Equal(NetworkLobby.NetworkState.STATE_AUTH_OK, Lobby.state);
+		Assert.Equal("Ann", UI.onlinePanel.playerNameText.text);
+		Assert.NotNull(NetworkLobby.GetAvatarForUserID(Lobby.localID));
+		Assert.Same(NetworkLobby.GetAvatarForUserID(Lobby.localID), UI.onlinePanel.playerAvatar.sprite);
+		GameManager gm = GameManager.instance;
+		Assert.Equal(new[] { gm.clientMajor, gm.clientMinor, gm.clientBuild }, Backend.Game.Player.Version);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void LoginIsRefusedWithoutSteamForANewerServerOrWhenOnlineIsSwitchedOff()
+	{
+		Boot();
+		GameManager gm = GameManager.instance;
+		SteamStandIn.LoggedOn = false;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.FAIL_NO_STEAM, Lobby.state);
+		Assert.True(BarSays("OnlineBar_LoginFailNoSteam"));
+
+		SteamStandIn.LoggedOn = true;
+		Backend.VersionMajor = gm.clientMajor;
+		Backend.VersionMinor = gm.clientMinor;
+		Backend.VersionBuild = gm.clientBuild + 1;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.FAIL_VERSION, Lobby.state);
+		Assert.True(BarSays("OnlineBar_VersionFail"));
+		Assert.False(NetworkLobby.isLogged);
+
+		Backend.VersionBuild = gm.clientBuild;
+		Backend.OnlineEnabled = false;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.FAIL_DISABLED, Lobby.state);
+		Assert.True(BarSays("OnlineBar_Disabled"));
+		Assert.False(NetworkLobby.isLogged);
+
+		Backend.OnlineEnabled = true;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.STATE_AUTH_OK, Lobby.state);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void FriendInvitedFromTheFriendsListFillsAPartySlab()
+	{
+		Boot();
+		Backend.Client bob = Player("bob");
+		Party(bob);
+		Assert.Equal(2, NetworkLobby.GetPartyCount());
+		Assert.True(NetworkLobby.isPartyLeader());
+		PartyMemberSlab slab = SlabOf(bob);
+		Assert.Equal("bob", slab.playerDisplayName.text);
+		Assert.False(slab.leaderIcon.gameObject.activeSelf);
+		Assert.True(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
+		Assert.Contains(GameManager.instance.PlayersPlaying, p => p.userID == bob.Player.Id);
+		Assert.True(UI.friendsListPanel.leavePartyBtn.gameObject.activeSelf);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
