@@ -850,8 +850,14 @@ public class NetworkLobby : MonoBehaviour {
                 party.RemoveAll(user => {
                     return user.userId == _message.Challenge.Challenger.Id;
                 });
+                PartyRequest pr = partyRequests.Find(r => r.challengeId == _message.Challenge.ChallengeId);
+                if (pr != null) {
+                    if (pr.inviteRaised)
+                        inviteRaised = false;
+                    partyRequests.Remove(pr);
+                }
                 if(OnInviteStatusEvent != null)
-                    OnInviteStatusEvent(pb.userId, pb.userName, pb.displayName, InviteStatus.INVITE_CANCEL);
+                    OnInviteStatusEvent(_message.Challenge.Challenger.Id, pb != null ? pb.userName : null, pb != null ? pb.displayName : null, InviteStatus.INVITE_CANCEL);
             }
         }
     }
