@@ -204,4 +204,70 @@ public class OnlineJobsTests
 		Assert.True(UI.friendsListPanel.leavePartyBtn.gameObject.activeSelf);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	static void Invite(Backend.Client from)
+	{
+		Event(from, "InvitePlayerByUsername", "PlayerUsername", Backend.Game.Player.UserName);
+	}
+
+	static bool InviteShows(string name)
+	{
+		return EngineLoop.RunUntil(() => UI.onlinePanel.invitePanel.gameObject.activeSelf && UI.onlinePanel.invitePanel.invitingUser.text == name, 5f);
+	}
+
+	[Fact]
+	public void InviteIsIgnoredOrJoinedAndAPartyRefusesFurtherInvites()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob"), carol = Player("carol"), dave = Player("dave");
+		Invite(carol);
+		Assert.True(InviteShows("carol"));
+		UI.onlinePanel.invitePanel.IgnorePressed();
+		Assert.Null(Got<ChallengeDeclinedMessage>(carol).Message);
+		Assert.False(UI.onlinePanel.invitePanel.gameObject.activeSelf);
+
+		Invite(bob);
+		Assert.True(InviteShows("bob"));
+		UI.onlinePanel.invitePanel.JoinPressed();
+		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) != null, 2f));
+		Assert.True(NetworkLobby.isPartyLeader(bob.Player.Id));
+		Assert.True(SlabOf(bob).leaderIcon.gameObject.activeSelf);
+		Assert.False(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
+
+		Invite(dave);
+		Assert.Equal("AlreadyInParty", Got<ChallengeDeclinedMessage>(dave).Message);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void DeclinedAndWithdrawnInvitesLeaveNoTrace()
+	{
+		Boot();
+		Backend.Client bob = Player("bob"), carol = Player("carol");
+		Login();
+		Backend.MakeFriends(Backend.Game.Player, bob.Player);
+		Login();
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).FriendsPressed();
+		EngineLoop.RunFor(0.2f);
+		FriendCellBtn cell = UI.friendsListPanel.GetComponentInChildren<FriendCellBtn>();
+		cell.InviteFriendButtonPressed();
+		string id = Got<ChallengeIssuedMessage>(bob).Challenge.ChallengeId;
+		bob.Act(() => new DeclineChallengeRequest().SetChallengeInstanceId(id).Send(r => { }));
+		Assert.True(EngineLoop.RunUntil(() => !cell.spinner.gameObject.activeSelf, 1f));
+		Assert.Equal(1, NetworkLobby.GetPartyCount());
+		Assert.False(NetworkLobby.hasPendingInvitations);
+
+		// Invites wait while the main menu or a play screen is shown.
+		Screen(LobbyUI.MenuScreens.OPTIONS_SCREEN);
+		ChallengeIssuedMessage.Listener += m => id = m.Challenge.ChallengeId;
+		Invite(carol);
+		Assert.True(InviteShows("carol"));
+		carol.Act(() => new WithdrawChallengeRequest().SetChallengeInstanceId(id).Send(r => { }));
+		Assert.True(EngineLoop.RunUntil(() => !UI.onlinePanel.invitePanel.gameObject.activeSelf, 1f));
+		Invite(carol);
+		Assert.True(InviteShows("carol"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
