@@ -270,4 +270,44 @@ public class OnlineJobsTests
 		Assert.True(InviteShows("carol"));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	static void LeaderOptions(Backend.Client c)
+	{
+		UI.friendsListPanel.SelectLeaderOptions(System.Array.IndexOf(UI.friendsListPanel.memberSlabs, SlabOf(c)));
+	}
+
+	static bool Chat(Backend.Client c, string text)
+	{
+		return EngineLoop.RunUntil(() => c.Received.OfType<TeamChatMessage>().Any(m => m.Message == text), 1f);
+	}
+
+	[Fact]
+	public void LeaderKicksAMemberThenPromotesAnotherAndLeaves()
+	{
+		Boot();
+		Backend.Client bob = Player("bob"), carol = Player("carol");
+		Party(bob, carol);
+		Assert.Equal(3, NetworkLobby.GetPartyCount());
+		LeaderOptions(carol);
+		UI.friendsListPanel.KickPlayer();
+		Assert.True(Chat(carol, "REMOVE_FROM_PARTY:" + carol.Player.Id));
+		Assert.True(EngineLoop.RunUntil(() => SlabOf(carol) == null && NetworkLobby.GetPartyCount() == 2, 2f));
+		Assert.DoesNotContain(GameManager.instance.PlayersPlaying, p => p.userID == carol.Player.Id);
+
+		// A leader change is refused within 10 s of the last one (and of the start).
+		EngineLoop.RunUntil(() => Time.time > 10f, 10f);
+		LeaderOptions(bob);
+		UI.friendsListPanel.PromotePlayer();
+		Assert.True(Chat(bob, "CHANGE_LEADER:" + bob.Player.Id));
+		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isPartyLeader(bob.Player.Id) && SlabOf(bob).leaderIcon.gameObject.activeSelf, 2f));
+		Assert.False(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
+		Assert.False(((MainMenuPanel)UI.mainMenuPanel).leaderOnlyButtons[0].interactable);
+
+		UI.friendsListPanel.LeaveParty();
+		Assert.True(Chat(bob, "REMOVE_FROM_PARTY:" + Backend.Game.Player.Id));
+		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) == null && NetworkLobby.GetPartyCount() == 1, 2f));
+		Assert.True(NetworkLobby.isCommandingPlayer);
+		Assert.True(((MainMenuPanel)UI.mainMenuPanel).leaderOnlyButtons[0].interactable);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
