@@ -113,12 +113,13 @@ public class OnlineJobsTests
 		UI.playOnlinePanel.Play1v1Pressed();
 		EngineLoop.RunFor(0.8f);
 		Press("Submit");
+		Press("Submit");
 		Assert.True(EngineLoop.RunUntil(() => Lobby.queueState == NetworkLobby.QueueState.WAIT, 1f));
 	}
 
 	// Bob queues for the same match; both load the arena, join the real-time session, and the test,
 	// as the server, answers the ready handshake so the countdown starts.
-	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink)
+	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink, System.Collections.Generic.List<RTPacket> bobGot = null)
 	{
 		Event(bob, "SetStriker", "Character", "Knight");
 		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", type).SetEventAttribute("FunMode", Lobby.funMode).Send(r => { }));
@@ -126,7 +127,7 @@ public class OnlineJobsTests
 		GameSparksRTUnity link = bobLink = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
 		Object.DontDestroyOnLoad(link.gameObject);
 		link.Configure(new FindMatchResponse(new GSRequestData().AddNumber("port", found.GetDouble("port").Value)
-			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { });
+			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { if (bobGot != null) bobGot.Add(p); });
 		link.Connect();
 		Backend.RTSession session = Backend.SessionOf(found.GetString("matchID"));
 		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 3f));
@@ -308,6 +309,41 @@ public class OnlineJobsTests
 		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) == null && NetworkLobby.GetPartyCount() == 1, 2f));
 		Assert.True(NetworkLobby.isCommandingPlayer);
 		Assert.True(((MainMenuPanel)UI.mainMenuPanel).leaderOnlyButtons[0].interactable);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void QuickMatchLoadsTheArenaWithTheOpponentAndStreamsTheFight()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Queue(false);
+		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Quick"), "1v1"), Bar.stateText.text);
+		GameSparksRTUnity bobLink;
+		System.Collections.Generic.List<RTPacket> got = new System.Collections.Generic.List<RTPacket>();
+		Match(bob, "Unranked1vs1", out bobLink, got);
+		GameManager gm = GameManager.instance;
+		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_NORMAL, gm.gameMode);
+		Assert.False(LoadingScreen.s_loadingScreen.isLoading());
+		PlayerInfo remote = gm.PlayersPlaying.Single(p => p.userID == bob.Player.Id);
+		Assert.Equal(PlayerInfo.Strikers.KNIGHT, remote.selectedCharacter);
+		Assert.IsType<RemoteController>(remote.charController);
+		Assert.IsType<PCController>(gm.PlayersPlaying.Single(p => p.userID == Lobby.localID).charController);
+		// The game streams its fighter to bob; bob's fighter, streamed back in the same form, moves here.
+		Character mine = gm.player1.charController.character, his = remote.charController.character;
+		StructuredData update = new StructuredData(got.Last(p => p.OpCode == (int)NetworkDefs.MESSAGE_OBJECT_UPDATE).Stream);
+		StructuredData fighter = update.GetArray(NetworkDefs.UPDATE_OBJECTS).Single(d => d.GetString(NetworkDefs.OBJECT_NETWORK_ID) == Lobby.localID);
+		Assert.Equal((Vector2)mine.transform.localPosition, (Vector2)fighter.GetVector3(NetworkDefs.OBJECT_POS));
+		Vector3 to = his.transform.localPosition + new Vector3(40f, 0f, 0f);
+		fighter.SetString(NetworkDefs.OBJECT_NETWORK_ID, bob.Player.Id);
+		fighter.SetVector3(NetworkDefs.OBJECT_POS, to);
+		update.SetInt(NetworkDefs.UPDATE_OWNER_ID, 2);
+		update.SetArray(NetworkDefs.UPDATE_OBJECTS, new System.Collections.Generic.List<StructuredData> { fighter });
+		System.IO.MemoryStream bytes = new System.IO.MemoryStream();
+		update.Serialize(bytes);
+		bobLink.SendBytes((int)NetworkDefs.MESSAGE_OBJECT_UPDATE, GameSparksRT.DeliveryIntent.UNRELIABLE, new System.ArraySegment<byte>(bytes.ToArray()), 1);
+		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 1f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
