@@ -346,4 +346,27 @@ public class OnlineJobsTests
 		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 1f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	[Fact]
+	public void RankedOpponentWhoDropsForfeitsAndTheWinIsRated()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Queue(true);
+		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Ranked"), "1v1"), Bar.stateText.text);
+		GameSparksRTUnity bobLink;
+		Match(bob, "Ranked1vs1", out bobLink);
+		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_RANKED, GameManager.instance.gameMode);
+		float start = Time.time;
+		bobLink.Disconnect();
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ENDED, 12f));
+		Assert.True(Time.time - start > 1f);
+		Assert.True(StageManager.instance.stageUI.gameWonUI.gameObject.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => Lobby.eloRating.rating[2] > 800f, 1f));
+		Assert.Equal(NetworkLobby.NetworkState.STATE_MATCH_END_OK, Lobby.state);
+		Assert.Equal(new[] { 800f, 800f, 816f, 800f }, Lobby.eloRating.rating);
+		Assert.Equal(784f, bob.Player.Rating("Ranked1vs1"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
