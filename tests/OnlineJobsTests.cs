@@ -369,4 +369,63 @@ public class OnlineJobsTests
 		Assert.Equal(784f, bob.Player.Rating("Ranked1vs1"));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	[Fact]
+	public void CancellingTheQueueWithdrawsFromMatchmaking()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Queue(false);
+		Press("Detail");
+		Assert.True(UI.onlinePanel.cancelQueuePanel.gameObject.activeSelf);
+		UI.onlinePanel.cancelQueuePanel.ConfirmPressed();
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_SearchingCancel"), 1f));
+		Assert.Equal(NetworkLobby.QueueState.NONE, Lobby.queueState);
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_Online"), 2f));
+		LogEventResponse reply = null;
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", Lobby.funMode).Send(r => reply = r));
+		Assert.True(EngineLoop.RunUntil(() => reply != null, 1f));
+		Assert.Equal("Pending", reply.ScriptData.GetString("Status"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void FunModeToggleIsKeptAndSentWithTheSearch()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Screen(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN);
+		Assert.Equal(1, Lobby.funMode);
+		UI.playOnlinePanel.NormalGamePressed(true);
+		EngineLoop.RunFor(0.8f);
+		FunModeCheckbox box = UI.playOnlinePanel.funModePanel.GetComponentInChildren<FunModeCheckbox>();
+		Assert.True(box.checkImage.gameObject.activeSelf);
+		Press("Detail");
+		Assert.False(box.checkImage.gameObject.activeSelf);
+		Assert.Equal(0, Storage.GetInt("TWITCH_FUN_MODE_ALLOW", 1));
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		Queue(false);
+		Assert.Equal(0, Lobby.funMode);
+		// Bob, searching with fun mode on, is not matched with the game.
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", 1).Send(r => { }));
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(NetworkLobby.QueueState.WAIT, Lobby.queueState);
+		Assert.Empty(bob.Received.OfType<ScriptMessage>());
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ExtrasOpensTheSteamAchievementsOverlay()
+	{
+		Boot();
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).ExtrasPressed();
+		EngineLoop.RunFor(0.6f);
+		string log = null;
+		Application.logMessageReceived += (text, stack, type) => log = text;
+		UI.extrasPanel.AchievementsBtnPressed();
+		Assert.Equal("Steam overlay: Achievements", log);
+	}
 }
