@@ -720,6 +720,7 @@ public class OnlinePanel : MonoBehaviour
 			if (playerInfo.userID == userId)
 			{
 				playerInfo.charController.menuPlayer.UpdateRemotePlayerTeam(isTeamLocked, new int?(teamSelected));
+				break;
 			}
 		}
 	}
