@@ -428,4 +428,46 @@ public class OnlineJobsTests
 		UI.extrasPanel.AchievementsBtnPressed();
 		Assert.Equal("Steam overlay: Achievements", log);
 	}
+
+	static void PartyChat(Backend.Client c, string text)
+	{
+		c.Act(() => new SendTeamChatMessageRequest().SetTeamId(Lobby.partyLeader + ".party").SetMessage(text).Send(r => { }));
+		EngineLoop.RunFor(0.3f);
+	}
+
+	[Fact]
+	public void CustomGameTakesThePartyThroughSelectionIntoAMatch()
+	{
+		Boot();
+		Backend.Client bob = Player("bob");
+		Party(bob);
+		UI.friendsListPanel.HideFriendsList();
+		Screen(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN);
+		UI.playOnlinePanel.CustomGamePressed(true);
+		EngineLoop.RunFor(0.8f);
+		Assert.Equal(LobbyUI.SelectionPanels.CHAR_SELECT, UI.currentSelectionMenuOpen);
+		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_CUSTOM, GameManager.instance.gameMode);
+		Assert.True(Chat(bob, "SCREEN_JOIN:" + Lobby.localID + ":CHAR_SELECT:CUSTOM:1v1"));
+
+		// The leader locks Valkyrie and team 1; bob, on his side, Knight and team 2.
+		Press("Submit");
+		Press("Submit");
+		Event(bob, "SetStriker", "Character", "Knight");
+		PartyChat(bob, "CHAR_SELECT:" + bob.Player.Id + ":Knight:1");
+		PartyChat(bob, "TEAM_SELECT:" + bob.Player.Id + ":2:1");
+		PlayerInfo remote = GameManager.instance.PlayersPlaying.Single(p => p.userID == bob.Player.Id);
+		Assert.Equal(PlayerInfo.Strikers.KNIGHT, remote.selectedCharacter);
+		Assert.Equal(2, remote.team);
+		Press("Submit");
+		Assert.Equal(LobbyUI.SelectionPanels.STAGE_SELECT, UI.currentSelectionMenuOpen);
+		Assert.True(Chat(bob, "SCREEN_JOIN:" + Lobby.localID + ":STAGE_SELECT:CUSTOM:1v1"));
+
+		Press("Submit");
+		GSData found = Got<ScriptMessage>(bob).Data;
+		Assert.Equal("Custom", found.GetString("matchType"));
+		Assert.Equal(new[] { "Valkyrie", "Knight" }, found.GetStringList("characters"));
+		Assert.Equal(new[] { 1, 2 }, found.GetIntList("teams"));
+		Assert.True(EngineLoop.RunUntil(() => Lobby.state == NetworkLobby.NetworkState.STATE_PLAY, 1f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
