@@ -158,7 +158,7 @@ public class OnlineJobsTests
 	}
 
 	[Fact]
-	public void LoginIsRefusedWithoutSteamForANewerServerOrWhenOnlineIsSwitchedOff()
+	public void LoginIsRefusedWithoutSteamForANewerServerOrWhenSwitchedOffAndReadsTheRatings()
 	{
 		Boot();
 		GameManager gm = GameManager.instance;
@@ -184,8 +184,10 @@ public class OnlineJobsTests
 		Assert.False(NetworkLobby.isLogged);
 
 		Backend.OnlineEnabled = true;
+		Backend.Game.Player.Ratings["Unranked2vs2"] = 905.5f;
 		Login();
 		Assert.Equal(NetworkLobby.NetworkState.STATE_AUTH_OK, Lobby.state);
+		Assert.Equal(new[] { 800f, 905.5f, 800f, 800f }, Lobby.eloRating.rating);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
