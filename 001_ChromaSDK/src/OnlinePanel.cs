@@ -707,7 +707,7 @@ public class OnlinePanel : MonoBehaviour
 		{
 			if (playerInfo.userID == userId)
 			{
-				playerInfo.charController.menuPlayer.UpdatePlayerChip(true, new int?((int)character), new bool?(commit));
+				playerInfo.menuPlayer.UpdatePlayerChip(true, new int?((int)character), new bool?(commit));
 				break;
 			}
 		}
@@ -719,7 +719,7 @@ public class OnlinePanel : MonoBehaviour
 		{
 			if (playerInfo.userID == userId)
 			{
-				playerInfo.charController.menuPlayer.UpdateRemotePlayerTeam(isTeamLocked, new int?(teamSelected));
+				playerInfo.menuPlayer.UpdateRemotePlayerTeam(isTeamLocked, new int?(teamSelected));
 				break;
 			}
 		}
