@@ -14,8 +14,13 @@ using Xunit;
 // Online jobs (jobs.md 20-32) through the lobby as the host builds it: the game signs in through the
 // Steam stand-in to the GameSparks backend stand-in; other players are backend clients the test acts
 // for, and the test answers for the real-time server.
-public class OnlineJobsTests
+public class OnlineJobsTests : System.IDisposable
 {
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
 	static NetworkLobby Lobby { get { return NetworkLobby.Instance; } }
 	static LobbyUI UI { get { return LobbyManager.instance.uiManager; } }
 	static OnlineStatusBar Bar { get { return Object.FindObjectOfType<OnlineStatusBar>(); } }
