@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GameSparks;
 using GameSparks.Api.Messages;
@@ -14,7 +17,7 @@ using Xunit;
 // Online jobs (jobs.md 20-32) through the lobby as the host builds it: the game signs in through the
 // Steam stand-in to the GameSparks backend stand-in; other players are backend clients the test acts
 // for, and the test answers for the real-time server.
-public class OnlineJobsTests : System.IDisposable
+public class OnlineJobsTests : IDisposable
 {
 	public void Dispose()
 	{
@@ -23,7 +26,7 @@ public class OnlineJobsTests : System.IDisposable
 
 	static NetworkLobby Lobby { get { return NetworkLobby.Instance; } }
 	static LobbyUI UI { get { return LobbyManager.instance.uiManager; } }
-	static OnlineStatusBar Bar { get { return Object.FindObjectOfType<OnlineStatusBar>(); } }
+	static OnlineStatusBar Bar { get { return UnityEngine.Object.FindObjectOfType<OnlineStatusBar>(); } }
 
 	static void Boot()
 	{
@@ -124,13 +127,13 @@ public class OnlineJobsTests : System.IDisposable
 
 	// Bob queues for the same match; both load the arena, join the real-time session, and the test,
 	// as the server, answers the ready handshake so the countdown starts.
-	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink, System.Collections.Generic.List<RTPacket> bobGot = null)
+	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink, List<RTPacket> bobGot = null)
 	{
 		Event(bob, "SetStriker", "Character", "Knight");
 		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", type).SetEventAttribute("FunMode", Lobby.funMode).Send(r => { }));
 		GSData found = Got<ScriptMessage>(bob).Data;
 		GameSparksRTUnity link = bobLink = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
-		Object.DontDestroyOnLoad(link.gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(link.gameObject);
 		link.Configure(new FindMatchResponse(new GSRequestData().AddNumber("port", found.GetDouble("port").Value)
 			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { if (bobGot != null) bobGot.Add(p); });
 		link.Connect();
@@ -281,7 +284,7 @@ public class OnlineJobsTests : System.IDisposable
 
 	static void LeaderOptions(Backend.Client c)
 	{
-		UI.friendsListPanel.SelectLeaderOptions(System.Array.IndexOf(UI.friendsListPanel.memberSlabs, SlabOf(c)));
+		UI.friendsListPanel.SelectLeaderOptions(Array.IndexOf(UI.friendsListPanel.memberSlabs, SlabOf(c)));
 	}
 
 	static bool Chat(Backend.Client c, string text)
@@ -328,7 +331,7 @@ public class OnlineJobsTests : System.IDisposable
 		Queue(false);
 		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Quick"), "1v1"), Bar.stateText.text);
 		GameSparksRTUnity bobLink;
-		System.Collections.Generic.List<RTPacket> got = new System.Collections.Generic.List<RTPacket>();
+		List<RTPacket> got = new List<RTPacket>();
 		Match(bob, "Unranked1vs1", out bobLink, got);
 		GameManager gm = GameManager.instance;
 		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_NORMAL, gm.gameMode);
@@ -346,10 +349,10 @@ public class OnlineJobsTests : System.IDisposable
 		fighter.SetString(NetworkDefs.OBJECT_NETWORK_ID, bob.Player.Id);
 		fighter.SetVector3(NetworkDefs.OBJECT_POS, to);
 		update.SetInt(NetworkDefs.UPDATE_OWNER_ID, 2);
-		update.SetArray(NetworkDefs.UPDATE_OBJECTS, new System.Collections.Generic.List<StructuredData> { fighter });
-		System.IO.MemoryStream bytes = new System.IO.MemoryStream();
+		update.SetArray(NetworkDefs.UPDATE_OBJECTS, new List<StructuredData> { fighter });
+		MemoryStream bytes = new MemoryStream();
 		update.Serialize(bytes);
-		bobLink.SendBytes((int)NetworkDefs.MESSAGE_OBJECT_UPDATE, GameSparksRT.DeliveryIntent.UNRELIABLE, new System.ArraySegment<byte>(bytes.ToArray()), 1);
+		bobLink.SendBytes((int)NetworkDefs.MESSAGE_OBJECT_UPDATE, GameSparksRT.DeliveryIntent.UNRELIABLE, new ArraySegment<byte>(bytes.ToArray()), 1);
 		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 1f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
