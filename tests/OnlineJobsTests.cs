@@ -434,8 +434,10 @@ public class OnlineJobsTests : IDisposable
 		((MainMenuPanel)UI.mainMenuPanel).ExtrasPressed();
 		EngineLoop.RunFor(0.6f);
 		string log = null;
-		Application.logMessageReceived += (text, stack, type) => log = text;
+		Application.LogCallback seen = (text, stack, type) => log = text;
+		Application.logMessageReceived += seen;
 		UI.extrasPanel.AchievementsBtnPressed();
+		Application.logMessageReceived -= seen;
 		Assert.Equal("Steam overlay: Achievements", log);
 	}
 
