@@ -296,7 +296,8 @@ public static class Scenes
 
 	/// <summary>
 	/// Play Online: the Normal, Competitive and Custom banners, then the 1v1 and 2v2 banners they
-	/// fold out to; each holds its banner, highlight, title, description and button.
+	/// fold out to; each holds its banner, highlight, title, description and button; and the fun mode
+	/// checkbox.
 	/// </summary>
 	static PlayOnlinePanel PlayOnline(Transform canvas)
 	{
@@ -313,6 +314,9 @@ public static class Scenes
 			online.buttonTransforms[i] = banner;
 		}
 		online.firstButtonToFocus = online.buttonTransforms[0].GetComponentInChildren<Button>();
+		online.funModePanel = Kit.Rect(online.transform, "FunModePanel", 0f, -450f, 300f, 60f);
+		FunModeCheckbox fun = Kit.Rect(online.funModePanel, "FunModeCheckbox", 0f, 0f, 60f, 60f, typeof(Image), typeof(FunModeCheckbox)).GetComponent<FunModeCheckbox>();
+		fun.checkImage = Kit.Rect(fun.transform, "Check", 0f, 0f, 40f, 40f, typeof(Image)).GetComponent<Image>();
 		return online;
 	}
 

@@ -1,0 +1,485 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameSparks;
+using GameSparks.Api.Messages;
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+using GameSparks.Core;
+using GameSparks.RT;
+using Rewired;
+using Steamworks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Online jobs (jobs.md 20-32) through the lobby as the host builds it: the game signs in through the
+// Steam stand-in to the GameSparks backend stand-in; other players are backend clients the test acts
+// for, and the test answers for the real-time server.
+public class OnlineJobsTests : IDisposable
+{
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
+	static NetworkLobby Lobby { get { return NetworkLobby.Instance; } }
+	static LobbyUI UI { get { return LobbyManager.instance.uiManager; } }
+	static OnlineStatusBar Bar { get { return UnityEngine.Object.FindObjectOfType<OnlineStatusBar>(); } }
+
+	static void Boot()
+	{
+		GameHost.Boot();
+		ChromaSDK.ChromaDevices.ServiceAvailable = false;
+		EngineLoop.Run(2);
+	}
+
+	static void Login()
+	{
+		Lobby.Login();
+		Assert.True(EngineLoop.RunUntil(() => !NetworkLobby.isLogging && Lobby.state != NetworkLobby.NetworkState.STATE_AUTH, 1f));
+	}
+
+	static Backend.Client Player(string name)
+	{
+		Backend.Client c = Backend.NewClient();
+		c.Act(() => new AuthenticationRequest().SetUserName(name).SetPassword("x").Send(r => { }));
+		Assert.True(EngineLoop.RunUntil(() => c.Player != null, 1f));
+		return c;
+	}
+
+	static T Got<T>(Backend.Client c) where T : GSMessage
+	{
+		T m = null;
+		Assert.True(EngineLoop.RunUntil(() => (m = c.Received.OfType<T>().FirstOrDefault()) != null, 1f));
+		c.Received.Remove(m);
+		return m;
+	}
+
+	static void Event(Backend.Client c, string key, string attr, string value)
+	{
+		c.Act(() => new LogEventRequest().SetEventKey(key).SetEventAttribute(attr, value).Send(r => { }));
+	}
+
+	static void Press(string action)
+	{
+		ReInput.Press(0, action);
+		EngineLoop.Step();
+		ReInput.Release(0, action);
+		EngineLoop.RunFor(0.4f);
+	}
+
+	static void Screen(LobbyUI.MenuScreens s)
+	{
+		UI.ShowScreen(s);
+		EngineLoop.RunFor(0.6f);
+	}
+
+	static bool BarSays(string key)
+	{
+		return Bar.stateText.text == LocalizationManager.Get(key);
+	}
+
+	// The game (leader) invites each friend from the friends list; each accepts.
+	static void Party(params Backend.Client[] friends)
+	{
+		Login();
+		foreach (Backend.Client f in friends)
+			Backend.MakeFriends(Backend.Game.Player, f.Player);
+		Login();
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).FriendsPressed();
+		EngineLoop.RunFor(0.2f);
+		foreach (Backend.Client f in friends)
+		{
+			FriendCellBtn cell = UI.friendsListPanel.GetComponentsInChildren<FriendCellBtn>().First(c => c.userInfo.userId == f.Player.Id);
+			cell.InviteFriendButtonPressed();
+			Assert.True(cell.spinner.gameObject.activeSelf);
+			Event(f, "PartyAccept", "partyRequestId", Got<ChallengeIssuedMessage>(f).Challenge.ChallengeId);
+			Assert.True(EngineLoop.RunUntil(() => !cell.spinner.gameObject.activeSelf, 2f));
+		}
+		EngineLoop.RunFor(1f);
+	}
+
+	static PartyMemberSlab SlabOf(Backend.Client c)
+	{
+		return UI.onlinePanel.friendsListPanel.memberSlabs.FirstOrDefault(s => s.isActive && s.pInfo.userID == c.Player.Id);
+	}
+
+	// From the main menu to a 1v1 queue of the given kind with the first striker locked.
+	static void Queue(bool ranked)
+	{
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).PlayOnlinePressed();
+		EngineLoop.RunFor(0.6f);
+		if (ranked)
+			UI.playOnlinePanel.CompetitiveGamePressed(true);
+		else
+			UI.playOnlinePanel.NormalGamePressed(true);
+		EngineLoop.RunFor(0.8f);
+		UI.playOnlinePanel.Play1v1Pressed();
+		EngineLoop.RunFor(0.8f);
+		Press("Submit");
+		Press("Submit");
+		Assert.True(EngineLoop.RunUntil(() => Lobby.queueState == NetworkLobby.QueueState.WAIT, 1f));
+	}
+
+	// Bob queues for the same match; both load the arena, join the real-time session, and the test,
+	// as the server, answers the ready handshake so the countdown starts.
+	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink, List<RTPacket> bobGot = null)
+	{
+		Event(bob, "SetStriker", "Character", "Knight");
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", type).SetEventAttribute("FunMode", Lobby.funMode).Send(r => { }));
+		GSData found = Got<ScriptMessage>(bob).Data;
+		GameSparksRTUnity link = bobLink = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
+		UnityEngine.Object.DontDestroyOnLoad(link.gameObject);
+		link.Configure(new FindMatchResponse(new GSRequestData().AddNumber("port", found.GetDouble("port").Value)
+			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { if (bobGot != null) bobGot.Add(p); });
+		link.Connect();
+		Backend.RTSession session = Backend.SessionOf(found.GetString("matchID"));
+		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 3f));
+		Assert.Equal("StageScene", SceneManager.GetActiveScene().name);
+		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_CLIENT_READY, RTData.Get(), 1);
+		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY), 1f));
+		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, RTData.Get(), 1);
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ONGOING, 6f));
+		return session;
+	}
+
+	[Fact]
+	public void LoginTakesTheStatusBarOnlineWithTheSteamNameAndAvatar()
+	{
+		Boot();
+		SteamStandIn.PersonaName = "Ann";
+		Lobby.Login();
+		Assert.True(BarSays("OnlineBar_Login"));
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_LoginOk"), 1f));
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_Online"), 2f));
+		Assert.Equal(NetworkLobby.NetworkState.STATE_AUTH_OK, Lobby.state);
+		Assert.Equal("Ann", UI.onlinePanel.playerNameText.text);
+		Assert.NotNull(NetworkLobby.GetAvatarForUserID(Lobby.localID));
+		Assert.Same(NetworkLobby.GetAvatarForUserID(Lobby.localID), UI.onlinePanel.playerAvatar.sprite);
+		GameManager gm = GameManager.instance;
+		Assert.Equal(new[] { gm.clientMajor, gm.clientMinor, gm.clientBuild }, Backend.Game.Player.Version);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void LoginIsRefusedWithoutSteamForANewerServerOrWhenSwitchedOffAndReadsTheRatings()
+	{
+		Boot();
+		GameManager gm = GameManager.instance;
+		SteamStandIn.LoggedOn = false;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.FAIL_NO_STEAM, Lobby.state);
+		Assert.True(BarSays("OnlineBar_LoginFailNoSteam"));
+
+		SteamStandIn.LoggedOn = true;
+		Backend.VersionMajor = gm.clientMajor;
+		Backend.VersionMinor = gm.clientMinor;
+		Backend.VersionBuild = gm.clientBuild + 1;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.FAIL_VERSION, Lobby.state);
+		Assert.True(BarSays("OnlineBar_VersionFail"));
+		Assert.False(NetworkLobby.isLogged);
+
+		Backend.VersionBuild = gm.clientBuild;
+		Backend.OnlineEnabled = false;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.FAIL_DISABLED, Lobby.state);
+		Assert.True(BarSays("OnlineBar_Disabled"));
+		Assert.False(NetworkLobby.isLogged);
+
+		Backend.OnlineEnabled = true;
+		Backend.Game.Player.Ratings["Unranked2vs2"] = 905.5f;
+		Login();
+		Assert.Equal(NetworkLobby.NetworkState.STATE_AUTH_OK, Lobby.state);
+		Assert.Equal(new[] { 800f, 905.5f, 800f, 800f }, Lobby.eloRating.rating);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void FriendInvitedFromTheFriendsListFillsAPartySlab()
+	{
+		Boot();
+		Backend.Client bob = Player("bob");
+		Party(bob);
+		Assert.Equal(2, NetworkLobby.GetPartyCount());
+		Assert.True(NetworkLobby.isPartyLeader());
+		PartyMemberSlab slab = SlabOf(bob);
+		Assert.Equal("bob", slab.playerDisplayName.text);
+		Assert.False(slab.leaderIcon.gameObject.activeSelf);
+		Assert.True(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
+		Assert.Contains(GameManager.instance.PlayersPlaying, p => p.userID == bob.Player.Id);
+		Assert.True(UI.friendsListPanel.leavePartyBtn.gameObject.activeSelf);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	static void Invite(Backend.Client from)
+	{
+		Event(from, "InvitePlayerByUsername", "PlayerUsername", Backend.Game.Player.UserName);
+	}
+
+	static bool InviteShows(string name)
+	{
+		return EngineLoop.RunUntil(() => UI.onlinePanel.invitePanel.gameObject.activeSelf && UI.onlinePanel.invitePanel.invitingUser.text == name, 5f);
+	}
+
+	[Fact]
+	public void InviteIsIgnoredOrJoinedAndAPartyRefusesFurtherInvites()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob"), carol = Player("carol"), dave = Player("dave");
+		Invite(carol);
+		Assert.True(InviteShows("carol"));
+		UI.onlinePanel.invitePanel.IgnorePressed();
+		Assert.Null(Got<ChallengeDeclinedMessage>(carol).Message);
+		Assert.False(UI.onlinePanel.invitePanel.gameObject.activeSelf);
+
+		Invite(bob);
+		Assert.True(InviteShows("bob"));
+		UI.onlinePanel.invitePanel.JoinPressed();
+		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) != null, 2f));
+		Assert.True(NetworkLobby.isPartyLeader(bob.Player.Id));
+		Assert.True(SlabOf(bob).leaderIcon.gameObject.activeSelf);
+		Assert.False(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
+
+		Invite(dave);
+		Assert.Equal("AlreadyInParty", Got<ChallengeDeclinedMessage>(dave).Message);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void DeclinedAndWithdrawnInvitesLeaveNoTrace()
+	{
+		Boot();
+		Backend.Client bob = Player("bob"), carol = Player("carol");
+		Login();
+		Backend.MakeFriends(Backend.Game.Player, bob.Player);
+		Login();
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).FriendsPressed();
+		EngineLoop.RunFor(0.2f);
+		FriendCellBtn cell = UI.friendsListPanel.GetComponentInChildren<FriendCellBtn>();
+		cell.InviteFriendButtonPressed();
+		string id = Got<ChallengeIssuedMessage>(bob).Challenge.ChallengeId;
+		bob.Act(() => new DeclineChallengeRequest().SetChallengeInstanceId(id).Send(r => { }));
+		Assert.True(EngineLoop.RunUntil(() => !cell.spinner.gameObject.activeSelf, 1f));
+		Assert.Equal(1, NetworkLobby.GetPartyCount());
+		Assert.False(NetworkLobby.hasPendingInvitations);
+
+		// Invites wait while the main menu or a play screen is shown.
+		Screen(LobbyUI.MenuScreens.OPTIONS_SCREEN);
+		ChallengeIssuedMessage.Listener += m => id = m.Challenge.ChallengeId;
+		Invite(carol);
+		Assert.True(InviteShows("carol"));
+		carol.Act(() => new WithdrawChallengeRequest().SetChallengeInstanceId(id).Send(r => { }));
+		Assert.True(EngineLoop.RunUntil(() => !UI.onlinePanel.invitePanel.gameObject.activeSelf, 1f));
+		Invite(carol);
+		Assert.True(InviteShows("carol"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	static void LeaderOptions(Backend.Client c)
+	{
+		UI.friendsListPanel.SelectLeaderOptions(Array.IndexOf(UI.friendsListPanel.memberSlabs, SlabOf(c)));
+	}
+
+	static bool Chat(Backend.Client c, string text)
+	{
+		return EngineLoop.RunUntil(() => c.Received.OfType<TeamChatMessage>().Any(m => m.Message == text), 1f);
+	}
+
+	[Fact]
+	public void LeaderKicksAMemberThenPromotesAnotherAndLeaves()
+	{
+		Boot();
+		Backend.Client bob = Player("bob"), carol = Player("carol");
+		Party(bob, carol);
+		Assert.Equal(3, NetworkLobby.GetPartyCount());
+		LeaderOptions(carol);
+		UI.friendsListPanel.KickPlayer();
+		Assert.True(Chat(carol, "REMOVE_FROM_PARTY:" + carol.Player.Id));
+		Assert.True(EngineLoop.RunUntil(() => SlabOf(carol) == null && NetworkLobby.GetPartyCount() == 2, 2f));
+		Assert.DoesNotContain(GameManager.instance.PlayersPlaying, p => p.userID == carol.Player.Id);
+
+		// A leader change is refused within 10 s of the last one (and of the start).
+		EngineLoop.RunUntil(() => Time.time > 10f, 10f);
+		LeaderOptions(bob);
+		UI.friendsListPanel.PromotePlayer();
+		Assert.True(Chat(bob, "CHANGE_LEADER:" + bob.Player.Id));
+		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isPartyLeader(bob.Player.Id) && SlabOf(bob).leaderIcon.gameObject.activeSelf, 2f));
+		Assert.False(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
+		Assert.False(((MainMenuPanel)UI.mainMenuPanel).leaderOnlyButtons[0].interactable);
+
+		UI.friendsListPanel.LeaveParty();
+		Assert.True(Chat(bob, "REMOVE_FROM_PARTY:" + Backend.Game.Player.Id));
+		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) == null && NetworkLobby.GetPartyCount() == 1, 2f));
+		Assert.True(NetworkLobby.isCommandingPlayer);
+		Assert.True(((MainMenuPanel)UI.mainMenuPanel).leaderOnlyButtons[0].interactable);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void QuickMatchLoadsTheArenaWithTheOpponentAndStreamsTheFight()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Queue(false);
+		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Quick"), "1v1"), Bar.stateText.text);
+		GameSparksRTUnity bobLink;
+		List<RTPacket> got = new List<RTPacket>();
+		Match(bob, "Unranked1vs1", out bobLink, got);
+		GameManager gm = GameManager.instance;
+		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_NORMAL, gm.gameMode);
+		Assert.False(LoadingScreen.s_loadingScreen.isLoading());
+		PlayerInfo remote = gm.PlayersPlaying.Single(p => p.userID == bob.Player.Id);
+		Assert.Equal(PlayerInfo.Strikers.KNIGHT, remote.selectedCharacter);
+		Assert.IsType<RemoteController>(remote.charController);
+		Assert.IsType<PCController>(gm.PlayersPlaying.Single(p => p.userID == Lobby.localID).charController);
+		// The game streams its fighter to bob; bob's fighter, streamed back in the same form, moves here.
+		Character mine = gm.player1.charController.character, his = remote.charController.character;
+		StructuredData update = new StructuredData(got.Last(p => p.OpCode == (int)NetworkDefs.MESSAGE_OBJECT_UPDATE).Stream);
+		StructuredData fighter = update.GetArray(NetworkDefs.UPDATE_OBJECTS).Single(d => d.GetString(NetworkDefs.OBJECT_NETWORK_ID) == Lobby.localID);
+		Assert.Equal((Vector2)mine.transform.localPosition, (Vector2)fighter.GetVector3(NetworkDefs.OBJECT_POS));
+		Vector3 to = his.transform.localPosition + new Vector3(40f, 0f, 0f);
+		fighter.SetString(NetworkDefs.OBJECT_NETWORK_ID, bob.Player.Id);
+		fighter.SetVector3(NetworkDefs.OBJECT_POS, to);
+		update.SetInt(NetworkDefs.UPDATE_OWNER_ID, 2);
+		update.SetArray(NetworkDefs.UPDATE_OBJECTS, new List<StructuredData> { fighter });
+		MemoryStream bytes = new MemoryStream();
+		update.Serialize(bytes);
+		bobLink.SendBytes((int)NetworkDefs.MESSAGE_OBJECT_UPDATE, GameSparksRT.DeliveryIntent.UNRELIABLE, new ArraySegment<byte>(bytes.ToArray()), 1);
+		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 1f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void RankedOpponentWhoDropsForfeitsAndTheWinIsRated()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Queue(true);
+		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Ranked"), "1v1"), Bar.stateText.text);
+		GameSparksRTUnity bobLink;
+		Match(bob, "Ranked1vs1", out bobLink);
+		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_RANKED, GameManager.instance.gameMode);
+		float start = Time.time;
+		bobLink.Disconnect();
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ENDED, 12f));
+		Assert.True(Time.time - start > 1f);
+		Assert.True(StageManager.instance.stageUI.gameWonUI.gameObject.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => Lobby.eloRating.rating[2] > 800f, 1f));
+		Assert.Equal(NetworkLobby.NetworkState.STATE_MATCH_END_OK, Lobby.state);
+		Assert.Equal(new[] { 800f, 800f, 816f, 800f }, Lobby.eloRating.rating);
+		Assert.Equal(784f, bob.Player.Rating("Ranked1vs1"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void CancellingTheQueueWithdrawsFromMatchmaking()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Queue(false);
+		Press("Detail");
+		Assert.True(UI.onlinePanel.cancelQueuePanel.gameObject.activeSelf);
+		UI.onlinePanel.cancelQueuePanel.ConfirmPressed();
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_SearchingCancel"), 1f));
+		Assert.Equal(NetworkLobby.QueueState.NONE, Lobby.queueState);
+		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_Online"), 2f));
+		LogEventResponse reply = null;
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", Lobby.funMode).Send(r => reply = r));
+		Assert.True(EngineLoop.RunUntil(() => reply != null, 1f));
+		Assert.Equal("Pending", reply.ScriptData.GetString("Status"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void FunModeToggleIsKeptAndSentWithTheSearch()
+	{
+		Boot();
+		Login();
+		Backend.Client bob = Player("bob");
+		Screen(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN);
+		Assert.Equal(1, Lobby.funMode);
+		UI.playOnlinePanel.NormalGamePressed(true);
+		EngineLoop.RunFor(0.8f);
+		FunModeCheckbox box = UI.playOnlinePanel.funModePanel.GetComponentInChildren<FunModeCheckbox>();
+		Assert.True(box.checkImage.gameObject.activeSelf);
+		Press("Detail");
+		Assert.False(box.checkImage.gameObject.activeSelf);
+		Assert.Equal(0, Storage.GetInt("TWITCH_FUN_MODE_ALLOW", 1));
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		Queue(false);
+		Assert.Equal(0, Lobby.funMode);
+		// Bob, searching with fun mode on, is not matched with the game.
+		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", 1).Send(r => { }));
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(NetworkLobby.QueueState.WAIT, Lobby.queueState);
+		Assert.Empty(bob.Received.OfType<ScriptMessage>());
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ExtrasOpensTheSteamAchievementsOverlay()
+	{
+		Boot();
+		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		((MainMenuPanel)UI.mainMenuPanel).ExtrasPressed();
+		EngineLoop.RunFor(0.6f);
+		string log = null;
+		Application.LogCallback seen = (text, stack, type) => log = text;
+		Application.logMessageReceived += seen;
+		UI.extrasPanel.AchievementsBtnPressed();
+		Application.logMessageReceived -= seen;
+		Assert.Equal("Steam overlay: Achievements", log);
+	}
+
+	static void PartyChat(Backend.Client c, string text)
+	{
+		c.Act(() => new SendTeamChatMessageRequest().SetTeamId(Lobby.partyLeader + ".party").SetMessage(text).Send(r => { }));
+		EngineLoop.RunFor(0.3f);
+	}
+
+	[Fact]
+	public void CustomGameTakesThePartyThroughSelectionIntoAMatch()
+	{
+		Boot();
+		Backend.Client bob = Player("bob");
+		Party(bob);
+		UI.friendsListPanel.HideFriendsList();
+		Screen(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN);
+		UI.playOnlinePanel.CustomGamePressed(true);
+		EngineLoop.RunFor(0.8f);
+		Assert.Equal(LobbyUI.SelectionPanels.CHAR_SELECT, UI.currentSelectionMenuOpen);
+		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_CUSTOM, GameManager.instance.gameMode);
+		Assert.True(Chat(bob, "SCREEN_JOIN:" + Lobby.localID + ":CHAR_SELECT:CUSTOM:1v1"));
+
+		// The leader locks Valkyrie and team 1; bob, on his side, Knight and team 2.
+		Press("Submit");
+		Press("Submit");
+		Event(bob, "SetStriker", "Character", "Knight");
+		PartyChat(bob, "CHAR_SELECT:" + bob.Player.Id + ":Knight:1");
+		PartyChat(bob, "TEAM_SELECT:" + bob.Player.Id + ":2:1");
+		PlayerInfo remote = GameManager.instance.PlayersPlaying.Single(p => p.userID == bob.Player.Id);
+		Assert.Equal(PlayerInfo.Strikers.KNIGHT, remote.selectedCharacter);
+		Assert.Equal(2, remote.team);
+		Press("Submit");
+		Assert.Equal(LobbyUI.SelectionPanels.STAGE_SELECT, UI.currentSelectionMenuOpen);
+		Assert.True(Chat(bob, "SCREEN_JOIN:" + Lobby.localID + ":STAGE_SELECT:CUSTOM:1v1"));
+
+		Press("Submit");
+		GSData found = Got<ScriptMessage>(bob).Data;
+		Assert.Equal("Custom", found.GetString("matchType"));
+		Assert.Equal(new[] { "Valkyrie", "Knight" }, found.GetStringList("characters"));
+		Assert.Equal(new[] { 1, 2 }, found.GetIntList("teams"));
+		Assert.True(EngineLoop.RunUntil(() => Lobby.state == NetworkLobby.NetworkState.STATE_PLAY, 1f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+}
