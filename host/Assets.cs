@@ -96,8 +96,10 @@ public class Assets
 		stages["Tutorial"] = Arena("Tutorial", false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
-			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(ParticleSystem)));
-		GameObject wm = Kit.Go("WeatherManager", null, typeof(WeatherManager));
+			weather[w] = Arenas.Leaf(w);
+		GameObject wm = Kit.Go("WeatherManager", null, typeof(WindManager));
+		wm.GetComponent<WeatherManager>().movableObjectsQuantityToSpawn = new Vector2(3f, 6f);
+		wm.GetComponent<WeatherManager>().windFrequency = new Vector2(4f, 8f);
 		Kit.Add<Rigidbody2D>(wm.transform, "windCollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		wm.GetComponent<WeatherManager>().windCollider = wm.transform.Find("windCollider").gameObject;
 		wm.transform.Find("windCollider").tag = "Wind";
@@ -220,7 +222,7 @@ public class Assets
 	/// </summary>
 	GameObject Arena(string name, bool twoVsTwo)
 	{
-		GameObject root = Kit.Go(name, null, typeof(ArenaEvents));
+		GameObject root = Kit.Go(name, null, Arenas.Kind(name));
 		ArenaEvents ae = root.GetComponent<ArenaEvents>();
 		ae.spawnGroupTeam1 = Kit.Go("SpawnGroupTeam1", root.transform);
 		ae.spawnGroupTeam2 = Kit.Go("SpawnGroupTeam2", root.transform);
@@ -255,6 +257,7 @@ public class Assets
 			BoxCollider2D kill = Zone(root.transform, "WeaponKillZone", p, p.x == 0f ? new Vector2(1000f, 40f) : new Vector2(40f, 700f));
 			kill.tag = "WeaponKillZone";
 		}
+		Arenas.Dress(ae);
 		return Kit.Prefab(root);
 	}
 

@@ -1,0 +1,135 @@
+// The arenas' own hazards as their prefabs carry them (blank art): icicle storms on Snow, poison
+// throws on DreadGrove, soldiers on the ForsakenShips decks; and the weather's pooled falling leaves.
+// Only objects and settings: the behaviour is the game's (SnowArena, ForestArena, ShipsArena...).
+using System;
+using UnityEngine;
+
+public static class Arenas
+{
+	/// <summary>The ArenaEvents kind an arena prefab carries, by its dictionary name.</summary>
+	public static Type Kind(string name)
+	{
+		if (name.StartsWith("Snow"))
+			return typeof(SnowArena);
+		if (name.StartsWith("DreadGrove"))
+			return typeof(ForestArena);
+		if (name.StartsWith("ForsakenShips"))
+			return typeof(ShipsArena);
+		if (name.StartsWith("SacredTree"))
+			return typeof(SacredTreeArena);
+		return typeof(ArenaEvents);
+	}
+
+	/// <summary>Adds the arena's hazards under its root (before the prefab is filled).</summary>
+	public static void Dress(ArenaEvents arena)
+	{
+		Transform root = arena.transform;
+		SnowArena snow = arena as SnowArena;
+		if (snow != null)
+		{
+			snow.snowStormData.snowStormInterval = new Vector2(8f, 12f);
+			snow.snowStormData.iciclePrefab = IciclePrefab();
+			snow.snowStormData.leftTopPoints = Points(root, "IcicleLeft", -250f);
+			snow.snowStormData.rightTopPoints = Points(root, "IcicleRight", 130f);
+			snow.snowStormData.icicleConfigs = new SnowArena.IcicleConfig[0];
+		}
+		ForestArena forest = arena as ForestArena;
+		if (forest != null)
+		{
+			forest.initialTime = 5f;
+			forest.poisonTimer = new RangedFloat { minValue = 6f, maxValue = 10f };
+			GameObject pool = Kit.Go("PoisonPool", null, typeof(CircleCollider2D));
+			pool.GetComponent<CircleCollider2D>().isTrigger = true;
+			pool.GetComponent<CircleCollider2D>().radius = 20f;
+			PoisonPool pp = pool.AddComponent<PoisonPool>();
+			pp.img = Kit.Add<SpriteRenderer>(pool.transform, "Img");
+			pp.puddleCollider = pool.GetComponent<CircleCollider2D>();
+			GameObject projectile = Kit.Prefab(pool);
+			forest.poisonSpawners = new PoisonSpawner[2];
+			for (int s = 0; s < 2; s++)
+			{
+				float side = s == 0 ? -1f : 1f;
+				PoisonSpawner spawner = Kit.Add<PoisonSpawner>(root, "PoisonSpawner" + s);
+				spawner.transform.position = new Vector3(300f * side, 160f, 0f);
+				spawner.poisonProjectilePrefab = projectile;
+				spawner.spawns = new PoisonSingleSpawn[2];
+				for (int i = 0; i < 2; i++)
+				{
+					PoisonSingleSpawn one = Kit.Add<PoisonSingleSpawn>(spawner.transform, "Spawn" + i);
+					one.delay = 0.3f * i;
+					one.finishPoint = Kit.Go("Finish" + i, one.transform).transform;
+					one.finishPoint.position = new Vector3(120f * side, i == 0 ? 0f : -80f, 0f);
+					spawner.spawns[i] = one;
+				}
+				forest.poisonSpawners[s] = spawner;
+			}
+		}
+		if (arena is ShipsArena)
+			for (int i = 0; i < 4; i++)
+			{
+				// Two soldiers on each deck edge; the right-hand ones (alternate colour) push the other way.
+				GameObject soldier = Kit.Go("Soldier" + i, root, typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D));
+				soldier.transform.position = new Vector3(-150f + 100f * i, -170f, 0f);
+				soldier.GetComponent<BoxCollider2D>().isTrigger = true;
+				soldier.GetComponent<BoxCollider2D>().size = new Vector2(40f, 30f);
+				soldier.AddComponent<ShipsSoldier>().isAlternateColor = i >= 2;
+			}
+	}
+
+	static Transform[] Points(Transform root, string name, float x)
+	{
+		Transform[] points = new Transform[6];
+		for (int i = 0; i < points.Length; i++)
+		{
+			points[i] = Kit.Go(name + i, root).transform;
+			points[i].position = new Vector3(x + 40f * (i % 3), 120f - 100f * (i / 3), 0f);
+		}
+		return points;
+	}
+
+	/// <summary>
+	/// An icicle drop: the spawner (shadow, warning) and the icicle obstacle, which breaks after
+	/// 20 damage (the next storm shatters the icicles still standing).
+	/// </summary>
+	static GameObject IciclePrefab()
+	{
+		GameObject root = Kit.Go("IcicleDrop", null);
+		Kit.Go("AI", root.transform, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().isTrigger = true;
+		GameObject ice = Kit.Go("Icicle", root.transform, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PolygonCollider2D));
+		Icicle icicle = ice.AddComponent<Icicle>();
+		icicle.isDestructible = true;
+		icicle.HP = 20f;
+		icicle.stumbleCollider = Kit.Go("Stumble", ice.transform, typeof(BoxCollider2D));
+		icicle.debrisPrefab = icicle.bigDebrisPrefab = Debris();
+		IcicleSpawn spawn = root.AddComponent<IcicleSpawn>();
+		spawn.icicle = icicle;
+		spawn.shadow = Kit.Add<SpriteRenderer>(root.transform, "Shadow");
+		spawn.warningAnim = Kit.Add<SpriteAnimation>(root.transform, "Warning");
+		return Kit.Prefab(root);
+	}
+
+	static GameObject debris;
+
+	/// <summary>A pooled piece of debris with its fake height.</summary>
+	static GameObject Debris()
+	{
+		if (debris != null)
+			return debris;
+		GameObject d = Kit.Go("Debris", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(FPPoolObject));
+		ShadowObj so = d.AddComponent<ShadowObj>();
+		so.obj = Kit.Add<SpriteRenderer>(d.transform, "Obj");
+		so.shadow = Kit.Add<SpriteRenderer>(d.transform, "Shadow");
+		so.coll = d.GetComponent<CircleCollider2D>();
+		return debris = Kit.Prefab(d);
+	}
+
+	/// <summary>A pooled falling leaf (or flake): the leaf sprite drops to its shadow.</summary>
+	public static GameObject Leaf(string name)
+	{
+		GameObject go = Kit.Go(name, null, typeof(FPPoolObject));
+		WindLeaf leaf = go.AddComponent<WindLeaf>();
+		leaf.leaf = Kit.Go("Leaf", go.transform, typeof(SpriteRenderer), typeof(Animator)).GetComponent<SpriteRenderer>();
+		leaf.shadow = Kit.Go("Shadow", go.transform, typeof(SpriteRenderer), typeof(Animator)).GetComponent<SpriteRenderer>();
+		return Kit.Prefab(go);
+	}
+}
