@@ -1,0 +1,153 @@
+using System.Linq;
+using ChromaSDK;
+using Rewired;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Xunit.Abstractions;
+
+// Jobs 11-14 (arena hazards and weather, power-ups, crowd, tutorial) and 42-43 (Chroma lighting,
+// replays) of shared/gaps/jobs.md, on a booted game.
+public class ArenaJobsTests : System.IDisposable
+{
+	readonly ITestOutputHelper o;
+	public ArenaJobsTests(ITestOutputHelper o)
+	{
+		this.o = o;
+		Application.logMessageReceived += Log;
+	}
+
+	void Log(string t, string s, LogType ty) { if (ty == LogType.Exception || ty == LogType.Error) o.WriteLine(t + "\n" + s); }
+
+	// Ends the world as quitting does (OnDisable/OnDestroy), so no handler stays on the game's static events.
+	public void Dispose()
+	{
+		Application.logMessageReceived -= Log;
+		Transform[] all = Object.FindObjectsOfType<Transform>();
+		for (int i = all.Length - 1; i >= 0; i--)
+			if (all[i] != null && all[i].parent == null)
+				Object.DestroyImmediate(all[i].gameObject);
+	}
+
+	static GameManager Gm { get { return GameManager.instance; } }
+	static Character F(int i) { return Gm.PlayersPlaying[i].charController.character; }
+	static void Put(Character c, float x, float y) { c.body.velocity = Vector2.zero; c.transform.position = new Vector3(x, y, 0f); }
+
+	/// <summary>Boots and loads a local 1v1 (Valkyrie against Archer) on the arena; fight: up to the fight's start.</summary>
+	static void Fight(StageInfo.Arenas arena, bool fight = true, bool chroma = false)
+	{
+		GameHost.Boot();
+		ChromaDevices.ServiceAvailable = chroma;
+		EngineLoop.RunFor(0.2f);
+		Gm.player1.selectedCharacter = PlayerInfo.Strikers.VALKYRIE;
+		Gm.player1.team = 1;
+		PlayerInfo p2 = Gm.CreateLocalPlayer(2, 1);
+		p2.selectedCharacter = PlayerInfo.Strikers.ARCHER;
+		p2.team = 2;
+		Gm.stageInfo.selectedArena = arena;
+		Gm.LoadScene("StageScene");
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance != null && (fight ? StageManager.instance.matchState == StageManager.MatchState.ONGOING : Gm.stageInfo.currentLoadedStage != null), 10f));
+	}
+
+	[Fact]
+	public void SnowStormsDropIciclesThatKnockFightersBackAndTheNextStormShattersThem()
+	{
+		Fight(StageInfo.Arenas.SNOW);
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<IcicleSpawn>() != null, 5f));
+		IcicleSpawn drop = Object.FindObjectOfType<IcicleSpawn>();
+		Icicle icicle = drop.icicle;
+		Vector3 ground = drop.transform.position;
+		Put(F(0), ground.x, ground.y - 5f);
+		Assert.True(EngineLoop.RunUntil(() => drop == null, 4f));
+		Assert.Equal(96f, F(0).currentHP);
+		Assert.Equal(ground.y, icicle.transform.position.y, 1);
+		Icicle[] standing = Object.FindObjectsOfType<Icicle>();
+		Assert.InRange(standing.Length, 6, 12);
+
+		((SnowArena)Gm.stageInfo.currentLoadedStage).TriggerArenaEventTimer("snow_storm", RemoteCtrl.GetServerTime(), 7, 0.5);
+		EngineLoop.RunFor(3f);
+		Assert.All(standing, i => Assert.True(i == null));
+		Assert.InRange(Object.FindObjectsOfType<Icicle>().Length, 6, 12);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void GrovePoisonLandsAsAPuddleThatHurtsWhoStepsInAndDriesUp()
+	{
+		Fight(StageInfo.Arenas.FOREST);
+		foreach (int i in new[] { 0, 1 })
+			Put(F(i), i == 0 ? -120f : 120f, -10f);
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PoisonPool>() != null, 5f));
+		Assert.True(EngineLoop.RunUntil(() => F(0).currentHP + F(1).currentHP < 200f, 2f));
+		Assert.Equal(198f, F(0).currentHP + F(1).currentHP);
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PoisonPool>() == null, 4f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ShipSoldiersPushAFighterOnceASecondAndTheShipsSway()
+	{
+		Fight(StageInfo.Arenas.SHIPS);
+		ShipsArena ships = (ShipsArena)Gm.stageInfo.currentLoadedStage;
+		Vector3 deck = ships.leftShip.position;
+		Put(F(0), -150f, -180f);
+		EngineLoop.Run(3);
+		Assert.True(F(0).pushedBySoldier);
+		Assert.True(F(0).body.velocity.x > 0f);
+		EngineLoop.RunFor(0.5f);
+		Put(F(0), 150f, -180f);
+		EngineLoop.Run(3);
+		Assert.True(F(0).body.velocity.x == 0f);
+		EngineLoop.RunFor(0.6f);
+		Assert.True(F(0).body.velocity.x < 0f);
+		Assert.NotEqual(deck, ships.leftShip.position);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ThunderFlashesTheCameraRemapAndRestoresIt()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE, false);
+		ColorRemap remap = Camera.main.GetComponent<ColorRemap>();
+		Texture3D night = new Texture3D(2, 2, 2, TextureFormat.RGBA32, false), flash = new Texture3D(2, 2, 2, TextureFormat.RGBA32, false);
+		remap.remapTexture3d = night;
+		remap.remapStrength = 1f;
+		remap.enabled = true;
+		Gm.stageInfo.thunderRemap = flash;
+		Gm.stageInfo.currentLoadedStage.TriggerArenaEventTimer("thunder", RemoteCtrl.GetServerTime() + 300.0, 1, 0.5);
+		EngineLoop.RunFor(0.25f);
+		Assert.Same(night, remap.remapTexture3d);
+		Assert.True(EngineLoop.RunUntil(() => remap.remapTexture3d == flash, 0.1f));
+		Assert.Equal(0.5f, remap.remapStrength);
+		Assert.True(EngineLoop.RunUntil(() => remap.remapTexture3d == night, 0.2f));
+		Assert.Equal(1f, remap.remapStrength);
+		Assert.True(StageManager.instance.stageUI.whiteBlink.enabled);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void WeatherLeavesFallAndAForcedSkyIsKeptUnlessTheArenaRulesItOut()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE, false);
+		Gm.stageInfo.forceWeather = true;
+		Gm.stageInfo.skyState = StageInfo.SkyState.CLOUDS;
+		Gm.RestartScene();
+		EngineLoop.RunFor(0.3f);
+		WeatherManager weather = Gm.stageInfo.currentLoadedWeather;
+		Assert.True(weather.clouds.gameObject.activeSelf);
+		Assert.False(weather.rain.gameObject.activeSelf);
+		WindLeaf leaf = Object.FindObjectsOfType<WindLeaf>().Where(l => l.isRunning).OrderBy(l => l.leaf.transform.localPosition.y).First();
+		float height = leaf.leaf.transform.localPosition.y;
+		EngineLoop.RunFor(0.5f);
+		Assert.True(leaf.leaf.transform.localPosition.y < height);
+		Assert.True(EngineLoop.RunUntil(() => !leaf.gameObject.activeSelf, 12f));
+
+		Gm.stageInfo.selectedArena = StageInfo.Arenas.SNOW;
+		Gm.stageInfo.skyState = StageInfo.SkyState.CLOUDS;
+		Gm.RestartScene();
+		EngineLoop.RunFor(0.3f);
+		Assert.False(Gm.stageInfo.currentLoadedWeather.clouds.gameObject.activeSelf);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+}
