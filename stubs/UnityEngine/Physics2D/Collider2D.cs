@@ -74,8 +74,10 @@ namespace UnityEngine
 
 		internal override void Shape(out Vector2 c, out Vector2 e, out float r)
 		{
-			c = transform.TransformPoint(Vector3.zero);
-			Vector3 sx = transform.TransformPoint(Vector3.right) - (Vector3)c, sy = transform.TransformPoint(Vector3.up) - (Vector3)c;
+			Vector3 o = transform.TransformPoint(Vector3.zero);
+			c = o;
+			// In the plane: an object's depth (z) does not widen its circle.
+			Vector2 sx = transform.TransformPoint(Vector3.right) - o, sy = transform.TransformPoint(Vector3.up) - o;
 			r = radius * Mathf.Max(sx.magnitude, sy.magnitude);
 			e = Vector2.zero;
 		}
