@@ -24,6 +24,7 @@ public static class Arenas
 	public static void Dress(ArenaEvents arena)
 	{
 		Transform root = arena.transform;
+		arena.recoverBlockPUP = PowerUp(global::PowerUp.PowerUpType.RECOVER_BLOCK);
 		SnowArena snow = arena as SnowArena;
 		if (snow != null)
 		{
@@ -121,6 +122,23 @@ public static class Arenas
 		so.shadow = Kit.Add<SpriteRenderer>(d.transform, "Shadow");
 		so.coll = d.GetComponent<CircleCollider2D>();
 		return debris = Kit.Prefab(d);
+	}
+
+	/// <summary>A power-up prefab: an orb (tagged for hits, 10 HP) floating over its shadow.</summary>
+	public static PowerUp PowerUp(PowerUp.PowerUpType type)
+	{
+		GameObject go = Kit.Go(type.ToString(), null);
+		PowerUp pup = go.AddComponent<PowerUp>();
+		pup.powerUpType = type;
+		pup.moveType = global::PowerUp.PuPMovementType.NO_MOVEMENT;
+		pup.HP = 10;
+		pup.powerUpObj = Kit.Go("Orb", go.transform, typeof(SpriteRenderer), typeof(CircleCollider2D)).transform;
+		pup.powerUpObj.tag = "PowerUp";
+		pup.powerUpObj.GetComponent<CircleCollider2D>().isTrigger = true;
+		pup.powerUpObj.GetComponent<CircleCollider2D>().radius = 20f;
+		pup.shadowObj = Kit.Go("Shadow", go.transform, typeof(SpriteRenderer)).transform;
+		Kit.Prefab(go);
+		return pup;
 	}
 
 	/// <summary>A pooled falling leaf (or flake): the leaf sprite drops to its shadow.</summary>

@@ -147,6 +147,8 @@ public class Assets
 		c.charCenter = center;
 		c.shootPoint = shoot;
 		c.sounds = ScriptableObject.CreateInstance<CharacterSounds>();
+		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "Effects");
+		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail)));
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
