@@ -150,4 +150,42 @@ public class ArenaJobsTests : System.IDisposable
 		Assert.False(Gm.stageInfo.currentLoadedWeather.clouds.gameObject.activeSelf);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	[Fact]
+	public void PowerUpsSpawnOneAtATimeAndHealOrRestoreBlockForWhoBreaksThem()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE);
+		PupSpawner spawner = new GameObject("PupSpawner", typeof(Animator)).AddComponent<PupSpawner>();
+		spawner.transform.SetParent(Gm.stageInfo.currentLoadedStage.transform);
+		spawner.pupsToSpawn = new[] { Arenas.PowerUp(PowerUp.PowerUpType.HP_RECOVER).gameObject };
+		spawner.pupSpawnInterval = new Vector2(1f, 1f);
+		spawner.spawnPoint = new GameObject("Point").transform;
+		spawner.spawnPoint.position = new Vector3(-100f, -20f, 0f);
+		EngineLoop.RunFor(2.5f);
+		Assert.Single(Object.FindObjectsOfType<PowerUp>());
+
+		Put(F(0), -150f, 0f);
+		F(0).currentHP = 50;
+		ReInput.SetAxis(0, "MoveHorizontal", 1f);
+		EngineLoop.RunFor(0.2f);
+		ReInput.Press(0, "Dodge");
+		EngineLoop.Step();
+		ReInput.Release(0, "Dodge");
+		ReInput.SetAxis(0, "MoveHorizontal", 0f);
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PowerUp>() == null, 1f));
+		Assert.Equal(65f, F(0).currentHP);
+		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PowerUp>() != null, 1.1f));
+
+		spawner.pupsToSpawn = new[] { Arenas.PowerUp(PowerUp.PowerUpType.RECOVER_BLOCK).gameObject };
+		Object.Destroy(Object.FindObjectOfType<PowerUp>().gameObject);
+		spawner.Spawn(PowerUp.PowerUpType.RECOVER_BLOCK, "", 0);
+		PowerUp block = Object.FindObjectsOfType<PowerUp>().Last();
+		F(0).blockEndurance = 1;
+		block.powerUpHit(F(0));
+		EngineLoop.Run(2);
+		Assert.True(block == null);
+		Assert.Equal(2, F(0).blockEndurance);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
 }
