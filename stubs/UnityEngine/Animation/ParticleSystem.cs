@@ -8,6 +8,7 @@
 // restart).
 namespace UnityEngine
 {
+	[RequireComponent(typeof(ParticleSystemRenderer))]   // as in the engine: a particle system comes with its renderer
 	public sealed class ParticleSystem : Component
 	{
 		public struct MinMaxCurve
