@@ -25,6 +25,10 @@ public static class Arenas
 	{
 		Transform root = arena.transform;
 		arena.recoverBlockPUP = PowerUp(global::PowerUp.PowerUpType.RECOVER_BLOCK);
+		foreach (CrowdSpot spot in arena.team2CrowdParent.GetComponentsInChildren<CrowdSpot>())
+			spot.team = 2;
+		foreach (CrowdSpot spot in arena.team1CrowdParent.GetComponentsInChildren<CrowdSpot>())
+			spot.team = 1;
 		SnowArena snow = arena as SnowArena;
 		if (snow != null)
 		{
