@@ -35,10 +35,15 @@ public class ArenaJobsTests : System.IDisposable
 	static void Put(Character c, float x, float y) { c.body.velocity = Vector2.zero; c.transform.position = new Vector3(x, y, 0f); }
 
 	/// <summary>Boots and loads a local 1v1 (Valkyrie against Archer) on the arena; fight: up to the fight's start.</summary>
-	static void Fight(StageInfo.Arenas arena, bool fight = true, bool chroma = false)
+	static void Fight(StageInfo.Arenas arena, bool fight = true)
 	{
 		GameHost.Boot();
-		ChromaDevices.ServiceAvailable = chroma;
+		ChromaDevices.ServiceAvailable = false;
+		Load(arena, fight);
+	}
+
+	static void Load(StageInfo.Arenas arena, bool fight = true)
+	{
 		EngineLoop.RunFor(0.2f);
 		Gm.player1.selectedCharacter = PlayerInfo.Strikers.VALKYRIE;
 		Gm.player1.team = 1;
@@ -188,4 +193,80 @@ public class ArenaJobsTests : System.IDisposable
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
+
+	[Fact]
+	public void CrowdFillsTheStandsAndRoarsForTheSideThatLandsHitsThenCalmsDown()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE);
+		CrowdManager crowd = StageManager.instance.crowdManager;
+		CrowdMember[] members = Object.FindObjectsOfType<CrowdMember>();
+		Assert.Equal(6, members.Length);
+		Assert.Equal(3, members.Count(m => m.team == 2 && m.transform.lossyScale.x < 0f));
+		SoundManager sound = SoundManager.instance;
+		Assert.True(sound.IsLoopingSfxPlaying(crowd.leftCrowd.idle) && sound.IsLoopingSfxPlaying(crowd.rightCrowd.idle));
+		F(1).GotHit(false, 10f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		F(1).GotHit(false, 10f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		EngineLoop.Step();
+		Assert.True(sound.IsLoopingSfxPlaying(crowd.leftCrowd.low));
+		Assert.False(sound.IsLoopingSfxPlaying(crowd.rightCrowd.low));
+		Assert.True(EngineLoop.RunUntil(() => !sound.IsLoopingSfxPlaying(crowd.leftCrowd.low), 2.5f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ReplayRecordsAFighterAndPlaysItBackAsACopyThatRetracesItsMoves()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE);
+		Character archer = F(1);
+		archer.gameObject.AddComponent<Replayable>();
+		Put(archer, 100f, 50f);
+		EngineLoop.RunFor(0.5f);
+		Put(archer, 150f, -50f);
+		EngineLoop.RunFor(0.5f);
+		ReplaySystem replay = Object.FindObjectOfType<ReplaySystem>();
+		replay.speed = 8f;
+		replay.mode = ReplaySystem.Mode.Playback;
+		System.Func<Transform> copy = () => Object.FindObjectsOfType<Replayable>().Select(r => r.transform).FirstOrDefault(t => t.name == archer.name && t != archer.transform && t.gameObject.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => copy() != null && Vector2.Distance(copy().position, new Vector2(100f, 50f)) < 1f, 2f));
+		Assert.True(EngineLoop.RunUntil(() => Vector2.Distance(copy().position, new Vector2(150f, -50f)) < 1f, 0.3f));
+		Assert.Equal(new Vector3(150f, -50f, 0f), archer.transform.position);
+		replay.mode = ReplaySystem.Mode.Record;
+		EngineLoop.Run(2);
+		Assert.Null(copy());
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	/// <summary>Whether the device's last colour is near r, g, b (0..255).</summary>
+	static bool Lit(string device, int r, int g, int b)
+	{
+		int bgr;
+		return ChromaDevices.Colors.TryGetValue(device, out bgr) && System.Math.Abs((bgr & 255) - r) < 15 && System.Math.Abs((bgr >> 8 & 255) - g) < 15 && System.Math.Abs((bgr >> 16 & 255) - b) < 15;
+	}
+
+	static string Playing(string device)
+	{
+		Object a;
+		return ChromaDevices.Animations.TryGetValue(device, out a) && a != null ? a.name : null;
+	}
+
+	[Fact]
+	public void ChromaPulsesBlueWhileQueuedBackToIdleOnWithdrawAndCyanWhenTheBlueTeamWins()
+	{
+		GameHost.Boot();
+		EngineLoop.RunFor(0.5f);
+		NetworkLobby.Instance.Login();
+		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isLogged, 3f));
+		NetworkLobby.Instance.RandomMatchmaking(0);
+		Assert.True(EngineLoop.RunUntil(() => Lit("Mouse", 0, 0, 255) && Lit("Keyboard", 0, 0, 255), 1.5f));
+		Assert.Null(Playing("Keyboard"));
+		NetworkLobby.Instance.WithdrawMatchmaking();
+		Assert.True(EngineLoop.RunUntil(() => Playing("Keyboard") == "idleKeyboard(Clone)", 2f));
+
+		Load(StageInfo.Arenas.SACRED_TREE);
+		Gm.team1.AddScorePoints(1);
+		F(1).GotHit(false, 500f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		Assert.True(EngineLoop.RunUntil(() => Playing("Keyboard") == "victoryBlueKeyboard(Clone)", 5f));
+		Assert.True(EngineLoop.RunUntil(() => Lit("Headset", 0, 255, 255), 1.2f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
