@@ -209,6 +209,7 @@ public class Assets
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
 		w.sounds = ScriptableObject.CreateInstance<WeaponSounds>();
+		w.impactSparkEffect = effect;
 		Hook hook = w as Hook;
 		if (hook != null)
 		{

@@ -322,7 +322,7 @@ public static class Scenes
 	static void Stage(bool tutorial)
 	{
 		Assets a = Assets.Current;
-		Camera cam = MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration));
+		Camera cam = MainCamera(typeof(FPCamera), typeof(ColorRemap), typeof(HSLProcessFS), typeof(VignetteAndChromaticAberration), typeof(Ethereal));
 		EventSystemObject();
 
 		GameObject smo = Root("StageManager", typeof(StageManager));
@@ -379,6 +379,7 @@ public static class Scenes
 		pause.resumeButtonRef = Kit.Button(pause.transform, "ResumeBtn", 0f, 100f, pause.ResumeBtnPressed);
 		pause.restartRoundButtonRef = Kit.Button(pause.transform, "RestartBtn", 0f, 0f, pause.RestartBtnPressed);
 		pause.exitButtonRef = Kit.Button(pause.transform, "ExitBtn", 0f, -100f, pause.BackToMenuBtnPressed);
+		Kit.Rect(pause.exitButtonRef.transform, "Label", 0f, 0f, 300f, 60f, typeof(TextMeshProUGUI));
 		pause.firstButtonToFocus = pause.resumeButtonRef;
 		return pause;
 	}
