@@ -269,4 +269,52 @@ public class ArenaJobsTests : System.IDisposable
 		Assert.True(EngineLoop.RunUntil(() => Lit("Headset", 0, 255, 255), 1.2f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	[Fact]
+	public void TutorialFromItsMenuButtonTeachesMovingAndThrowingAndExitsBackToTheMenu()
+	{
+		GameHost.Boot();
+		ChromaDevices.ServiceAvailable = false;
+		EngineLoop.RunFor(0.5f);
+		LobbyManager.instance.uiManager.ShowScreen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
+		EngineLoop.RunFor(0.5f);
+		EventSystem.current.Click(GameObject.Find("TutorialBtn"));
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "TutorialScene", 5f));
+		if (DialogBox.masterDialog == null)
+			Kit.Fill(Kit.Rect(GameObject.Find("StageCanvas").transform, "DialogBox", 0f, -380f, 1400f, 240f, typeof(CanvasGroup), typeof(DialogBox)).gameObject);
+		Assert.True(EngineLoop.RunUntil(() => DialogBox.masterDialog.talking, 5f));
+		Assert.Equal(LocalizationManager.Get("Tutorial00"), DialogBox.masterDialog.text.text.Replace("<#00000000>", ""));
+		PlayerInfo teacher = Gm.player2;
+		Assert.Equal(PlayerInfo.Strikers.SPIRIT_OF_JUSTICE, teacher.selectedCharacter);
+		Assert.NotNull(teacher.aiBrain);
+
+		// The player's moves: Submit through each speech, walk once movement is free, throw once throwing is.
+		PCController pc = (PCController)Gm.player1.charController;
+		Character target = teacher.charController.character;
+		bool hit = false;
+		for (int f = 0; f < 60 * 20 && !(hit && target.currentHP == target.maxHP); f++)
+		{
+			if (f % 2 == 0) ReInput.Press(0, "Submit"); else ReInput.Release(0, "Submit");
+			ReInput.SetAxis(0, "MoveHorizontal", pc.freezeMovement || !pc.freezeShoot ? 0f : 1f);
+			if (!pc.freezeShoot && f % 40 == 0) ReInput.Press(0, "Shoot");
+			if (f % 40 == 5) ReInput.Release(0, "Shoot");
+			hit |= target.currentHP < target.maxHP;
+			EngineLoop.Step();
+		}
+		Assert.True(hit);
+		Assert.Equal(target.maxHP, target.currentHP);
+
+		ReInput.Press(0, "Pause");
+		EngineLoop.Run(2);
+		ReInput.Release(0, "Pause");
+		PausePanelLocal pause = StageManager.instance.stageUI.pausePanelLocal;
+		Assert.True(pause.gameObject.activeInHierarchy);
+		Assert.Equal(LocalizationManager.Get("EXIT_TUTORIAL"), pause.exitButtonRef.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+		EventSystem.current.Click(pause.exitButtonRef.gameObject);
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "LobbyScene", 5f));
+		EngineLoop.RunFor(1f);
+		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, LobbyManager.instance.uiManager.currentScreen);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
