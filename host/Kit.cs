@@ -53,10 +53,12 @@ public static class Kit
 		return rt;
 	}
 
+	/// <summary>A button with its label; onClick stands for the scene's persistent listener.</summary>
 	public static Button Button(Transform parent, string name, float x, float y, UnityEngine.Events.UnityAction onClick)
 	{
 		RectTransform rt = Rect(parent, name, x, y, 300f, 60f, typeof(Image), typeof(Button));
 		Button b = rt.GetComponent<Button>();
+		Rect(rt, "Text", 0f, 0f, 280f, 50f, typeof(TMPro.TextMeshProUGUI));
 		if (onClick != null)
 			b.onClick.AddListener(onClick);
 		return b;
@@ -120,6 +122,9 @@ public static class Kit
 			Companions(c.gameObject);
 			FillObject(c, c.transform, root, 0);
 		}
+		// The menus' navigation groups build their links and focus their first child.
+		foreach (FPNavigationGroup nav in root.GetComponentsInChildren<FPNavigationGroup>(true))
+			nav.buildNav = nav.focusFirstEnabledChild = true;
 	}
 
 	/// <summary>
@@ -170,8 +175,13 @@ public static class Kit
 			|| ns.StartsWith("Steamworks") || ns.StartsWith("GameSparks") || ns.StartsWith("PigeonCoopToolkit"));
 	}
 
+	/// <summary>Optional references a scene leaves empty: the game falls back when they are null.</summary>
+	static readonly string[] leftEmpty = { "MenuPanel.firstButtonToFocus", "FPNavigationGroup.firstSelectable", "FPNavigationGroup.forceUp", "FPNavigationGroup.forceDown", "FPNavigationGroup.forceLeft", "FPNavigationGroup.forceRight" };
+
 	static bool Visible(FieldInfo f)
 	{
+		if (Array.IndexOf(leftEmpty, f.DeclaringType.Name + "." + f.Name) >= 0)
+			return false;
 		if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
 			return false;
 		if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
