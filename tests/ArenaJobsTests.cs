@@ -20,14 +20,10 @@ public class ArenaJobsTests : System.IDisposable
 
 	void Log(string t, string s, LogType ty) { if (ty == LogType.Exception || ty == LogType.Error) o.WriteLine(t + "\n" + s); }
 
-	// Ends the world as quitting does (OnDisable/OnDestroy), so no handler stays on the game's static events.
 	public void Dispose()
 	{
 		Application.logMessageReceived -= Log;
-		Transform[] all = Object.FindObjectsOfType<Transform>();
-		for (int i = all.Length - 1; i >= 0; i--)
-			if (all[i] != null && all[i].parent == null)
-				Object.DestroyImmediate(all[i].gameObject);
+		GameHost.Quit();
 	}
 
 	static GameManager Gm { get { return GameManager.instance; } }
