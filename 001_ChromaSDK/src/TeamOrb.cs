@@ -35,9 +35,15 @@ public class TeamOrb : MonoBehaviour
 		StartMovement();
 	}
 
+	/// <summary>
+	/// A rolling character or a weapon flings the roaming orb along its velocity.
+	/// </summary>
 	public void OrbHit(IPowerUpCollidable other)
 	{
-
+		Character character = other as Character;
+		Weapon weapon = other as Weapon;
+		if (_isRoaming && (character != null || weapon != null))
+			StartCoroutine(FlingFromHit(character != null ? character.body.velocity : weapon.body.velocity));
 	}
 
 	public void StartMovement()
