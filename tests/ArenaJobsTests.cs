@@ -165,14 +165,8 @@ public class ArenaJobsTests : System.IDisposable
 		EngineLoop.RunFor(2.5f);
 		Assert.Single(Object.FindObjectsOfType<PowerUp>());
 
-		Put(F(0), -150f, 0f);
 		F(0).currentHP = 50;
-		ReInput.SetAxis(0, "MoveHorizontal", 1f);
-		EngineLoop.RunFor(0.2f);
-		ReInput.Press(0, "Dodge");
-		EngineLoop.Step();
-		ReInput.Release(0, "Dodge");
-		ReInput.SetAxis(0, "MoveHorizontal", 0f);
+		Roll(-150f);
 		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PowerUp>() == null, 1f));
 		Assert.Equal(65f, F(0).currentHP);
 		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PowerUp>() != null, 1.1f));
@@ -189,6 +183,41 @@ public class ArenaJobsTests : System.IDisposable
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
+
+	/// <summary>Breaks into a roll toward +x from x (the roll covers about 40 units after a short walk).</summary>
+	static void Roll(float x)
+	{
+		Put(F(0), x, 0f);
+		ReInput.SetAxis(0, "MoveHorizontal", 1f);
+		EngineLoop.RunFor(0.2f);
+		ReInput.Press(0, "Dodge");
+		EngineLoop.Step();
+		ReInput.Release(0, "Dodge");
+		ReInput.SetAxis(0, "MoveHorizontal", 0f);
+	}
+
+	[Fact]
+	public void TeamOrbRoamsItsPointsIsFlungByARollAndRoamsAgain()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE);
+		TeamOrb orb = new GameObject("TeamOrb").AddComponent<TeamOrb>();
+		orb.speed = 1f;
+		orb.orbObj = new GameObject("Orb", typeof(CircleCollider2D)) { tag = "PowerUp" }.transform;
+		orb.orbObj.GetComponent<CircleCollider2D>().isTrigger = true;
+		orb.orbObj.GetComponent<CircleCollider2D>().radius = 15f;
+		orb.shadowObj = new GameObject("Shadow").transform;
+		orb.orbObj.SetParent(orb.transform);
+		orb.pointsToRoam = new[] { new GameObject("a").transform, new GameObject("b").transform };
+		orb.pointsToRoam[0].position = new Vector3(-100f, 15f, 0f);
+		orb.pointsToRoam[1].position = new Vector3(-100f, -15f, 0f);
+		orb.orbObj.position = new Vector3(-100f, 0f, 0f);
+		EngineLoop.RunFor(1f);
+		Assert.InRange(orb.orbObj.position.x, -112f, -88f);
+		Roll(-150f);
+		Assert.True(EngineLoop.RunUntil(() => orb.orbObj.position.x > -80f, 1f));
+		Assert.True(EngineLoop.RunUntil(() => orb.orbObj.position.x < -88f, 3f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 
 	[Fact]
 	public void CrowdFillsTheStandsAndRoarsForTheSideThatLandsHitsThenCalmsDown()
