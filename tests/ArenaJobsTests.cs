@@ -124,6 +124,12 @@ public class ArenaJobsTests : System.IDisposable
 		Assert.True(EngineLoop.RunUntil(() => remap.remapTexture3d == night, 0.2f));
 		Assert.Equal(1f, remap.remapStrength);
 		Assert.True(StageManager.instance.stageUI.whiteBlink.enabled);
+
+		remap.enabled = false;   // noon: no remap to go back to
+		Gm.stageInfo.currentLoadedStage.TriggerArenaEventTimer("thunder", RemoteCtrl.GetServerTime() - 100.0, 2, 0.5);
+		EngineLoop.Step();
+		Assert.True(remap.enabled && remap.remapTexture3d == flash);
+		Assert.True(EngineLoop.RunUntil(() => !remap.enabled, 0.2f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -340,6 +346,62 @@ public class ArenaJobsTests : System.IDisposable
 		EngineLoop.RunFor(1f);
 		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, LobbyManager.instance.uiManager.currentScreen);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void StormsWaitForTheFightAndARoundRestartClearsIciclesAndPowerUps()
+	{
+		Fight(StageInfo.Arenas.SNOW);
+		Gm.stageInfo.currentLoadedStage.TriggerArenaEventTimer("snow_storm", RemoteCtrl.GetServerTime(), 1, 0.25);
+		EngineLoop.RunFor(0.5f);
+		Assert.NotEmpty(Object.FindObjectsOfType<Icicle>());
+		Object.Instantiate(Gm.stageInfo.currentLoadedStage.recoverBlockPUP);
+		Gm.RestartScene();
+		EngineLoop.Run(2);
+		Assert.Empty(Object.FindObjectsOfType<Icicle>());
+		Assert.Empty(Object.FindObjectsOfType<PowerUp>());
+
+		StageManager.instance.matchState = StageManager.MatchState.COUNTDOWN;
+		Gm.stageInfo.currentLoadedStage.TriggerArenaEventTimer("snow_storm", RemoteCtrl.GetServerTime(), 2, 0.25);
+		EngineLoop.RunFor(0.5f);
+		Assert.Empty(Object.FindObjectsOfType<Icicle>());
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void AStageWithoutCrowdHasEmptyStandsAndNoCrowdNoise()
+	{
+		GameHost.Boot();
+		ChromaDevices.ServiceAvailable = false;
+		EngineLoop.RunFor(0.2f);
+		Gm.stageInfo.generateCrowd = false;
+		Load(StageInfo.Arenas.SACRED_TREE);
+		CrowdManager crowd = StageManager.instance.crowdManager;
+		Assert.Empty(Object.FindObjectsOfType<CrowdMember>());
+		F(1).GotHit(false, 10f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		F(1).GotHit(false, 10f, Vector2.zero, Character.HitType.NORMAL, false, true);
+		EngineLoop.Step();
+		Assert.False(SoundManager.instance.IsLoopingSfxPlaying(crowd.leftCrowd.idle) || SoundManager.instance.IsLoopingSfxPlaying(crowd.leftCrowd.low));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ReplayCopiesOnlyLiveWhileTheirOriginalWasAlive()
+	{
+		Fight(StageInfo.Arenas.SACRED_TREE, false);
+		EngineLoop.RunFor(0.3f);
+		GameObject spark = new GameObject("Spark", typeof(SpriteRenderer), typeof(Replayable));
+		EngineLoop.RunFor(0.5f);
+		Object.Destroy(spark);
+		EngineLoop.RunFor(0.3f);
+		ReplaySystem replay = Object.FindObjectOfType<ReplaySystem>();
+		replay.speed = 4f;
+		replay.mode = ReplaySystem.Mode.Playback;
+		System.Func<GameObject> copy = () => Object.FindObjectsOfType<Replayable>().Select(r => r.gameObject).FirstOrDefault(g => g.name == "Spark");
+		Assert.Null(copy());
+		Assert.True(EngineLoop.RunUntil(() => copy() != null, 2f));
+		Assert.True(EngineLoop.RunUntil(() => copy() == null, 0.5f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
