@@ -399,6 +399,7 @@ public class ArenaJobsTests : System.IDisposable
 		replay.speed = 4f;
 		replay.mode = ReplaySystem.Mode.Playback;
 		System.Func<GameObject> copy = () => Object.FindObjectsOfType<Replayable>().Select(r => r.gameObject).FirstOrDefault(g => g.name == "Spark");
+		EngineLoop.Run(2);
 		Assert.Null(copy());
 		Assert.True(EngineLoop.RunUntil(() => copy() != null, 2f));
 		Assert.True(EngineLoop.RunUntil(() => copy() == null, 0.5f));
