@@ -5,26 +5,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Xunit.Abstractions;
 
 // Jobs 11-14 (arena hazards and weather, power-ups, crowd, tutorial) and 42-43 (Chroma lighting,
 // replays) of shared/gaps/jobs.md, on a booted game.
 public class ArenaJobsTests : System.IDisposable
 {
-	readonly ITestOutputHelper o;
-	public ArenaJobsTests(ITestOutputHelper o)
-	{
-		this.o = o;
-		Application.logMessageReceived += Log;
-	}
-
-	void Log(string t, string s, LogType ty) { if (ty == LogType.Exception || ty == LogType.Error) o.WriteLine(t + "\n" + s); }
-
-	public void Dispose()
-	{
-		Application.logMessageReceived -= Log;
-		GameHost.Quit();
-	}
+	public void Dispose() { GameHost.Quit(); }
+	static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
 
 	static GameManager Gm { get { return GameManager.instance; } }
 	static Character F(int i) { return Gm.PlayersPlaying[i].charController.character; }
@@ -55,21 +42,21 @@ public class ArenaJobsTests : System.IDisposable
 	public void SnowStormsDropIciclesThatKnockFightersBackAndTheNextStormShattersThem()
 	{
 		Fight(StageInfo.Arenas.SNOW);
-		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<IcicleSpawn>() != null, 5f));
-		IcicleSpawn drop = Object.FindObjectOfType<IcicleSpawn>();
+		Assert.True(EngineLoop.RunUntil(() => All<IcicleSpawn>().Any(), 5f));
+		IcicleSpawn drop = All<IcicleSpawn>()[0];
 		Icicle icicle = drop.icicle;
 		Vector3 ground = drop.transform.position;
 		Put(F(0), ground.x, ground.y - 5f);
 		Assert.True(EngineLoop.RunUntil(() => drop == null, 4f));
 		Assert.Equal(96f, F(0).currentHP);
 		Assert.Equal(ground.y, icicle.transform.position.y, 1);
-		Icicle[] standing = Object.FindObjectsOfType<Icicle>();
+		Icicle[] standing = All<Icicle>();
 		Assert.InRange(standing.Length, 6, 12);
 
 		((SnowArena)Gm.stageInfo.currentLoadedStage).TriggerArenaEventTimer("snow_storm", RemoteCtrl.GetServerTime(), 7, 0.5);
 		EngineLoop.RunFor(3f);
 		Assert.All(standing, i => Assert.True(i == null));
-		Assert.InRange(Object.FindObjectsOfType<Icicle>().Length, 6, 12);
+		Assert.InRange(All<Icicle>().Length, 6, 12);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -79,10 +66,10 @@ public class ArenaJobsTests : System.IDisposable
 		Fight(StageInfo.Arenas.FOREST);
 		foreach (int i in new[] { 0, 1 })
 			Put(F(i), i == 0 ? -120f : 120f, -10f);
-		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PoisonPool>() != null, 5f));
+		Assert.True(EngineLoop.RunUntil(() => All<PoisonPool>().Any(), 5f));
 		Assert.True(EngineLoop.RunUntil(() => F(0).currentHP + F(1).currentHP < 200f, 2f));
 		Assert.Equal(198f, F(0).currentHP + F(1).currentHP);
-		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PoisonPool>() == null, 4f));
+		Assert.True(EngineLoop.RunUntil(() => !All<PoisonPool>().Any(), 4f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -144,7 +131,7 @@ public class ArenaJobsTests : System.IDisposable
 		WeatherManager weather = Gm.stageInfo.currentLoadedWeather;
 		Assert.True(weather.clouds.gameObject.activeSelf);
 		Assert.False(weather.rain.gameObject.activeSelf);
-		WindLeaf leaf = Object.FindObjectsOfType<WindLeaf>().Where(l => l.isRunning).OrderBy(l => l.leaf.transform.localPosition.y).First();
+		WindLeaf leaf = All<WindLeaf>().Where(l => l.isRunning).OrderBy(l => l.leaf.transform.localPosition.y).First();
 		float height = leaf.leaf.transform.localPosition.y;
 		EngineLoop.RunFor(0.5f);
 		Assert.True(leaf.leaf.transform.localPosition.y < height);
@@ -169,18 +156,18 @@ public class ArenaJobsTests : System.IDisposable
 		spawner.spawnPoint = new GameObject("Point").transform;
 		spawner.spawnPoint.position = new Vector3(-100f, -20f, 0f);
 		EngineLoop.RunFor(2.5f);
-		Assert.Single(Object.FindObjectsOfType<PowerUp>());
+		Assert.Single(All<PowerUp>());
 
 		F(0).currentHP = 50;
 		Roll(-150f);
-		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PowerUp>() == null, 1f));
+		Assert.True(EngineLoop.RunUntil(() => !All<PowerUp>().Any(), 1f));
 		Assert.Equal(65f, F(0).currentHP);
-		Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<PowerUp>() != null, 1.1f));
+		Assert.True(EngineLoop.RunUntil(() => All<PowerUp>().Any(), 1.1f));
 
 		spawner.pupsToSpawn = new[] { Arenas.PowerUp(PowerUp.PowerUpType.RECOVER_BLOCK).gameObject };
-		Object.Destroy(Object.FindObjectOfType<PowerUp>().gameObject);
+		Object.Destroy(All<PowerUp>()[0].gameObject);
 		spawner.Spawn(PowerUp.PowerUpType.RECOVER_BLOCK, "", 0);
-		PowerUp block = Object.FindObjectsOfType<PowerUp>().Last();
+		PowerUp block = All<PowerUp>().Last();
 		F(0).blockEndurance = 1;
 		block.powerUpHit(F(0));
 		EngineLoop.Run(2);
@@ -230,7 +217,7 @@ public class ArenaJobsTests : System.IDisposable
 	{
 		Fight(StageInfo.Arenas.SACRED_TREE);
 		CrowdManager crowd = StageManager.instance.crowdManager;
-		CrowdMember[] members = Object.FindObjectsOfType<CrowdMember>();
+		CrowdMember[] members = All<CrowdMember>();
 		Assert.Equal(6, members.Length);
 		Assert.Equal(3, members.Count(m => m.team == 2 && m.transform.lossyScale.x < 0f));
 		SoundManager sound = SoundManager.instance;
@@ -254,10 +241,10 @@ public class ArenaJobsTests : System.IDisposable
 		EngineLoop.RunFor(0.5f);
 		Put(archer, 150f, -50f);
 		EngineLoop.RunFor(0.5f);
-		ReplaySystem replay = Object.FindObjectOfType<ReplaySystem>();
+		ReplaySystem replay = All<ReplaySystem>()[0];
 		replay.speed = 8f;
 		replay.mode = ReplaySystem.Mode.Playback;
-		System.Func<Transform> copy = () => Object.FindObjectsOfType<Replayable>().Select(r => r.transform).FirstOrDefault(t => t.name == archer.name && t != archer.transform && t.gameObject.activeSelf);
+		System.Func<Transform> copy = () => All<Replayable>().Select(r => r.transform).FirstOrDefault(t => t.name == archer.name && t != archer.transform && t.gameObject.activeSelf);
 		Assert.True(EngineLoop.RunUntil(() => copy() != null && Vector2.Distance(copy().position, new Vector2(100f, 50f)) < 1f, 2f));
 		Assert.True(EngineLoop.RunUntil(() => Vector2.Distance(copy().position, new Vector2(150f, -50f)) < 1f, 0.3f));
 		Assert.Equal(new Vector3(150f, -50f, 0f), archer.transform.position);
@@ -355,17 +342,17 @@ public class ArenaJobsTests : System.IDisposable
 		Fight(StageInfo.Arenas.SNOW);
 		Gm.stageInfo.currentLoadedStage.TriggerArenaEventTimer("snow_storm", RemoteCtrl.GetServerTime(), 1, 0.25);
 		EngineLoop.RunFor(0.5f);
-		Assert.NotEmpty(Object.FindObjectsOfType<Icicle>());
+		Assert.NotEmpty(All<Icicle>());
 		Object.Instantiate(Gm.stageInfo.currentLoadedStage.recoverBlockPUP);
 		Gm.RestartScene();
 		EngineLoop.Run(2);
-		Assert.Empty(Object.FindObjectsOfType<Icicle>());
-		Assert.Empty(Object.FindObjectsOfType<PowerUp>());
+		Assert.Empty(All<Icicle>());
+		Assert.Empty(All<PowerUp>());
 
 		StageManager.instance.matchState = StageManager.MatchState.COUNTDOWN;
 		Gm.stageInfo.currentLoadedStage.TriggerArenaEventTimer("snow_storm", RemoteCtrl.GetServerTime(), 2, 0.25);
 		EngineLoop.RunFor(0.5f);
-		Assert.Empty(Object.FindObjectsOfType<Icicle>());
+		Assert.Empty(All<Icicle>());
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -378,7 +365,7 @@ public class ArenaJobsTests : System.IDisposable
 		Gm.stageInfo.generateCrowd = false;
 		Load(StageInfo.Arenas.SACRED_TREE);
 		CrowdManager crowd = StageManager.instance.crowdManager;
-		Assert.Empty(Object.FindObjectsOfType<CrowdMember>());
+		Assert.Empty(All<CrowdMember>());
 		F(1).GotHit(false, 10f, Vector2.zero, Character.HitType.NORMAL, false, true);
 		F(1).GotHit(false, 10f, Vector2.zero, Character.HitType.NORMAL, false, true);
 		EngineLoop.Step();
@@ -395,10 +382,10 @@ public class ArenaJobsTests : System.IDisposable
 		EngineLoop.RunFor(0.5f);
 		Object.Destroy(spark);
 		EngineLoop.RunFor(0.3f);
-		ReplaySystem replay = Object.FindObjectOfType<ReplaySystem>();
+		ReplaySystem replay = All<ReplaySystem>()[0];
 		replay.speed = 4f;
 		replay.mode = ReplaySystem.Mode.Playback;
-		System.Func<GameObject> copy = () => Object.FindObjectsOfType<Replayable>().Select(r => r.gameObject).FirstOrDefault(g => g.name == "Spark");
+		System.Func<GameObject> copy = () => All<Replayable>().Select(r => r.gameObject).FirstOrDefault(g => g.name == "Spark");
 		EngineLoop.Run(2);
 		Assert.Null(copy());
 		Assert.True(EngineLoop.RunUntil(() => copy() != null, 2f));
