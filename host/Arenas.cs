@@ -1,25 +1,12 @@
-// The arenas' own hazards as their prefabs carry them (blank art): icicle storms on Snow, poison
-// throws on DreadGrove, soldiers on the ForsakenShips decks; and the weather's pooled falling leaves.
+// The settings and parts of the arenas' hazards as their prefabs carry them (blank art): icicle
+// storms on Snow, poison throws on DreadGrove, soldiers on the ForsakenShips decks, the block
+// power-up, the stands' teams; and the weather's pooled falling leaves.
 // Only objects and settings: the behaviour is the game's (SnowArena, ForestArena, ShipsArena...).
 using System;
 using UnityEngine;
 
 public static class Arenas
 {
-	/// <summary>The ArenaEvents kind an arena prefab carries, by its dictionary name.</summary>
-	public static Type Kind(string name)
-	{
-		if (name.StartsWith("Snow"))
-			return typeof(SnowArena);
-		if (name.StartsWith("DreadGrove"))
-			return typeof(ForestArena);
-		if (name.StartsWith("ForsakenShips"))
-			return typeof(ShipsArena);
-		if (name.StartsWith("SacredTree"))
-			return typeof(SacredTreeArena);
-		return typeof(ArenaEvents);
-	}
-
 	/// <summary>Adds the arena's hazards under its root (before the prefab is filled).</summary>
 	public static void Dress(ArenaEvents arena)
 	{

@@ -20,7 +20,7 @@ public class Assets
 	public readonly Dictionary<string, Object> portraits = new Dictionary<string, Object>();
 	public readonly List<AudioClip> sfx = new List<AudioClip>();
 	public readonly List<AudioClip> music = new List<AudioClip>();
-	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember;
+	public GameObject weatherManager, storyManager, charInfoPanel, effect, crowdMember, notificationCell;
 	public TextAsset version, english, portuguese, story, credits;
 
 	/// <summary>Sound effects and music the game asks SoundManager for by name.</summary>
@@ -65,6 +65,7 @@ public class Assets
 			music.Add(Kit.Clip(n, 30f));
 
 		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+		notificationCell = Kit.Prefab(Kit.Go("NotificationCell", null, typeof(RectTransform), typeof(NotificationCell)));
 		crowdMember = Kit.Prefab(Kit.Go("CrowdMember", null, typeof(SpriteRenderer), typeof(Animator), typeof(SpriteColorRemap), typeof(CrowdMember)));
 
 		Character("Valkyrie", typeof(Valkyrie), typeof(WeaponValkyrie), typeof(Spear), typeof(Spear));
@@ -80,12 +81,14 @@ public class Assets
 		Character("Gnaeus", typeof(Spartan), typeof(WeaponSpartan), typeof(SpartanShield), typeof(SpartanShield));
 		Character("Netherfiend", typeof(Knight), typeof(WeaponKnight), typeof(SwordLance), typeof(SwordLance));
 
-		foreach (string arena in new[] { "SacredTree", "Snow", "ForsakenShips", "DreadGrove" })
+		string[] arenas = { "SacredTree", "Snow", "ForsakenShips", "DreadGrove" };
+		Type[] kinds = { typeof(SacredTreeArena), typeof(SnowArena), typeof(ShipsArena), typeof(ForestArena) };
+		for (int i = 0; i < arenas.Length; i++)
 		{
-			stages[arena] = Arena(arena, false);
-			stages[arena + "2v2"] = Arena(arena + "2v2", true);
+			stages[arenas[i]] = Arena(arenas[i], kinds[i], false);
+			stages[arenas[i] + "2v2"] = Arena(arenas[i] + "2v2", kinds[i], true);
 		}
-		stages["Tutorial"] = Arena("Tutorial", false);
+		stages["Tutorial"] = Arena("Tutorial", typeof(ArenaEvents), false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
 			weather[w] = Arenas.Leaf(w);
@@ -138,7 +141,7 @@ public class Assets
 		Character c = (Character)body.AddComponent(charType);
 		c.charCenter = center;
 		c.shootPoint = shoot;
-		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "Effects");
+		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "CharEffects");
 		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail)));
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
@@ -215,12 +218,12 @@ public class Assets
 	}
 
 	/// <summary>
-	/// An arena: ArenaEvents with the two spawn groups and their points "spT&lt;team&gt;.&lt;n&gt;",
+	/// An arena: its ArenaEvents kind (hazards) with the two spawn groups and their points "spT&lt;team&gt;.&lt;n&gt;",
 	/// the power-up points and zones, crowd stands, and walls and kill zones around a 640x360 floor.
 	/// </summary>
-	GameObject Arena(string name, bool twoVsTwo)
+	GameObject Arena(string name, Type kind, bool twoVsTwo)
 	{
-		GameObject root = Kit.Go(name, null, Arenas.Kind(name));
+		GameObject root = Kit.Go(name, null, kind);
 		ArenaEvents ae = root.GetComponent<ArenaEvents>();
 		ae.spawnGroupTeam1 = Kit.Go("SpawnGroupTeam1", root.transform);
 		ae.spawnGroupTeam2 = Kit.Go("SpawnGroupTeam2", root.transform);

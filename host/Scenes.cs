@@ -82,7 +82,7 @@ public static class Scenes
 		lobby.lobbyInput = lm.GetComponent<LobbyInput>();
 		Kit.Rect(canvas, "MenusTopBar", 0f, 500f, 1920f, 80f, typeof(MenusTopBar));
 		Kit.Rect(canvas, "OnlineStatusBar", 700f, 500f, 400f, 60f, typeof(OnlineStatusBar));
-		Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer));
+		Notifications(canvas, a);
 		ui.logoAnim = Kit.Rect(canvas, "Logo", 0f, 200f, 600f, 300f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
 
 		ui.titlePanel = Title(canvas);
@@ -363,11 +363,17 @@ public static class Scenes
 		ss.buttonsContainer = Kit.Rect(ss.transform, "Buttons", -600f, 0f, 400f, 600f);
 		ss.arenaButtons = new Button[4];
 		for (int i = 0; i < 4; i++)
+		{
+			int index = i;
 			ss.arenaButtons[i] = Kit.Button(ss.buttonsContainer, "ArenaBtn" + i, 0f, 150f - 100f * i, null);
+			// The panel moves the selection itself (Up/Down); the buttons take no navigation.
+			ss.arenaButtons[i].navigation = new Navigation { mode = Navigation.Mode.None };
+			ss.arenaButtons[i].gameObject.AddComponent<OnSelectListener>().selected = () => ss.ButtonSelected(index);
+		}
 		ss.firstButtonToFocus = ss.arenaButtons[0];
 		ss.stagesProperties = new List<StageSelectPanel.StageSelectionProperties>();
 		for (int i = 0; i < 4; i++)
-			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { bgImage = Kit.Sprite("arenaBg" + i) });
+			ss.stagesProperties.Add(new StageSelectPanel.StageSelectionProperties { arenaToSelect = (StageInfo.Arenas)i, bgImage = Kit.Sprite("arenaBg" + i) });
 		RectTransform yes = Kit.Rect(ss.transform, "LeaveWarning", 0f, 0f, 600f, 300f);
 		ss.leaveWarningPanel = yes;
 		Kit.Button(yes, "YesBtn", -100f, -100f, ss.LeaveStageSelectBtnPressed);
@@ -399,18 +405,20 @@ public static class Scenes
 		sm.crowdManager.crowdCharacters.unlockedCharacters = sm.crowdManager.crowdCharacters.commonCharacters;
 		sm.ultimateQuad = Kit.Go("UltimateQuad", smo.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		Root("ReplaySystem", typeof(ReplaySystem));
-		Root("NotificationManager", typeof(NotificationManager));
+		NotificationManager notifications = Root("NotificationManager", typeof(NotificationManager)).GetComponent<NotificationManager>();
 
 		RectTransform canvas = UiRoot("StageCanvas");
+		notifications.container = Notifications(canvas, a);
 		StageUI ui = canvas.gameObject.AddComponent<StageUI>();
 		sm.stageUI = ui;
 		RectTransform score = Kit.Rect(canvas, "ScorePanel", 0f, 480f, 1920f, 120f, typeof(FPDictionariesGroup), typeof(ScoreUI));
 		Dictionary(score.GetComponent<FPDictionariesGroup>(), "Characters", a.portraits);
 		ui.scorePanel = score.GetComponent<ScoreUI>();
-		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock");
-		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock");
-		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round");
-		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round");
+		int stock = GameManager.instance.matchInfo.stockLives;
+		ui.scorePanel.team1StockGems = Gems(score, "Team1Stock", stock);
+		ui.scorePanel.team2StockGems = Gems(score, "Team2Stock", stock);
+		ui.scorePanel.team1RoundGems = Gems(score, "Team1Round", 3);
+		ui.scorePanel.team2RoundGems = Gems(score, "Team2Round", 3);
 		RectTransform combat = Kit.Rect(canvas, "CombatText", 0f, 0f, 1920f, 1080f, typeof(CombatTextDisplayer));
 		GameObject combatText = Kit.Go("CombatTextPrefab", null, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(FPPoolObject), typeof(CombatText));
 		Kit.Go("Label", combatText.transform, typeof(TextMeshProUGUI));
@@ -437,9 +445,17 @@ public static class Scenes
 		FillRoots();
 	}
 
-	static Animator[] Gems(Transform parent, string name)
+	/// <summary>The notification bubbles' column, with its left and right cell prefabs.</summary>
+	static NotificationContainer Notifications(Transform canvas, Assets a)
 	{
-		Animator[] gems = new Animator[3];
+		NotificationContainer c = Kit.Rect(canvas, "NotificationContainer", -700f, 0f, 400f, 800f, typeof(NotificationContainer)).GetComponent<NotificationContainer>();
+		c.cellPrefabLeft = c.cellPrefabRight = a.notificationCell;
+		return c;
+	}
+
+	static Animator[] Gems(Transform parent, string name, int count)
+	{
+		Animator[] gems = new Animator[count];
 		for (int i = 0; i < gems.Length; i++)
 			gems[i] = Kit.Rect(parent, name + i, 0f, 0f, 30f, 30f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
 		return gems;
@@ -492,5 +508,16 @@ public static class Scenes
 		EventSystemObject();
 		UiRoot("StoryCanvas");
 		FillRoots();
+	}
+}
+
+/// <summary>A select listener a scene sets on a button (an event trigger's Select entry).</summary>
+public class OnSelectListener : MonoBehaviour, ISelectHandler
+{
+	public Action selected;
+
+	public void OnSelect(BaseEventData eventData)
+	{
+		selected();
 	}
 }

@@ -74,10 +74,9 @@ namespace UnityEngine
 
 		internal override void Shape(out Vector2 c, out Vector2 e, out float r)
 		{
-			Vector3 o = transform.TransformPoint(Vector3.zero);
-			c = o;
-			// In the plane: an object's depth (z) does not widen its circle.
-			Vector2 sx = transform.TransformPoint(Vector3.right) - o, sy = transform.TransformPoint(Vector3.up) - o;
+			c = transform.TransformPoint(Vector3.zero);
+			// The scale is measured in the plane: a depth (z) does not widen the circle.
+			Vector2 sx = (Vector2)transform.TransformPoint(Vector3.right) - c, sy = (Vector2)transform.TransformPoint(Vector3.up) - c;
 			r = radius * Mathf.Max(sx.magnitude, sy.magnitude);
 			e = Vector2.zero;
 		}
