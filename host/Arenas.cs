@@ -2,7 +2,6 @@
 // storms on Snow, poison throws on DreadGrove, soldiers on the ForsakenShips decks, the block
 // power-up, the stands' teams; and the weather's pooled falling leaves.
 // Only objects and settings: the behaviour is the game's (SnowArena, ForestArena, ShipsArena...).
-using System;
 using UnityEngine;
 
 public static class Arenas
