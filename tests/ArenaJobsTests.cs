@@ -168,10 +168,13 @@ public class ArenaJobsTests : System.IDisposable
 		Object.Destroy(All<PowerUp>()[0].gameObject);
 		spawner.Spawn(PowerUp.PowerUpType.RECOVER_BLOCK, "", 0);
 		PowerUp block = All<PowerUp>().Last();
+		Put(F(0), -200f, 0f);
 		F(0).blockEndurance = 1;
-		block.powerUpHit(F(0));
-		EngineLoop.Run(2);
-		Assert.True(block == null);
+		EngineLoop.RunFor(1f);
+		ReInput.Press(0, "Shoot");   // a throw through the orb: the thrower gets the block back
+		EngineLoop.RunFor(0.2f);
+		ReInput.Release(0, "Shoot");
+		Assert.True(EngineLoop.RunUntil(() => block == null, 1.5f));
 		Assert.Equal(2, F(0).blockEndurance);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
