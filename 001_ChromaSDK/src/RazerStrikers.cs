@@ -70,11 +70,10 @@ public class RazerStrikers : MonoBehaviour
             return;
         }
 
-        // A duplicate from reloading a scene stops at once (it has no connection to update from)
-        // and destroys itself, so only the first instance keeps driving the devices.
+        // A duplicate from reloading a scene destroys itself so only the first instance keeps
+        // driving the devices.
         if(razerStriker != null)
         {
-            enabled = false;
             Destroy(gameObject);
             return;
         }
