@@ -91,8 +91,10 @@ public class Assets
 		stages["Tutorial"] = Arena("Tutorial", typeof(ArenaEvents), false);
 
 		foreach (string w in new[] { "Leaf", "Snow", "Simple", "LeafDark" })
-			weather[w] = Kit.Prefab(Kit.Go(w, null, typeof(SpriteRenderer), typeof(SpriteAnimation), typeof(ParticleSystem), typeof(FPPoolObject)));
-		GameObject wm = Kit.Go("WeatherManager", null, typeof(WeatherManager));
+			weather[w] = Arenas.Leaf(w);
+		GameObject wm = Kit.Go("WeatherManager", null, typeof(WindManager));
+		wm.GetComponent<WeatherManager>().movableObjectsQuantityToSpawn = new Vector2(3f, 6f);
+		wm.GetComponent<WeatherManager>().windFrequency = new Vector2(4f, 8f);
 		Kit.Add<Rigidbody2D>(wm.transform, "windCollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		wm.GetComponent<WeatherManager>().windCollider = wm.transform.Find("windCollider").gameObject;
 		wm.transform.Find("windCollider").tag = "Wind";
@@ -256,6 +258,7 @@ public class Assets
 			BoxCollider2D kill = Zone(root.transform, "WeaponKillZone", p, p.x == 0f ? new Vector2(1000f, 40f) : new Vector2(40f, 700f));
 			kill.tag = "WeaponKillZone";
 		}
+		Arenas.Dress(ae);
 		return Kit.Prefab(root);
 	}
 
