@@ -13,8 +13,13 @@ using Xunit;
 
 // Twitch panel, options and chat votes, the developer/test components, localization tools and the
 // small helpers (version check, pools, slow motion, child lookup, menu sounds).
-public class MiscJobsTests
+public class MiscJobsTests : System.IDisposable
 {
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
 	static TwitchPanel OpenTwitchTab()
 	{
 		GameHost.Boot();
@@ -107,8 +112,13 @@ public class MiscJobsTests
 	}
 }
 
-public class MiscJobsTwitchVoteTests
+public class MiscJobsTwitchVoteTests : System.IDisposable
 {
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
 	[Fact]
 	public void ChatVotesPickTheTwoTopModifiersBeforeAnOnlineGame()
 	{
@@ -156,8 +166,13 @@ public class MiscJobsTwitchVoteTests
 	}
 }
 
-public class MiscJobsDevToolsTests
+public class MiscJobsDevToolsTests : System.IDisposable
 {
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
 	public MiscJobsDevToolsTests() { EngineLoop.Reset(); }
 
 	[Fact]
@@ -308,8 +323,13 @@ public class MiscJobsDevToolsTests
 	}
 }
 
-public class MiscJobsHelpersTests
+public class MiscJobsHelpersTests : System.IDisposable
 {
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
 	public MiscJobsHelpersTests() { EngineLoop.Reset(); }
 
 	[Fact]
@@ -420,8 +440,13 @@ public class MiscJobsHelpersTests
 	}
 }
 
-public class MiscJobsTwitchArenaTests
+public class MiscJobsTwitchArenaTests : System.IDisposable
 {
+	public void Dispose()
+	{
+		GameHost.Quit();
+	}
+
 	[Fact]
 	public void ChatViewersJoinTheCrowdReactAndVoteKeysThatThrowPowers()
 	{
