@@ -22,6 +22,9 @@ public static class GameHost
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly)
 							f.SetValue(null, null);
+			// ...and the network tables that RemoteCtrlSE registers once per process start from scratch.
+			typeof(NetworkDefs).GetField("gMessageDeclsCounter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 100u);
+			typeof(NetworkDefs).GetField("gAttrDeclsCounter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0u);
 		};
 	}
 

@@ -353,7 +353,7 @@ public class OnlineJobsTests : IDisposable
 		MemoryStream bytes = new MemoryStream();
 		update.Serialize(bytes);
 		bobLink.SendBytes((int)NetworkDefs.MESSAGE_OBJECT_UPDATE, GameSparksRT.DeliveryIntent.UNRELIABLE, new ArraySegment<byte>(bytes.ToArray()), 1);
-		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 5f));
+		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 1f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
