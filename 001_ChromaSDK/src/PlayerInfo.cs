@@ -317,7 +317,7 @@ public class PlayerInfo : MonoBehaviour {
             if(_menuPlayer == null) {
                 GameObject go = GameObject.Find("MenuPlayer" + displayPlayerNumber);
                 _menuPlayer = go != null ? go.GetComponent<MenuPlayer>() : null;
-                if (menuPlayer != null)
+                if (_menuPlayer != null)
                 {
                     this.charController.menuPlayer = this.menuPlayer;
                     this.charController.menuPlayer.playerInfo = this;
