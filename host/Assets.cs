@@ -153,6 +153,18 @@ public class Assets
 		{
 			fencer.iceSpearPrefab = ws.weaponPrefab;
 			fencer.fireSpearPrefab = ws.weaponPrefab;
+			// The three ammo slots summoned spears follow: marker spears and the points they keep to.
+			Fencer f = (Fencer)c;
+			fencer.wepSlots = new Weapon[3];
+			f.ammoSlots = new Transform[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject slot = Weapon("AmmoSpear" + i, weaponType);
+				slot.transform.SetParent(socket.transform, false);
+				fencer.wepSlots[i] = slot.GetComponent<Weapon>();
+				f.ammoSlots[i] = Kit.Go("AmmoSlot" + i, body.transform).transform;
+				f.ammoSlots[i].localPosition = new Vector3(-10f - 8f * i, 22f, 0f);
+			}
 		}
 		WeaponNinja ninja = ws as WeaponNinja;
 		if (ninja != null)
@@ -203,6 +215,14 @@ public class Assets
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
 		w.impactSparkEffect = effect;
+		FrostfireSpear spear = w as FrostfireSpear;
+		if (spear != null)
+		{
+			// The aura drawn around the spear's own sprite.
+			w.wepSprite.sprite = Kit.Sprite(name);
+			spear.auraFx = Kit.Add<AuraFX>(go.transform, "Aura");
+			spear.auraFx.linkedObject = sprite;
+		}
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
