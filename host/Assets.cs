@@ -223,6 +223,9 @@ public class Assets
 			spear.auraFx = Kit.Add<AuraFX>(go.transform, "Aura");
 			spear.auraFx.linkedObject = sprite;
 		}
+		Kunai kunai = w as Kunai;
+		if (kunai != null)
+			kunai.clothAnim = Kit.Go("Cloth", go.transform, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
 		Hook hook = w as Hook;
 		if (hook != null)
 		{

@@ -11,6 +11,29 @@ public class MatchJobsTests : System.IDisposable
 {
 	public void Dispose() { Teardown(); }
 
+	// Job 7, every striker: throw, special, dodge, block and a full meter's ultimate run its own
+	// weapon and character code without an exception, and the ultimate empties the team meter.
+	[Fact]
+	public void EveryStrikerThrowsUsesItsSpecialDodgesBlocksAndCastsItsUltimate()
+	{
+		for (int ch = 0; ch < 8; ch++)
+		{
+			StartLocalMatch(0, ch, 0);
+			PlayerInfo p1 = GameManager.instance.player1;
+			foreach (string action in new[] { "Shoot", "Special", "Dodge", "Block" })
+			{
+				Tap(0, action);
+				EngineLoop.RunFor(1f);
+			}
+			p1.TeamInfo.AddUltimatePoints(p1, TeamInfo.UltimatePointsType.HIT, 100);
+			Tap(0, "Ultimate");
+			EngineLoop.RunFor(1f);
+			Assert.Equal(0, p1.TeamInfo.CurrentUltimate);
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+			Teardown();
+		}
+	}
+
 	static GameManager Gm { get { return GameManager.instance; } }
 
 	static PlayerInfo P(int i) { return Gm.PlayersPlaying[i]; }
