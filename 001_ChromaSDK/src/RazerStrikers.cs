@@ -132,9 +132,6 @@ public class RazerStrikers : MonoBehaviour
 
     void Update()
     {
-        // A duplicate that destroyed itself in Start has no connection manager.
-        if (connectionManager == null)
-            return;
         connected = !connectionManager.Connecting && connectionManager.Connected;
     }
 
