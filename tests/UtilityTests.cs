@@ -137,4 +137,35 @@ public class UtilityTests
 		fresh.OnAfterDeserialize();
 		Assert.Empty(fresh);
 	}
+
+	[Fact]
+	public void FPDebug_draws_a_plus_and_arrows_whose_head_strokes_turn_back_20_degrees()
+	{
+		var lines = new List<(Vector3 from, Vector3 to, Color color)>();
+		Action<Vector3, Vector3, Color> seen = (a, b, c) => lines.Add((a, b, c));
+		Debug.LineDrawn += seen;
+		try
+		{
+			FPDebug.DrawPoint(new Vector3(10f, 20f, 0f), 3f, Color.red, 1f);
+			Assert.Equal(new[] { (new Vector3(10f, 17f, 0f), new Vector3(10f, 23f, 0f), Color.red), (new Vector3(7f, 20f, 0f), new Vector3(13f, 20f, 0f), Color.red) }, lines);
+
+			Vector3 start = new Vector3(0f, 0f, 0f), end = new Vector3(100f, 0f, 0f);
+			foreach (bool gizmo in new[] { false, true })
+			{
+				lines.Clear();
+				if (gizmo) FPDebug.DrawGizmoArrow(start, end, Color.green, 10f);
+				else FPDebug.DrawArrow(start, end, Color.green, 1f, 10f);
+				Assert.Equal(5, lines.Count);
+				Assert.Equal((start, end, Color.green), lines[0]);
+				foreach (var head in lines.Skip(1))
+				{
+					Assert.Equal(end, head.from);
+					Assert.Equal(Color.green, head.color);
+					Assert.Equal(10f, (head.to - end).magnitude, 3);
+					Assert.Equal(20f, Vector3.Angle(head.to - end, start - end), 2);
+				}
+			}
+		}
+		finally { Debug.LineDrawn -= seen; }
+	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Debug (Unity engine): each log call writes one line to standard output
 // ("Warning: ", "Error: ", "Exception: " prefixes) and raises Application.logMessageReceived.
-// Non-static on purpose (the game declares an extension method on it). Drawing calls draw nothing.
+// Non-static on purpose (the game declares an extension method on it). Drawing calls draw nothing;
+// each line drawn (Debug.DrawLine, Gizmos.DrawLine) is handed to LineDrawn, so a run can see it.
 using System;
 using System.Diagnostics;
 
@@ -29,9 +30,11 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static event Action<Vector3, Vector3, Color> LineDrawn;
+
+		public static void DrawLine(Vector3 start, Vector3 end) { DrawLine(start, end, Color.white); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { LineDrawn?.Invoke(start, end, color); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { DrawLine(start, end, color); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 

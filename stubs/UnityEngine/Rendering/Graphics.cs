@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Graphics and UnityEngine.Gizmos (Unity engine): nothing is drawn, so Blit and
-// the gizmo calls do nothing; Gizmos.color is kept. Also gives the UnityEngine.Rendering namespace its one
+// the gizmo calls do nothing; Gizmos.color is kept and a gizmo line is handed on as Debug.DrawLine's. Also gives the UnityEngine.Rendering namespace its one
 // type, since a file imports it without using it.
 namespace UnityEngine
 {
@@ -11,7 +11,7 @@ namespace UnityEngine
 	public static class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
-		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { Debug.DrawLine(from, to, color); }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }
