@@ -147,7 +147,9 @@ public class Assets
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
 		ws.weaponPrefab = Weapon(name + "Weapon", weaponType);
-		ws.weaponChargedPrefab = chargedType == weaponType ? ws.weaponPrefab : Weapon(name + "WeaponCharged", chargedType);
+		ws.weaponChargedPrefab = chargedType == weaponType && !(ws is WeaponValkyrie) ? ws.weaponPrefab : Weapon(name + "WeaponCharged", chargedType);
+		if (ws is WeaponValkyrie)
+			GroundTrail(ws.weaponChargedPrefab);
 		WeaponFencer fencer = ws as WeaponFencer;
 		if (fencer != null)
 		{
@@ -183,6 +185,25 @@ public class Assets
 
 		characters[name] = Kit.Prefab(root);
 		portraits[name] = new RuntimeAnimatorController { name = name };
+	}
+
+	/// <summary>
+	/// The charged spear's trail of ground patches (triggers at the fighters' feet) that the
+	/// special explodes.
+	/// </summary>
+	static void GroundTrail(GameObject spear)
+	{
+		GameObject patch = Kit.Go("SpearTrailPatch", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(SpriteAnimation), typeof(FPPoolObject), typeof(SpearTrailPatch));
+		patch.GetComponent<BoxCollider2D>().isTrigger = true;
+		patch.GetComponent<BoxCollider2D>().size = new Vector2(20f, 10f);
+		patch.GetComponent<SpearTrailPatch>().lifetime = 4f;
+		WeaponGroundTrail trail = spear.AddComponent<WeaponGroundTrail>();
+		trail.weapon = spear.GetComponent<Weapon>();
+		trail.chargePrefab = Kit.Prefab(patch);
+		trail.spritesWidth = 20f;
+		trail.spritesHeight = 10f;
+		trail.offsetToGround = -12f;
+		Kit.Fill(spear);
 	}
 
 	static void Hitbox(Transform parent, string name, string tag, Vector2 offset, float radius)

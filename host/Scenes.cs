@@ -526,8 +526,12 @@ public static class Scenes
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
 		Dialog(canvas);
-		if (tutorial)
-			Root("TutorialManager", typeof(TutorialManager));
+		if (tutorial)   // the teacher gives its lessons from its spawn point, on its own side
+		{
+			TutorialManager tm = Root("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
+			tm.teacherTutorialPosition4 = Kit.Go("TeacherPosition", null).transform;
+			tm.teacherTutorialPosition4.position = new Vector3(200f, 0f, 0f);
+		}
 		FillRoots();
 	}
 

@@ -292,7 +292,7 @@ public class ArenaJobsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void TutorialFromItsMenuButtonTeachesMovingAndThrowingAndExitsBackToTheMenu()
+	public void TutorialFromItsMenuButtonTeachesEveryLessonAndReturnsToTheMenuWhenDone()
 	{
 		GameHost.Boot();
 		ChromaDevices.ServiceAvailable = false;
@@ -300,38 +300,45 @@ public class ArenaJobsTests : System.IDisposable
 		LobbyManager.instance.uiManager.ShowScreen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
 		EngineLoop.RunFor(0.5f);
 		EventSystem.current.Click(GameObject.Find("TutorialBtn"));
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "TutorialScene", 5f));
-		if (DialogBox.masterDialog == null)
-			Kit.Fill(Kit.Rect(GameObject.Find("StageCanvas").transform, "DialogBox", 0f, -380f, 1400f, 240f, typeof(CanvasGroup), typeof(DialogBox)).gameObject);
-		Assert.True(EngineLoop.RunUntil(() => DialogBox.masterDialog.talking, 5f));
-		Assert.Equal(LocalizationManager.Get("Tutorial00"), DialogBox.masterDialog.text.text.Replace("<#00000000>", ""));
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "TutorialScene" && StageManager.instance.matchState == StageManager.MatchState.ONGOING, 10f));
 		PlayerInfo teacher = Gm.player2;
 		Assert.Equal(PlayerInfo.Strikers.SPIRIT_OF_JUSTICE, teacher.selectedCharacter);
 		Assert.NotNull(teacher.aiBrain);
-
-		// The player's moves: Submit through each speech, walk once movement is free, throw once throwing is.
-		PCController pc = (PCController)Gm.player1.charController;
-		Character target = teacher.charController.character;
-		bool hit = false;
-		for (int f = 0; f < 60 * 20 && !(hit && target.currentHP == target.maxHP); f++)
-		{
-			if (f % 2 == 0) ReInput.Press(0, "Submit"); else ReInput.Release(0, "Submit");
-			ReInput.SetAxis(0, "MoveHorizontal", pc.freezeMovement || !pc.freezeShoot ? 0f : 1f);
-			if (!pc.freezeShoot && f % 40 == 0) ReInput.Press(0, "Shoot");
-			if (f % 40 == 5) ReInput.Release(0, "Shoot");
-			hit |= target.currentHP < target.maxHP;
-			EngineLoop.Step();
-		}
-		Assert.True(hit);
-		Assert.Equal(target.maxHP, target.currentHP);
-
 		ReInput.Press(0, "Pause");
 		EngineLoop.Run(2);
 		ReInput.Release(0, "Pause");
 		PausePanelLocal pause = StageManager.instance.stageUI.pausePanelLocal;
-		Assert.True(pause.gameObject.activeInHierarchy);
 		Assert.Equal(LocalizationManager.Get("EXIT_TUTORIAL"), pause.exitButtonRef.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
-		EventSystem.current.Click(pause.exitButtonRef.gameObject);
+		EventSystem.current.Click(pause.resumeButtonRef.gameObject);
+
+		// The pupil: Submit through each speech, keep left of the teacher and aim at it, block or
+		// roll from its throws, throw (held long once charging is free) and use the special.
+		PCController pc = (PCController)Gm.player1.charController;
+		Character me = pc.character, target = teacher.charController.character;
+		var said = new System.Collections.Generic.HashSet<string>();
+		for (int f = 0; f < 60 * 120 && target; f++)
+		{
+			if (DialogBox.masterDialog)
+				said.Add(DialogBox.masterDialog.text.text.Replace("<#00000000>", ""));
+			if (f % 2 == 0) ReInput.Press(0, "Submit"); else ReInput.Release(0, "Submit");
+			Vector2 way = target.transform.position + new Vector3(-150f, 0f, 0f) - me.transform.position;
+			Vector2 aim = (target.transform.position - me.transform.position).normalized;
+			bool incoming = All<Weapon>().Any(w => w.player == target && w.isHarmful && (w.transform.position - me.transform.position).magnitude < 150f);
+			ReInput.SetAxis(0, "MoveHorizontal", incoming && pc.freezeBlock ? 0f : way.magnitude > 10f ? way.normalized.x : 0f);
+			ReInput.SetAxis(0, "MoveVertical", incoming && pc.freezeBlock ? 1f : way.magnitude > 10f ? way.normalized.y : 0f);
+			ReInput.SetAxis(0, "AimHorizontal", aim.x);
+			ReInput.SetAxis(0, "AimVertical", aim.y);
+			if (f % 6 == 0 && incoming) ReInput.Press(0, pc.freezeBlock ? "Dodge" : "Block"); else { ReInput.Release(0, "Dodge"); ReInput.Release(0, "Block"); }
+			int hold = pc.freezeCharge ? 5 : 130, cycle = pc.freezeCharge ? 40 : 170;
+			if (!pc.freezeShoot && f % cycle == 0) ReInput.Press(0, "Shoot");
+			if (f % cycle == hold) ReInput.Release(0, "Shoot");
+			if (f % cycle == hold + 20) ReInput.Press(0, "Special"); else ReInput.Release(0, "Special");
+			EngineLoop.Step();
+		}
+		// Every lesson's speech (21 answers only an uncharged hit; 10 gives way to 11 in its frame).
+		for (int line = 0; line <= 27; line++)
+			if (line != 10 && line != 21)
+				Assert.Contains(LocalizationManager.Get(string.Format("Tutorial{0:00}", line)), said);
 		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "LobbyScene", 5f));
 		EngineLoop.RunFor(1f);
 		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, LobbyManager.instance.uiManager.currentScreen);

@@ -270,7 +270,7 @@ public class CampaignJobsTests : IDisposable
 		Assert.IsType<CharHarmlessState>(foe.FSM.CurrentState);
 		Assert.IsType<CharHarmlessState>(Gm.player1.charController.character.FSM.CurrentState);
 		Until(() => said.Contains(LocalizationManager.Get("STORY_EXTRA1")) && !(foe.FSM.CurrentState is CharHarmlessState));
-		Assert.Equal(foe.maxHP, foe.currentHP);
+		Assert.True(foe.currentHP > foe.maxHP * 0.9f);   // restored (the snow's icicles may hit it since)
 		foe.GotHit(false, foe.maxHP * 0.8f, Vector2.zero, Character.HitType.NORMAL, false, false);
 		EngineLoop.RunFor(1f);
 		Assert.False(foe.FSM.CurrentState is CharHarmlessState);
