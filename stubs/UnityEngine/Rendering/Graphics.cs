@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Graphics and UnityEngine.Gizmos (Unity engine): nothing is drawn, so Blit and
-// the gizmo calls do nothing; Gizmos.color is kept and a gizmo line is handed on as Debug.DrawLine's. Also gives the UnityEngine.Rendering namespace its one
-// type, since a file imports it without using it.
+// the gizmo calls do nothing; Gizmos.color is kept and a gizmo line is handed on as Debug.DrawLine's.
+// Also gives the UnityEngine.Rendering namespace its one type, since a file imports it without using it.
 namespace UnityEngine
 {
 	public static class Graphics
