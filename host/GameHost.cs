@@ -90,7 +90,7 @@ public static class GameHost
 
 	/// <summary>
 	/// Ends the run as quitting does: every live object is destroyed with its OnDisable/OnDestroy,
-	/// so the game lets go of its static event subscriptions.
+	/// so the game lets go of its static event subscriptions; then the PlayerPrefs are written.
 	/// </summary>
 	public static void Quit()
 	{
@@ -99,6 +99,7 @@ public static class GameHost
 		for (int i = all.Length - 1; i >= 0; i--)
 			if (all[i] != null && all[i].transform.parent == null)
 				UnityEngine.Object.DestroyImmediate(all[i]);
+		PlayerPrefs.Save();
 	}
 
 	static void Apply(string[] l)

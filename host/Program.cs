@@ -20,6 +20,11 @@ public static class Program
 						if (l.Contains(" in "))
 							Console.WriteLine("   " + l.Trim());
 			};
+		// The user's saved data (PlayerPrefs): read at boot, written when the game saves and at the end.
+		string saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData,
+			Environment.SpecialFolderOption.Create), "arena-fighter");
+		Directory.CreateDirectory(saves);
+		UnityEngine.PlayerPrefs.FilePath = Path.Combine(saves, "playerprefs.txt");
 		GameHost.Boot();
 		// No Razer Chroma service unless HOST_CHROMA=1: its per-frame lighting changes would fill the log.
 		ChromaSDK.ChromaDevices.ServiceAvailable = Environment.GetEnvironmentVariable("HOST_CHROMA") == "1";

@@ -135,6 +135,7 @@ public class CampaignJobsTests : IDisposable
 	[Fact]
 	public void AStageIsTalkedThroughFoughtAndWonThenTheMapShowsTheNextOne()
 	{
+		TestKit.PrefsFile();
 		Boot(2f);
 		Story.New(PlayerInfo.Strikers.VALKYRIE, StoryManager.SkillLevel.NORMAL);
 		Gm.LoadScene("StoryScene");
@@ -156,6 +157,17 @@ public class CampaignJobsTests : IDisposable
 		Assert.Equal(1f, map.forestVisuals.alpha);   // stage 1 is in the grove
 		Assert.Equal("", UnityEngine.Object.FindObjectOfType<StoryMapPanel>().loreText.text);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+
+		GameHost.Quit();   // the program ends and starts again: Continue takes the next stage
+		Menu();
+		Click("CampaignBtn");
+		EngineLoop.RunFor(1.2f);
+		Assert.True(Ui.campaignStartPanel.continueButton.interactable);
+		Click("ContinueBtn");
+		Wait("StageScene");
+		Assert.Equal(1, Story.storyStage);
+		Assert.Equal(StageInfo.Arenas.FOREST, Gm.stageInfo.selectedArena);
+		Assert.Equal(StoryManager.SkillLevel.NORMAL, Story.skill);
 	}
 
 	[Fact]

@@ -11,7 +11,7 @@ using Xunit;
 public class MenuJobsTests : System.IDisposable
 {
 	/// <summary>Ends each run as quitting does, so the game's static events hold none of its objects.</summary>
-	public void Dispose() { GameHost.Quit(); }
+	public void Dispose() { TestKit.Teardown(); }
 
 	static LobbyUI Ui { get { return LobbyManager.instance.uiManager; } }
 	static GameManager Gm { get { return GameManager.instance; } }
@@ -167,6 +167,7 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void WonLocalMatchAddsCareerStatsToTotalAndLocalSlotsAndUnlocksAchievements()
 	{
+		TestKit.PrefsFile();
 		StartLocalMatch();
 		Assert.True(Running(StageManager.MatchState.ONGOING));
 		PlayerInfo p1 = Gm.player1;
@@ -190,6 +191,13 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal(new[] { 2, 2, 0, 0 }, Slots("shots_hit"));
 		Assert.Equal(new[] { 1, 1, 0, 0 }, Slots("headshots"));
 		Assert.Equal(1, Storage.GetInt("characters_used"));   // Valkyrie's bit
+
+		GameHost.Quit();   // the program ends and starts again: Extras shows the saved stats
+		ToMainMenu();
+		Open("ExtrasBtn");
+		Assert.Equal("1", Cell(Ui.extrasPanel, "gamesPlayed", "Local"));
+		Assert.Equal("1", Cell(Ui.extrasPanel, "gamesWon", "Overall"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ACH_BOOM_HEADSHOT"));
 	}
 
 	[Fact]
@@ -269,6 +277,7 @@ public class MenuJobsTests : System.IDisposable
 	[Fact]
 	public void VolumeCellsStepByFiveRepeatWhileHeldAndRumbleToggles()
 	{
+		TestKit.PrefsFile();
 		ToMainMenu();
 		Open("OptionsBtn");
 		OptionsCell[] cells = Ui.optionsPanel.optionCells.ToArray();
@@ -296,6 +305,13 @@ public class MenuJobsTests : System.IDisposable
 		Assert.False(GameInputManager.instance.rumble);
 		Assert.Equal(0, PlayerPrefs.GetInt("rumble"));
 		Assert.Equal("Off", cells[(int)OptionsPanel.OptionType.RUMBLE_ON].propertyText.text);
+
+		GameHost.Quit();   // the program ends and starts again: Options shows the saved values
+		ToMainMenu();
+		Open("OptionsBtn");
+		EngineLoop.RunFor(0.5f);
+		Assert.Equal(new[] { "80", "95", "100", "Off", "English" }, Ui.optionsPanel.optionCells.Select(c => c.propertyText.text));
+		Assert.False(GameInputManager.instance.rumble);
 	}
 
 	// ---- rules the jobs rest on

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Rewired;
 using UnityEngine;
 using Xunit;
@@ -20,16 +21,26 @@ public static class TestKit
 		Assert.True(EngineLoop.RunUntil(done, maxSeconds));
 	}
 
-	/// <summary>GameHost.Quit: the world's objects leave the game's static events before the next test.</summary>
+	/// <summary>GameHost.Quit: the world's objects leave the game's static events before the next test;
+	/// a test's prefs file (PrefsFile) is deleted and PlayerPrefs are kept in memory again.</summary>
 	public static void Teardown()
 	{
 		GameHost.Quit();
+		if (PlayerPrefs.FilePath != null)
+			File.Delete(PlayerPrefs.FilePath);
+		PlayerPrefs.FilePath = null;
+	}
+
+	/// <summary>PlayerPrefs on a temporary file of the test's own, as the program's on the user's.</summary>
+	public static void PrefsFile()
+	{
+		PlayerPrefs.FilePath = Path.GetTempFileName();
 	}
 
 	/// <summary>GameHost.Boot on a torn-down world, one frame run.</summary>
 	public static void Boot()
 	{
-		Teardown();
+		GameHost.Quit();
 		GameHost.Boot();
 		EngineLoop.Step();
 	}

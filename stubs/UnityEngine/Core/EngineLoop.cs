@@ -137,7 +137,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Fresh world: every object dropped without messages, scenes, builders, clocks, PlayerPrefs
-		/// (memory only), Random, Resources and counters reset; then WorldReset is raised.</summary>
+		/// (read again from their file, if any), Random, Resources and counters reset; then WorldReset is raised.</summary>
 		public static void Reset()
 		{
 			foreach (var go in objects)

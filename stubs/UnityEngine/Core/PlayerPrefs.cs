@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.PlayerPrefs (Unity engine): a key/value store in memory; when FilePath
-// (extra) is set, the file is loaded and every Set/Save rewrites it (one "type<TAB>key<TAB>value"
-// line per key, tabs/newlines/backslashes escaped).
+// (extra) is set, the file is loaded, again at each EngineLoop.Reset (a new start), and Save rewrites
+// it (one "type<TAB>key<TAB>value" line per key, tabs/newlines/backslashes escaped). The host saves
+// as well when the program ends.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,10 +48,10 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void SetInt(string key, int value) { values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { values[key] = value; Save(); }
-		public static void SetString(string key, string value) { values[key] = value ?? ""; Save(); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
+		public static void SetInt(string key, int value) { values[key] = value; }
+		public static void SetFloat(string key, float value) { values[key] = value; }
+		public static void SetString(string key, string value) { values[key] = value ?? ""; }
+		public static void DeleteKey(string key) { values.Remove(key); }
 
 		public static void Save()
 		{
@@ -66,10 +67,10 @@ namespace UnityEngine
 			File.WriteAllText(path, sb.ToString());
 		}
 
+		/// <summary>A new start: what was not saved is lost, the file is read again.</summary>
 		internal static void ResetPrefs()
 		{
-			path = null;
-			values.Clear();
+			FilePath = path;
 		}
 
 		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
