@@ -12,6 +12,12 @@
 //   A trigger is reset when its state is taken.
 // - Each update the state time grows by Time.deltaTime * speed (Time.unscaledDeltaTime * speed with
 //   AnimatorUpdateMode.UnscaledTime).
+// - A state plays its controller's clip of the same short name (runtimeAnimatorController.animationClips),
+//   else a blank clip. A clip's events (AnimationEvent: a method name and a time in seconds) are sent once
+//   per entry into the state, at the update in which the state time passes the event's time: the method is
+//   called on every component of the animator's object that has it (SendMessage: an error is logged when none has it).
+// - Deactivating its object (or disabling it) returns the animator to "Base.Idle" with its parameters
+//   cleared, as the engine does unless told to keep the state on disable.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +25,12 @@ namespace UnityEngine
 	public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
 
 	public class Motion : Object { }
+
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+	}
 
 	public class AnimationClip : Motion
 	{
@@ -32,9 +44,22 @@ namespace UnityEngine
 				clips[state] = c = new AnimationClip { name = state.Substring(state.LastIndexOf('.') + 1) };
 			return c;
 		}
+
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+
+		public void AddEvent(AnimationEvent e)
+		{
+			List<AnimationEvent> all = new List<AnimationEvent>(events);
+			all.Add(e);
+			events = all.ToArray();
+		}
 	}
 
-	public class RuntimeAnimatorController : Object { }
+	public class RuntimeAnimatorController : Object
+	{
+		/// <summary>The clips its states play (settable: the stand-in's way to author a controller).</summary>
+		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+	}
 
 	public struct AnimatorStateInfo
 	{
@@ -132,7 +157,25 @@ namespace UnityEngine
 
 		public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
 		{
-			return new[] { new AnimatorClipInfo { m_Clip = AnimationClip.For(state) } };
+			return new[] { new AnimatorClipInfo { m_Clip = Clip() } };
+		}
+
+		AnimationClip Clip()
+		{
+			string shortName = state.Substring(state.LastIndexOf('.') + 1);
+			if (runtimeAnimatorController != null)
+				foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+					if (c != null && c.name == shortName)
+						return c;
+			return AnimationClip.For(state);
+		}
+
+		protected internal override void EngineOff()
+		{
+			parameters.Clear();
+			state = "Base.Idle";
+			stateTime = 0f;
+			next = nextTrigger = null;
 		}
 
 		protected internal override void EngineTick()
@@ -146,7 +189,11 @@ namespace UnityEngine
 					parameters[nextTrigger] = false;
 				nextTrigger = null;
 			}
+			float before = stateTime;
 			stateTime += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
+			foreach (AnimationEvent e in Clip().events)
+				if (e.time >= before && e.time < stateTime)
+					gameObject.SendMessage(e.functionName);
 		}
 	}
 }

@@ -29,6 +29,10 @@ namespace UnityEngine
 		/// for components on live, active, non-asset objects (Behaviours only when enabled).</summary>
 		protected internal virtual void EngineTick() { }
 
+		/// <summary>Stand-in hook: an enabled engine Behaviour (not a MonoBehaviour) goes off, by its object's
+		/// deactivation or its own disabling.</summary>
+		protected internal virtual void EngineOff() { }
+
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }

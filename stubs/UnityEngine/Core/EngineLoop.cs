@@ -461,6 +461,8 @@ namespace UnityEngine
 			foreach (var c in go.components.ToArray())
 			{
 				var mb = c as MonoBehaviour;
+				if (mb == null && c is Behaviour && ((Behaviour)c).m_Enabled)
+					c.EngineOff();
 				if (mb == null || mb.destroyed)
 					continue;
 				StopCoroutines(mb, null);
@@ -478,6 +480,8 @@ namespace UnityEngine
 		internal static void EnabledChanged(Behaviour b)
 		{
 			var mb = b as MonoBehaviour;
+			if (mb == null && !b.m_Enabled && b.owner != null && b.owner.activeInHierarchy)
+				b.EngineOff();
 			if (mb == null || mb.destroyed || mb.pendingAwake || mb.owner == null || mb.owner.isAsset)
 				return;
 			if (!b.m_Enabled)
