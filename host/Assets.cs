@@ -24,8 +24,8 @@ public class Assets
 	public TextAsset version, english, portuguese, story, credits;
 
 	/// <summary>Sound effects and music the game asks SoundManager for by name.</summary>
-	static readonly string[] sfxNames = { "pressToStart", "strikersAnounce", "slowMoIn", "slowMoOut", "uiBack", "uiDeny", "uiHover", "uiHoverChar", "uiJoinChar", "uiLockChar", "uiSelect", "uiSelectChar", "uiSwitch" };
-	static readonly string[] musicNames = { "menuStrongIntro", "menuStrong", "game", "arena1", "arena2", "arena3", "arena4" };
+	static readonly string[] sfxNames = { "game", "pressToStart", "strikersAnounce", "slowMoIn", "slowMoOut", "uiBack", "uiDeny", "uiHover", "uiHoverChar", "uiJoinChar", "uiLockChar", "uiSelect", "uiSelectChar", "uiSwitch" };
+	static readonly string[] musicNames = { "menuStrongIntro", "menuStrong", "arena1", "arena2", "arena3", "arena4" };
 
 	public static Assets Make()
 	{

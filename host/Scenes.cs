@@ -81,7 +81,7 @@ public static class Scenes
 		LobbyManager lobby = lm.GetComponent<LobbyManager>();
 		lobby.uiManager = ui;
 		lobby.lobbyInput = lm.GetComponent<LobbyInput>();
-		Kit.Rect(canvas, "MenusTopBar", 0f, 500f, 1920f, 80f, typeof(MenusTopBar));
+		TopBar(canvas);
 		Kit.Rect(canvas, "OnlineStatusBar", 700f, 500f, 400f, 60f, typeof(OnlineStatusBar));
 		Notifications(canvas, a);
 		ui.logoAnim = Kit.Rect(canvas, "Logo", 0f, 200f, 600f, 300f, typeof(Image), typeof(Animator)).GetComponent<Animator>();
@@ -112,6 +112,35 @@ public static class Scenes
 			Kit.Rect(canvas, "MenuPlayer" + i, 0f, 0f, 10f, 10f, typeof(MenuPlayer)).GetComponent<MenuPlayer>().playerNumber = i;
 
 		FillRoots();
+	}
+
+	/// <summary>
+	/// The screens' top bar: two titles and the confirm and cancel prompts, localized so that a change
+	/// of language reaches them.
+	/// </summary>
+	static void TopBar(Transform canvas)
+	{
+		MenusTopBar bar = Kit.Rect(canvas, "MenusTopBar", 0f, 500f, 1920f, 80f, typeof(MenusTopBar)).GetComponent<MenusTopBar>();
+		bar.titles = new TextMeshProUGUI[2];
+		for (int i = 0; i < bar.titles.Length; i++)
+			bar.titles[i] = Kit.Rect(bar.transform, "Title" + i, -700f + 500f * i, 0f, 480f, 80f, typeof(TextMeshProUGUI), typeof(LocalizationElement)).GetComponent<TextMeshProUGUI>();
+		bar.buttons = new[] { Prompt(bar.transform, "ConfirmPrompt", 500f, 0f, PlatformContextButton.ButtonType.CONFIRM), Prompt(bar.transform, "CancelPrompt", 750f, 0f, PlatformContextButton.ButtonType.CANCEL) };
+	}
+
+	/// <summary>A button prompt (its sprite follows the input method) with a localized label.</summary>
+	static PlatformContextButton Prompt(Transform parent, string name, float x, float y, PlatformContextButton.ButtonType type)
+	{
+		PlatformContextButton p = Kit.Rect(parent, name, x, y, 60f, 60f, typeof(Image), typeof(PlatformContextButton)).GetComponent<PlatformContextButton>();
+		p.btnType = type;
+		p.buttonImage = p.GetComponent<Image>();
+		p.buttonText = Kit.Rect(p.transform, "Label", 100f, 0f, 140f, 60f, typeof(TextMeshProUGUI), typeof(LocalizationElement)).GetComponent<TextMeshProUGUI>();
+		return p;
+	}
+
+	/// <summary>Gives the text under c (a button's label) the key's text in the current language.</summary>
+	static void Label(Component c, string key)
+	{
+		c.GetComponentInChildren<TextMeshProUGUI>(true).gameObject.AddComponent<LocalizationElement>().textKey = key;
 	}
 
 	/// <summary>
@@ -342,29 +371,46 @@ public static class Scenes
 		return options;
 	}
 
-	/// <summary>Extras, with the snap scroll view between it and the Twitch panel.</summary>
+	/// <summary>
+	/// Extras: its three tabs (stats, credits, streaming) between the NavLeft and NavRight prompts,
+	/// and the snap scroll view holding each tab's content, then the Achievements button and the
+	/// scroll bar; the first of these buttons shown takes the focus.
+	/// </summary>
 	static ExtrasPanel Extras(Transform canvas, Assets a)
 	{
 		ExtrasPanel extras = Panel<ExtrasPanel>(canvas, "ExtrasPanel");
 		extras.creditsData = a.credits;
+		string[] tabs = { "EXTRAS_STATS", "EXTRAS_CREDITS", "EXTRAS_STREAMING" };
+		extras.navButtons = new TabButton[tabs.Length];
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			RectTransform tab = Kit.Rect(extras.transform, tabs[i], -300f + 300f * i, 450f, 280f, 60f, typeof(Image), typeof(Animator), typeof(TabButton));
+			extras.navButtons[i] = tab.GetComponent<TabButton>();
+			extras.navButtons[i].anim = tab.GetComponent<Animator>();
+			Kit.Rect(tab, "Text", 0f, 0f, 260f, 50f, typeof(TextMeshProUGUI), typeof(LocalizationElement)).GetComponent<LocalizationElement>().textKey = tabs[i];
+		}
+		extras.navLeftBtn = Prompt(extras.transform, "NavLeftPrompt", -550f, 450f, PlatformContextButton.ButtonType.NAV_LEFT);
+		extras.navRightBtn = Prompt(extras.transform, "NavRightPrompt", 550f, 450f, PlatformContextButton.ButtonType.NAV_RIGHT);
 		RectTransform scroll = Kit.Rect(extras.transform, "ScrollView", 0f, 0f, 1200f, 800f, typeof(ScrollRect), typeof(FPSnapScrollView), typeof(FPNavigationGroup));
 		extras.scrollRect = scroll.GetComponent<ScrollRect>();
 		extras.scrollRect.content = Kit.Rect(scroll, "Content", 0f, -800f, 1200f, 2400f);   // taller than the view: the credits scroll
-		extras.scrollRect.verticalScrollbar = Kit.Rect(scroll, "Scrollbar", 620f, 0f, 20f, 800f, typeof(Scrollbar)).GetComponent<Scrollbar>();
 		extras.statsPanel = Kit.Rect(extras.scrollRect.content, "StatsPanel", 0f, 0f, 1200f, 800f);
 		extras.creditsPanel = Kit.Rect(extras.scrollRect.content, "CreditsPanel", 1200f, 0f, 1200f, 800f);
 		extras.twitchPanel = Kit.Rect(scroll, "TwitchPanel", 2400f, 0f, 1200f, 800f, typeof(TwitchPanel));
 		TwitchPanel(extras.twitchPanel.GetComponent<TwitchPanel>());
+		Label(Kit.Button(scroll, "AchievementsBtn", 0f, -460f, extras.AchievementsBtnPressed), "ACHIEVEMENTS");
+		extras.scrollRect.verticalScrollbar = Kit.Rect(scroll, "Scrollbar", 620f, 0f, 20f, 800f, typeof(Scrollbar)).GetComponent<Scrollbar>();
 		extras.sectionHeaderPrefabs.Add(Kit.Prefab(Kit.Go("SectionHeader", null, typeof(RectTransform), typeof(TextMeshProUGUI))));
 		extras.sectionDividerPrefab.Add(Kit.Prefab(Kit.Go("SectionDivider", null, typeof(RectTransform), typeof(Image))));
 		extras.namePrefab = Kit.Prefab(Kit.Go("Name", null, typeof(RectTransform), typeof(TextMeshProUGUI)));
-		// One row per career stat: a title and a text per column, found by name.
+		// One row per career stat: a title (key STATS_TIME_PLAYED for timePlayed) and a text per column, found by name.
 		string[] stats = { "timePlayed", "gamesPlayed", "gamesWon", "ties", "damageDone", "damageTaken", "kills", "deaths", "shotsFired", "shotsHit", "accuracy", "headshots", "blocks" };
 		for (int i = 0; i < stats.Length; i++)
 		{
 			RectTransform row = Kit.Rect(extras.statsPanel, stats[i], 0f, 350f - 60f * i, 1200f, 50f);
 			foreach (string column in new[] { "title", "Overall", "Local", "Online_QP", "Online_Ranked" })
 				Kit.Rect(row, column, 0f, 0f, 200f, 50f, typeof(TextMeshProUGUI));
+			Label(row, "STATS_" + System.Text.RegularExpressions.Regex.Replace(stats[i], "[A-Z]", "_$0").ToUpperInvariant());
 			typeof(ExtrasPanel).GetField(stats[i]).SetValue(extras, row);
 		}
 		return extras;
@@ -449,21 +495,32 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The Twitch tab: the login panel (the default sub-panel, and the token form holding the input
-	/// field), the logged-in panel with the option rows, and the notice colours.
+	/// The Twitch tab: the login panel (the token form holding the input field, the login button, and
+	/// the default sub-panel with the know-more link, in that focus order), the logged-in panel with a
+	/// button row per option and the logout button, and the notice colours.
 	/// </summary>
 	static void TwitchPanel(TwitchPanel tw)
 	{
 		tw.errorColor = Color.red;
 		tw.normalColor = Color.white;
 		tw.loginPanel = Kit.Rect(tw.transform, "LoginPanel", 0f, 0f, 1200f, 600f);
-		tw.preLoginSubPanel = Kit.Rect(tw.loginPanel, "PreLogin", 0f, 0f, 1200f, 600f);
-		tw.tokenSubPanel = Kit.Rect(tw.loginPanel, "TokenForm", 0f, 0f, 1200f, 600f);
+		tw.tokenSubPanel = Kit.Rect(tw.loginPanel, "TokenForm", 0f, 100f, 1200f, 100f);
 		tw.inputPanel = Kit.Rect(tw.tokenSubPanel, "Input", 0f, 0f, 800f, 80f);
 		tw.inputField = Kit.Rect(tw.inputPanel, "Field", 0f, 0f, 800f, 80f, typeof(TMP_InputField)).GetComponent<TMP_InputField>();
+		tw.loginBtn = Kit.Button(tw.loginPanel, "LoginBtn", 0f, 0f, tw.LoginBtnPressed);
+		Label(tw.loginBtn, "TWITCH_LOGIN");
+		tw.preLoginSubPanel = Kit.Rect(tw.loginPanel, "PreLogin", 0f, -100f, 1200f, 100f);
+		Label(Kit.Button(tw.preLoginSubPanel, "KnowMoreBtn", 0f, 0f, tw.KnowMoreAboutTwitchPressed), "TWITCH_KNOW_MORE");
 		tw.logoutPanel = Kit.Rect(tw.transform, "LogoutPanel", 0f, 0f, 1200f, 600f);
+		float y = 250f;
 		foreach (TwitchAccountDetails.TwitchUserOptionsList o in Enum.GetValues(typeof(TwitchAccountDetails.TwitchUserOptionsList)))
-			Kit.Rect(tw.logoutPanel, o + "Cell", 0f, 0f, 1000f, 80f, typeof(TwitchOptionCell)).GetComponent<TwitchOptionCell>().option = o;
+		{
+			TwitchOptionCell cell = Kit.Rect(tw.logoutPanel, o + "Cell", 0f, y, 1000f, 80f, typeof(Image), typeof(Button), typeof(TwitchOptionCell)).GetComponent<TwitchOptionCell>();
+			cell.option = o;
+			cell.GetComponent<Button>().onClick.AddListener(cell.ButtonPressed);
+			y -= 90f;
+		}
+		Label(Kit.Button(tw.logoutPanel, "LogoutBtn", 0f, y, tw.LogoutBtnPressed), "TWITCH_LOGOUT");
 	}
 
 	/// <summary>The chat's modifier vote (closed): a grid for the eight cells, the timer, chat floaters.</summary>
@@ -517,12 +574,14 @@ public static class Scenes
 		combat.GetComponent<CombatTextDisplayer>().combatTextPrefab = Kit.Prefab(combatText);
 		ui.combatTextDisplayer = combat.GetComponent<CombatTextDisplayer>();
 		ui.roundWonUI = Kit.Rect(canvas, "RoundWonUI", 0f, 0f, 1920f, 1080f, typeof(Animator), typeof(RoundWonUI)).GetComponent<RoundWonUI>();
-		ui.roundWonUI.endGameAnims = Kit.Rect(ui.roundWonUI.transform, "EndGameAnimations", 0f, 0f, 1920f, 1080f, typeof(EndGameAnimations)).GetComponent<EndGameAnimations>();
+		ui.roundWonUI.endGameAnims = EndGameAnimations(ui.roundWonUI.transform);
 		ui.gameWonUI = GameWon(canvas, ui);
 		ui.pausePanelLocal = Pause<PausePanelLocal>(canvas, "PausePanelLocal");
 		ui.pausePanelCampaign = Pause<PausePanelCampaign>(canvas, "PausePanelCampaign");
 		ui.pausePanelOnline = Kit.Rect(canvas, "PausePanelOnline", 0f, 0f, 800f, 600f, typeof(PausePanelOnline)).GetComponent<PausePanelOnline>();
-		ui.gameWonUI.gameObject.SetActive(false);
+		// The results and pause panels stay hidden until the game shows them.
+		foreach (Component panel in new Component[] { ui.roundWonUI, ui.gameWonUI, ui.pausePanelLocal, ui.pausePanelCampaign, ui.pausePanelOnline })
+			panel.gameObject.SetActive(false);
 		ui.countdownText = Kit.Rect(canvas, "Countdown", 0f, 0f, 400f, 200f, typeof(TextMeshProUGUI), typeof(Animator)).GetComponent<TextMeshProUGUI>();
 
 		Dialog(canvas);
@@ -561,12 +620,17 @@ public static class Scenes
 		return pause;
 	}
 
-	/// <summary>The results screen: per-player frames, the balance bar and the four option buttons.</summary>
+	/// <summary>
+	/// The results screen: per-player frames (hidden until the match results fill them), the balance
+	/// bar and the four option buttons (the first one's label is the game's); its show clip focuses
+	/// the options at its end.
+	/// </summary>
 	static GameWonUI GameWon(Transform canvas, StageUI ui)
 	{
 		GameWonUI won = Kit.Rect(canvas, "GameWonUI", 0f, 0f, 1920f, 1080f, typeof(Animator), typeof(GameWonUI)).GetComponent<GameWonUI>();
 		won.anim = won.GetComponent<Animator>();
-		won.endGameAnimations = Kit.Rect(won.transform, "EndGameAnimations", 0f, 0f, 1920f, 1080f, typeof(EndGameAnimations)).GetComponent<EndGameAnimations>();
+		won.anim.runtimeAnimatorController = Events("EndGameOptionsFocus", 1f, "Show");
+		won.endGameAnimations = EndGameAnimations(won.transform);
 		won.playerFramesTeam1 = Frames(won.transform, "Team1Frame");
 		won.playerFramesTeam2 = Frames(won.transform, "Team2Frame");
 		won.groupButton = new Button[]
@@ -576,17 +640,47 @@ public static class Scenes
 			Kit.Button(won.transform, "CharSelectBtn", 0f, -360f, ui.BackToCharSelectPressed),
 			Kit.Button(won.transform, "MenuBtn", 0f, -440f, ui.BackToMenuPressed)
 		};
+		Label(won.groupButton[1], "REMATCH");
+		Label(won.groupButton[2], "CHAR_SELECT");
+		Label(won.groupButton[3], "MAIN_MENU");
 		won.firstOptionsBtnCampaign = won.groupButton[0];
 		won.firstOptionsBtnOffline = won.groupButton[1];
-		won.firstOptionsBtnOnline = won.groupButton[1];
+		won.firstOptionsBtnOnline = won.groupButton[3];   // online shows only the menu button
 		return won;
+	}
+
+	/// <summary>The winner banner's animator, whose result clips sweep the swoosh in (SwooshEventScript).</summary>
+	static EndGameAnimations EndGameAnimations(Transform parent)
+	{
+		EndGameAnimations e = Kit.Rect(parent, "EndGameAnimations", 0f, 0f, 1920f, 1080f, typeof(EndGameAnimations)).GetComponent<EndGameAnimations>();
+		e.gameModeAnim = Kit.Rect(e.transform, "GameModeAnim", 0f, 200f, 1920f, 400f, typeof(Image), typeof(Animator), typeof(SwooshEventScript)).GetComponent<Animator>();
+		e.gameModeAnim.runtimeAnimatorController = Events("StartSwoosh", 0.5f, "Team1WinRound", "Team2WinRound", "Team1WinGame", "Team2WinGame");
+		return e;
+	}
+
+	/// <summary>
+	/// An animator controller whose states (by name) play clips calling method on the animator's
+	/// object at time seconds: the animation events of the scene's clips.
+	/// </summary>
+	static RuntimeAnimatorController Events(string method, float time, params string[] states)
+	{
+		AnimationClip[] clips = new AnimationClip[states.Length];
+		for (int i = 0; i < states.Length; i++)
+		{
+			clips[i] = new AnimationClip { name = states[i] };
+			clips[i].AddEvent(new AnimationEvent { functionName = method, time = time });
+		}
+		return new RuntimeAnimatorController { name = method, animationClips = clips };
 	}
 
 	static PlayerEndGameFrame[] Frames(Transform parent, string name)
 	{
 		PlayerEndGameFrame[] frames = new PlayerEndGameFrame[2];
 		for (int i = 0; i < frames.Length; i++)
+		{
 			frames[i] = Kit.Rect(parent, name + i, 0f, 0f, 300f, 500f, typeof(PlayerEndGameFrame)).GetComponent<PlayerEndGameFrame>();
+			frames[i].gameObject.SetActive(false);
+		}
 		return frames;
 	}
 	#endregion

@@ -147,8 +147,12 @@ public class CampaignJobsTests : IDisposable
 		WinRound(Gm.team1, Gm.player2);
 		Assert.Equal(new[] { "STORY_MAP_0", "STORY_VALKYRIE_0_START1", "STORY_VALKYRIE_0_START2", "STORY_ROUND_WIN", "STORY_WIN_0" }.Select(LocalizationManager.Get), said);
 		Assert.Equal(1, Storage.GetInt("StoryStage", -1));
-		Button next = Stage().gameWonUI.firstOptionsBtnCampaign;
+		Assert.Contains(SoundManager.instance.GetComponents<AudioSource>(), s => s.clip != null && s.clip.name == "game");   // the ending's jingle
+		GameWonUI won = Stage().gameWonUI;
+		Button next = won.firstOptionsBtnCampaign;
 		Assert.Equal(LocalizationManager.Get("CONTINUE"), next.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+		Assert.Equal(LocalizationManager.Get("MAIN_MENU"), won.groupButton[3].GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+		Assert.DoesNotContain(won.playerFramesTeam1.Concat(won.playerFramesTeam2), f => f.gameObject.activeSelf);   // only the options show
 
 		Click(next.name);
 		Wait("StoryScene");

@@ -194,11 +194,21 @@ public class MatchJobsTests : System.IDisposable
 		Assert.Equal(string.Format(LocalizationManager.Get("DAMAGE"), 10), winner.damageText.text);
 		Assert.Equal(string.Format(LocalizationManager.Get("ACCURACY"), 100), winner.accuracyText.text);
 
-		EventSystem.current.Click(won.groupButton[1].gameObject);
+		Assert.True(Shown(won.endGameAnimations.swooshAnim));   // swept in by the banner clip's event
+		Assert.Same(won.groupButton[1].gameObject, EventSystem.current.currentSelectedGameObject);   // by the show clip's event
+
+		Tap(0, "Submit");   // Rematch
 		Until(() => stage.matchState == StageManager.MatchState.ONGOING, 8f);
 		Assert.False(Shown(won));
 		Assert.Equal(new[] { 0, 0 }, new[] { Gm.team1.CurrentPoints, Gm.team2.CurrentPoints });
 		Assert.Equal(0f, Stat(0, PlayerInfo.PlayerStats.DAMAGE_DONE));
+		EventSystem.current.SetSelectedGameObject(null);
+		Kill(0);
+		Until(() => Shown(stage.stageUI.roundWonUI), 5f);
+		NextRound(stage);
+		Kill(0);
+		Until(() => EventSystem.current.currentSelectedGameObject == won.groupButton[1].gameObject, 5f);   // the show clip plays again
+		Assert.Equal(LocalizationManager.Get("LOSER"), winner.winnerText.text);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -207,6 +217,7 @@ public class MatchJobsTests : System.IDisposable
 	{
 		StageManager stage = StartLocalMatch(0, 0, 3);
 		PausePanelLocal pause = stage.stageUI.pausePanelLocal;
+		Assert.DoesNotContain(new Component[] { pause, stage.stageUI.pausePanelCampaign, stage.stageUI.pausePanelOnline, stage.stageUI.roundWonUI }, Shown);   // until the game shows them
 		Tap(1, "Pause");
 		Assert.True(stage.isPaused && Shown(pause));
 		Assert.Equal(0f, Time.timeScale);
