@@ -44,7 +44,8 @@ public static class GameHost
 	/// <summary>
 	/// Runs frames while applying the script's lines in time order. A line is
 	/// "&lt;seconds&gt; &lt;player&gt; &lt;action&gt; press|release|&lt;axis value&gt;" (player: the
-	/// Rewired player id, 0 for the first) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
+	/// Rewired player id, 0 for the first), "&lt;seconds&gt; type &lt;text&gt;" (keys typed into the
+	/// focused text field) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
 	/// unscaled seconds since the boot. The run stops at the "end" line, or one second after the
 	/// last line.
 	/// </summary>
@@ -69,7 +70,9 @@ public static class GameHost
 				hasEnd = true;
 				break;
 			}
-			if (parts.Length != 4)
+			if (parts.Length >= 3 && parts[1] == "type")
+				parts = new[] { parts[0], "type", line.Substring(line.IndexOf("type") + 5).Trim() };
+			else if (parts.Length != 4)
 				throw new FormatException("bad script line: " + line);
 			lines.Add(parts);
 			end = Math.Max(end, t + 1f);
@@ -103,6 +106,15 @@ public static class GameHost
 
 	static void Apply(string[] l)
 	{
+		if (l[1] == "type")
+		{
+			Debug.Log("[input] " + l[0] + "s type " + l[2]);
+			GameObject focus = UnityEngine.EventSystems.EventSystem.current != null ? UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject : null;
+			TMPro.TMP_InputField field = focus != null ? focus.GetComponent<TMPro.TMP_InputField>() : null;
+			if (field != null)
+				field.Type(l[2]);
+			return;
+		}
 		int player = int.Parse(l[1], CultureInfo.InvariantCulture);
 		string action = l[2];
 		Debug.Log("[input] " + l[0] + "s player " + player + " " + action + " " + l[3]);

@@ -213,6 +213,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal("2.345M", Cell(extras, "damageDone", "Online_QP"));
 		Assert.Equal("1000", Cell(extras, "damageDone", "Online_Ranked"));
 		Assert.Equal("0", Cell(extras, "kills", "Overall"));
+		Assert.Equal("Time played", Cell(extras, "timePlayed", "title"));
 	}
 
 	[Fact]
@@ -241,6 +242,8 @@ public class MenuJobsTests : System.IDisposable
 		Assert.True(extras.statsPanel.gameObject.activeSelf);
 		EngineLoop.RunFor(2f);
 		Assert.True(extras.scrollRect.normalizedPosition.y > 0.99f);
+		TestKit.Tap(0, "NavRight");   // wraps round to the streaming tab
+		Assert.True(extras.twitchPanel.gameObject.activeSelf && !extras.statsPanel.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -257,6 +260,7 @@ public class MenuJobsTests : System.IDisposable
 		Assert.Equal("por", Storage.GetString("Language"));
 		EngineLoop.RunFor(0.5f);
 		Assert.Equal("Ligado", rumble.text);
+		Assert.Equal("Opções", Object.FindObjectOfType<MenusTopBar>().titles[1].text);
 		Assert.Equal("Carregando", LocalizationManager.Get("Loading"));
 
 		TestKit.Tap(0, "Right");   // wraps round to the first language

@@ -20,6 +20,7 @@ public class MiscJobsTests : System.IDisposable
 		GameHost.Quit();
 	}
 
+	/// <summary>Extras, then NavRight from the stats wraps round to the streaming tab: its first button has the focus.</summary>
 	static TwitchPanel OpenTwitchTab()
 	{
 		GameHost.Boot();
@@ -27,9 +28,27 @@ public class MiscJobsTests : System.IDisposable
 		LobbyUI ui = LobbyManager.instance.uiManager;
 		ui.ShowScreen(LobbyUI.MenuScreens.EXTRAS_SCREEN);
 		EngineLoop.RunFor(1f);
-		ui.extrasPanel.SideButtonPressed(2);
-		EngineLoop.RunFor(0.5f);
+		TestKit.Tap(0, "NavRight");
+		EngineLoop.RunFor(0.6f);   // the tab's navigation is rebuilt
 		return Object.FindObjectOfType<TwitchPanel>();
+	}
+
+	static string Focus { get { return EventSystem.current.currentSelectedGameObject.name; } }
+
+	/// <summary>Down to the next element, then Submit on it.</summary>
+	static void DownAndSubmit()
+	{
+		TestKit.Tap(0, "Down");
+		TestKit.Tap(0, "Submit");
+		EngineLoop.Run(3);
+	}
+
+	/// <summary>Login asks for a token (the field takes the focus), types it, Down to Login and Submit.</summary>
+	static void TypeToken(string token)
+	{
+		Assert.Equal("Field", Focus);
+		EventSystem.current.currentSelectedGameObject.GetComponent<TMPro.TMP_InputField>().Type(token);
+		DownAndSubmit();
 	}
 
 	[Fact]
@@ -39,44 +58,46 @@ public class MiscJobsTests : System.IDisposable
 		string notLogged = LocalizationManager.Get("TWITCH_INFO_NOT_LOGGED"), badToken = LocalizationManager.Get("TWITCH_INFO_ERROR_TOKEN");
 		Assert.Equal(notLogged, p.notifText.text);
 
-		p.LoginBtnPressed();   // no saved token: the token form opens
-		EngineLoop.Run(3);
+		Assert.Equal("LoginBtn", Focus);
+		TestKit.Tap(0, "Submit");   // no saved token: the token form opens
+		EngineLoop.RunFor(0.6f);
 		Assert.True(p.tokenSubPanel.gameObject.activeInHierarchy && !p.preLoginSubPanel.gameObject.activeInHierarchy);
 		string insert = p.notifText.text;
 
-		p.inputField.text = "abc";   // too short: refused before any login
-		p.LoginBtnPressed();
+		TypeToken("abc");   // too short: refused before any login
 		Assert.Equal(badToken, p.notifText.text);
 		Assert.Equal(p.errorColor, p.notifText.color);
 		EngineLoop.RunFor(4.1f);
 		Assert.Equal(insert, p.notifText.text);
 		Assert.Equal(p.normalColor, p.notifText.color);
 
-		p.inputField.text = "unknown-token";
-		p.LoginBtnPressed();
-		EngineLoop.Run(3);
+		TestKit.Tap(0, "Up");
+		TypeToken("unknown-token");
+		Assert.Equal("unknown-token", p.inputField.text);
 		Assert.Equal(badToken, p.notifText.text);
 		Assert.Equal(Twitch.TwitchState.OFFLINE, Twitch.instance.state);
 
 		TwitchService.AcceptToken("good-token", "streamer");
-		p.inputField.text = "good-token";
-		p.LoginBtnPressed();
-		EngineLoop.Run(3);
+		TestKit.Tap(0, "Up");
+		TypeToken("good-token");
 		Assert.Equal(LocalizationManager.Get("TWITCH_LOGGED_AS"), p.notifText.text);
 		Assert.Equal("streamer", p.userNameText.text);
 		Assert.True(p.logoutPanel.gameObject.activeInHierarchy && !p.loginPanel.gameObject.activeInHierarchy);
 		Assert.Equal(Twitch.TwitchState.ONLINE, Twitch.instance.state);
 		Assert.Equal("good-token", PlayerPrefs.GetString("token"));
 
-		p.LogoutBtnPressed();
+		EngineLoop.RunFor(0.6f);
+		Twitch.instance.accountDetails.oAuth = "stale-token";   // one the service does not hold
+		EventSystem.current.Click(GameObject.Find("LogoutBtn"));
+		EngineLoop.Run(3);
+		Assert.Equal(LocalizationManager.Get("TWITCH_INFO_ERROR_LOGOUT"), p.notifText.text);
+		Twitch.instance.accountDetails.oAuth = "good-token";
+		EventSystem.current.Click(GameObject.Find("LogoutBtn"));
 		EngineLoop.Run(3);
 		Assert.Equal(notLogged, p.notifText.text);
 		Assert.Equal(Twitch.TwitchState.OFFLINE, Twitch.instance.state);
-		p.LogoutBtnPressed();   // the service holds no token any more
-		EngineLoop.Run(3);
-		Assert.Equal(LocalizationManager.Get("TWITCH_INFO_ERROR_LOGOUT"), p.notifText.text);
 
-		p.KnowMoreAboutTwitchPressed();
+		EventSystem.current.Click(GameObject.Find("KnowMoreBtn"));
 		Assert.Contains("twitch-integration", Application.OpenedURLs.Last());
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
@@ -85,9 +106,12 @@ public class MiscJobsTests : System.IDisposable
 	public void TwitchOptionRowsToggleTheirOptionAndCycleTheVoteTime()
 	{
 		TwitchPanel p = OpenTwitchTab();
+		TwitchService.AcceptToken("good-token", "streamer");
+		TestKit.Tap(0, "Submit");
+		EngineLoop.RunFor(0.6f);
+		TypeToken("good-token");
+		EngineLoop.RunFor(0.6f);
 		TwitchOptionCell[] cells = p.logoutPanel.GetComponentsInChildren<TwitchOptionCell>(true);
-		p.logoutPanel.gameObject.SetActive(true);
-		EngineLoop.Run(2);
 		TwitchOptionCell subs = cells.First(c => c.option == TwitchAccountDetails.TwitchUserOptionsList.CROWD_SUBS_ONLY);
 		TwitchOptionCell weps = cells.First(c => c.option == TwitchAccountDetails.TwitchUserOptionsList.CROWD_WEAPONS);
 		TwitchOptionCell time = cells.First(c => c.option == TwitchAccountDetails.TwitchUserOptionsList.MODIFIERS_VOTE_TIME);
@@ -96,15 +120,18 @@ public class MiscJobsTests : System.IDisposable
 		Assert.Same(weps.toggleImages[0], weps.toggleImg.sprite);
 		Assert.Equal("60", time.timeLabel.text);
 
-		subs.ButtonPressed();
-		weps.ButtonPressed();
+		Assert.Same(subs.gameObject, EventSystem.current.currentSelectedGameObject);
+		TestKit.Tap(0, "Submit");
+		DownAndSubmit();
 		Assert.True(o.crowdSubsOnly);
 		Assert.False(o.crowdWeapons);
 		Assert.Same(subs.toggleImages[0], subs.toggleImg.sprite);
 		Assert.Same(weps.toggleImages[1], weps.toggleImg.sprite);
+		TestKit.Tap(0, "Down");
+		TestKit.Tap(0, "Down");
 		foreach (string next in new[] { "90", "120", "30", "60" })
 		{
-			time.ButtonPressed();
+			TestKit.Tap(0, "Submit");
 			Assert.Equal(next, time.timeLabel.text);
 			Assert.Equal(next, o.modifierVoteTime.ToString());
 		}

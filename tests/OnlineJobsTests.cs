@@ -434,9 +434,9 @@ public class OnlineJobsTests : IDisposable
 		((MainMenuPanel)UI.mainMenuPanel).ExtrasPressed();
 		EngineLoop.RunFor(0.6f);
 		string log = null;
-		Application.LogCallback seen = (text, stack, type) => log = text;
+		Application.LogCallback seen = (text, stack, type) => log = text.StartsWith("Steam") ? text : log;
 		Application.logMessageReceived += seen;
-		UI.extrasPanel.AchievementsBtnPressed();
+		TestKit.Tap(0, "Submit");   // on the focused Achievements button
 		Application.logMessageReceived -= seen;
 		Assert.Equal("Steam overlay: Achievements", log);
 	}
