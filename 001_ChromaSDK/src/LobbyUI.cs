@@ -7,7 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The menu scene's screen switcher. One screen panel is current at a time; the character and
-/// stage select panels open on top of a play screen, which is dismissed while they are open.
+/// stage select panels open on top of a play screen, which stays shown beneath them (the play
+/// screens fold their own state back when they leave character select).
 /// Rewired player 0's "Cancel" is the screen-level Back: it asks the current panel's UndoPressed
 /// and, when that agrees, returns to the main menu.
 /// </summary>
@@ -211,10 +212,6 @@ public class LobbyUI : MonoBehaviour
                 currentPanel.DismissScreen(dir);
             currentScreen = GameManager.instance.isOnlinePlay ? MenuScreens.PLAY_ONLINE_SCREEN : MenuScreens.PLAY_LOCAL_SCREEN;
             currentPanel = GetScreenPanel(currentScreen);
-        }
-        else if (currentSelectionMenuOpen == SelectionPanels.NONE && currentPanel != null)
-        {
-            currentPanel.DismissScreen(dir);
         }
 
         if (currentSelectionMenuOpen != SelectionPanels.NONE)
