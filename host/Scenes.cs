@@ -116,30 +116,77 @@ public static class Scenes
 
 	/// <summary>
 	/// The party and friends widgets: the player card sits in the main menu screen; the friends list
-	/// (a scroll view of friend cells) opens over it.
+	/// opens over it, with the party group (the local player's slab, the members' slabs, which open
+	/// the leader's kick and promote options, and the leave button) above the friends group (a
+	/// scroll view of friend cells, each inviting its friend); Down and Up move between the groups.
+	/// Then the invite dialog (Join, Ignore) and the dialog confirming leaving the queue.
 	/// </summary>
 	static void Online(RectTransform canvas, LobbyUI ui)
 	{
 		ui.onlinePanel = Kit.Rect(canvas, "OnlinePanel", 0f, 0f, 1920f, 1080f, typeof(OnlinePanel)).GetComponent<OnlinePanel>();
-		ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
-		ui.onlinePanel.friendsListPanel = ui.friendsListPanel;
+		FriendsListPanel list = ui.friendsListPanel = Kit.Rect(ui.onlinePanel.transform, "FriendsListPanel", 600f, 0f, 500f, 900f, typeof(FriendsListPanel)).GetComponent<FriendsListPanel>();
+		ui.onlinePanel.friendsListPanel = list;
 		// The local player's card (name, avatar, leader crown) is part of the main menu screen.
 		RectTransform card = Kit.Rect(ui.mainMenuPanel.transform, "PlayerCard", -700f, 400f, 400f, 100f);
 		ui.onlinePanel.playerNameText = Kit.Rect(card, "Name", 0f, 0f, 300f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 		ui.onlinePanel.playerAvatar = Kit.Rect(card, "Avatar", -180f, 0f, 80f, 80f, typeof(Image)).GetComponent<Image>();
 		ui.onlinePanel.playerLeaderIcon = Kit.Rect(card, "LeaderIcon", -180f, 50f, 40f, 40f, typeof(Image)).GetComponent<Image>();
 		ui.onlinePanel.playerLeaderIcon.gameObject.SetActive(false);
-		FriendsScrollView friends = Kit.Rect(ui.friendsListPanel.transform, "FriendsScroll", 0f, -100f, 500f, 600f, typeof(FriendsScrollView)).GetComponent<FriendsScrollView>();
+
+		list.partyCanvasGroup = Kit.Rect(list.transform, "PartyGroup", 0f, 250f, 500f, 400f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
+		list.player1Slab = Slab(list.partyCanvasGroup.transform, "Player1Slab", 150f);
+		list.memberSlabs = new PartyMemberSlab[3];
+		for (int i = 0; i < list.memberSlabs.Length; i++)
+		{
+			int index = i;
+			list.memberSlabs[i] = Slab(list.partyCanvasGroup.transform, "Player" + (i + 2) + "Slab", 80f - 70f * i);
+			list.memberSlabs[i].GetComponent<Button>().onClick.AddListener(() => list.SelectLeaderOptions(index));
+		}
+		list.leavePartyBtn = (RectTransform)Kit.Button(list.partyCanvasGroup.transform, "LeavePartyBtn", 0f, -150f, list.LeaveParty).transform;
+		// The leader's options slide beside the slab chosen (same frame as the slabs) and close when
+		// the focus leaves them.
+		RectTransform beside = Kit.Rect(list.transform, "PartyOptions", 0f, 250f, 500f, 400f);
+		list.leaderOptionsCanvasGroup = Kit.Rect(beside, "LeaderOptions", 500f, 0f, 700f, 60f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
+		list.kickBtn = Kit.Button(list.leaderOptionsCanvasGroup.transform, "KickBtn", -170f, 0f, list.KickPlayer).gameObject;
+		list.promoteBtn = Kit.Button(list.leaderOptionsCanvasGroup.transform, "PromoteBtn", 170f, 0f, list.PromotePlayer).gameObject;
+		FPNavigationGroup options = list.leaderOptionsCanvasGroup.GetComponent<FPNavigationGroup>();
+		options.changeState = true;
+		options.onChildDeselected.AddListener(list.DeactiveLeaderOptions);
+		list.leaderOptionsCanvasGroup.gameObject.SetActive(false);
+
+		list.friendsCanvasGroup = Kit.Rect(list.transform, "FriendsGroup", 0f, -200f, 500f, 500f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
+		FriendsScrollView friends = Kit.Rect(list.friendsCanvasGroup.transform, "FriendsScroll", 0f, 0f, 500f, 500f, typeof(FriendsScrollView)).GetComponent<FriendsScrollView>();
 		ScrollRect friendsScroll = friends.GetComponent<ScrollRect>();
-		friendsScroll.viewport = Kit.Rect(friends.transform, "Viewport", 0f, 0f, 500f, 600f);
-		friendsScroll.content = Kit.Rect(friendsScroll.viewport, "FriendsContainer", 0f, 0f, 500f, 600f, typeof(GridLayoutGroup));
+		friendsScroll.viewport = Kit.Rect(friends.transform, "Viewport", 0f, 0f, 500f, 500f);
+		friendsScroll.content = Kit.Rect(friendsScroll.viewport, "FriendsContainer", 0f, 0f, 500f, 500f, typeof(GridLayoutGroup));
 		friends.cellContainer = friendsScroll.content.GetComponent<GridLayoutGroup>();
-		friends.cellPrefab = Kit.Prefab(Kit.Go("FriendCell", null, typeof(RectTransform), typeof(Image), typeof(Button), typeof(Animator), typeof(FriendCellBtn)));
-		ui.friendsListPanel.friendsContainer = friendsScroll.content;
-		ui.friendsListPanel.friendCellPrefab = friends.cellPrefab;
-		ui.friendsListPanel.friendsCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "FriendsGroup", 0f, -100f, 500f, 600f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
-		ui.friendsListPanel.partyCanvasGroup = Kit.Rect(ui.friendsListPanel.transform, "PartyGroup", 0f, 300f, 500f, 200f, typeof(Selectable), typeof(FPNavigationGroup)).GetComponent<Selectable>();
-		ui.friendsListPanel.gameObject.SetActive(false);
+		friendsScroll.content.GetComponent<GridLayoutGroup>().cellSize = new Vector2(480f, 80f);   // one friend a row
+		GameObject cell = Kit.Go("FriendCell", null, typeof(RectTransform), typeof(Image), typeof(Button), typeof(Animator), typeof(FriendCellBtn), typeof(ClickListener));
+		cell.GetComponent<ClickListener>().target = cell.GetComponent<FriendCellBtn>();
+		cell.GetComponent<ClickListener>().method = "InviteFriendButtonPressed";
+		friends.cellPrefab = Kit.Prefab(cell);
+		list.friendsContainer = friendsScroll.content;
+		list.friendCellPrefab = friends.cellPrefab;
+		FPNavigationGroup party = list.partyCanvasGroup.GetComponent<FPNavigationGroup>(), friendsNav = list.friendsCanvasGroup.GetComponent<FPNavigationGroup>();
+		party.forceNavigation = friendsNav.forceNavigation = party.forceOnlyIfEmpty = friendsNav.forceOnlyIfEmpty = true;
+		party.forceDown = list.friendsCanvasGroup;
+		friendsNav.forceUp = list.partyCanvasGroup;
+		list.gameObject.SetActive(false);
+
+		InvitePanel invite = ui.onlinePanel.invitePanel = Kit.Rect(ui.onlinePanel.transform, "InvitePanel", 0f, 0f, 800f, 300f, typeof(InvitePanel)).GetComponent<InvitePanel>();
+		invite.firstButton = Kit.Button(invite.transform, "JoinBtn", -200f, -80f, invite.JoinPressed);
+		Kit.Button(invite.transform, "IgnoreBtn", 200f, -80f, invite.IgnorePressed);
+		invite.gameObject.SetActive(false);
+		CancelQueuePanel cancel = ui.onlinePanel.cancelQueuePanel = Kit.Rect(ui.onlinePanel.transform, "CancelQueuePanel", 0f, 0f, 800f, 300f, typeof(CancelQueuePanel)).GetComponent<CancelQueuePanel>();
+		cancel.firstButton = Kit.Button(cancel.transform, "ConfirmBtn", -200f, -80f, cancel.ConfirmPressed);
+		Kit.Button(cancel.transform, "CancelBtn", 200f, -80f, cancel.CancelPressed);
+		cancel.gameObject.SetActive(false);
+	}
+
+	/// <summary>A party slot: a button showing a player's name, avatar and leader crown.</summary>
+	static PartyMemberSlab Slab(Transform party, string name, float y)
+	{
+		return Kit.Rect(party, name, 0f, y, 400f, 60f, typeof(Image), typeof(Button), typeof(PartyMemberSlab)).GetComponent<PartyMemberSlab>();
 	}
 
 	static void Managers(Assets a)
@@ -305,14 +352,19 @@ public static class Scenes
 		UnityEngine.Events.UnityAction[] pressed = { () => online.NormalGamePressed(true), () => online.CompetitiveGamePressed(true), () => online.CustomGamePressed(true), online.Play1v1Pressed, online.Play2v2Pressed };
 		string[] names = { "Normal", "Competitive", "Custom", "1v1", "2v2" };
 		online.buttonTransforms = new RectTransform[names.Length];
+		Button[] buttons = new Button[names.Length];
 		for (int i = 0; i < names.Length; i++)
 		{
 			RectTransform banner = Kit.Rect(online.transform, names[i], -600f + 300f * i, i < 3 ? 30f : 320f, 280f, 500f, i < 3 ? new Type[0] : new[] { typeof(GameModeBanner) });
 			foreach (string part in new[] { "banner", "highlight", "title", "description" })
 				Kit.Rect(banner, part, 0f, 0f, 280f, 100f, typeof(Image));
-			Kit.Button(banner, names[i] + "Btn", 0f, -200f, pressed[i]);
+			buttons[i] = Kit.Button(banner, names[i] + "Btn", 0f, -200f, pressed[i]);
 			online.buttonTransforms[i] = banner;
 		}
+		// The game slides the banners about (and out of view), so their buttons lead only to their
+		// row neighbours: Normal, Competitive, Custom; 1v1, 2v2.
+		for (int i = 0; i < names.Length; i++)
+			buttons[i].navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnLeft = i == 0 || i == 3 ? null : buttons[i - 1], selectOnRight = i == 2 || i == 4 ? null : buttons[i + 1] };
 		online.firstButtonToFocus = online.buttonTransforms[0].GetComponentInChildren<Button>();
 		online.funModePanel = Kit.Rect(online.transform, "FunModePanel", 0f, -450f, 300f, 60f);
 		FunModeCheckbox fun = Kit.Rect(online.funModePanel, "FunModeCheckbox", 0f, 0f, 60f, 60f, typeof(Image), typeof(FunModeCheckbox)).GetComponent<FunModeCheckbox>();
@@ -389,9 +441,9 @@ public static class Scenes
 		Kit.Button(cs.difficultyPickerPanel.transform, "NormalBtn", 0f, 0f, cs.difficultyPickerPanel.NormalPressed);
 		Kit.Button(cs.difficultyPickerPanel.transform, "HardBtn", 0f, -100f, cs.difficultyPickerPanel.HardPressed);
 		cs.difficultyPickerPanel.gameObject.SetActive(false);
-		cs.leaveWarningPanel = Kit.Rect(cs.transform, "LeaveWarning", 0f, 0f, 600f, 300f, typeof(WarningLeaveCharSelectPanel)).GetComponent<WarningLeaveCharSelectPanel>();
-		cs.leaveWarningPanel.firstButton = Kit.Button(cs.leaveWarningPanel.transform, "YesBtn", -100f, -100f, cs.LeaveCharSelectBtnPressed);
-		Kit.Button(cs.leaveWarningPanel.transform, "NoBtn", 100f, -100f, cs.CancelLeaveCharSelectPressed);
+		cs.leaveWarningPanel = Kit.Rect(cs.transform, "LeaveWarning", 0f, 0f, 800f, 300f, typeof(WarningLeaveCharSelectPanel)).GetComponent<WarningLeaveCharSelectPanel>();
+		cs.leaveWarningPanel.firstButton = Kit.Button(cs.leaveWarningPanel.transform, "YesBtn", -200f, -100f, cs.LeaveCharSelectBtnPressed);
+		Kit.Button(cs.leaveWarningPanel.transform, "NoBtn", 200f, -100f, cs.CancelLeaveCharSelectPressed);
 		cs.leaveWarningPanel.gameObject.SetActive(false);
 		cs.menuPlayerChips = new PlayerChip[4];
 		for (int i = 0; i < 4; i++)
@@ -634,6 +686,21 @@ public static class Scenes
 		foreach (string name in Assets.Current.characters.Keys)
 			portraits.Add(new DialogBox.Portrait { name = name, textID = name + "Name", image = Kit.Sprite(name) });
 		box.portraits = portraits.ToArray();
+	}
+}
+
+/// <summary>
+/// A prefab button's persistent onClick listener: the named method of a component in the prefab,
+/// which a clone keeps (pointed at the clone's component, as Instantiate points the reference).
+/// </summary>
+public class ClickListener : MonoBehaviour
+{
+	public Component target;
+	public string method;
+
+	void Awake()
+	{
+		GetComponent<Button>().onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target, method));
 	}
 }
 

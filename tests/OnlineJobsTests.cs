@@ -11,6 +11,7 @@ using GameSparks.RT;
 using Rewired;
 using Steamworks;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -76,25 +77,39 @@ public class OnlineJobsTests : IDisposable
 		EngineLoop.RunFor(0.6f);
 	}
 
+	// A click, as the pointer makes it, on a button or cell.
+	static void Click(Component c)
+	{
+		EventSystem.current.Click(c.gameObject);
+		EngineLoop.RunFor(0.4f);
+	}
+
+	static GameObject Focused { get { return EventSystem.current.currentSelectedGameObject; } }
+
 	static bool BarSays(string key)
 	{
 		return Bar.stateText.text == LocalizationManager.Get(key);
 	}
 
-	// The game (leader) invites each friend from the friends list; each accepts.
-	static void Party(params Backend.Client[] friends)
+	// The friends list opened from the main menu's Friends button.
+	static void FriendsList(params Backend.Client[] friends)
 	{
 		Login();
 		foreach (Backend.Client f in friends)
 			Backend.MakeFriends(Backend.Game.Player, f.Player);
 		Login();
 		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
-		((MainMenuPanel)UI.mainMenuPanel).FriendsPressed();
-		EngineLoop.RunFor(0.2f);
+		Click(UI.mainMenuPanel.transform.Find("FriendsBtn"));
+	}
+
+	// The game (leader) invites each friend with a click on the friend's cell; each accepts.
+	static void Party(params Backend.Client[] friends)
+	{
+		FriendsList(friends);
 		foreach (Backend.Client f in friends)
 		{
 			FriendCellBtn cell = UI.friendsListPanel.GetComponentsInChildren<FriendCellBtn>().First(c => c.userInfo.userId == f.Player.Id);
-			cell.InviteFriendButtonPressed();
+			Click(cell);
 			Assert.True(cell.spinner.gameObject.activeSelf);
 			Event(f, "PartyAccept", "partyRequestId", Got<ChallengeIssuedMessage>(f).Challenge.ChallengeId);
 			Assert.True(EngineLoop.RunUntil(() => !cell.spinner.gameObject.activeSelf, 2f));
@@ -221,9 +236,13 @@ public class OnlineJobsTests : IDisposable
 		Event(from, "InvitePlayerByUsername", "PlayerUsername", Backend.Game.Player.UserName);
 	}
 
+	// The invite dialog shows the inviting player and focuses Join.
 	static bool InviteShows(string name)
 	{
-		return EngineLoop.RunUntil(() => UI.onlinePanel.invitePanel.gameObject.activeSelf && UI.onlinePanel.invitePanel.invitingUser.text == name, 5f);
+		InvitePanel invite = UI.onlinePanel.invitePanel;
+		bool shown = EngineLoop.RunUntil(() => invite.gameObject.activeSelf && invite.invitingUser.text == name, 5f);
+		EngineLoop.RunFor(0.3f);
+		return shown && Focused == invite.firstButton.gameObject;
 	}
 
 	[Fact]
@@ -234,13 +253,14 @@ public class OnlineJobsTests : IDisposable
 		Backend.Client bob = Player("bob"), carol = Player("carol"), dave = Player("dave");
 		Invite(carol);
 		Assert.True(InviteShows("carol"));
-		UI.onlinePanel.invitePanel.IgnorePressed();
+		Press("Right");
+		Press("Submit");   // Ignore
 		Assert.Null(Got<ChallengeDeclinedMessage>(carol).Message);
 		Assert.False(UI.onlinePanel.invitePanel.gameObject.activeSelf);
 
 		Invite(bob);
 		Assert.True(InviteShows("bob"));
-		UI.onlinePanel.invitePanel.JoinPressed();
+		Press("Submit");   // Join
 		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) != null, 2f));
 		Assert.True(NetworkLobby.isPartyLeader(bob.Player.Id));
 		Assert.True(SlabOf(bob).leaderIcon.gameObject.activeSelf);
@@ -256,14 +276,13 @@ public class OnlineJobsTests : IDisposable
 	{
 		Boot();
 		Backend.Client bob = Player("bob"), carol = Player("carol");
-		Login();
-		Backend.MakeFriends(Backend.Game.Player, bob.Player);
-		Login();
-		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
-		((MainMenuPanel)UI.mainMenuPanel).FriendsPressed();
-		EngineLoop.RunFor(0.2f);
+		FriendsList(bob);
+		// A pad player goes down from the party group to the friend's cell and submits it.
 		FriendCellBtn cell = UI.friendsListPanel.GetComponentInChildren<FriendCellBtn>();
-		cell.InviteFriendButtonPressed();
+		Assert.Same(UI.friendsListPanel.player1Slab.gameObject, Focused);
+		Press("Down");
+		Assert.Same(cell.gameObject, Focused);
+		Press("Submit");
 		string id = Got<ChallengeIssuedMessage>(bob).Challenge.ChallengeId;
 		bob.Act(() => new DeclineChallengeRequest().SetChallengeInstanceId(id).Send(r => { }));
 		Assert.True(EngineLoop.RunUntil(() => !cell.spinner.gameObject.activeSelf, 1f));
@@ -282,9 +301,11 @@ public class OnlineJobsTests : IDisposable
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
+	// A click on the member's slab opens the leader's options with Kick focused.
 	static void LeaderOptions(Backend.Client c)
 	{
-		UI.friendsListPanel.SelectLeaderOptions(Array.IndexOf(UI.friendsListPanel.memberSlabs, SlabOf(c)));
+		Click(SlabOf(c));
+		Assert.Same(UI.friendsListPanel.kickBtn, Focused);
 	}
 
 	static bool Chat(Backend.Client c, string text)
@@ -300,7 +321,7 @@ public class OnlineJobsTests : IDisposable
 		Party(bob, carol);
 		Assert.Equal(3, NetworkLobby.GetPartyCount());
 		LeaderOptions(carol);
-		UI.friendsListPanel.KickPlayer();
+		Press("Submit");
 		Assert.True(Chat(carol, "REMOVE_FROM_PARTY:" + carol.Player.Id));
 		Assert.True(EngineLoop.RunUntil(() => SlabOf(carol) == null && NetworkLobby.GetPartyCount() == 2, 2f));
 		Assert.DoesNotContain(GameManager.instance.PlayersPlaying, p => p.userID == carol.Player.Id);
@@ -308,13 +329,14 @@ public class OnlineJobsTests : IDisposable
 		// A leader change is refused within 10 s of the last one (and of the start).
 		EngineLoop.RunUntil(() => Time.time > 10f, 10f);
 		LeaderOptions(bob);
-		UI.friendsListPanel.PromotePlayer();
+		Press("Right");
+		Press("Submit");
 		Assert.True(Chat(bob, "CHANGE_LEADER:" + bob.Player.Id));
 		Assert.True(EngineLoop.RunUntil(() => NetworkLobby.isPartyLeader(bob.Player.Id) && SlabOf(bob).leaderIcon.gameObject.activeSelf, 2f));
 		Assert.False(UI.onlinePanel.playerLeaderIcon.gameObject.activeSelf);
 		Assert.False(((MainMenuPanel)UI.mainMenuPanel).leaderOnlyButtons[0].interactable);
 
-		UI.friendsListPanel.LeaveParty();
+		Click(UI.friendsListPanel.leavePartyBtn);
 		Assert.True(Chat(bob, "REMOVE_FROM_PARTY:" + Backend.Game.Player.Id));
 		Assert.True(EngineLoop.RunUntil(() => SlabOf(bob) == null && NetworkLobby.GetPartyCount() == 1, 2f));
 		Assert.True(NetworkLobby.isCommandingPlayer);
@@ -389,7 +411,7 @@ public class OnlineJobsTests : IDisposable
 		Queue(false);
 		Press("Detail");
 		Assert.True(UI.onlinePanel.cancelQueuePanel.gameObject.activeSelf);
-		UI.onlinePanel.cancelQueuePanel.ConfirmPressed();
+		Click(UI.onlinePanel.cancelQueuePanel.firstButton);
 		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_SearchingCancel"), 1f));
 		Assert.Equal(NetworkLobby.QueueState.NONE, Lobby.queueState);
 		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_Online"), 2f));
@@ -397,6 +419,14 @@ public class OnlineJobsTests : IDisposable
 		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", Lobby.funMode).Send(r => reply = r));
 		Assert.True(EngineLoop.RunUntil(() => reply != null, 1f));
 		Assert.Equal("Pending", reply.ScriptData.GetString("Status"));
+
+		// Cancel unlocks the striker, then leaves character select for Play Online with its banners
+		// back in place.
+		Press("Cancel");
+		Press("Cancel");
+		Assert.Equal(LobbyUI.SelectionPanels.NONE, UI.currentSelectionMenuOpen);
+		Assert.Equal(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN, UI.currentScreen);
+		Assert.All(new[] { 0, 2 }, i => Assert.True(UI.playOnlinePanel.buttonTransforms[i].GetComponentInChildren<UnityEngine.UI.Button>().interactable));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -453,10 +483,11 @@ public class OnlineJobsTests : IDisposable
 		Boot();
 		Backend.Client bob = Player("bob");
 		Party(bob);
-		UI.friendsListPanel.HideFriendsList();
+		Press("Cancel");   // closes the friends list
 		Screen(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN);
-		UI.playOnlinePanel.CustomGamePressed(true);
-		EngineLoop.RunFor(0.8f);
+		Press("Right");
+		Press("Right");
+		Press("Submit");   // Custom
 		Assert.Equal(LobbyUI.SelectionPanels.CHAR_SELECT, UI.currentSelectionMenuOpen);
 		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_CUSTOM, GameManager.instance.gameMode);
 		Assert.True(Chat(bob, "SCREEN_JOIN:" + Lobby.localID + ":CHAR_SELECT:CUSTOM:1v1"));
@@ -480,6 +511,30 @@ public class OnlineJobsTests : IDisposable
 		Assert.Equal(new[] { "Valkyrie", "Knight" }, found.GetStringList("characters"));
 		Assert.Equal(new[] { 1, 2 }, found.GetIntList("teams"));
 		Assert.True(EngineLoop.RunUntil(() => Lobby.state == NetworkLobby.NetworkState.STATE_PLAY, 1f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void LeaderLeavesCharacterSelectAndThePartyIsToldToLeave()
+	{
+		Boot();
+		Backend.Client bob = Player("bob");
+		Party(bob);
+		Press("Cancel");
+		Screen(LobbyUI.MenuScreens.PLAY_ONLINE_SCREEN);
+		Press("Submit");   // Normal, then its 2v2 banner
+		EngineLoop.RunFor(0.5f);
+		Press("Right");
+		Press("Submit");
+		Assert.True(Chat(bob, "SCREEN_JOIN:" + Lobby.localID + ":CHAR_SELECT:QUICK:2v2"));
+
+		// Cancel in a party asks first; Yes takes the leader to the main menu and the party along.
+		Press("Cancel");
+		Assert.True(UI.charSelectPanel.leaveWarningPanel.gameObject.activeSelf);
+		Press("Submit");
+		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, UI.currentScreen);
+		Assert.Equal(LobbyUI.SelectionPanels.NONE, UI.currentSelectionMenuOpen);
+		Assert.True(Chat(bob, "SCREEN_LEAVE:" + Lobby.localID));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
