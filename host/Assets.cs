@@ -236,6 +236,14 @@ public class Assets
 		w.physicCollider = physic.GetComponent<CircleCollider2D>();
 		w.raycastMask = ~0;
 		w.impactSparkEffect = effect;
+		// The shield rebounds by impulses of its own speed (SpartanShield.OnCollisionEnter2D), is never
+		// sped up by a charge and loses 2% of its speed each step: a body of mass 1, thrown hard enough
+		// (800 a second) to cross the arena and rebound.
+		if (w is SpartanShield)
+		{
+			go.GetComponent<Rigidbody2D>().mass = 1f;
+			w.baseSpeed = 40000f;
+		}
 		FrostfireSpear spear = w as FrostfireSpear;
 		if (spear != null)
 		{

@@ -62,7 +62,6 @@ public class SpartanShield : Weapon
         StartCoroutine(UpdateColliderAtStart());
         shockwaveState = ShockWaveState.NO_SHOCKWAVE;
         triggerFlags &= ~TriggerFlags.CollisionReactionSameTeam;
-        triggerFlags = triggerFlags & ~TriggerFlags.CollisionReactionPlayer;
         weaponDamageType = WeaponDamageType.Damage | WeaponDamageType.Stun | WeaponDamageType.Deflectable;
         isCritical = false;
 	}
