@@ -75,7 +75,7 @@ public class Assets
 		Character("Knight", typeof(Knight), typeof(WeaponKnight), typeof(SwordLance), typeof(SwordLance));
 		Character("Viking", typeof(Viking), typeof(WeaponViking), typeof(Axe), typeof(Axe));
 		Character("Fencer", typeof(Fencer), typeof(WeaponFencer), typeof(FrostfireSpear), typeof(FrostfireSpear));
-		Character("Ninja", typeof(Ninja), typeof(WeaponNinja), typeof(Kunai), typeof(Shuriken));
+		Character("Ninja", typeof(Ninja), typeof(WeaponNinja), typeof(Kunai), typeof(Kunai));
 		// The campaign's bosses fight as the playable classes they are drawn after.
 		Character("SpiritOfJustice", typeof(Valkyrie), typeof(WeaponValkyrie), typeof(Spear), typeof(Spear));
 		Character("Gnaeus", typeof(Spartan), typeof(WeaponSpartan), typeof(SpartanShield), typeof(SpartanShield));
@@ -163,6 +163,7 @@ public class Assets
 			{
 				GameObject slot = Weapon("AmmoSpear" + i, weaponType);
 				slot.transform.SetParent(socket.transform, false);
+				slot.GetComponent<Rigidbody2D>().simulated = false;   // markers: the socket moves them, nothing hits them
 				fencer.wepSlots[i] = slot.GetComponent<Weapon>();
 				f.ammoSlots[i] = Kit.Go("AmmoSlot" + i, body.transform).transform;
 				f.ammoSlots[i].localPosition = new Vector3(-10f - 8f * i, 22f, 0f);
@@ -251,20 +252,49 @@ public class Assets
 			w.wepSprite.sprite = Kit.Sprite(name);
 			spear.auraFx = Kit.Add<AuraFX>(go.transform, "Aura");
 			spear.auraFx.linkedObject = sprite;
+			// The shards a broken spear scatters.
+			spear.shatterParticlesPrefab = Kit.Prefab(Kit.Go(name + "Shard", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ShadowObj)));
 		}
 		Kunai kunai = w as Kunai;
 		if (kunai != null)
 			kunai.clothAnim = Kit.Go("Cloth", go.transform, typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
+		if (w is NinjaDash)
+		{
+			// The dash's trail, and its animator's graph: it opens on Start, and DashEnd leads to End.
+			// Moved by its routine, its body is pushed only by the impulse of a stagger (mass 1).
+			go.GetComponent<Rigidbody2D>().mass = 1f;
+			Kit.Go("Trail", go.transform, typeof(TrailRenderer));
+			sprite.GetComponent<Animator>().Play("Start");
+			sprite.GetComponent<Animator>().MapParameter("DashEnd", "End");
+		}
 		Hook hook = w as Hook;
 		if (hook != null)
 		{
-			// The chain: a tip with its sprite and trigger, a start point, and a link prefab.
+			// The chain: a tip (its sprite and the hook's one collider, the trigger), a start point, and
+			// a link prefab. The hook stays in the hand, moved by its chain rather than by physics.
 			ChainHook chain = go.AddComponent<ChainHook>();
 			hook.chainHook = chain;
-			chain.hookTip = Kit.Go("HookTip", go.transform, typeof(SpriteRenderer), typeof(CircleCollider2D)).transform;
-			chain.hookTip.GetComponent<CircleCollider2D>().isTrigger = true;
+			chain.hookTip = projectile.transform;
+			projectile.AddComponent<SpriteRenderer>();
+			Object.DestroyImmediate(physic);
+			w.physicCollider = null;
+			go.GetComponent<Rigidbody2D>().isKinematic = true;
 			chain.hookStart = Kit.Go("HookStart", go.transform).transform;
 			chain.chainPointPrefab = Kit.Prefab(Kit.Go("ChainPoint", null, typeof(SpriteRenderer), typeof(ChainCP)));
+			chain.chainSpritesWidth = 8;
+		}
+		// The charged throw's trail, which follows the weapon.
+		GameObject superTrail = w is Axe || w is ArrowBomb ? Kit.Prefab(Kit.Go(name + "SuperTrail", null, typeof(TrailRenderer), typeof(FollowWeaponTrail))) : null;
+		if (w is Axe)
+			((Axe)w).superTrailPrefab = superTrail;
+		ArrowBomb bomb = w as ArrowBomb;
+		if (bomb != null)
+		{
+			// The special splits the bomb in two flame splinters, announced by a blast and telegraphs.
+			bomb.superTrailPrefab = superTrail;
+			bomb.splinterPrefab = Weapon(name + "Splinter", typeof(ArrowFlameSplinters));
+			bomb.specialDivideExplosionPrefab = Kit.Prefab(Kit.Go(name + "DivideExplosion", null, typeof(SpriteRenderer), typeof(SpriteAnimation)));
+			bomb.telegraphVerticalPrefab = Kit.Prefab(Kit.Go(name + "Telegraph", null, typeof(SpriteRenderer), typeof(SpriteAnimation)));
 		}
 		return Kit.Prefab(go);
 	}

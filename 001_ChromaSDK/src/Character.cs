@@ -812,16 +812,19 @@ public class Character : MonoBehaviour, IPowerUpCollidable
 		FSM.GoToState(harmless ? charStates.harmless : charStates.moving);
 	}
 
+	/// <summary>The fighter's own colliders; the weapons its socket holds (a dash, thrown ones) keep theirs.</summary>
 	public void ToggleColliders(bool enabled)
 	{
 		foreach (Collider2D c in GetComponentsInChildren<Collider2D>(true))
-			c.enabled = enabled;
+			if (c.GetComponentInParent<Weapon>() == null)
+				c.enabled = enabled;
 	}
 
 	public void ToggleVisibility(bool visible)
 	{
 		foreach (SpriteRenderer r in GetComponentsInChildren<SpriteRenderer>(true))
-			r.enabled = visible;
+			if (r.GetComponentInParent<Weapon>() == null)
+				r.enabled = visible;
 	}
 
 	/// <summary>Swaps to the alternate palette (when two players picked the same fighter).</summary>
