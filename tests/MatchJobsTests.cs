@@ -11,8 +11,10 @@ public class MatchJobsTests : System.IDisposable
 {
 	public void Dispose() { Teardown(); }
 
-	// Job 7, every striker: throw, special, dodge, block and a full meter's ultimate run its own
-	// weapon and character code without an exception, and the ultimate empties the team meter.
+	// Job 7, every striker: throw, special, a charged throw that hurts the foe (within the reach of
+	// the viking's axes; the fencer's special has summoned its spear), special, dodge, block and a
+	// full meter's ultimate run its own weapon and character code without an exception, and the
+	// ultimate empties the team meter.
 	[Fact]
 	public void EveryStrikerThrowsUsesItsSpecialDodgesBlocksAndCastsItsUltimate()
 	{
@@ -20,9 +22,20 @@ public class MatchJobsTests : System.IDisposable
 		{
 			StartLocalMatch(0, ch, 0);
 			PlayerInfo p1 = GameManager.instance.player1;
-			foreach (string action in new[] { "Shoot", "Special", "Dodge", "Block" })
+			Character me = p1.charController.character, foe = GameManager.instance.player2.charController.character;
+			foreach (string action in new[] { "Shoot", "Special", "Charge", "Special", "Dodge", "Block" })
 			{
-				Tap(0, action);
+				if (action == "Charge")
+				{
+					foe.transform.position = me.transform.position + new Vector3(170f, 0f, 0f);
+					float hp = foe.currentHP;
+					ReInput.Press(0, "Shoot");
+					EngineLoop.RunFor(me.timeForChargedShot + 0.8f);
+					ReInput.Release(0, "Shoot");
+					Until(() => foe.currentHP < hp, 3f);
+				}
+				else
+					Tap(0, action);
 				EngineLoop.RunFor(1f);
 			}
 			p1.TeamInfo.AddUltimatePoints(p1, TeamInfo.UltimatePointsType.HIT, 100);
