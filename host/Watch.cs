@@ -47,6 +47,10 @@ public static class Watch
 			See("loading screen", loading.loadingScreenImage.gameObject.activeInHierarchy ? loading.text.text : "hidden");
 		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
 		See("focus", selected != null ? selected.name : null);
+		string notes = "";
+		foreach (NotificationCell cell in Object.FindObjectsOfType<NotificationCell>())
+			notes += (notes.Length > 0 ? " | " : "") + cell.notifText.text;
+		See("notifications", notes);
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;

@@ -238,19 +238,17 @@ public class MatchJobsTests : System.IDisposable
 	{
 		StartLocalMatch(0, 0, 3);
 		PlayerInfo pad = P(1);
-		pad.useKeyboard = false;
-		pad.controlType = Target.TargetControlType.ANGULAR_INCREMENTAL;
-		pad.ToggleAimingControl();
-		Assert.Equal(Target.TargetControlType.ANGULAR_TWINSTICK, pad.controlType);
-		pad.ToggleAimingControl();
-		pad.ToggleAimingControl();
+		Tap(1, "ToggleAiming");
 		Assert.Equal(Target.TargetControlType.ANGULAR_INCREMENTAL, pad.controlType);
-		EngineLoop.RunFor(0.5f);
-		Assert.Contains(Object.FindObjectsOfType<NotificationCell>(), c => c.notifText.text == LocalizationManager.Get("NOTIF_SWAPPEDTARGETTOTWINSTICK"));
+		Tap(1, "ToggleAiming");
+		Tap(1, "ToggleAiming");
+		Assert.Equal(Target.TargetControlType.ANGULAR_MIXED, pad.controlType);
+		EngineLoop.RunFor(1.5f);
+		Assert.Equal(new[] { LocalizationManager.Get("NOTIF_SWAPPEDTARGETTOANGULAR"), LocalizationManager.Get("NOTIF_SWAPPEDTARGETTOTWINSTICK"), "Changed to Mixed" },
+			Object.FindObjectsOfType<NotificationCell>().Select(c => c.notifText.text));
 		P(0).useKeyboard = true;
-		Target.TargetControlType before = P(0).controlType;
-		P(0).ToggleAimingControl();
-		Assert.Equal(before, P(0).controlType);
+		Tap(0, "ToggleAiming");   // the keyboard player keeps its mode
+		Assert.Equal(Target.TargetControlType.ANGULAR_MIXED, P(0).controlType);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 

@@ -4,9 +4,10 @@ using UnityEngine;
 /// <summary>
 /// A local human player: reads the Rewired actions every frame and passes them to the character.
 /// Actions: MoveHorizontal/MoveVertical and AimHorizontal/AimVertical (axes), Shoot (held to
-/// charge, released to throw), Block, Dodge, Special, Ultimate, Pause, and Cancel (closes the
-/// pause). A Shoot release while shooting is frozen plays the fake throw instead. In character
-/// select the same player moves its menu cursor (Left/Right/Up/Down, Submit, Cancel).
+/// charge, released to throw), Block, Dodge, Special, Ultimate, ToggleAiming (cycles a pad
+/// player's aiming mode), Pause, and Cancel (closes the pause). A Shoot release while shooting
+/// is frozen plays the fake throw instead. In character select the same player moves its menu
+/// cursor (Left/Right/Up/Down, Submit, Cancel).
 /// </summary>
 public class PCController : CharController
 {
@@ -57,6 +58,8 @@ public class PCController : CharController
 
         if (!character)
             return;
+        if (playerInput.GetButtonDown("ToggleAiming"))
+            pInfo.ToggleAimingControl();
 
         Vector2 move = new Vector2(playerInput.GetAxis("MoveHorizontal"), playerInput.GetAxis("MoveVertical"));
         character.MoveJoyInput(freezeMovement ? Vector2.zero : move);
