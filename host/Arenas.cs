@@ -1,6 +1,6 @@
 // The settings and parts of the arenas' hazards as their prefabs carry them (blank art): icicle
 // storms on Snow, poison throws on DreadGrove, soldiers on the ForsakenShips decks, the block
-// power-up, the stands' teams; and the weather's pooled falling leaves.
+// power-up, the timed heal power-up, the stands' teams; and the weather's pooled falling leaves.
 // Only objects and settings: the behaviour is the game's (SnowArena, ForestArena, ShipsArena...).
 using UnityEngine;
 
@@ -11,6 +11,15 @@ public static class Arenas
 	{
 		Transform root = arena.transform;
 		arena.recoverBlockPUP = PowerUp(global::PowerUp.PowerUpType.RECOVER_BLOCK);
+		if (arena.GetType() != typeof(ArenaEvents))
+		{
+			// The fight arenas (not the tutorial's) drop a heal power-up over the middle every 12-20 s.
+			PupSpawner pups = Kit.Go("PupSpawner", root, typeof(Animator)).AddComponent<PupSpawner>();
+			pups.pupsToSpawn = new[] { PowerUp(global::PowerUp.PowerUpType.HP_RECOVER).gameObject };
+			pups.pupSpawnInterval = new Vector2(12f, 20f);
+			pups.spawnPoint = Kit.Go("PupSpawnPoint", pups.transform).transform;
+			pups.spawnPoint.position = new Vector3(0f, 80f, 0f);
+		}
 		foreach (CrowdSpot spot in arena.team2CrowdParent.GetComponentsInChildren<CrowdSpot>())
 			spot.team = 2;
 		foreach (CrowdSpot spot in arena.team1CrowdParent.GetComponentsInChildren<CrowdSpot>())

@@ -1,6 +1,6 @@
 // What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
-// screen and selection panel, the focused UI element, the match state, scores, fighters' HP and the
-// results screen. Only reads the game's state.
+// screen and selection panel, the focused UI element, notifications, the match state, scores,
+// fighters' HP, power-ups and the results screen. Only reads the game's state.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -66,6 +66,10 @@ public static class Watch
 					See("P" + p.playerNumber + " " + p.selectedCharString + " HP", c.currentHP.ToString());
 			}
 		}
+		string pups = "";
+		foreach (PowerUp pup in Object.FindObjectsOfType<PowerUp>())
+			pups += (pups.Length > 0 ? ", " : "") + pup.powerUpType + " at " + (Vector2)pup.transform.position;
+		See("power-ups", pups.Length > 0 ? pups : "none");
 		GameWonUI won = stage.stageUI != null ? stage.stageUI.gameWonUI : null;
 		if (won == null)
 			return;

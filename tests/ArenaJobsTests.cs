@@ -146,15 +146,14 @@ public class ArenaJobsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void PowerUpsSpawnOneAtATimeAndHealOrRestoreBlockForWhoBreaksThem()
+	public void PowerUpsSpawnOnTheArenasTimerOneAtATimeAndHealOrRestoreBlockForWhoBreaksThem()
 	{
 		Fight(StageInfo.Arenas.SACRED_TREE);
-		PupSpawner spawner = new GameObject("PupSpawner", typeof(Animator)).AddComponent<PupSpawner>();
-		spawner.transform.SetParent(Gm.stageInfo.currentLoadedStage.transform);
-		spawner.pupsToSpawn = new[] { Arenas.PowerUp(PowerUp.PowerUpType.HP_RECOVER).gameObject };
+		PupSpawner spawner = Gm.stageInfo.currentLoadedStage.GetComponentInChildren<PupSpawner>();
+		spawner.spawnPoint.position = new Vector3(-100f, -20f, 0f);   // in the way of the roll below
+		Assert.True(EngineLoop.RunUntil(() => All<PowerUp>().Any(), spawner.pupSpawnInterval.y));
 		spawner.pupSpawnInterval = new Vector2(1f, 1f);
-		spawner.spawnPoint = new GameObject("Point").transform;
-		spawner.spawnPoint.position = new Vector3(-100f, -20f, 0f);
+		spawner.StartNewTimer(1f);
 		EngineLoop.RunFor(2.5f);
 		Assert.Single(All<PowerUp>());
 
