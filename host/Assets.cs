@@ -64,7 +64,8 @@ public class Assets
 		foreach (string n in musicNames)
 			music.Add(Kit.Clip(n, 30f));
 
-		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject)));
+		// The replayed prefabs (fighters, weapons, effects) carry a Replayable, which records them and their children.
+		effect = Kit.Prefab(Kit.Go("Effect", null, typeof(SpriteRenderer), typeof(Animator), typeof(ParticleSystem), typeof(FPPoolObject), typeof(Replayable)));
 		notificationCell = Kit.Prefab(Kit.Go("NotificationCell", null, typeof(RectTransform), typeof(NotificationCell)));
 		crowdMember = Kit.Prefab(Kit.Go("CrowdMember", null, typeof(SpriteRenderer), typeof(Animator), typeof(SpriteColorRemap), typeof(CrowdMember)));
 
@@ -128,7 +129,7 @@ public class Assets
 	void Character(string name, Type charType, Type socketType, Type weaponType, Type chargedType)
 	{
 		GameObject root = Kit.Go(name, null);
-		GameObject body = Kit.Go("Body", root.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(Animator));
+		GameObject body = Kit.Go("Body", root.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Replayable));
 		body.tag = "Player";
 		body.GetComponent<CircleCollider2D>().radius = 8f;
 		Transform center = Kit.Go("CharCenter", body.transform).transform;
@@ -142,9 +143,10 @@ public class Assets
 		c.charCenter = center;
 		c.shootPoint = shoot;
 		c.charEffects = Kit.Add<CharacterEffects>(body.transform, "CharEffects");
-		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail)));
+		c.charEffects.ghostTrailPrefab = Kit.Prefab(Kit.Go("GhostTrail", null, typeof(SpriteRenderer), typeof(CharacterGhostTrail), typeof(Replayable)));
 
 		GameObject socket = Kit.Go("WeaponSocket", body.transform, socketType);
+		socket.AddComponent<Replayable>().isActiveChildSearch = true;   // the weapons it spawns join the replay as they appear
 		WeaponSocket ws = socket.GetComponent<WeaponSocket>();
 		ws.weaponPrefab = Weapon(name + "Weapon", weaponType);
 		ws.weaponChargedPrefab = chargedType == weaponType && !(ws is WeaponValkyrie) ? ws.weaponPrefab : Weapon(name + "WeaponCharged", chargedType);
@@ -219,7 +221,7 @@ public class Assets
 	/// <summary>A thrown weapon: body, trigger (projectile) and solid (physic) colliders, sprite.</summary>
 	GameObject Weapon(string name, Type weaponType)
 	{
-		GameObject go = Kit.Go(name, null, typeof(Rigidbody2D));
+		GameObject go = Kit.Go(name, null, typeof(Rigidbody2D), typeof(Replayable));
 		go.tag = "Weapon";
 		// Light, so that the throw force (baseSpeed) sends it across the arena in about a second.
 		go.GetComponent<Rigidbody2D>().mass = 0.01f;

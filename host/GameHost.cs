@@ -44,7 +44,8 @@ public static class GameHost
 	/// <summary>
 	/// Runs frames while applying the script's lines in time order. A line is
 	/// "&lt;seconds&gt; &lt;player&gt; &lt;action&gt; press|release|&lt;axis value&gt;" (player: the
-	/// Rewired player id, 0 for the first) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
+	/// Rewired player id, 0 for the first), "&lt;seconds&gt; replay Playback|Record" (the replay
+	/// system's inspector setting) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
 	/// unscaled seconds since the boot. The run stops at the "end" line, or one second after the
 	/// last line.
 	/// </summary>
@@ -69,7 +70,7 @@ public static class GameHost
 				hasEnd = true;
 				break;
 			}
-			if (parts.Length != 4)
+			if (parts.Length != 4 && !(parts.Length == 3 && parts[1] == "replay"))
 				throw new FormatException("bad script line: " + line);
 			lines.Add(parts);
 			end = Math.Max(end, t + 1f);
@@ -103,6 +104,13 @@ public static class GameHost
 
 	static void Apply(string[] l)
 	{
+		if (l[1] == "replay")
+		{
+			Debug.Log("[input] " + l[0] + "s replay " + l[2]);
+			foreach (ReplaySystem replay in UnityEngine.Object.FindObjectsOfType<ReplaySystem>())
+				replay.mode = (ReplaySystem.Mode)Enum.Parse(typeof(ReplaySystem.Mode), l[2]);
+			return;
+		}
 		int player = int.Parse(l[1], CultureInfo.InvariantCulture);
 		string action = l[2];
 		Debug.Log("[input] " + l[0] + "s player " + player + " " + action + " " + l[3]);

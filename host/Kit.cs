@@ -184,7 +184,7 @@ public static class Kit
 	}
 
 	/// <summary>Optional references a scene leaves empty: the game falls back when they are null.</summary>
-	static readonly string[] leftEmpty = { "MenuPanel.firstButtonToFocus", "FPNavigationGroup.firstSelectable", "FPNavigationGroup.forceUp", "FPNavigationGroup.forceDown", "FPNavigationGroup.forceLeft", "FPNavigationGroup.forceRight" };
+	static readonly string[] leftEmpty = { "MenuPanel.firstButtonToFocus", "FPNavigationGroup.firstSelectable", "FPNavigationGroup.forceUp", "FPNavigationGroup.forceDown", "FPNavigationGroup.forceLeft", "FPNavigationGroup.forceRight", "Replayable.objectPrefabRef" };
 
 	static bool Visible(FieldInfo f)
 	{

@@ -1,6 +1,6 @@
 // What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
 // screen and selection panel, the focused UI element, notifications, the match state, scores,
-// fighters' HP, power-ups and the results screen. Only reads the game's state.
+// fighters' HP, power-ups, replay copies and the results screen. Only reads the game's state.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -70,6 +70,14 @@ public static class Watch
 		foreach (PowerUp pup in Object.FindObjectsOfType<PowerUp>())
 			pups += (pups.Length > 0 ? ", " : "") + pup.powerUpType + " at " + (Vector2)pup.transform.position;
 		See("power-ups", pups.Length > 0 ? pups : "none");
+		// In replay playback, the copies of the fighters (blank objects under the fighters' name), to 10 units.
+		string copies = "";
+		ReplaySystem replay = Object.FindObjectOfType<ReplaySystem>();
+		if (replay != null && replay.mode == ReplaySystem.Mode.Playback)
+			foreach (Replayable r in Object.FindObjectsOfType<Replayable>())
+				if (r.name == "Body" && r.GetComponent<Character>() == null && r.gameObject.activeInHierarchy)
+					copies += (copies.Length > 0 ? ", " : "") + "(" + Mathf.Round(r.transform.position.x / 10f) * 10f + ", " + Mathf.Round(r.transform.position.y / 10f) * 10f + ")";
+		See("replay copies of the fighters", copies);
 		GameWonUI won = stage.stageUI != null ? stage.stageUI.gameWonUI : null;
 		if (won == null)
 			return;

@@ -234,11 +234,10 @@ public class ArenaJobsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void ReplayRecordsAFighterAndPlaysItBackAsACopyThatRetracesItsMoves()
+	public void ReplayRecordsTheFightersAndPlaysThemBackAsCopiesThatRetraceTheirMoves()
 	{
 		Fight(StageInfo.Arenas.SACRED_TREE);
 		Character archer = F(1);
-		archer.gameObject.AddComponent<Replayable>();
 		Put(archer, 100f, 50f);
 		EngineLoop.RunFor(0.5f);
 		Put(archer, 150f, -50f);
@@ -246,13 +245,14 @@ public class ArenaJobsTests : System.IDisposable
 		ReplaySystem replay = All<ReplaySystem>()[0];
 		replay.speed = 8f;
 		replay.mode = ReplaySystem.Mode.Playback;
-		System.Func<Transform> copy = () => All<Replayable>().Select(r => r.transform).FirstOrDefault(t => t.name == archer.name && t != archer.transform && t.gameObject.activeSelf);
-		Assert.True(EngineLoop.RunUntil(() => copy() != null && Vector2.Distance(copy().position, new Vector2(100f, 50f)) < 1f, 2f));
-		Assert.True(EngineLoop.RunUntil(() => Vector2.Distance(copy().position, new Vector2(150f, -50f)) < 1f, 0.3f));
+		// The copies are blank objects under the recorded names.
+		System.Func<Vector2, bool> copyAt = p => All<Replayable>().Any(r => r.name == archer.name && r.GetComponent<Character>() == null && r.gameObject.activeSelf && Vector2.Distance(r.transform.position, p) < 1f);
+		Assert.True(EngineLoop.RunUntil(() => copyAt(new Vector2(100f, 50f)), 2f));
+		Assert.True(EngineLoop.RunUntil(() => copyAt(new Vector2(150f, -50f)), 0.3f));
 		Assert.Equal(new Vector3(150f, -50f, 0f), archer.transform.position);
 		replay.mode = ReplaySystem.Mode.Record;
 		EngineLoop.Run(2);
-		Assert.Null(copy());
+		Assert.DoesNotContain(All<Replayable>(), r => r.name == archer.name && r.GetComponent<Character>() == null);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
