@@ -45,7 +45,8 @@ public static class GameHost
 	/// Runs frames while applying the script's lines in time order. A line is
 	/// "&lt;seconds&gt; &lt;player&gt; &lt;action&gt; press|release|&lt;axis value&gt;" (player: the
 	/// Rewired player id, 0 for the first), "&lt;seconds&gt; type &lt;text&gt;" (keys typed into the
-	/// focused text field) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
+	/// focused text field), "&lt;seconds&gt; replay Playback|Record" (the replay system's inspector
+	/// setting) or "&lt;seconds&gt; end"; '#' starts a comment. Times are
 	/// unscaled seconds since the boot. The run stops at the "end" line, or one second after the
 	/// last line.
 	/// </summary>
@@ -72,7 +73,7 @@ public static class GameHost
 			}
 			if (parts.Length >= 3 && parts[1] == "type")
 				parts = new[] { parts[0], "type", line.Substring(line.IndexOf("type") + 5).Trim() };
-			else if (parts.Length != 4)
+			else if (parts.Length != 4 && !(parts.Length == 3 && parts[1] == "replay"))
 				throw new FormatException("bad script line: " + line);
 			lines.Add(parts);
 			end = Math.Max(end, t + 1f);
@@ -114,6 +115,13 @@ public static class GameHost
 			TMPro.TMP_InputField field = focus != null ? focus.GetComponent<TMPro.TMP_InputField>() : null;
 			if (field != null)
 				field.Type(l[2]);
+			return;
+		}
+		if (l[1] == "replay")
+		{
+			Debug.Log("[input] " + l[0] + "s replay " + l[2]);
+			foreach (ReplaySystem replay in UnityEngine.Object.FindObjectsOfType<ReplaySystem>())
+				replay.mode = (ReplaySystem.Mode)Enum.Parse(typeof(ReplaySystem.Mode), l[2]);
 			return;
 		}
 		int player = int.Parse(l[1], CultureInfo.InvariantCulture);

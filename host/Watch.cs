@@ -1,6 +1,6 @@
 // What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
-// screen and selection panel, the focused UI element, the match state, scores, fighters' HP and the
-// results screen. Only reads the game's state.
+// screen and selection panel, the focused UI element, notifications, the match state, scores,
+// fighters' HP, power-ups, replay copies and the results screen. Only reads the game's state.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -47,6 +47,10 @@ public static class Watch
 			See("loading screen", loading.loadingScreenImage.gameObject.activeInHierarchy ? loading.text.text : "hidden");
 		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
 		See("focus", selected != null ? selected.name : null);
+		string notes = "";
+		foreach (NotificationCell cell in Object.FindObjectsOfType<NotificationCell>())
+			notes += (notes.Length > 0 ? " | " : "") + cell.notifText.text;
+		See("notifications", notes);
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;
@@ -62,6 +66,18 @@ public static class Watch
 					See("P" + p.playerNumber + " " + p.selectedCharString + " HP", c.currentHP.ToString());
 			}
 		}
+		string pups = "";
+		foreach (PowerUp pup in Object.FindObjectsOfType<PowerUp>())
+			pups += (pups.Length > 0 ? ", " : "") + pup.powerUpType + " at " + (Vector2)pup.transform.position;
+		See("power-ups", pups.Length > 0 ? pups : "none");
+		// In replay playback, the copies of the fighters (blank objects under the fighters' name), to 10 units.
+		string copies = "";
+		ReplaySystem replay = Object.FindObjectOfType<ReplaySystem>();
+		if (replay != null && replay.mode == ReplaySystem.Mode.Playback)
+			foreach (Replayable r in Object.FindObjectsOfType<Replayable>())
+				if (r.name == "Body" && r.GetComponent<Character>() == null && r.gameObject.activeInHierarchy)
+					copies += (copies.Length > 0 ? ", " : "") + "(" + Mathf.Round(r.transform.position.x / 10f) * 10f + ", " + Mathf.Round(r.transform.position.y / 10f) * 10f + ")";
+		See("replay copies of the fighters", copies);
 		GameWonUI won = stage.stageUI != null ? stage.stageUI.gameWonUI : null;
 		if (won == null)
 			return;
