@@ -465,23 +465,10 @@ public class MiscJobsTwitchArenaTests : System.IDisposable
 		GameManager.instance.gameMode = GameManager.GameMode.PLAY_ONLINE_NORMAL;
 		GameManager.instance.player1.selectedCharacter = PlayerInfo.Strikers.VALKYRIE;
 		lobby.SetStriker(PlayerInfo.Strikers.VALKYRIE, true);
-		bob.Act(() => new LogEventRequest().SetEventKey("SetStriker").SetEventAttribute("Character", "Knight").Send(r => { }));
 		EngineLoop.Run(3);
 		lobby.RandomMatchmaking(0);
-		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", "Unranked1vs1").SetEventAttribute("FunMode", 0).Send(r => { }));
-		GameSparks.Api.Messages.ScriptMessage found = null;
-		Assert.True(EngineLoop.RunUntil(() => (found = bob.Received.OfType<GameSparks.Api.Messages.ScriptMessage>().FirstOrDefault()) != null, 5f));
-		GameSparksRTUnity link = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
-		Object.DontDestroyOnLoad(link.gameObject);
-		link.Configure(new GameSparks.Api.Responses.FindMatchResponse(new GSRequestData().AddNumber("port", found.Data.GetDouble("port").Value)
-			.AddString("host", found.Data.GetString("host")).AddString("accessToken", found.Data.GetString("token"))), p => { }, p => { }, r => { }, p => { });
-		link.Connect();
-		Backend.RTSession session = Backend.SessionOf(found.Data.GetString("matchID"));
-		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 5f));
-		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_CLIENT_READY, GameSparks.RT.RTData.Get(), 1);
-		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY), 2f));
-		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, GameSparks.RT.RTData.Get(), 1);
-		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ONGOING, 6f));
+		new OnlineJobsTests.Rival(bob, "Unranked1vs1").Join();
+		Assert.True(OnlineJobsTests.Ongoing(12f));
 
 		TwitchInteraction ti = Twitch.instance.twitchInteraction;
 		foreach (string[] m in new[] { new[] { "ann", "!join" }, new[] { "ann", "!join" }, new[] { "zed", "!cheer" } })

@@ -16,7 +16,7 @@ using Xunit;
 
 // Online jobs (jobs.md 20-32) through the lobby as the host builds it: the game signs in through the
 // Steam stand-in to the GameSparks backend stand-in; other players are backend clients the test acts
-// for, and the test answers for the real-time server.
+// for.
 public class OnlineJobsTests : IDisposable
 {
 	public void Dispose()
@@ -107,8 +107,8 @@ public class OnlineJobsTests : IDisposable
 		return UI.onlinePanel.friendsListPanel.memberSlabs.FirstOrDefault(s => s.isActive && s.pInfo.userID == c.Player.Id);
 	}
 
-	// From the main menu to a 1v1 queue of the given kind with the first striker locked.
-	static void Queue(bool ranked)
+	// From the main menu to a queue of the given kind with the first striker locked.
+	static void Queue(bool ranked, bool twoVsTwo = false)
 	{
 		Screen(LobbyUI.MenuScreens.MAIN_MENU_SCREEN);
 		((MainMenuPanel)UI.mainMenuPanel).PlayOnlinePressed();
@@ -118,33 +118,112 @@ public class OnlineJobsTests : IDisposable
 		else
 			UI.playOnlinePanel.NormalGamePressed(true);
 		EngineLoop.RunFor(0.8f);
-		UI.playOnlinePanel.Play1v1Pressed();
+		if (twoVsTwo)
+			UI.playOnlinePanel.Play2v2Pressed();
+		else
+			UI.playOnlinePanel.Play1v1Pressed();
 		EngineLoop.RunFor(0.8f);
 		Press("Submit");
 		Press("Submit");
 		Assert.True(EngineLoop.RunUntil(() => Lobby.queueState == NetworkLobby.QueueState.WAIT, 1f));
 	}
 
-	// Bob queues for the same match; both load the arena, join the real-time session, and the test,
-	// as the server, answers the ready handshake so the countdown starts.
-	static Backend.RTSession Match(Backend.Client bob, string type, out GameSparksRTUnity bobLink, List<RTPacket> bobGot = null)
+	// Another player: a backend client that only plays. It queues as a Knight, joins the match's
+	// real-time session and does there what the game's clients do (RemoteCtrl): readies with the
+	// server, answers the game's latency pings, streams its fighter and throws. The match's server is
+	// the backend's.
+	public sealed class Rival
 	{
-		Event(bob, "SetStriker", "Character", "Knight");
-		bob.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", type).SetEventAttribute("FunMode", Lobby.funMode).Send(r => { }));
-		GSData found = Got<ScriptMessage>(bob).Data;
-		GameSparksRTUnity link = bobLink = new GameObject("BobRT").AddComponent<GameSparksRTUnity>();
-		UnityEngine.Object.DontDestroyOnLoad(link.gameObject);
-		link.Configure(new FindMatchResponse(new GSRequestData().AddNumber("port", found.GetDouble("port").Value)
-			.AddString("host", found.GetString("host")).AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => { }, p => { if (bobGot != null) bobGot.Add(p); });
-		link.Connect();
-		Backend.RTSession session = Backend.SessionOf(found.GetString("matchID"));
-		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY), 3f));
-		Assert.Equal("StageScene", SceneManager.GetActiveScene().name);
-		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_CLIENT_READY, RTData.Get(), 1);
-		Assert.True(EngineLoop.RunUntil(() => session.ServerReceived.Any(p => p.OpCode == NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY), 1f));
-		session.SendFromServer((int)NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, RTData.Get(), 1);
-		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ONGOING, 6f));
-		return session;
+		public readonly Backend.Client Client;
+		public readonly List<RTPacket> Got = new List<RTPacket>();
+		public GameSparksRTUnity Link;
+		int peer, messages;
+
+		public Rival(Backend.Client client, string type)
+		{
+			Client = client;
+			OnlineJobsTests.Event(client, "SetStriker", "Character", "Knight");
+			client.Act(() => new LogEventRequest().SetEventKey("FindMatch").SetEventAttribute("MatchType", type).SetEventAttribute("FunMode", Lobby.funMode).Send(r => { }));
+		}
+
+		public void Join()
+		{
+			GSData found = null;
+			Assert.True(EngineLoop.RunUntil(() => (found = Client.Received.OfType<ScriptMessage>().Select(m => m.Data).FirstOrDefault(d => d.ContainsKey("token"))) != null, 5f));
+			peer = found.GetIntList("peerIDs")[found.GetStringList("players").IndexOf(Client.Player.Id)];
+			Link = new GameObject("RivalRT").AddComponent<GameSparksRTUnity>();
+			UnityEngine.Object.DontDestroyOnLoad(Link.gameObject);
+			Link.Configure(new FindMatchResponse(new GSRequestData().AddNumber("port", found.GetDouble("port").Value).AddString("host", found.GetString("host"))
+				.AddString("accessToken", found.GetString("token"))), p => { }, p => { }, r => ToServer(NetworkDefs.MESSAGE_SERVER_CLIENT_READY, peer), Receive);
+			Link.Connect();
+		}
+
+		public void ToServer(uint opCode, int value)
+		{
+			using (RTData d = RTData.Get())
+			{
+				d.SetInt(1, value);
+				Link.SendData((int)opCode, GameSparksRT.DeliveryIntent.RELIABLE, d, 0);
+			}
+		}
+
+		void Receive(RTPacket p)
+		{
+			Got.Add(p);
+			if (p.Sender == 0 && p.OpCode == NetworkDefs.MESSAGE_SERVER_CLIENT_READY)
+				ToServer(NetworkDefs.MESSAGE_SERVER_START_COUNTDOWN_READY, peer);
+			else if (p.OpCode == NetworkDefs.MESSAGE_LATENCY_UDP || p.OpCode == NetworkDefs.MESSAGE_LATENCY_TCP)
+				Link.SendBytes((int)(p.OpCode == NetworkDefs.MESSAGE_LATENCY_UDP ? NetworkDefs.MESSAGE_LATENCY_UDP_REPLY : NetworkDefs.MESSAGE_LATENCY_TCP_REPLY),
+					GameSparksRT.DeliveryIntent.UNRELIABLE, new ArraySegment<byte>(((MemoryStream)p.Stream).ToArray()), p.Sender);
+		}
+
+		public void Send(uint opCode, StructuredData data)
+		{
+			data.SetInt(NetworkDefs.MESSAGE_ID, messages++);
+			MemoryStream bytes = new MemoryStream();
+			data.Serialize(bytes);
+			Link.SendBytes((int)opCode, GameSparksRT.DeliveryIntent.RELIABLE, new ArraySegment<byte>(bytes.ToArray()));
+		}
+
+		public StructuredData Event(string name)
+		{
+			return Got.Where(p => p.OpCode == NetworkDefs.MESSAGE_EVENT).Select(p => new StructuredData(new MemoryStream(((MemoryStream)p.Stream).ToArray())))
+				.FirstOrDefault(d => d.GetString(NetworkDefs.EVENT_NAME) == name);
+		}
+
+		// The rival's fighter throws its weapon, which hits the game's fighter for the given damage.
+		public void ThrowAndHit(string weapon, Character at, float damage)
+		{
+			StructuredData shoot = new StructuredData(NetworkDefs.MESSAGE_EVENT);
+			shoot.SetString(NetworkDefs.EVENT_NAME, "shoot");
+			shoot.SetFloat(NetworkDefs.EVENT_DELAY, 0f);
+			shoot.SetString(NetworkDefs.WEAPON_NAME, weapon);
+			foreach (uint f in new[] { NetworkDefs.CHARACTER_CHARGING1, NetworkDefs.CHARACTER_CHARGING2, NetworkDefs.WEAPON_COOLDOWN })
+				shoot.SetFloat(f, 0f);
+			Send(NetworkDefs.MESSAGE_EVENT, shoot);
+			Assert.True(EngineLoop.RunUntil(() => NetworkObject.Find(weapon) != null, 1f));
+			EngineLoop.RunFor(0.3f);
+			StructuredData hit = new StructuredData(NetworkDefs.MESSAGE_EVENT);
+			hit.SetString(NetworkDefs.EVENT_NAME, "hit_player");
+			hit.SetFloat(NetworkDefs.EVENT_DELAY, 0f);
+			hit.SetString(NetworkDefs.WEAPON_NAME, weapon);
+			hit.SetString(NetworkDefs.WEAPON_TARGET_NAME, at.networkObject.networkID);
+			hit.SetVector2(NetworkDefs.WEAPON_IMPACT_SPEED, Vector2.zero);
+			hit.SetBool(NetworkDefs.WEAPON_HEADSHOT, false);
+			hit.SetFloat(NetworkDefs.WEAPON_DAMAGE, damage);
+			hit.SetInt(NetworkDefs.WEAPON_DAMAGE_TYPE, (int)Character.HitType.NORMAL);
+			hit.SetBool(NetworkDefs.HIT_FROM_COLLISION, true);
+			hit.SetDouble(NetworkDefs.HIT_SERVER_TIME, RemoteCtrl.GetServerTime());
+			hit.SetVector3(NetworkDefs.HIT_POSITION, at.transform.position);
+			hit.SetFloat(NetworkDefs.HIT_RADIUS, 10f);
+			hit.SetInt(NetworkDefs.DAMAGE_ID, messages);
+			Send(NetworkDefs.MESSAGE_EVENT, hit);
+		}
+	}
+
+	public static bool Ongoing(float seconds)
+	{
+		return EngineLoop.RunUntil(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.ONGOING, seconds);
 	}
 
 	[Fact]
@@ -323,37 +402,80 @@ public class OnlineJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void QuickMatchLoadsTheArenaWithTheOpponentAndStreamsTheFight()
+	public void QuickMatchIsPlayedRoundByRoundWithTheOpponentAndRated()
 	{
 		Boot();
 		Login();
-		Backend.Client bob = Player("bob");
+		Backend.Client client = Player("bob");
 		Queue(false);
 		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Quick"), "1v1"), Bar.stateText.text);
-		GameSparksRTUnity bobLink;
-		List<RTPacket> got = new List<RTPacket>();
-		Match(bob, "Unranked1vs1", out bobLink, got);
+		Rival bob = new Rival(client, "Unranked1vs1");
+		bob.Join();
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.COUNTDOWN, 5f));
+		Assert.True(Ongoing(4f));
 		GameManager gm = GameManager.instance;
 		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_NORMAL, gm.gameMode);
 		Assert.False(LoadingScreen.s_loadingScreen.isLoading());
-		PlayerInfo remote = gm.PlayersPlaying.Single(p => p.userID == bob.Player.Id);
+		PlayerInfo remote = gm.PlayersPlaying.Single(p => p.userID == bob.Client.Player.Id);
 		Assert.Equal(PlayerInfo.Strikers.KNIGHT, remote.selectedCharacter);
 		Assert.IsType<RemoteController>(remote.charController);
 		Assert.IsType<PCController>(gm.PlayersPlaying.Single(p => p.userID == Lobby.localID).charController);
 		// The game streams its fighter to bob; bob's fighter, streamed back in the same form, moves here.
 		Character mine = gm.player1.charController.character, his = remote.charController.character;
-		StructuredData update = new StructuredData(got.Last(p => p.OpCode == (int)NetworkDefs.MESSAGE_OBJECT_UPDATE).Stream);
+		StructuredData update = new StructuredData(bob.Got.Last(p => p.OpCode == (int)NetworkDefs.MESSAGE_OBJECT_UPDATE).Stream);
 		StructuredData fighter = update.GetArray(NetworkDefs.UPDATE_OBJECTS).Single(d => d.GetString(NetworkDefs.OBJECT_NETWORK_ID) == Lobby.localID);
 		Assert.Equal((Vector2)mine.transform.localPosition, (Vector2)fighter.GetVector3(NetworkDefs.OBJECT_POS));
 		Vector3 to = his.transform.localPosition + new Vector3(40f, 0f, 0f);
-		fighter.SetString(NetworkDefs.OBJECT_NETWORK_ID, bob.Player.Id);
+		fighter.SetString(NetworkDefs.OBJECT_NETWORK_ID, bob.Client.Player.Id);
 		fighter.SetVector3(NetworkDefs.OBJECT_POS, to);
+		fighter.SetInt(NetworkDefs.CHARACTER_STATE, (int)NetworkDefs.CHAR_STATE.MOVE);
 		update.SetInt(NetworkDefs.UPDATE_OWNER_ID, 2);
 		update.SetArray(NetworkDefs.UPDATE_OBJECTS, new List<StructuredData> { fighter });
-		MemoryStream bytes = new MemoryStream();
-		update.Serialize(bytes);
-		bobLink.SendBytes((int)NetworkDefs.MESSAGE_OBJECT_UPDATE, GameSparksRT.DeliveryIntent.UNRELIABLE, new ArraySegment<byte>(bytes.ToArray()), 1);
+		bob.Send(NetworkDefs.MESSAGE_OBJECT_UPDATE, update);
 		Assert.True(EngineLoop.RunUntil(() => his.transform.localPosition == to, 1f));
+
+		// The game's throw reaches bob and so does its hit on his fighter, which loses HP here.
+		Press("Shoot");
+		Assert.True(EngineLoop.RunUntil(() => bob.Event("hit_player") != null, 3f));
+		Assert.NotNull(bob.Event("shoot"));
+		Assert.True(EngineLoop.RunUntil(() => his.currentHP < 100, 2f));
+		// Bob's throw and hit take the game's fighter down: the round is his.
+		bob.ThrowAndHit("Weapon_2_1", mine, 100f);
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.stageUI.roundWonUI.gameObject.activeSelf, 6f));
+		Assert.Equal(0, mine.currentHP);
+		Assert.Equal(0, bob.Event("confirm_hit").GetInt(NetworkDefs.CURRENT_CHARACTER_HP));
+
+		// The game is ready for round 2 and waits for bob; when he is, round 2 counts down.
+		EngineLoop.RunFor(1.2f);
+		Press("Submit");
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.stageUI.onlineCounterText.gameObject.activeSelf, 1f));
+		Assert.Equal("1", StageManager.instance.stageUI.onlineCounterText.text);
+		bob.ToServer(NetworkDefs.MESSAGE_READY_FOR_NEXT_ROUND, 1);
+		Assert.True(Ongoing(6f));
+		Assert.Equal(100, mine.currentHP);
+
+		bob.ThrowAndHit("Weapon_2_2", mine, 100f);
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.stageUI.gameWonUI.gameObject.activeSelf, 6f));
+		Assert.True(EngineLoop.RunUntil(() => Lobby.state == NetworkLobby.NetworkState.STATE_MATCH_END_OK, 2f));
+		Assert.True(EngineLoop.RunUntil(() => Lobby.eloRating.rating[0] == 784f, 1f));
+		Assert.Equal(816f, bob.Client.Player.Rating("Unranked1vs1"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void QuickTwoVersusTwoStartsWithThreeOpponents()
+	{
+		Boot();
+		Login();
+		Backend.Client[] clients = { Player("bob"), Player("carol"), Player("dave") };
+		Queue(false, true);
+		Rival[] rivals = clients.Select(c => new Rival(c, "Unranked2vs2")).ToArray();
+		foreach (Rival r in rivals)
+			r.Join();
+		Assert.True(EngineLoop.RunUntil(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.COUNTDOWN, 5f));
+		Assert.True(Ongoing(4f));
+		Assert.True(GameManager.instance.is2v2);
+		Assert.Equal(4, GameManager.instance.PlayersPlaying.Count(p => p.charController != null && p.charController.character != null));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
@@ -362,21 +484,53 @@ public class OnlineJobsTests : IDisposable
 	{
 		Boot();
 		Login();
-		Backend.Client bob = Player("bob");
+		Backend.Client client = Player("bob");
 		Queue(true);
 		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Ranked"), "1v1"), Bar.stateText.text);
-		GameSparksRTUnity bobLink;
-		Match(bob, "Ranked1vs1", out bobLink);
+		Rival bob = new Rival(client, "Ranked1vs1");
+		bob.Join();
+		Assert.True(Ongoing(8f));
 		Assert.Equal(GameManager.GameMode.PLAY_ONLINE_RANKED, GameManager.instance.gameMode);
 		float start = Time.time;
-		bobLink.Disconnect();
+		bob.Link.Disconnect();
 		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.matchState == StageManager.MatchState.ENDED, 12f));
 		Assert.True(Time.time - start > 1f);
 		Assert.True(StageManager.instance.stageUI.gameWonUI.gameObject.activeSelf);
 		Assert.True(EngineLoop.RunUntil(() => Lobby.eloRating.rating[2] > 800f, 1f));
 		Assert.Equal(NetworkLobby.NetworkState.STATE_MATCH_END_OK, Lobby.state);
 		Assert.Equal(new[] { 800f, 800f, 816f, 800f }, Lobby.eloRating.rating);
-		Assert.Equal(784f, bob.Player.Rating("Ranked1vs1"));
+		Assert.Equal(784f, bob.Client.Player.Rating("Ranked1vs1"));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	// A game cut off from the match's server (its opponent silent too) declares itself gone after 20 s
+	// without a server message, and goes on running.
+	[Fact]
+	public void GameCutOffFromTheServerDropsItselfAndRunsOn()
+	{
+		Boot();
+		Login();
+		Backend.Client client = Player("bob");
+		Queue(false);
+		new Rival(client, "Unranked1vs1").Join();
+		Assert.True(Ongoing(8f));
+		StageManager.instance.PausePressed(GameManager.instance.player1, false);
+		GameSparksRTUnity.Instance.Disconnect();
+		EngineLoop.RunFor(25f);
+		Assert.False(RemoteCtrl.connected);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void OpponentWhoNeverReadiesSendsTheGameBackToTheMainMenu()
+	{
+		Boot();
+		Login();
+		Backend.Client client = Player("bob");
+		Queue(false);
+		new Rival(client, "Unranked1vs1");
+		Assert.True(EngineLoop.RunUntil(() => LoadingScreen.s_loadingScreen.text.text == LocalizationManager.Get("FAILED_CONNECT"), 40f));
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "LobbyScene" && UI.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN, 6f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 

@@ -218,7 +218,7 @@ public class RemoteCtrl : MonoBehaviour
         if (connectionState == ConnectionState.END)
             return;
 
-        if (connectionState == ConnectionState.READY || connectionState == ConnectionState.PLAY)
+        if ((connectionState == ConnectionState.READY || connectionState == ConnectionState.PLAY) && localPeer != null)
         {
             if (localPeer.connected && updateModeGet == UpdateMode.VARIABLE)
             {
@@ -323,7 +323,7 @@ public class RemoteCtrl : MonoBehaviour
             connectionState = ConnectionState.PINGED;
             alreadySentPing = false;
         }
-        else if (connectionState == ConnectionState.READY || connectionState == ConnectionState.PLAY)
+        else if ((connectionState == ConnectionState.READY || connectionState == ConnectionState.PLAY) && localPeer != null)
         {
             if (localPeer.connected && updateModeGet == UpdateMode.FIXED)
             {

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class StageUI : MonoBehaviour
 {
     /// <summary>
-    /// Sent (as an int) to the server when it asks whether this player wants the next round.
+    /// Sent (as an int) to the server when this player wants the next round, and to a peer that asks.
     /// </summary>
     public enum ReadyState
     {
@@ -190,7 +190,15 @@ public class StageUI : MonoBehaviour
 
         if (GameManager.instance.isOnlinePlay)
         {
-            readyState = ReadyState.READY;
+            if (readyState != ReadyState.READY)
+            {
+                readyState = ReadyState.READY;
+                using (GameSparks.RT.RTData data = GameSparks.RT.RTData.Get())
+                {
+                    data.SetInt(1, (int)readyState);
+                    GameSparksRTUnity.Instance.SendData((int)NetworkDefs.MESSAGE_READY_FOR_NEXT_ROUND, GameSparksRT.DeliveryIntent.RELIABLE, data, new int[] { 0 });
+                }
+            }
             return;
         }
         ContinuePlaying();

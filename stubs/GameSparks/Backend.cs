@@ -20,6 +20,8 @@
 //   result). With "Teams" {Team1,Team2: [{playerID}]} and "MatchType", Winner 0/1 is Team1/Team2; else the
 //   match "MatchID" is rated once, Winner being the team number (1/2); other values are a draw. Custom and
 //   local matches are not rated.
+// - Each match's RTSession relays the real-time packets of its peers; peer 0 is the match's server
+//   (RTServer.cs), whose ready waits end after ReadyTimeout seconds.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,13 +35,13 @@ using UnityEngine;
 
 namespace GameSparks
 {
-	public static class Backend
+	public static partial class Backend
 	{
 		public static int VersionMajor, VersionMinor, VersionBuild;
 		public static bool OnlineEnabled, CrossplayEnabled;
 		public static string RTHost;
 		public static int RTPort, ArenaCount;
-		public static float DefaultRating, EloK, RetryTime, ChallengeExpiry, EloWindowStart, EloWindowGrowth;
+		public static float DefaultRating, EloK, RetryTime, ChallengeExpiry, EloWindowStart, EloWindowGrowth, ReadyTimeout;
 
 		static readonly string[] RatedTypes = { "Unranked1vs1", "Unranked2vs2", "Ranked1vs1", "Ranked2vs2" };
 		const string InviteCode = "InviteQuickParty", Issued = "ISSUED";
@@ -82,16 +84,16 @@ namespace GameSparks
 			}
 		}
 
-		// The real-time session of one match. Packets addressed to peer 0 (the server) are kept in
-		// ServerReceived; the host or a test answers with SendFromServer.
+		// The real-time session of one match: a relay between its peers. Packets addressed to peer 0 go to
+		// the match's server (RTServer).
 		public sealed class RTSession
 		{
 			internal readonly Dictionary<int, GameSparksRTUnity> peers = new Dictionary<int, GameSparksRTUnity>();
-			public readonly List<RTPacket> ServerReceived = new List<RTPacket>();
+			internal readonly RTServer server;
 
-			public void SendFromServer(int opCode, RTData data, params int[] targets)
+			internal RTSession(int size)
 			{
-				Route(0, opCode, data.Copy(), null, targets);
+				server = new RTServer(this, size);
 			}
 
 			internal void Join(GameSparksRTUnity c, int peer)
@@ -133,7 +135,7 @@ namespace GameSparks
 					}
 					GameSparksRTUnity c;
 					if (t == 0)
-						Later(() => ServerReceived.Add(p));
+						Later(() => server.Receive(p));
 					else if (peers.TryGetValue(t, out c))
 						Call(c, c.onPacket, p);
 				}
@@ -177,7 +179,7 @@ namespace GameSparks
 			public List<Player> Players;
 			public List<int> Teams;
 			public bool Rated;
-			public RTSession Session = new RTSession();
+			public RTSession Session;
 		}
 
 		static readonly List<Client> clients = new List<Client>();
@@ -215,6 +217,7 @@ namespace GameSparks
 			ChallengeExpiry = 60f;
 			EloWindowStart = 100f;
 			EloWindowGrowth = 10f;
+			ReadyTimeout = 30f;
 			clients.Clear();
 			players.Clear();
 			parties.Clear();
@@ -246,12 +249,6 @@ namespace GameSparks
 				a.Friends.Add(b);
 				b.Friends.Add(a);
 			}
-		}
-
-		public static RTSession SessionOf(string matchId)
-		{
-			Match m;
-			return matchId != null && matches.TryGetValue(matchId, out m) ? m.Session : null;
 		}
 
 		// ------------------------------------------------------------ plumbing
@@ -293,6 +290,8 @@ namespace GameSparks
 					Push(ch.Challenged, MakeChallenge<ChallengeExpiredMessage>(ch));
 				}
 			}
+			foreach (Match m in matches.Values)
+				m.Session.server.Tick();
 			Matchmake();
 		}
 
@@ -580,7 +579,7 @@ namespace GameSparks
 				}
 				case "AddLocalMatch":
 				{
-					Match m = new Match { Id = NewId(), Type = "Local", Players = new List<Player> { me }, Teams = new List<int> { 0 } };
+					Match m = new Match { Id = NewId(), Type = "Local", Players = new List<Player> { me }, Teams = new List<int> { 0 }, Session = new RTSession(1) };
 					matches[m.Id] = m;
 					return Reply(new GSData().Put("MatchID", m.Id));
 				}
@@ -713,7 +712,7 @@ namespace GameSparks
 
 		static void StartMatch(string type, int fun, int arena, List<Player> ps, List<int> teams, List<string> characters)
 		{
-			Match m = new Match { Id = NewId(), Type = type, Players = ps, Teams = teams };
+			Match m = new Match { Id = NewId(), Type = type, Players = ps, Teams = teams, Session = new RTSession(ps.Count) };
 			matches[m.Id] = m;
 			List<int> numbers = teams.Select((t, i) => teams.Take(i + 1).Count(x => x == t)).ToList();
 			GSData data = new GSData()

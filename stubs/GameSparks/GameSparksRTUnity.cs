@@ -3,8 +3,8 @@
 // accessToken (each player's token names the match and the player's peer id); Connect joins the session
 // (Backend.RTSession) when they match the backend's settings, then on a later frame calls onPlayerConnect
 // for every connected peer (itself included) and onReady(true); the peers already there get
-// onPlayerConnect for the newcomer. SendData/SendBytes go to the listed peers (0 = the server, which the
-// host or a test answers), or with no targets to every other connected peer, on a later frame.
+// onPlayerConnect for the newcomer. SendData/SendBytes go to the listed peers (0 = the match's server,
+// Backend's RTServer), or with no targets to every other connected peer, on a later frame.
 // Instance is the game's own connection, made on first use; other players' connections are further
 // components Configured with their own tokens.
 using System;
