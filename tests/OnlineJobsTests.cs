@@ -439,7 +439,8 @@ public class OnlineJobsTests : IDisposable
 		Assert.True(EngineLoop.RunUntil(() => bob.Event("hit_player") != null, 3f));
 		Assert.NotNull(bob.Event("shoot"));
 		Assert.True(EngineLoop.RunUntil(() => his.currentHP < 100, 2f));
-		// Bob's throw and hit take the game's fighter down: the round is his.
+		// Bob's throw and hit (at the server time, as the game keeps it) take the game's fighter down: the
+		// round is his.
 		bob.ThrowAndHit("Weapon_2_1", mine, 100f);
 		Assert.True(EngineLoop.RunUntil(() => StageManager.instance.stageUI.roundWonUI.gameObject.activeSelf, 6f));
 		Assert.Equal(0, mine.currentHP);
@@ -503,8 +504,8 @@ public class OnlineJobsTests : IDisposable
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
-	// A game cut off from the match's server (its opponent silent too) declares itself gone after 20 s
-	// without a server message, and goes on running.
+	// A paused game (no forfeit while paused) cut off from the match's server and its opponent declares
+	// itself gone after 20 s without a server message, and goes on running.
 	[Fact]
 	public void GameCutOffFromTheServerDropsItselfAndRunsOn()
 	{

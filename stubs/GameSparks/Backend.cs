@@ -291,7 +291,8 @@ namespace GameSparks
 				}
 			}
 			foreach (Match m in matches.Values)
-				m.Session.server.Tick();
+				if (m.Session != null)
+					m.Session.server.Tick();
 			Matchmake();
 		}
 
@@ -579,7 +580,7 @@ namespace GameSparks
 				}
 				case "AddLocalMatch":
 				{
-					Match m = new Match { Id = NewId(), Type = "Local", Players = new List<Player> { me }, Teams = new List<int> { 0 }, Session = new RTSession(1) };
+					Match m = new Match { Id = NewId(), Type = "Local", Players = new List<Player> { me }, Teams = new List<int> { 0 } };
 					matches[m.Id] = m;
 					return Reply(new GSData().Put("MatchID", m.Id));
 				}
