@@ -28,6 +28,10 @@ public static class Program
 		GameHost.Boot();
 		// No Razer Chroma service unless HOST_CHROMA=1: its per-frame lighting changes would fill the log.
 		ChromaSDK.ChromaDevices.ServiceAvailable = Environment.GetEnvironmentVariable("HOST_CHROMA") == "1";
+		// HOST_TWITCH=<token>:<user>: the Twitch service stand-in accepts that token as the user's.
+		string[] twitch = (Environment.GetEnvironmentVariable("HOST_TWITCH") ?? "").Split(':');
+		if (twitch.Length == 2)
+			WelneBex.TwitchService.AcceptToken(twitch[0], twitch[1]);
 		using (StreamReader script = File.OpenText(args[0]))
 			GameHost.RunScript(script);
 		GameHost.Quit();
