@@ -630,7 +630,7 @@ public static class Scenes
 		ui.gameWonUI = GameWon(canvas, ui);
 		ui.pausePanelLocal = Pause<PausePanelLocal>(canvas, "PausePanelLocal");
 		ui.pausePanelCampaign = Pause<PausePanelCampaign>(canvas, "PausePanelCampaign");
-		ui.pausePanelOnline = Kit.Rect(canvas, "PausePanelOnline", 0f, 0f, 800f, 600f, typeof(PausePanelOnline)).GetComponent<PausePanelOnline>();
+		ui.pausePanelOnline = PauseOnline(canvas);
 		// The results and pause panels stay hidden until the game shows them.
 		foreach (Component panel in new Component[] { ui.roundWonUI, ui.gameWonUI, ui.pausePanelLocal, ui.pausePanelCampaign, ui.pausePanelOnline })
 			panel.gameObject.SetActive(false);
@@ -669,6 +669,20 @@ public static class Scenes
 		pause.restartRoundButtonRef = Kit.Button(pause.transform, "RestartBtn", 0f, 0f, pause.RestartBtnPressed);
 		pause.exitButtonRef = Kit.Button(pause.transform, "ExitBtn", 0f, -100f, pause.BackToMenuBtnPressed);
 		pause.firstButtonToFocus = pause.resumeButtonRef;
+		return pause;
+	}
+
+	/// <summary>The online pause menu (Resume, Exit) and its leave confirmation (Yes, No), each a navigation group.</summary>
+	static PausePanelOnline PauseOnline(Transform canvas)
+	{
+		PausePanelOnline pause = Kit.Rect(canvas, "PausePanelOnline", 0f, 0f, 800f, 600f, typeof(PausePanelOnline)).GetComponent<PausePanelOnline>();
+		RectTransform buttons = Kit.Rect(pause.transform, "Buttons", 0f, 0f, 800f, 600f, typeof(Selectable), typeof(FPNavigationGroup));
+		pause.firstButtonToFocus = Kit.Button(buttons, "ResumeBtn", 0f, 100f, pause.ResumeBtnPressed);
+		Kit.Button(buttons, "ExitBtn", 0f, -100f, pause.ExitBtnPressed);
+		pause.confirmOnlineLeavePanel = Kit.Rect(pause.transform, "ConfirmLeave", 0f, 0f, 800f, 300f, typeof(Selectable), typeof(FPNavigationGroup));
+		pause.confirmPanelFirstButtonToFocus = Kit.Button(pause.confirmOnlineLeavePanel, "YesBtn", -200f, -80f, pause.ConfirmLeaveBtnPressed);
+		Kit.Button(pause.confirmOnlineLeavePanel, "NoBtn", 200f, -80f, pause.CancelLeavingBtnPressed);
+		pause.confirmOnlineLeavePanel.gameObject.SetActive(false);
 		return pause;
 	}
 

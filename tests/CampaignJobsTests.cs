@@ -184,7 +184,8 @@ public class CampaignJobsTests : IDisposable
 		TestKit.Tap(0, "Cancel");
 		EngineLoop.RunFor(1f);
 		Assert.True(UnityEngine.Object.FindObjectOfType<StoryMapPanel>().exitPanel.gameObject.activeSelf);
-		Click("ExitBtn");
+		TestKit.Tap(0, "Right");
+		TestKit.Tap(0, "Submit");
 		Wait("LobbyScene");
 		Assert.False(Story.isCampaign);
 		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, Ui.currentScreen);

@@ -527,9 +527,10 @@ public class OnlineJobsTests : IDisposable
 	}
 
 	// A paused game (no forfeit while paused) cut off from the match's server and its opponent declares
-	// itself gone after 20 s without a server message, and goes on running.
+	// itself gone after 20 s without a server message, and goes on running; the pause menu's Exit,
+	// once confirmed, leaves for the main menu.
 	[Fact]
-	public void GameCutOffFromTheServerDropsItselfAndRunsOn()
+	public void GameCutOffFromTheServerDropsItselfAndRunsOnThenLeavesThroughThePauseMenu()
 	{
 		Boot();
 		Login();
@@ -537,10 +538,24 @@ public class OnlineJobsTests : IDisposable
 		Queue(false);
 		new Rival(client, "Unranked1vs1").Join();
 		Assert.True(Ongoing(8f));
-		StageManager.instance.PausePressed(GameManager.instance.player1, false);
+		PausePanelOnline pause = StageManager.instance.stageUI.pausePanelOnline;
+		Press("Pause");
+		Assert.Equal("ResumeBtn", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+		Press("Down");
+		Press("Submit");
+		Assert.True(pause.confirmOnlineLeavePanel.gameObject.activeSelf);
+		Press("Right");
+		Press("Submit");   // No
+		Assert.False(pause.confirmOnlineLeavePanel.gameObject.activeSelf);
+		Assert.Equal("ResumeBtn", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
 		GameSparksRTUnity.Instance.Disconnect();
 		EngineLoop.RunFor(25f);
 		Assert.False(RemoteCtrl.connected);
+		Assert.True(StageManager.instance.isPaused);
+		Press("Down");
+		Press("Submit");
+		Press("Submit");   // Yes
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "LobbyScene" && UI.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN, 6f));
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
