@@ -474,6 +474,33 @@ public class MiscJobsTwitchArenaTests : System.IDisposable
 		GameHost.Quit();
 	}
 
+	// Local play: the streamer's keys show and are synced as in an online match (the chat votes only
+	// online), with no peer of its own to invoke the sync on.
+	[Fact]
+	public void ALocalMatchWithTwitchOnlineShowsTheStreamerKeysAndRunsClean()
+	{
+		GameHost.Boot();
+		PlayerPrefs.SetString("token", "good-token");
+		TwitchService.AcceptToken("good-token", "streamer");
+		EngineLoop.Step();
+		LobbyUI ui = LobbyManager.instance.uiManager;
+		TestKit.Until(() => { TestKit.Tap(0, "Submit"); return ui.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN; }, 10f);
+		Twitch.instance.accountDetails.userOptions.modifierVoteTime = 2;
+		EngineLoop.RunFor(0.5f);
+		TestKit.Tap(0, "Submit");
+		TestKit.Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.CHAR_SELECT);
+		EngineLoop.RunFor(0.2f);
+		TestKit.Pick(0, 0);
+		TestKit.Pick(1, 3);
+		TestKit.Tap(0, "Submit");   // the chat's modifier vote, then stage select
+		TestKit.Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.STAGE_SELECT, 6f);
+		TestKit.Until(() => { TestKit.Tap(0, "Submit"); EngineLoop.RunFor(1f); return StageManager.instance != null; }, 10f);
+		TestKit.Until(() => StageManager.instance.matchState == StageManager.MatchState.ONGOING, 10f);
+		EngineLoop.RunFor(3f);
+		Assert.True(Twitch.instance.twitchInteraction.twitchArenaObjects.twitchActionKeys[0].gameObject.activeSelf);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
 	[Fact]
 	public void ChatViewersJoinTheCrowdReactAndVoteKeysThatThrowPowers()
 	{

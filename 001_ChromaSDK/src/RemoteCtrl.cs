@@ -1196,7 +1196,7 @@ public class RemoteCtrl : MonoBehaviour
 
         if (self_invoke)
         {
-            ProcessEvent(localPeer.peerId, event_name, event_data, delay, 0);
+            ProcessEvent(localPeerId, event_name, event_data, delay, 0);
         }
     }
 
@@ -1215,7 +1215,7 @@ public class RemoteCtrl : MonoBehaviour
 
         if (self_invoke)
         {
-            ProcessEvent(localPeer.peerId, event_name, event_data, delay, 0);
+            ProcessEvent(localPeerId, event_name, event_data, delay, 0);
         }
     }
 
