@@ -448,6 +448,7 @@ public static class Scenes
 		extras.scrollRect.content = Kit.Rect(scroll, "Content", 0f, -800f, 1200f, 2400f);   // taller than the view: the credits scroll
 		extras.statsPanel = Kit.Rect(extras.scrollRect.content, "StatsPanel", 0f, 0f, 1200f, 800f);
 		extras.creditsPanel = Kit.Rect(extras.scrollRect.content, "CreditsPanel", 1200f, 0f, 1200f, 800f);
+		extras.version = Kit.Rect(extras.creditsPanel, "Version", 0f, -380f, 1200f, 40f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 		extras.twitchPanel = Kit.Rect(scroll, "TwitchPanel", 2400f, 0f, 1200f, 800f, typeof(TwitchPanel));
 		TwitchPanel(extras.twitchPanel.GetComponent<TwitchPanel>());
 		Label(Kit.Button(scroll, "AchievementsBtn", 0f, -460f, extras.AchievementsBtnPressed), "ACHIEVEMENTS");
@@ -699,6 +700,10 @@ public static class Scenes
 		won.endGameAnimations = EndGameAnimations(won.transform);
 		won.playerFramesTeam1 = Frames(won.transform, "Team1Frame");
 		won.playerFramesTeam2 = Frames(won.transform, "Team2Frame");
+		won.matchBalanceContainer = Kit.Rect(won.transform, "MatchBalance", 0f, 380f, 800f, 40f);
+		won.balanceSlider = Kit.Rect(won.matchBalanceContainer, "Slider", 0f, 0f, 16f, 40f, typeof(Image)).GetComponent<Image>();
+		won.matchBalanceText = Kit.Rect(won.matchBalanceContainer, "Verdict", 0f, 50f, 800f, 40f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+		won.ratioCurve = won.barCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));   // straight: the verdict and the bar follow the winner's share
 		won.groupButton = new Button[]
 		{
 			Kit.Button(won.transform, "ContinueBtn", 0f, -200f, ui.CampaignContinuePressed),

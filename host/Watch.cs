@@ -1,6 +1,7 @@
 // What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
-// screen and selection panel, the focused UI element, notifications, the match state, scores,
-// fighters' HP, power-ups, replay copies and the results screen. Only reads the game's state.
+// screen and selection panel, the version in Extras, the focused UI element, notifications, the
+// match state, scores, fighters' HP, power-ups, replay copies and the results screen. Only reads
+// the game's state.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -33,6 +34,8 @@ public static class Watch
 			LobbyUI ui = LobbyManager.instance.uiManager;
 			See("lobby screen", ui.currentScreen.ToString());
 			See("selection panel", ui.currentSelectionMenuOpen.ToString());
+			if (ui.extrasPanel.version.gameObject.activeInHierarchy)
+				See("extras version", ui.extrasPanel.version.text);
 		}
 		GameManager gm = Object.FindObjectOfType<GameManager>();
 		if (gm != null)
@@ -89,6 +92,7 @@ public static class Watch
 		foreach (PlayerEndGameFrame f in frames)
 			if (f.gameObject.activeInHierarchy)
 				See("results " + f.name, string.Join(" | ", f.playerText.text, f.winnerText.text, f.damageText.text, f.headshotText.text, f.blocksText.text, f.accuracyText.text, f.dodgesText.text));
-		See("results balance", won.matchBalanceText.text);
+		float bar = won.balanceSlider.rectTransform.anchoredPosition.x;
+		See("results balance", won.matchBalanceText.text + (bar < -1f ? ", bar towards team 1" : bar > 1f ? ", bar towards team 2" : ""));
 	}
 }

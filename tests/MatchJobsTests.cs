@@ -206,6 +206,7 @@ public class MatchJobsTests : System.IDisposable
 		Assert.Equal(LocalizationManager.Get("LOSER"), loser.winnerText.text);
 		Assert.Equal(string.Format(LocalizationManager.Get("DAMAGE"), 10), winner.damageText.text);
 		Assert.Equal(string.Format(LocalizationManager.Get("ACCURACY"), 100), winner.accuracyText.text);
+		Assert.True(won.balanceSlider.rectTransform.anchoredPosition.x < -100f);   // the bar leans to team 1
 
 		Assert.True(Shown(won.endGameAnimations.swooshAnim));   // swept in by the banner clip's event
 		Assert.Same(won.groupButton[1].gameObject, EventSystem.current.currentSelectedGameObject);   // by the show clip's event
@@ -222,6 +223,11 @@ public class MatchJobsTests : System.IDisposable
 		Kill(0);
 		Until(() => EventSystem.current.currentSelectedGameObject == won.groupButton[1].gameObject, 5f);   // the show clip plays again
 		Assert.Equal(LocalizationManager.Get("LOSER"), winner.winnerText.text);
+		EngineLoop.RunFor(1f);
+		Assert.True(won.balanceSlider.rectTransform.anchoredPosition.x > 100f);
+		won.damage = new[] { 60, 40 };   // a close match: the winner, team 2, dealt less damage
+		won.CalculateMatchBalanceAndPresent();
+		Assert.Equal(LocalizationManager.Get("BALANCEBAR_FAIRFIGHT"), won.matchBalanceText.text);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 

@@ -230,9 +230,8 @@ public class MenuJobsTests : System.IDisposable
 		ToMainMenu();
 		Open("ExtrasBtn");
 		ExtrasPanel extras = Ui.extrasPanel;
-		Assert.Equal("Version 1.0.0(STEAM) / 1.0.0(NETWORK)", extras.version.text);
 		string[] lines = extras.creditsPanel.GetComponentsInChildren<TextMeshProUGUI>(true).Select(t => t.text).ToArray();
-		Assert.Equal(new[] { LocalizationManager.Get("CREDITS_PROGRAMMING"), "The development team" }, lines.Take(2));
+		Assert.Equal(new[] { "Version 1.0.0(STEAM) / 1.0.0(NETWORK)", LocalizationManager.Get("CREDITS_PROGRAMMING"), "The development team" }, lines.Take(3));
 		Assert.Contains("Testing", lines);
 		Assert.Contains(LocalizationManager.Get("CREDITS_PLAYERS"), lines);
 		Assert.DoesNotContain("CREDITS_ART", lines);
