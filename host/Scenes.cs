@@ -549,7 +549,7 @@ public static class Scenes
 	/// <summary>
 	/// The Twitch tab: the login panel (the token form holding the input field, the login button, and
 	/// the default sub-panel with the know-more link, in that focus order), the logged-in panel with a
-	/// button row per option and the logout button, and the notice colours.
+	/// user name, a button row per option and the logout button, and the notice colours.
 	/// </summary>
 	static void TwitchPanel(TwitchPanel tw)
 	{
@@ -564,6 +564,7 @@ public static class Scenes
 		tw.preLoginSubPanel = Kit.Rect(tw.loginPanel, "PreLogin", 0f, -100f, 1200f, 100f);
 		Label(Kit.Button(tw.preLoginSubPanel, "KnowMoreBtn", 0f, 0f, tw.KnowMoreAboutTwitchPressed), "TWITCH_KNOW_MORE");
 		tw.logoutPanel = Kit.Rect(tw.transform, "LogoutPanel", 0f, 0f, 1200f, 600f);
+		tw.userNameText = Kit.Rect(tw.logoutPanel, "UserName", 0f, 340f, 1000f, 60f, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
 		float y = 250f;
 		foreach (TwitchAccountDetails.TwitchUserOptionsList o in Enum.GetValues(typeof(TwitchAccountDetails.TwitchUserOptionsList)))
 		{

@@ -1,6 +1,7 @@
 // What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
-// screen and selection panel, the focused UI element, notifications, the match state, scores,
-// fighters' HP, power-ups, replay copies and the results screen. Only reads the game's state.
+// screen and selection panel, the focused UI element, notifications, the Twitch tab's notice and
+// user name, opened addresses, the match state, scores, fighters' HP, power-ups, replay copies and
+// the results screen. Only reads the game's state.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -51,6 +52,14 @@ public static class Watch
 		foreach (NotificationCell cell in Object.FindObjectsOfType<NotificationCell>())
 			notes += (notes.Length > 0 ? " | " : "") + cell.notifText.text;
 		See("notifications", notes);
+		TwitchPanel twitch = Object.FindObjectOfType<TwitchPanel>();
+		if (twitch != null)
+		{
+			See("Twitch notice", twitch.notifText.text);
+			See("Twitch user", twitch.userNameText.gameObject.activeInHierarchy ? twitch.userNameText.text : null);
+		}
+		if (Application.OpenedURLs.Count > 0)
+			See("opened address " + Application.OpenedURLs.Count, Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
 		StageManager stage = Object.FindObjectOfType<StageManager>();
 		if (stage == null)
 			return;

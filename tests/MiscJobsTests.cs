@@ -17,13 +17,15 @@ public class MiscJobsTests : System.IDisposable
 {
 	public void Dispose()
 	{
-		GameHost.Quit();
+		TestKit.Teardown();
 	}
 
 	/// <summary>Extras, then NavRight from the stats wraps round to the streaming tab: its first button has the focus.</summary>
-	static TwitchPanel OpenTwitchTab()
+	static TwitchPanel OpenTwitchTab(string acceptedToken = null)
 	{
 		GameHost.Boot();
+		if (acceptedToken != null)
+			TwitchService.AcceptToken(acceptedToken, "streamer");
 		EngineLoop.RunFor(0.5f);
 		LobbyUI ui = LobbyManager.instance.uiManager;
 		ui.ShowScreen(LobbyUI.MenuScreens.EXTRAS_SCREEN);
@@ -105,8 +107,8 @@ public class MiscJobsTests : System.IDisposable
 	[Fact]
 	public void TwitchOptionRowsToggleTheirOptionAndCycleTheVoteTime()
 	{
-		TwitchPanel p = OpenTwitchTab();
-		TwitchService.AcceptToken("good-token", "streamer");
+		TestKit.PrefsFile();
+		TwitchPanel p = OpenTwitchTab("good-token");
 		TestKit.Tap(0, "Submit");
 		EngineLoop.RunFor(0.6f);
 		TypeToken("good-token");
@@ -136,6 +138,12 @@ public class MiscJobsTests : System.IDisposable
 			Assert.Equal(next, o.modifierVoteTime.ToString());
 		}
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+
+		GameHost.Quit();   // the program ends and starts again: the tab opens logged in as the user, options kept
+		p = OpenTwitchTab("good-token");
+		Assert.True(p.logoutPanel.gameObject.activeInHierarchy);
+		Assert.Equal("streamer", p.userNameText.text);
+		Assert.True(Twitch.instance.accountDetails.userOptions.crowdSubsOnly);
 	}
 }
 

@@ -128,6 +128,7 @@ public class TwitchPanel : MonoBehaviour
     {
         //log in at start if the token still valid
         state = (Twitch.instance.state ==  Twitch.TwitchState.ONLINE) ? PanelState.LOGGED : PanelState.NOT_LOGGED;
+        userNameText.text = Twitch.instance.accountDetails.userName;
     }
     void OnEnable()
     {
