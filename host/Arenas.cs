@@ -19,6 +19,7 @@ public static class Arenas
 			pups.pupSpawnInterval = new Vector2(12f, 20f);
 			pups.spawnPoint = Kit.Go("PupSpawnPoint", pups.transform).transform;
 			pups.spawnPoint.position = new Vector3(0f, 80f, 0f);
+			pups.gameObject.AddComponent<NetworkObjectPrefs>().networkID = "PupSpawner";   // its id with the match's server
 		}
 		foreach (CrowdSpot spot in arena.team2CrowdParent.GetComponentsInChildren<CrowdSpot>())
 			spot.team = 2;

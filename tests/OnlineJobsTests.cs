@@ -485,6 +485,46 @@ public class OnlineJobsTests : IDisposable
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
+	// The arena's power-up spawner runs on the match's server: its spawn shows here and at bob's alike;
+	// the game's throw through it heals the thrower and bob hears of the catch; bob's catch of the next
+	// one takes it away here.
+	[Fact]
+	public void ServerSpawnedPowerUpShowsAtBothClientsAndItsCatchReachesTheOther()
+	{
+		Boot();
+		Login();
+		Backend.Client client = Player("bob");
+		Queue(false);
+		Rival bob = new Rival(client, "Unranked1vs1");
+		bob.Join();
+		Assert.True(Ongoing(8f));
+		PowerUp pup = null;
+		Assert.True(EngineLoop.RunUntil(() => (pup = UnityEngine.Object.FindObjectOfType<PowerUp>()) != null, 25f));
+		string name = pup.name;
+		Assert.Equal(name, bob.Got.Last(p => p.OpCode == NetworkDefs.MESSAGE_PUPSPAWNER_SPAWN).Data.GetString(3));
+		Character mine = GameManager.instance.player1.charController.character;
+		mine.currentHP = 50;
+		ReInput.SetAxis(0, "AimVertical", 1f);   // up from straight ahead onto it
+		Assert.True(EngineLoop.RunUntil(() => mine.targetAngle > 20f, 1f));
+		ReInput.SetAxis(0, "AimVertical", 0f);
+		EngineLoop.RunFor(0.3f);
+		Press("Shoot");
+		Assert.True(EngineLoop.RunUntil(() => pup == null, 2f));
+		Assert.Equal(65, mine.currentHP);
+		Assert.True(EngineLoop.RunUntil(() => bob.Got.Any(p => p.OpCode == NetworkDefs.MESSAGE_PUP_CATCH && p.Data.GetString(1) == name), 1f));
+
+		Assert.True(EngineLoop.RunUntil(() => (pup = UnityEngine.Object.FindObjectOfType<PowerUp>()) != null, 25f));
+		using (RTData d = RTData.Get())
+		{
+			d.SetString(1, pup.name);
+			d.SetFloat(2, 0f);   // caught by bob's fighter rolling through it
+			d.SetString(3, bob.Client.Player.Id);
+			bob.Link.SendData((int)NetworkDefs.MESSAGE_PUP_CATCH, GameSparksRT.DeliveryIntent.RELIABLE, d, 0);
+		}
+		Assert.True(EngineLoop.RunUntil(() => pup == null, 1f));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
 	[Fact]
 	public void QuickTwoVersusTwoStartsWithThreeOpponents()
 	{
