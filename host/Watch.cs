@@ -47,6 +47,8 @@ public static class Watch
 			See("loading screen", loading.loadingScreenImage.gameObject.activeInHierarchy ? loading.text.text : "hidden");
 		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
 		See("focus", selected != null ? selected.name : null);
+		OnlineStatusBar bar = Object.FindObjectOfType<OnlineStatusBar>();   // sign-in, search and its cancel
+		See("online bar", bar != null ? bar.stateText.text : null);
 		string notes = "";
 		foreach (NotificationCell cell in Object.FindObjectsOfType<NotificationCell>())
 			notes += (notes.Length > 0 ? " | " : "") + cell.notifText.text;

@@ -579,9 +579,15 @@ public class OnlineJobsTests : IDisposable
 		Login();
 		Backend.Client bob = Player("bob");
 		Queue(false);
+		// The dialog's Cancel keeps the search; its Confirm, taken with the pad, ends it.
+		Press("Detail");
+		Press("Right");
+		Press("Submit");
+		Assert.False(UI.onlinePanel.cancelQueuePanel.gameObject.activeSelf);
+		Assert.Equal(NetworkLobby.QueueState.WAIT, Lobby.queueState);
 		Press("Detail");
 		Assert.True(UI.onlinePanel.cancelQueuePanel.gameObject.activeSelf);
-		Click(UI.onlinePanel.cancelQueuePanel.firstButton);
+		Press("Submit");
 		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_SearchingCancel"), 1f));
 		Assert.Equal(NetworkLobby.QueueState.NONE, Lobby.queueState);
 		Assert.True(EngineLoop.RunUntil(() => BarSays("OnlineBar_Online"), 2f));

@@ -75,6 +75,9 @@ public class LobbyUI : MonoBehaviour
     public SelectionPanels currentSelectionMenuOpen = SelectionPanels.NONE;
     [HideInInspector]
     public SelectionPanels previousSelectionMenu = SelectionPanels.NONE;
+    /// <summary>The cancel-queue dialog was open when this frame's input came: its Submit is the dialog's.</summary>
+    [HideInInspector]
+    public bool cancelQueueOpenAtFrameEnd;
 
     private float _changeScreenTimer;
     private GameObject _lastFocused;
@@ -133,6 +136,7 @@ public class LobbyUI : MonoBehaviour
         // belongs to the player's own cancel (MenuPlayer.CancelBtnPressed), not to the screen.
         PlayerInfo p1 = currentSelectionMenuOpen == SelectionPanels.CHAR_SELECT ? GameManager.instance.player1 : null;
         _p1LockedAtFrameEnd = p1 != null && p1.menuPlayer != null && p1.menuPlayer.isCharSelected;
+        cancelQueueOpenAtFrameEnd = onlinePanel != null && onlinePanel.cancelQueuePanel.gameObject.activeInHierarchy;
     }
 
     /// <summary>

@@ -327,7 +327,7 @@ public class MenuPlayer : MonoBehaviour {
 	}
 
 	public void SubmitBtnPressed() {
-		if (LobbyManager.instance.uiManager.charSelectPanel.leaveWarningPanel.gameObject.activeInHierarchy) {
+		if (LobbyManager.instance.uiManager.charSelectPanel.leaveWarningPanel.gameObject.activeInHierarchy || LobbyManager.instance.uiManager.cancelQueueOpenAtFrameEnd) {
 			return;
 		}
 
