@@ -132,12 +132,9 @@ public class OnlineJobsTests : IDisposable
 			UI.playOnlinePanel.CompetitiveGamePressed(true);
 		else
 			UI.playOnlinePanel.NormalGamePressed(true);
-		EngineLoop.RunFor(0.8f);
-		if (twoVsTwo)
-			UI.playOnlinePanel.Play2v2Pressed();
-		else
-			UI.playOnlinePanel.Play1v1Pressed();
-		EngineLoop.RunFor(0.8f);
+		EngineLoop.RunFor(0.55f);   // a fast click: the 1v1 and 2v2 banners are still sliding in
+		Click(UI.playOnlinePanel.buttonTransforms[twoVsTwo ? 4 : 3].GetComponentInChildren<UnityEngine.UI.Button>());
+		EngineLoop.RunFor(0.4f);
 		Press("Submit");
 		Press("Submit");
 		Assert.True(EngineLoop.RunUntil(() => Lobby.queueState == NetworkLobby.QueueState.WAIT, 1f));
@@ -492,6 +489,7 @@ public class OnlineJobsTests : IDisposable
 		Login();
 		Backend.Client[] clients = { Player("bob"), Player("carol"), Player("dave") };
 		Queue(false, true);
+		Assert.Equal(string.Format(LocalizationManager.Get("OnlineBar_Searching"), LocalizationManager.Get("Quick"), "2v2"), Bar.stateText.text);
 		Rival[] rivals = clients.Select(c => new Rival(c, "Unranked2vs2")).ToArray();
 		foreach (Rival r in rivals)
 			r.Join();

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The menu scene's screen switcher. One screen panel is current at a time; the character and
 /// stage select panels open on top of a play screen, which stays shown beneath them (the play
-/// screens fold their own state back when they leave character select).
+/// screens fold their own state back when they leave character select) but takes no presses.
 /// Rewired player 0's "Cancel" is the screen-level Back: it asks the current panel's UndoPressed
 /// and, when that agrees, returns to the main menu.
 /// </summary>
@@ -137,6 +137,12 @@ public class LobbyUI : MonoBehaviour
         PlayerInfo p1 = currentSelectionMenuOpen == SelectionPanels.CHAR_SELECT ? GameManager.instance.player1 : null;
         _p1LockedAtFrameEnd = p1 != null && p1.menuPlayer != null && p1.menuPlayer.isCharSelected;
         cancelQueueOpenAtFrameEnd = onlinePanel != null && onlinePanel.cancelQueuePanel.gameObject.activeInHierarchy;
+
+        // A focus moved into the play screen beneath an open selection panel (by the end of its
+        // banners' animation) is dropped, so no Submit presses a button there.
+        GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+        if (currentSelectionMenuOpen != SelectionPanels.NONE && currentPanel != null && selected != null && selected.transform.IsChildOf(currentPanel.transform))
+            EventSystem.current.SetSelectedGameObject(null);
     }
 
     /// <summary>
