@@ -1,7 +1,8 @@
 // What a player would see, printed when it changes ("[host] ..." lines): the scene, the lobby
-// screen and selection panel, the version in Extras, the focused UI element, notifications, the
-// Twitch tab's notice and user name, opened addresses, the match state, scores, fighters' HP,
-// power-ups, replay copies and the results screen. Only reads the game's state.
+// screen and selection panel, the version in Extras, the focused UI element, the online status
+// bar, notifications, the Twitch tab's notice and user name, opened addresses, the match state,
+// scores, fighters' HP, power-ups, replay copies and the results screen. Only reads the game's
+// state.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -102,7 +103,7 @@ public static class Watch
 		foreach (PlayerEndGameFrame f in frames)
 			if (f.gameObject.activeInHierarchy)
 				See("results " + f.name, string.Join(" | ", f.playerText.text, f.winnerText.text, f.damageText.text, f.headshotText.text, f.blocksText.text, f.accuracyText.text, f.dodgesText.text));
-		float bar = won.balanceSlider.rectTransform.anchoredPosition.x;
-		See("results balance", won.matchBalanceText.text + (bar < -1f ? ", bar towards team 1" : bar > 1f ? ", bar towards team 2" : ""));
+		float lean = won.balanceSlider.rectTransform.anchoredPosition.x;
+		See("results balance", won.matchBalanceText.text + (lean < -1f ? ", bar towards team 1" : lean > 1f ? ", bar towards team 2" : ""));
 	}
 }
