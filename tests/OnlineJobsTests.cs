@@ -238,6 +238,19 @@ public class OnlineJobsTests : IDisposable
 		return EngineLoop.RunUntil(() => StageManager.instance != null && StageManager.instance.matchState == StageManager.MatchState.ONGOING, seconds);
 	}
 
+	/// <summary>Boots, signs in and plays a quick 1v1 against bob until the fight is on.</summary>
+	static Rival QuickMatchWithBob()
+	{
+		Boot();
+		Login();
+		Backend.Client client = Player("bob");
+		Queue(false);
+		Rival bob = new Rival(client, "Unranked1vs1");
+		bob.Join();
+		Assert.True(Ongoing(8f));
+		return bob;
+	}
+
 	[Fact]
 	public void LoginTakesTheStatusBarOnlineWithTheSteamNameAndAvatar()
 	{
@@ -488,13 +501,7 @@ public class OnlineJobsTests : IDisposable
 	[Fact]
 	public void ServerSpawnedPowerUpShowsAtBothClientsAndItsCatchReachesTheOther()
 	{
-		Boot();
-		Login();
-		Backend.Client client = Player("bob");
-		Queue(false);
-		Rival bob = new Rival(client, "Unranked1vs1");
-		bob.Join();
-		Assert.True(Ongoing(8f));
+		Rival bob = QuickMatchWithBob();
 		PowerUp pup = null;
 		Assert.True(EngineLoop.RunUntil(() => (pup = UnityEngine.Object.FindObjectOfType<PowerUp>()) != null, 25f));
 		string name = pup.name;
@@ -570,12 +577,7 @@ public class OnlineJobsTests : IDisposable
 	[Fact]
 	public void GameCutOffFromTheServerDropsItselfAndRunsOnThenLeavesThroughThePauseMenu()
 	{
-		Boot();
-		Login();
-		Backend.Client client = Player("bob");
-		Queue(false);
-		new Rival(client, "Unranked1vs1").Join();
-		Assert.True(Ongoing(8f));
+		QuickMatchWithBob();
 		PausePanelOnline pause = StageManager.instance.stageUI.pausePanelOnline;
 		Press("Pause");
 		Assert.Equal("ResumeBtn", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
