@@ -8,6 +8,7 @@ public class ArrowBomb : Weapon
     public GameObject splinterPrefab, explosionEffectPrefab, specialDivideExplosionPrefab, telegraphHorizontalPrefab, telegraphVerticalPrefab;
 
     Coroutine _explodeRoutine;
+    Vector3? _dangerAreaPos;
     public AudioClip bombExplosionBuildUpSfx, bombExplosionSfx;
     /// <summary>
     /// Offset from the stuck character's center, recorded once so the bomb keeps riding the same
@@ -113,6 +114,11 @@ public class ArrowBomb : Weapon
             if (character.FSM.CurrentState == character.charStates.stumbling && _explodeRoutine != null)
             {
                 StopCoroutine(_explodeRoutine);
+                if (_dangerAreaPos.HasValue)
+                {
+                    SetDangerArea(this, _dangerAreaPos.Value, 70, -20);
+                    _dangerAreaPos = null;
+                }
                 _explodeRoutine = null;
 
                 StartCoroutine(BounceAwayFromStumble());
@@ -184,6 +190,7 @@ public class ArrowBomb : Weapon
         // Marks the danger area for the fuse; the same call with -20 at the end takes that weight
         // back off, so the two must stay paired.
         SetDangerArea(this, posToExplodeAt, 70, 20);
+        _dangerAreaPos = posToExplodeAt;
 
         var stateInfo = anim.GetCurrentAnimatorStateInfo(0);
         // Waits for the Stuck animation to start, dragging the bomb along with its carrier in the
@@ -223,6 +230,7 @@ public class ArrowBomb : Weapon
         }
 
         SetDangerArea(this, posToExplodeAt, 70, -20);
+        _dangerAreaPos = null;
         ExplodeBomb(true, posToExplodeAt);
     }
 
