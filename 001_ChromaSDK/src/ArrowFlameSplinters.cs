@@ -6,6 +6,7 @@ public class ArrowFlameSplinters : Weapon
 {
     public float aliveTime = 0.45f;
     public SmokeTrail smokeTrail;
+    bool isFading;
     public override void Start()
     {
         base.Start();
@@ -23,7 +24,7 @@ public class ArrowFlameSplinters : Weapon
         if (isHarmful)
         {
             // The lifetime ticks down only while the splinter is harmful and in flight. Once time
-            // runs out or it gets stuck, FadeOut is started again every frame.
+            // runs out or it gets stuck, FadeOut is started once.
             if (aliveTime > 0 && !isStuck)
                 aliveTime -= Time.deltaTime;
             else
@@ -70,6 +71,9 @@ public class ArrowFlameSplinters : Weapon
 
     void FadeOut()
     {
+        if (isFading)
+            return;
+        isFading = true;
         StartCoroutine(FadeOutCR());
     }
 
