@@ -147,7 +147,8 @@ public class AuraFX : MonoBehaviour, IReplayableScript
 
 			Refresh(spr, sprite);
 			// If GenQuadMesh returned null, material can still be unset here the first time.
-			material.SetTexture("_MainTex", sprite.texture);
+			if (material)
+				material.SetTexture("_MainTex", sprite.texture);
 		}
 	}
 
@@ -437,11 +438,11 @@ public class AuraFX : MonoBehaviour, IReplayableScript
 	void IReplayableScript.SetInitData(ReplayableObject objData)
 	{
 		// LinkedObject
-		int linkedRep = (int)objData.additionalParams["Aura/linkedObject"];
-		int pivotRep = (int)objData.additionalParams["Aura/pivotPoint"];
+		object linkedRep;
+		object pivotRep;
 		Replayable tRep;
-		linkedObject = ReplaySystem.GetGameObjectByReplayID(linkedRep, out tRep);
-		pivotPoint = ReplaySystem.GetGameObjectByReplayID(pivotRep, out tRep);
+		linkedObject = objData.additionalParams.TryGetValue("Aura/linkedObject", out linkedRep) ? ReplaySystem.GetGameObjectByReplayID((int)linkedRep, out tRep) : null;
+		pivotPoint = objData.additionalParams.TryGetValue("Aura/pivotPoint", out pivotRep) ? ReplaySystem.GetGameObjectByReplayID((int)pivotRep, out tRep) : null;
 
 		subDivisions = (int)objData.additionalParams["Aura/subDivisions"];
 
