@@ -199,14 +199,14 @@ public class CharRollingState : CharBaseState
 				// velocity, reversed.
 				if(_char.GetVelocity().magnitude > _char.dodgeForce * 0.25f && colliderHasComponents)
 				{
-					Vector2 stumbleDirection = _char.GetVelocity() * -1f* 0.6f;
+					var impactVelocity = _char.GetVelocity();
+					Vector2 stumbleDirection = impactVelocity * -1f* 0.6f;
 					_char.body.velocity  = Vector2.zero;
 					_char.body.AddForce(stumbleDirection, ForceMode2D.Impulse);
 
-					// Velocity was zeroed above and the impulse may not show in it yet, so the
-					// obstacle may be passed a near-zero value.
+					// The obstacle is passed the velocity taken before it was zeroed above.
 					if(obs != null)
-						obs.collisionFromPlayer(_char.GetVelocity());
+						obs.collisionFromPlayer(impactVelocity);
 
 					ParentMachine.GoToState(_char.charStates.stumbling);
 				}
