@@ -347,6 +347,7 @@ public class CharSelectPanel : MenuPanel
 
     private void OnDisable()
     {
+        _checkForAdvanceScreenRoutine = null;
         GameManager.OnPlayerJoined -= HandleOnPlayerJoined;
         GameManager.OnPlayerRemoved -= HandleOnPlayerRemoved;
     }
