@@ -15,10 +15,12 @@ public class CharUltimateState : CharBaseState
 
     private int lastLayer;
     private int lastOrderInLayer;
+    private bool isActive;
 
 	public override void EnterState(FSMState<MonoBehaviour> previousState)
 	{
         base.EnterState(previousState);
+        isActive = true;
 
 		_char.anim.SetBool("Ultimate", true);
 		// Unscaled time keeps the animation playing while the stage may slow or pause time.
@@ -63,7 +65,8 @@ public class CharUltimateState : CharBaseState
         _char.spriteRenderer.sortingOrder = lastOrderInLayer;
         _char.anim.updateMode = AnimatorUpdateMode.Normal;
         
-		ParentMachine.GoToState(_char.charStates.moving);
+		if(isActive)
+			ParentMachine.GoToState(_char.charStates.moving);
 	}
 	#endregion enterStateChunk
 
@@ -71,6 +74,7 @@ public class CharUltimateState : CharBaseState
 
 	public override void ExitState(FSMState<MonoBehaviour> previousState)
 	{
+		isActive = false;
 		_char.anim.SetBool("Ultimate", false);
 		StageManager.instance.RunUltimate(false);
 	}
