@@ -34,7 +34,7 @@ public class Crevice : MonoBehaviour {
         int positionSide = mCollider.bounds.center.y > character.trailPosition.position.y + 5 ? 1 : -1;
 
         // check if char isn't next to the crevice, to avoid charcater "trampoline bug"
-        float charDistance = Mathf.Abs(transform.position.y - character.trailPosition.position.y + 5);
+        float charDistance = Mathf.Abs(transform.position.y - (character.trailPosition.position.y + 5));
 
         // A late roll close to the crack pauses blocking for 1 s so the character is not thrown
         // back.
