@@ -358,13 +358,17 @@ public class CrowdManager : MonoBehaviour
 
     /// <summary>
     /// Picks team 1 or 2 (the int upper bound of Random.Range is exclusive). If that side has no
-    /// free spot, possibleSpots is empty and the indexing throws.
+    /// free spot, any free spot on either side is used.
     /// </summary>
     public void GenerateTwitchCrowdUser(string userName)
     {
         int teamNumber = Random.Range(1, 3);
 
         List<CrowdSpot> possibleSpots = GetAllAvailableCrowdSpots(teamNumber);
+        if (possibleSpots.Count == 0)
+        {
+            possibleSpots = GetAllAvailableCrowdSpots();
+        }
         CrowdSpot spotToUse = possibleSpots[Random.Range(0, possibleSpots.Count)];
         GameObject memberToSpawn = crowdCharacters.commonCharacters[Random.Range(0, crowdCharacters.commonCharacters.Length)].prefab;
         spotToUse.SpawnCrowdMember(memberToSpawn, userName);
