@@ -50,7 +50,9 @@ public class DialogBox : MonoBehaviour {
 	}
 
 	private void OnDestroy() {
-		masterDialog = null;
+		if (masterDialog == this) {
+			masterDialog = null;
+		}
 	}
 
 	// Use this for initialization
