@@ -74,8 +74,8 @@ public class EditorHelpers : MonoBehaviour {
         System.Diagnostics.Process process = System.Diagnostics.Process.Start(info);
 
 
-        // Output and error are redirected in both branches, but only read here; without waiting,
-        // nothing drains them.
+        // Output and error are redirected in both branches; they are logged here, and without waiting
+        // they are drained without logging.
         if (wait_exit)
         {
             process.OutputDataReceived += (object sender, System.Diagnostics.DataReceivedEventArgs e) =>
@@ -101,6 +101,8 @@ public class EditorHelpers : MonoBehaviour {
         {
             // The started process is kept in this list and is not closed here.
             pendingProcesses.Add(process);
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
         }
     }
 
