@@ -142,12 +142,12 @@ public abstract class FPBaseUI : MonoBehaviour
         {
             dir /= Mathf.Max(Mathf.Abs(dir.x), Mathf.Abs(dir.y));
         }
-        Vector2 vector = rect.position;
+        Vector2 vector = Vector2.zero;
         Vector2 vector2 = new Vector2(vector.x + (0.5f - rect.pivot.x) * rect.rect.size.x, vector.y + (0.5f - rect.pivot.y) * rect.rect.size.y);
         // The inner shell pulls the point one unit inside the rect along dir.
         Vector2 shellOffset = innerShell ? -dir.normalized : Vector2.zero;
         dir = vector2 + Vector2.Scale(rect.rect.size, dir * 0.5f) + shellOffset;
-        return dir;
+        return rect.TransformPoint(dir);
     }
 
     protected virtual void RefreshChildSelected()
