@@ -257,7 +257,7 @@ public class FPCamera : MonoBehaviour
 
     public void ResetForcedAspect()
     {
-        AdjustRectForSafeZone(safeZone);
+        ForceAspect();
     }
 
     public void OnApplicationFocus(bool focus)
