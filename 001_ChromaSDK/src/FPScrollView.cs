@@ -48,8 +48,8 @@ public abstract class FPScrollView<T, K> : MonoBehaviour where T : MonoBehaviour
         scroll = GetComponent<ScrollRect>();
         content = scroll.content;
         vp = scroll.viewport;
-        // cellContainer is expected to hold a GridLayoutGroup; the later layout maths read its
-        // padding and spacing unconditionally.
+        // cellContainer is expected to hold a GridLayoutGroup; without one the later layout maths
+        // use the container's own padding and spacing.
         GridLayoutGroup grid = cellContainer.GetComponent<GridLayoutGroup>();
 
         if (grid != null)
@@ -106,8 +106,8 @@ public abstract class FPScrollView<T, K> : MonoBehaviour where T : MonoBehaviour
         GridLayoutGroup grid = cellContainer.GetComponent<GridLayoutGroup>();
         // Rounds rows up: 10 items at 3 per row need 4 rows.
         int mod = data.Count % cellsPerRow > 0 ? 1 : 0;
-        float cellHeight = (cellSize.y + grid.spacing.y) * (Mathf.FloorToInt(data.Count / cellsPerRow) + mod);
-        content.sizeDelta = new Vector2(content.sizeDelta.x, cellHeight + grid.padding.top + grid.padding.bottom);
+        float cellHeight = (cellSize.y + GetSpacingY(grid)) * (Mathf.FloorToInt(data.Count / cellsPerRow) + mod);
+        content.sizeDelta = new Vector2(content.sizeDelta.x, cellHeight + cellContainer.padding.top + cellContainer.padding.bottom);
 
         indexesToLoad = (cellsPerColumn * cellsPerRow);
         // One spare row above and below keeps scrolling from exposing empty space; never more
@@ -158,10 +158,18 @@ public abstract class FPScrollView<T, K> : MonoBehaviour where T : MonoBehaviour
 
         // Normalized y is 1 at the top, so 1-y turns it into pixels scrolled down.
         float pos = Mathf.Clamp((1 - normalizedScrollPos.y) * (content.rect.height - vp.rect.height), 0, content.rect.height);
-        startIndex = (Mathf.FloorToInt((pos + grid.padding.top) / (cellSize.y + grid.spacing.y)) * cellsPerRow);
+        startIndex = (Mathf.FloorToInt((pos + cellContainer.padding.top) / (cellSize.y + GetSpacingY(grid))) * cellsPerRow);
         startIndex = Mathf.Clamp(startIndex - cellsPerRow, 0, data.Count); // -cellsPerRow is the void above, to create the effect that the void is a normal row.
         // The lower bound keeps the window full near the top: endIndex is at least indexesToLoad.
         endIndex = Mathf.Clamp(startIndex + indexesToLoad, indexesToLoad, data.Count);
+    }
+
+    float GetSpacingY(GridLayoutGroup grid)
+    {
+        if (grid != null)
+            return grid.spacing.y;
+        VerticalLayoutGroup column = cellContainer as VerticalLayoutGroup;
+        return column != null ? column.spacing : 0;
     }
 
     void HandleScrollChanged(Vector2 value)
