@@ -279,8 +279,8 @@ public class FastObject : MonoBehaviour
 							if ((this.flags & Flags.MoveToFirstCollision) != 0)
 							{
 								// Places the object at the hit distance along the sweep from
-								// lastPos.
-								this.transform.position = this.lastPos + new Vector3(dir.x, dir.y, 0) * hit.distance;
+								// the sweep origin.
+								this.transform.position = new Vector3(origin.x, origin.y, this.lastPos.z) + new Vector3(dir.x, dir.y, 0) * hit.distance;
 							}
 						}
 						else //OnCollisionStay
@@ -364,7 +364,7 @@ public class FastObject : MonoBehaviour
 		var rg1 = obj1.GetComponentInParent<Rigidbody2D>();
 		var rg2 = obj2.GetComponentInParent<Rigidbody2D>();
 
-		return rg1 == rg2;
+		return rg1 != null ? rg1 == rg2 : obj1 == obj2;
 	}
 
 	bool CheckCollision(Collider2D col1, Collider2D col2)
