@@ -54,10 +54,10 @@ public class FocusChildsPanel : MonoBehaviour,ISelectHandler {
     }
     private void Update()
     {
-        if (changeState)
+        if (changeState && childSelectables != null)
         {
-            // childSelectables is only filled in OnSelect; with changeState on, the panel must be
-            // selected once before Update runs.
+            // childSelectables is only filled in OnSelect; until the panel is selected once,
+            // the child check is skipped.
             foreach (var i in childSelectables)
             {
                 if(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject == i.gameObject)
