@@ -786,24 +786,21 @@ public class GameManager : MonoBehaviour
     {
         PlayerInfo p = null;
         int playerNumber = 0;
-        int slotIndex = 1;
         // Looks for a player that already has this user ID and reuses its slot. The slot is taken
-        // from its place in PlayersPlaying, which skips empty slots.
+        // from that player's own player number.
         foreach(PlayerInfo pl in GameManager.instance.PlayersPlaying) {
             if(pl.userID == _userID) {
                 pl.remotePlayerNumber = remotePlayerNumber;
                 p = pl;
-                playerNumber = slotIndex;
+                playerNumber = pl.playerNumber;
             }
-            slotIndex++;
         }
 
         if (p == null)
         {
-            // A new player takes the slot after the last occupied one. If there are gaps this can
-            // differ from GetFreePlayerPlayingSlot, and with four players it becomes 5, which no
+            // A new player takes the lowest empty slot. With four players this is -1, which no
             // switch case handles.
-            playerNumber = slotIndex;
+            playerNumber = GetFreePlayerPlayingSlot();
             string objectName = "Player" + playerNumber;
             GameObject playerGO = GameObject.Find(objectName);
             if (playerGO == null)
