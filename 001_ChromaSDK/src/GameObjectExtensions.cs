@@ -12,9 +12,9 @@ public static class GameObjectExtensions
 
         if(rect)
         {
-            // The RectTransform branch casts each child to RectTransform, so a plain Transform
-            // child under a UI object throws.
-            foreach (RectTransform trans in rect)
+            // The RectTransform branch iterates children as Transform, since a UI object may
+            // hold plain Transform children.
+            foreach (Transform trans in rect)
             {
                 if (trans.name == objName)
                 {
@@ -24,7 +24,7 @@ public static class GameObjectExtensions
 
             if (recursive)
             {
-                foreach (RectTransform trans in rect)
+                foreach (Transform trans in rect)
                 {
                     var recGameObj = trans.gameObject.GetChildByName(objName, recursive);
 
