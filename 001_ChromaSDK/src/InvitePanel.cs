@@ -72,6 +72,7 @@ public class InvitePanel : MonoBehaviour
 
 	void DismissPanel()
 	{
+		CancelInvoke ("HighlightFirstBtn");
 		gameObject.SetActive (false);
 		LobbyManager.instance.uiManager.RefocusSelectables ();
 	}
