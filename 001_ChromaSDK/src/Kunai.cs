@@ -42,6 +42,7 @@ public class Kunai : Weapon {
 		clothAnim.SetBool("Stuck", true);
 		clothAnim.transform.rotation = Quaternion.Euler(0, 0, 0);
 		body.velocity = Vector2.zero;
+		pOffset = null;
 		if (character != null) {
 			// Moves the kunai sideways so its tip lines up with the character's centre, and puts
 			// it at the centre's height.
