@@ -167,13 +167,16 @@ public class NetworkObject : MonoBehaviour
                         pendingDataList = null;
                     }
 
-                    lastTargetPos = targetPos;
-                    lastTargetOri = targetOri;
-                    lastTargetPosLocalTime = targetPosLocalTime;
-                    targetPos = d.pos;
-                    targetOri = d.ori;
-                    targetPosLocalTime = d.time;
-                    velocity = d.velocity;
+                    if (d.time > targetPosLocalTime)
+                    {
+                        lastTargetPos = targetPos;
+                        lastTargetOri = targetOri;
+                        lastTargetPosLocalTime = targetPosLocalTime;
+                        targetPos = d.pos;
+                        targetOri = d.ori;
+                        targetPosLocalTime = d.time;
+                        velocity = d.velocity;
+                    }
                 }
                 else
                 {
@@ -396,7 +399,7 @@ public class NetworkObject : MonoBehaviour
         {
             if (lastTargetPos != null)
             {
-                float deltaTime = lastTargetPosLocalTime - targetPosLocalTime;
+                float deltaTime = targetPosLocalTime - lastTargetPosLocalTime;
                 if (deltaTime > 0.0f)
                 {
                     Vector3 deltaPos = ((Vector3)targetPos - (Vector3)lastTargetPos) / deltaTime;
@@ -449,7 +452,7 @@ public class NetworkObject : MonoBehaviour
         if (frozenUseLastPos)
         {
             float timeToCompensate = targetPosLocalTime - frozenTime;
-            if (lastTargetPos != null)
+            if (lastTargetPos != null && targetPosLocalTime - lastTargetPosLocalTime > 0.0f)
             {
                 targetTransform.localPosition = (Vector3)targetPos +
                     timeToCompensate * ((Vector3)targetPos - (Vector3)lastTargetPos) / (targetPosLocalTime - lastTargetPosLocalTime);
