@@ -132,7 +132,7 @@ public class NotificationContainer : MonoBehaviour
             yield return null;
         }
 
-        cell.rectTransf.SetParent(transform);
+        cell.rectTransf.SetParent(transform, false);
         cell.rectTransf.anchoredPosition = new Vector2(0, 0);
         cell.ShowCell();
         
