@@ -352,6 +352,7 @@ public class OnlinePanel : MonoBehaviour
 		if (this._oldPartyLeader != NetworkLobby.Instance.partyLeader)
 		{
 			flag = true;
+			this._oldPartyLeader = NetworkLobby.Instance.partyLeader;
 		}
 		// OnPartyChanged runs before the snapshot is rebuilt, because it needs the old ids to find
 		// who left.
