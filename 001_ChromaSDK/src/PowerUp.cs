@@ -248,14 +248,18 @@ public class PowerUp : MonoBehaviour
             this._pointToMoveTo = this.specificWayPointsToMove[this._currentIndex].position;
         } else if (this.movementType == PuPMovementType.SINGLE_POINT)
         {
-            // SINGLE_POINT adds five random points within 3 units of the current position on each
-            // call, so the list keeps growing.
-            for (int i = 0; i < 5; i++)
+            // SINGLE_POINT fills five random points within 3 units of the current position once,
+            // then picks one of them as the target on each call.
+            if (specificLocationRoamPositions.Count == 0)
             {
-                float x = Random.Range(this.transform.position.x - 3f, this.transform.position.x + 3f);
-                float y = Random.Range(this.transform.position.y - 3f, this.transform.position.y + 3f);
-                specificLocationRoamPositions.Add(new Vector3(x, y, this.transform.position.z));
+                for (int i = 0; i < 5; i++)
+                {
+                    float x = Random.Range(this.transform.position.x - 3f, this.transform.position.x + 3f);
+                    float y = Random.Range(this.transform.position.y - 3f, this.transform.position.y + 3f);
+                    specificLocationRoamPositions.Add(new Vector3(x, y, this.transform.position.z));
+                }
             }
+            this._pointToMoveTo = specificLocationRoamPositions[Random.Range(0, specificLocationRoamPositions.Count)];
         }
     }
 
