@@ -72,6 +72,7 @@ public class ReadyBar : MonoBehaviour, IPointerClickHandler
         }
         else
         {
+			CancelInvoke("ActivateInfoLabel");
 			readyBarAnimation.Stop();
 			readyText.gameObject.SetActive(false);
 			nextInfoLabel.gameObject.SetActive(false);
