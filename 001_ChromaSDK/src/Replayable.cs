@@ -216,6 +216,7 @@ public class Replayable : MonoBehaviour {
 		if (this.particleSystem)
 			this.particleSystemRenderer = GetComponent<ParticleSystemRenderer>();
 		this.audioSource = GetComponent<AudioSource>();
+		this.trail = GetComponent<TrailRenderer>();
 
 		this.rectTransform = GetComponent<RectTransform>();
 		if (this.rectTransform) {
