@@ -40,7 +40,7 @@ public class Spartan : Character
             {
                 if (shield.player == this)
                 {
-                    DestroyObject(shield);
+                    DestroyObject(shield.gameObject);
                     hasShield = true;
                 }
             }
