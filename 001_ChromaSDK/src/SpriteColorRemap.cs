@@ -16,6 +16,7 @@ public class SpriteColorRemap : MonoBehaviour, IReplayableScript
 	public Texture2D remapTexture;
 	public Texture3D remapTexture3d;
 	protected Texture2D prevRemapTexture;
+	private Texture3D builtRemapTexture3d;
 	[Range(0, 1)]
 	public float remapPrecision = 0.25f;
 	[Range(0, 8)]
@@ -36,9 +37,9 @@ public class SpriteColorRemap : MonoBehaviour, IReplayableScript
 	// Use this for initialization
 	void Start () 
 	{
-		// Calls OnEnable again, so the material is built a second time when the component first
-		// starts.
-		OnEnable();
+		// Calls OnEnable again only when no material has been built yet.
+		if (material == null)
+			OnEnable();
 	}
 
 	protected virtual void OnEnable ()
@@ -123,7 +124,10 @@ public class SpriteColorRemap : MonoBehaviour, IReplayableScript
 	}
 	public void _BuildRemapTexture()
 	{
+		if (remapTexture3d != null && remapTexture3d == builtRemapTexture3d)
+			DestroyImmediate(remapTexture3d);
 		remapTexture3d = BuildRemapTexture(remapTexture, remapPrecision, remapMargin);
+		builtRemapTexture3d = remapTexture3d;
 	}
 
 	public void _BuildSecondaryRemapTexture()
