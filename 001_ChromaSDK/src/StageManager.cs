@@ -846,7 +846,7 @@ public class StageManager : MonoBehaviour
         float transitionDuration = 0.075f;
 
         // Ease into slow motion and fade the screen effects in
-        while (Time.timeScale > 0.3f)
+        while (Time.timeScale > 0.3f || vignette.blur < vignetteBlurDist)
         {
             yield return null;
 
