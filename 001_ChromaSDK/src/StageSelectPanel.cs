@@ -64,6 +64,9 @@ public class StageSelectPanel : MenuPanel
         TweenParams arrowsTweenParams =
             new TweenParams().SetLoops(-1, LoopType.Yoyo).SetEase(Ease.OutCubic);
 
+        if (topArrowTween != null && topArrowTween.IsActive()) { topArrowTween.Rewind(); topArrowTween.Kill(); }
+        if (botArrowTween != null && botArrowTween.IsActive()) { botArrowTween.Rewind(); botArrowTween.Kill(); }
+
         topArrowTween = topArrow.DOAnchorPos(new Vector2(topArrow.anchoredPosition.x, topArrow.anchoredPosition.y + 3.5f), 0.2f).SetAs(arrowsTweenParams);
         botArrowTween = botArrow.DOAnchorPos(new Vector2(botArrow.anchoredPosition.x, botArrow.anchoredPosition.y - 3.5f), 0.2f).SetAs(arrowsTweenParams);
 

@@ -85,6 +85,7 @@ namespace DG.Tweening
 
 		public void Play() { } // tweens play from creation and nothing pauses them
 		public bool IsPlaying() { return active; }
+		public bool IsActive() { return active; }
 		public void Kill() { active = false; }
 
 		public void Restart()
