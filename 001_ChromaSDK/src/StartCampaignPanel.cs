@@ -45,6 +45,11 @@ public class StartCampaignPanel : MonoBehaviour
 
     public void NewPressed()
     {
+        if (timeAlive < 1)
+        {
+            return;
+        }
+
         StoryManager.Instance.isCampaign = true;
         LobbyManager.instance.uiManager.ShowScreen(LobbyUI.MenuScreens.CAMPAIGN_SCREEN, new Vector2(1f, 0f));
         DismissPanel(true);
@@ -53,6 +58,11 @@ public class StartCampaignPanel : MonoBehaviour
 
     public void ContinuePressed()
     {
+        if (timeAlive < 1)
+        {
+            return;
+        }
+
         // Without a save the panel still closes and nothing is loaded.
         if (StoryManager.Instance.HasSave())
         {
