@@ -217,10 +217,14 @@ public sealed class StatusEffects
         immobile =      ((status & (1 << 8)) != 0);
         burning =       ((status & (1 << 9)) != 0);
         impaled =       ((status & (1 << 10)) != 0);
-        // A set bit 11 while taggedFire is already true counts as consuming the tag and ends with
-        // it false, so reapplying the same mask is not idempotent.
-        taggedFire =    ((status & (1 << 11)) != 0);
-        taggedIce =     ((status & (1 << 12)) != 0);
+        // A set bit 11 or 12 while that tag is already true keeps the tag as it is, so reapplying
+        // the same mask does not consume it.
+        bool fireBit =  ((status & (1 << 11)) != 0);
+        if (!(fireBit && _taggedFire))
+            taggedFire = fireBit;
+        bool iceBit =   ((status & (1 << 12)) != 0);
+        if (!(iceBit && _taggedIce))
+            taggedIce = iceBit;
         deathMarked =   ((status & (1 << 13)) != 0);
         deepFrozen =    ((status & (1 << 14)) != 0);
     }
