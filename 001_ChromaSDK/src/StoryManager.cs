@@ -108,6 +108,7 @@ public class StoryManager : MonoBehaviour
         // only when player2 drops below 25% HP while team1 is one point away from winning the
         // match. extraPlayed is set in ExtraDialogue and cleared on each NextRound and Setup, so
         // repeated hits in the same round do not restart it.
+        if (!campaignMode) return;
         if (characterSelected == PlayerInfo.Strikers.BARBARIAN && storyStage == 3 || characterSelected == PlayerInfo.Strikers.VIKING && storyStage == 3)
         {
             if (character.pInfo == GameManager.instance.player2 && GameManager.instance.team1.CurrentPoints + 1 == GameManager.instance.matchInfo.roundsToWin && character.currentHpPercent < 0.25f && !extraPlayed)
