@@ -35,16 +35,16 @@ public class StructuredData {
 	public StructuredData(Stream stream) {
 		byte [] temp_buf = new byte[1024];
 
-		stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(UInt32)));
+		ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(UInt32)));
 		type = BitConverter.ToUInt32(temp_buf, 0);
 		
-		stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Int32)));
+		ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Int32)));
 		int num_attr = BitConverter.ToInt32(temp_buf, 0);
 		
 		data = new Dictionary<uint, object>();
 		
 		for(int i = 0; i < num_attr; ++i) {
-			stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(UInt32)));
+			ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(UInt32)));
 			UInt32 attr_id = BitConverter.ToUInt32(temp_buf, 0);
 
 			if(!NetworkDefs.gAttrDecls.ContainsKey(attr_id)) {
@@ -55,28 +55,28 @@ public class StructuredData {
 			NetworkDefs.AttrDecl d = NetworkDefs.gAttrDecls[attr_id];
 			switch(d.type) {
 			case NetworkDefs.AttrType.BOOL:
-				stream.Read(temp_buf, 0, 1);
+				ReadFull(stream, temp_buf, 1);
 				data[attr_id] = BitConverter.ToBoolean(temp_buf, 0);
 				break;
 			case NetworkDefs.AttrType.INT:
-				stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Int32)));
+				ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Int32)));
 				data[attr_id] = BitConverter.ToInt32(temp_buf, 0);
 				break;
 			case NetworkDefs.AttrType.FLOAT:
-				stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+				ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 				
 				data[attr_id] = (float)BitConverter.ToDouble(temp_buf, 0);
 				break;
 			case NetworkDefs.AttrType.DOUBLE:
-				stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+				ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 				data[attr_id] = BitConverter.ToDouble(temp_buf, 0);
 				break;
 			case NetworkDefs.AttrType.VEC2: {
 					Vector2 vec;
 					vec = new Vector2();
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.x = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.y = (float)BitConverter.ToDouble(temp_buf, 0);
 					
 					data[attr_id] = vec;
@@ -85,11 +85,11 @@ public class StructuredData {
 			case NetworkDefs.AttrType.VEC3: {
 					Vector3 vec;
 					vec = new Vector3();
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.x = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.y = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.z = (float)BitConverter.ToDouble(temp_buf, 0);
 					
 					data[attr_id] = vec;
@@ -99,13 +99,13 @@ public class StructuredData {
 					Vector4 vec;
 					vec = new Vector4();
 
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.x = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.y = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.z = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.w = (float)BitConverter.ToDouble(temp_buf, 0);
 					
 					data[attr_id] = vec;
@@ -115,20 +115,20 @@ public class StructuredData {
 					Quaternion vec;
 					vec = new Quaternion();
 
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.x = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.y = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.z = (float)BitConverter.ToDouble(temp_buf, 0);
-					stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Double)));
+					ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Double)));
 					vec.w = (float)BitConverter.ToDouble(temp_buf, 0);
 					
 					data[attr_id] = vec;
 				}
 				break;
 			case NetworkDefs.AttrType.STRING: {
-				stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Int32)));
+				ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Int32)));
 				int char_count = BitConverter.ToInt32(temp_buf, 0);
 				if(char_count < 0) {
 					throw new InvalidDataException("Invalid string length: " + char_count);
@@ -138,7 +138,7 @@ public class StructuredData {
 				data[attr_id] = Encoding.ASCII.GetString(str_buf, 0, str_buf.Length);
 			} break;
 			case NetworkDefs.AttrType.ARRAY_DATA: {
-				stream.Read(temp_buf, 0, Marshal.SizeOf(typeof(Int32)));
+				ReadFull(stream, temp_buf, Marshal.SizeOf(typeof(Int32)));
 				List<StructuredData> list = new List<StructuredData>();
 				int size = BitConverter.ToInt32(temp_buf, 0);
 				for(int j = 0; j < size; j++) {
@@ -165,6 +165,17 @@ public class StructuredData {
 			remaining -= read;
 		}
 		return result.ToArray();
+	}
+	
+	private static void ReadFull(Stream stream, byte [] buf, int count) {
+		int offset = 0;
+		while(offset < count) {
+			int read = stream.Read(buf, offset, count - offset);
+			if(read <= 0) {
+				throw new EndOfStreamException();
+			}
+			offset += read;
+		}
 	}
 	
 	public void SetBool(UInt32 attr_id, bool v) {
@@ -333,7 +344,7 @@ public class StructuredData {
 	public string SaveJSON() {
 		string json = "{ ";
 		
-		json += " type : \"" + NetworkDefs.gMessageDecls[type].name + "\", ";
+		json += " \"type\" : \"" + NetworkDefs.gMessageDecls[type].name + "\", ";
 		
 		foreach(KeyValuePair<UInt32, System.Object> kv in data) {
 			NetworkDefs.AttrDecl d = NetworkDefs.gAttrDecls[kv.Key];
@@ -380,7 +391,7 @@ public class StructuredData {
 			}
 		}
 		
-		json += " } ";
+		json = json.TrimEnd(' ', ',') + " } ";
 
 		return json;
 	}
