@@ -56,8 +56,8 @@ public class TeamOrb : MonoBehaviour
 	{
 		int lastIndex = _currentIndex;
 		// Draws again until the index differs from the last one, so the target never repeats; with
-		// a single roam point this loop never ends.
-		while (_currentIndex == lastIndex) {
+		// a single roam point that point is kept.
+		while (_currentIndex == lastIndex && (pointsToRoam.Length > 1 || _currentIndex < 0)) {
 			_currentIndex = Random.Range(0, pointsToRoam.Length);
 		}
 		_pointToMoveTo = pointsToRoam[_currentIndex].position;
