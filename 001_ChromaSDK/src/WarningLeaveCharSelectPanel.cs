@@ -23,7 +23,7 @@ public class WarningLeaveCharSelectPanel : MonoBehaviour
         Animator anim = firstButton.GetComponent<Animator>();
         anim.SetTrigger("Highlighted");
         // Retries every 0.05 seconds until the animator moves to the Highlighted state.
-        if (!anim.GetNextAnimatorStateInfo(0).IsName("Highlighted"))
+        if (!anim.GetCurrentAnimatorStateInfo(0).IsName("Highlighted") && !anim.GetNextAnimatorStateInfo(0).IsName("Highlighted"))
         {
             Invoke("HighlightFirstBtn", 0.05f);
         }
