@@ -101,11 +101,14 @@ public class WeaponGroundTrail : MonoBehaviour
                 return;
             }
 
-            var structData = new StructuredData();
-            structData.SetString(NetworkDefs.WEAPON_NAME, netObj.networkID);
-            structData.SetVector3(RemoteCtrlSE.SPAWN_VALKYRIE_PATCH_POSITION, newSpawnPoint);
-            structData.SetFloat(RemoteCtrlSE.SPAWN_VALKYRIE_PATCH_ANGLE, angle);
-            RemoteCtrl.ThrowEvent("spawn_valkyrie_patch", structData);
+            if ((bool)netObj)
+            {
+                var structData = new StructuredData();
+                structData.SetString(NetworkDefs.WEAPON_NAME, netObj.networkID);
+                structData.SetVector3(RemoteCtrlSE.SPAWN_VALKYRIE_PATCH_POSITION, newSpawnPoint);
+                structData.SetFloat(RemoteCtrlSE.SPAWN_VALKYRIE_PATCH_ANGLE, angle);
+                RemoteCtrl.ThrowEvent("spawn_valkyrie_patch", structData);
+            }
         }
 
         // A networked local weapon also spawns its own patch after sending the event.
@@ -131,7 +134,7 @@ public class WeaponGroundTrail : MonoBehaviour
 
         // Zero cast distance turns this into an overlap test at the patch centre; only a
         // "RiftZone" collider adds rift particles.
-        RaycastHit2D hit = Physics2D.BoxCast(v, new Vector2(spritesWidth*0.5f,spritesHeight*0.5f), weapon.transform.localRotation.z, Vector2.zero, mask.value);
+        RaycastHit2D hit = Physics2D.BoxCast(v, new Vector2(spritesWidth*0.5f,spritesHeight*0.5f), weapon.transform.localRotation.z, Vector2.zero, 0f, mask.value);
         if (hit.collider != null)
         {
             if (hit.collider.tag == "RiftZone")

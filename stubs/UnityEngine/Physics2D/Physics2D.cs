@@ -335,7 +335,12 @@ namespace UnityEngine
 
 		public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance)
 		{
-			return First(Cast(origin, TurnedBox(size, angle), 0f, direction, distance, DefaultRaycastLayers));
+			return BoxCast(origin, size, angle, direction, distance, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
+		{
+			return First(Cast(origin, TurnedBox(size, angle), 0f, direction, distance, layerMask));
 		}
 
 		public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
