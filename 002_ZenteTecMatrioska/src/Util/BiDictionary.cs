@@ -47,6 +47,10 @@ namespace ZenteTec.Matrioska.Util
         {
             // Values must be unique as well as keys. A repeated key or a repeated value throws
             // ArgumentException.
+            if (_ValueToKey.ContainsKey(item.Value))
+            {
+                throw new ArgumentException("An item with the same value has already been added.");
+            }
             _KeyToValue.Add(item.Key, item.Value);
             _ValueToKey.Add(item.Value, item.Key);
         }
@@ -182,6 +186,10 @@ namespace ZenteTec.Matrioska.Util
         /// </summary>
         public void Add(TKey key, TValue value)
         {
+            if (_ValueToKey.ContainsKey(value))
+            {
+                throw new ArgumentException("An item with the same value has already been added.");
+            }
             _KeyToValue.Add(key, value);
             _ValueToKey.Add(value, key);
         }
