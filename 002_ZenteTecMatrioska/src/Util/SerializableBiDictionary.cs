@@ -112,6 +112,7 @@ namespace ZenteTec.Matrioska.Util
     /// A serializable hashset object.
     /// </summary>
     /// <typeparam name="T"></typeparam>
+    [System.Serializable]
     public class SerializableHashSet<T>
         : HashSet<T>, ISerializationCallbackReceiver
     {
@@ -129,7 +130,10 @@ namespace ZenteTec.Matrioska.Util
         public void OnAfterDeserialize()
         {
             this.Clear();
-            UnionWith(_elements);
+            if (_elements != null)
+            {
+                UnionWith(_elements);
+            }
             // Released after loading, since the next save rebuilds it from the set.
             _elements = null;
         }
