@@ -293,4 +293,27 @@ public class CampaignJobsTests : IDisposable
 		Assert.False(foe.FSM.CurrentState is CharHarmlessState);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
+
+	[Fact]
+	public void AfterTheVikingFinalStageALocalMatchHasNoExtraSceneWhenTheFoeNearlyFalls()
+	{
+		Play("Viking", 3, "NORMAL");
+		Until(() => State == StageManager.MatchState.ONGOING);
+		TestKit.Tap(0, "Pause");
+		Click(Stage().pausePanelLocal.exitButtonRef.name);   // back to the main menu, then Play Local
+		Wait("LobbyScene");
+		TestKit.Tap(0, "Submit");
+		TestKit.Until(() => Ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.CHAR_SELECT);
+		EngineLoop.RunFor(0.2f);
+		TestKit.Pick(0, 0);
+		TestKit.Pick(1, 3);
+		TestKit.Fight(0);
+		WinRound(Gm.team1, Gm.player2);
+		Character foe = Gm.player2.charController.character;
+		foe.GotHit(false, foe.maxHP * 0.8f, Vector2.zero, Character.HitType.NORMAL, false, false);
+		EngineLoop.RunFor(1f);
+		Assert.False(foe.FSM.CurrentState is CharHarmlessState);
+		Assert.False(Gm.player1.charController.character.FSM.CurrentState is CharHarmlessState);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 }
