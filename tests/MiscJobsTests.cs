@@ -560,5 +560,18 @@ public class MiscJobsTwitchArenaTests : System.IDisposable
 		Assert.Contains(ti.GetComponentsInChildren<Transform>(), t => t.name == thrown);
 		Assert.Equal(0, key.voteCount);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+
+		// The fuller side's stands filled as the game fills them, seats left on the other only: each viewer who joins is seated.
+		CrowdManager crowd = StageManager.instance.crowdManager;
+		int full = crowd.GetAllAvailableCrowdSpots(1).Count < crowd.GetAllAvailableCrowdSpots(2).Count ? 1 : 2;
+		foreach (CrowdSpot s in crowd.GetAllAvailableCrowdSpots(full))
+			s.SpawnCrowdMember(crowd.crowdCharacters.commonCharacters[0].prefab);
+		string[] fans = crowd.GetAllAvailableCrowdSpots(3 - full).Select((s, i) => "fan" + i).ToArray();
+		Assert.NotEmpty(fans);
+		foreach (string v in fans)
+			TwitchService.Chat(v, "!join", true);
+		EngineLoop.Run(2);
+		Assert.Equal(fans, fans.Select(v => crowd.GetCrowdSpotForUser(v)?.GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
+		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 }
