@@ -75,6 +75,31 @@ public class MatchJobsTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AFightPressedAsCharacterSelectIsLeftDoesNotBlockTheNextFight()
+	{
+		OpenCharSelect();
+		LobbyUI ui = LobbyManager.instance.uiManager;
+		Tap(0, "Submit");
+		Tap(0, "Right");   // player 1 asks for team 2: the fight check swaps the panels, animated
+		Tap(0, "Submit");
+		Pick(1, 3);
+		Tap(0, "Submit");   // fight
+		for (int i = 0; i < 3; i++)
+			Tap(0, "Cancel");   // unlocks team and character and leaves while the swap still plays
+		Assert.Equal(LobbyUI.MenuScreens.MAIN_MENU_SCREEN, ui.currentScreen);
+		EngineLoop.RunFor(1f);
+		Tap(0, "Submit");
+		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.CHAR_SELECT);
+		EngineLoop.RunFor(0.2f);
+		Pick(0, 0);
+		Tap(1, "Submit");   // player 2 is still in: locks its character and team
+		Tap(1, "Submit");
+		Tap(0, "Submit");
+		Until(() => ui.currentSelectionMenuOpen == LobbyUI.SelectionPanels.STAGE_SELECT);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
 	public void TheArenaLoadsWithFightersAtTheirSpawnsAndFourPlayersScoreOnPoints()
 	{
 		StartLocalMatch(1, 0, 3, 5, 7);
