@@ -149,6 +149,30 @@ public class FighterTests
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
+	// In a match: a fighter killed while it casts its ultimate stays dead, and the end of the
+	// ultimate's animation throws nothing.
+	[Fact]
+	public void A_fighter_killed_while_casting_its_ultimate_stays_dead()
+	{
+		try
+		{
+			TestKit.StartLocalMatch(0, 3, 0);
+			PlayerInfo p1 = GameManager.instance.player1;
+			Character archer = p1.charController.character;
+			p1.TeamInfo.AddUltimatePoints(p1, TeamInfo.UltimatePointsType.HIT, 100);
+			TestKit.Tap(0, "Ultimate");
+			Assert.True(archer.anim.GetCurrentAnimatorStateInfo(0).IsName("Base.Ultimate"));
+			archer.GotHit(false, 500f, Vector2.zero, Character.HitType.NORMAL, false, true);
+			EngineLoop.RunFor(1f);
+			Assert.Equal("CharDyingState", State(archer));
+			Assert.Equal(0, EngineLoop.ExceptionCount);
+		}
+		finally
+		{
+			TestKit.Teardown();
+		}
+	}
+
 	[Fact]
 	public void Knight_blocks_in_its_stance_and_statuses_wear_off()
 	{
