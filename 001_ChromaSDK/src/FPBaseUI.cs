@@ -86,42 +86,42 @@ public abstract class FPBaseUI : MonoBehaviour
             {
                 continue;
             }
-            RectTransform component = selectable.transform as RectTransform;
-            dir2 = Quaternion.Inverse(component.rotation) * dir;
-            Vector2 to = GetPointOnRectEdge(component, -dir2);
-            Vector2 vector = to - from.xy();
-            Vector2 normalized = vector.normalized;
-            float num3 = Vector2.Dot(dir, normalized);
+            RectTransform candidateRect = selectable.transform as RectTransform;
+            dir2 = Quaternion.Inverse(candidateRect.rotation) * dir;
+            Vector2 to = GetPointOnRectEdge(candidateRect, -dir2);
+            Vector2 toCandidate = to - from.xy();
+            Vector2 normalized = toCandidate.normalized;
+            float dot = Vector2.Dot(dir, normalized);
             // Children behind or exactly beside the start edge are never candidates.
-            if (num3 <= 0f)
+            if (dot <= 0f)
             {
                 continue;
             }
-            float num4 = (num3) / vector.sqrMagnitude;
+            float score = (dot) / toCandidate.sqrMagnitude;
             if (!wrap)
             {
-                float num5 = Vector2.Dot(dir, vector);
+                float distanceAhead = Vector2.Dot(dir, toCandidate);
                 // Without wrap, closeness dominates: a child twice as far has four times the
                 // squared distance, so its score drops sharply and the nearest one ahead wins.
-                num4 -= num5 * vector.sqrMagnitude;
-                if (num4 > maxScore)
+                score -= distanceAhead * toCandidate.sqrMagnitude;
+                if (score > maxScore)
                 {
-                    maxScore = num4;
+                    maxScore = score;
                     result = selectable;
                 }
             }
             else
             {
-                float angle = FPMath.ClampAngle(Vector2.Angle(dir, vector));
-                float num5 = Vector2.Dot(dir, vector);
+                float angle = FPMath.ClampAngle(Vector2.Angle(dir, toCandidate));
+                float distanceAhead = Vector2.Dot(dir, toCandidate);
                 // With wrap the lowest score wins; the angle is clamped to at least 0.01 so a
                 // perfectly aligned child does not divide by zero.
-                float subtractScore = (1f / Mathf.Clamp(angle, 0.01f, 359)) * vector.sqrMagnitude;
-                num4 -= num5 * subtractScore;
+                float subtractScore = (1f / Mathf.Clamp(angle, 0.01f, 359)) * toCandidate.sqrMagnitude;
+                score -= distanceAhead * subtractScore;
 
-                if (num4 < minScore)
+                if (score < minScore)
                 {
-                    minScore = num4;
+                    minScore = score;
                     result = selectable;
                 }
             }
@@ -142,11 +142,10 @@ public abstract class FPBaseUI : MonoBehaviour
         {
             dir /= Mathf.Max(Mathf.Abs(dir.x), Mathf.Abs(dir.y));
         }
-        Vector2 vector = Vector2.zero;
-        Vector2 vector2 = new Vector2(vector.x + (0.5f - rect.pivot.x) * rect.rect.size.x, vector.y + (0.5f - rect.pivot.y) * rect.rect.size.y);
+        Vector2 center = new Vector2((0.5f - rect.pivot.x) * rect.rect.size.x, (0.5f - rect.pivot.y) * rect.rect.size.y);
         // The inner shell pulls the point one unit inside the rect along dir.
         Vector2 shellOffset = innerShell ? -dir.normalized : Vector2.zero;
-        dir = vector2 + Vector2.Scale(rect.rect.size, dir * 0.5f) + shellOffset;
+        dir = center + Vector2.Scale(rect.rect.size, dir * 0.5f) + shellOffset;
         return rect.TransformPoint(dir);
     }
 

@@ -1963,13 +1963,13 @@ public class NetworkLobby : MonoBehaviour {
             if (p == null)
                 return false;
 
-            bool flag = false;
+            bool pending = false;
             foreach (PartyMember member in p) {
                 if (member.status != InviteStatus.INVITE_ACCEPTED) {
-                    flag = true;
+                    pending = true;
                 }
             }
-            return flag;
+            return pending;
         }
     }
 
@@ -1982,13 +1982,13 @@ public class NetworkLobby : MonoBehaviour {
 
     public static bool hasActualMembers {
         get {
-            bool flag = false;
+            bool found = false;
             var p = GetParty();
             foreach (PartyMember member in p) {
                 if (member.status == InviteStatus.INVITE_ACCEPTED && member.userId != NetworkLobby.GetLocalID())
-                    flag = true;
+                    found = true;
             }
-            return flag;
+            return found;
         }
     }
     public static bool areAllPartyMembersInLobby {
