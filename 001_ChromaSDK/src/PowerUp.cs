@@ -183,22 +183,22 @@ public class PowerUp : MonoBehaviour
             // their children are the waypoints.
             GameObject leftSideTransforms = GameObject.Find("leftSidePowerUpPoints");
             Transform[] nLeftTransforms = leftSideTransforms.GetComponentsInChildren<Transform>();
-            List<Transform> list = new List<Transform>(nLeftTransforms);
-            list = list.FindAll((Transform t) =>
+            List<Transform> leftPoints = new List<Transform>(nLeftTransforms);
+            leftPoints = leftPoints.FindAll((Transform t) =>
             {
                 // GetComponentsInChildren includes the parent's own Transform, so it is filtered
                 // out here.
                 return t.gameObject != leftSideTransforms;
             });
-            this._leftSidePositionsToRoam = list.ToArray();
+            this._leftSidePositionsToRoam = leftPoints.ToArray();
 
             GameObject rightSideTransforms = GameObject.Find("rightSidePowerUpPoints");
-            List<Transform> list2 = new List<Transform>(rightSideTransforms.GetComponentsInChildren<Transform>());
-            list2 = list2.FindAll((Transform t) =>
+            List<Transform> rightPoints = new List<Transform>(rightSideTransforms.GetComponentsInChildren<Transform>());
+            rightPoints = rightPoints.FindAll((Transform t) =>
             {
                 return t.gameObject != rightSideTransforms;
             });
-            this._rightSidePositionsToRoam = list2.ToArray();
+            this._rightSidePositionsToRoam = rightPoints.ToArray();
 
             int roll = UnityEngine.Random.Range(0, 2);
             this._currentPointsToRoam = ((roll != 0) ? this._rightSidePositionsToRoam : this._leftSidePositionsToRoam);
