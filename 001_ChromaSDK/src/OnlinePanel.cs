@@ -212,9 +212,9 @@ public class OnlinePanel : MonoBehaviour
 		{
 			this.playerAvatar.sprite = avatarForUserID;
 		}
-		bool flag = NetworkLobby.isPartyLeader(null);
-		this.friendsListPanel.player1Slab.TogglePartyMember(true, flag, GameManager.instance.player1.userDisplayName, NetworkLobby.GetAvatarForUserID(GameManager.instance.player1.userID));
-		this.playerLeaderIcon.gameObject.SetActive(flag);
+		bool p1IsLeader = NetworkLobby.isPartyLeader(null);
+		this.friendsListPanel.player1Slab.TogglePartyMember(true, p1IsLeader, GameManager.instance.player1.userDisplayName, NetworkLobby.GetAvatarForUserID(GameManager.instance.player1.userID));
+		this.playerLeaderIcon.gameObject.SetActive(p1IsLeader);
 	}
 
 	private void HandleOnNetworkInviteStatusEvent(string userID, string userName, string displayName, NetworkLobby.InviteStatus status)
@@ -289,61 +289,61 @@ public class OnlinePanel : MonoBehaviour
 		// from the party, or any member missing from the snapshot, marks the party as changed.
 		// Each id matches a member by userId or by platformId.
 		List<NetworkLobby.PartyMember> party = NetworkLobby.GetParty();
-		bool flag = false;
+		bool partyChanged = false;
 		// The diff is skipped when either side is empty, so a party going from none to some, or
 		// some to none, is caught only by the leader check below.
 		if (this._oldPartyIds.Count > 0 && party != null && party.Count > 0)
 		{
 			foreach (string item in this._oldPartyIds)
 			{
-				bool flag2 = false;
+				bool stillInParty = false;
 				foreach (NetworkLobby.PartyMember partyMember in party)
 				{
 					if (partyMember.userId == item)
 					{
-						flag2 = true;
+						stillInParty = true;
 					}
 				}
-				if (!flag2)
+				if (!stillInParty)
 				{
-					foreach (NetworkLobby.PartyMember partyMember2 in party)
+					foreach (NetworkLobby.PartyMember memberByPlatform in party)
 					{
-						if (partyMember2.platformId == item)
+						if (memberByPlatform.platformId == item)
 						{
-							flag2 = true;
+							stillInParty = true;
 						}
 					}
 				}
-				if (!flag2)
+				if (!stillInParty)
 				{
-					flag = true;
+					partyChanged = true;
 				}
 			}
-			if (!flag)
+			if (!partyChanged)
 			{
-				foreach (NetworkLobby.PartyMember partyMember3 in party)
+				foreach (NetworkLobby.PartyMember newMember in party)
 				{
-					bool flag3 = false;
-					foreach (string item2 in this._oldPartyIds)
+					bool inOldParty = false;
+					foreach (string oldId in this._oldPartyIds)
 					{
-						if (partyMember3.userId == item2)
+						if (newMember.userId == oldId)
 						{
-							flag3 = true;
+							inOldParty = true;
 						}
 					}
-					if (!flag3)
+					if (!inOldParty)
 					{
-						foreach (string item3 in this._oldPartyIds)
+						foreach (string oldId in this._oldPartyIds)
 						{
-							if (partyMember3.platformId == item3)
+							if (newMember.platformId == oldId)
 							{
-								flag3 = true;
+								inOldParty = true;
 							}
 						}
 					}
-					if (!flag3)
+					if (!inOldParty)
 					{
-						flag = true;
+						partyChanged = true;
 					}
 				}
 			}
@@ -351,12 +351,12 @@ public class OnlinePanel : MonoBehaviour
 		// A leader change alone counts as a party change, even when the members are the same.
 		if (this._oldPartyLeader != NetworkLobby.Instance.partyLeader)
 		{
-			flag = true;
+			partyChanged = true;
 			this._oldPartyLeader = NetworkLobby.Instance.partyLeader;
 		}
 		// OnPartyChanged runs before the snapshot is rebuilt, because it needs the old ids to find
 		// who left.
-		if (flag)
+		if (partyChanged)
 		{
 			this.OnPartyChanged();
 		}
@@ -365,15 +365,15 @@ public class OnlinePanel : MonoBehaviour
 		this._oldPartyIds.Clear();
 		if (party != null)
 		{
-			foreach (NetworkLobby.PartyMember partyMember4 in party)
+			foreach (NetworkLobby.PartyMember snapshotMember in party)
 			{
-				if (partyMember4.userId == string.Empty)
+				if (snapshotMember.userId == string.Empty)
 				{
-					this._oldPartyIds.Add(partyMember4.platformId);
+					this._oldPartyIds.Add(snapshotMember.platformId);
 				}
 				else
 				{
-					this._oldPartyIds.Add(partyMember4.userId);
+					this._oldPartyIds.Add(snapshotMember.userId);
 				}
 			}
 			// A party holding only the local player counts as no party. The slabs are cleared and
@@ -409,20 +409,20 @@ public class OnlinePanel : MonoBehaviour
 		{
 			for (int j = 0; j < party.Count; j++)
 			{
-				NetworkLobby.PartyMember partyMember5 = party[j];
+				NetworkLobby.PartyMember member = party[j];
 				PlayerInfo playerInfo = null;
 				// The remote player number is the 1-based position in the party list. For example,
 				// the member at index 2 becomes remote player 3, and the local player gets its own
 				// index too.
 				int remotePlayerNumber = j + 1;
-				int num3 = 0;
-				bool isPartyLeader = NetworkLobby.isPartyLeader(partyMember5.userId);
-				if (partyMember5.userId == NetworkLobby.GetLocalID() || partyMember5.platformId == NetworkLobby.GetLocalID())
+				int localPlayerNumber = 0;
+				bool isPartyLeader = NetworkLobby.isPartyLeader(member.userId);
+				if (member.userId == NetworkLobby.GetLocalID() || member.platformId == NetworkLobby.GetLocalID())
 				{
 					GameManager.instance.player1.remotePlayerNumber = remotePlayerNumber;
 					this.UpdateP1Display();
 				}
-				else if (partyMember5.status == NetworkLobby.InviteStatus.INVITE_ACCEPTED)
+				else if (member.status == NetworkLobby.InviteStatus.INVITE_ACCEPTED)
 				{
 					List<PlayerInfo> playersPlaying = GameManager.instance.PlayersPlaying;
 					foreach (PlayerInfo playerInfo3 in playersPlaying)
@@ -430,7 +430,7 @@ public class OnlinePanel : MonoBehaviour
 						// A known player is reused if its userID equals the member's non-empty
 						// userId or its platformId. This stops a duplicate player being made on
 						// every update.
-						if (playerInfo3.userID != null && ((playerInfo3.userID == partyMember5.userId && partyMember5.userId != string.Empty) || playerInfo3.userID == partyMember5.platformId))
+						if (playerInfo3.userID != null && ((playerInfo3.userID == member.userId && member.userId != string.Empty) || playerInfo3.userID == member.platformId))
 						{
 							playerInfo = playerInfo3;
 							break;
@@ -440,8 +440,8 @@ public class OnlinePanel : MonoBehaviour
 					{
 						// Playing-slot numbers are 1-based here. The fallback search turns list
 						// index l into slot l + 1, and -1 means no slot was found.
-						num3 = GameManager.instance.GetFreePlayerPlayingSlot();
-						if (num3 == -1)
+						localPlayerNumber = GameManager.instance.GetFreePlayerPlayingSlot();
+						if (localPlayerNumber == -1)
 						{
 							Debug.LogError("Can't find open slot for joining player - Searching for an invalid slot that can be reused...");
 							List<PlayerInfo> playersPlayingWithNull = GameManager.instance.PlayersPlayingWithNull;
@@ -450,37 +450,37 @@ public class OnlinePanel : MonoBehaviour
 								PlayerInfo playerInfo4 = playersPlayingWithNull[l];
 								if (playerInfo4 == null)
 								{
-									num3 = l + 1;
+									localPlayerNumber = l + 1;
 									break;
 								}
 								if (playerInfo4.userID == null)
 								{
-									num3 = l + 1;
+									localPlayerNumber = l + 1;
 									break;
 								}
 								// An occupied slot is only taken when its userID matches no party
 								// member. A match rewrites the stored id to the member's userId,
 								// so a platformId-keyed player moves to userId.
 								string b = playerInfo4.userID;
-								bool flag4 = false;
-								foreach (NetworkLobby.PartyMember partyMember6 in party)
+								bool slotHeldByMember = false;
+								foreach (NetworkLobby.PartyMember owningMember in party)
 								{
-									if (b == partyMember6.userId || b == partyMember6.platformId)
+									if (b == owningMember.userId || b == owningMember.platformId)
 									{
-										playerInfo4.userID = partyMember6.userId;
-										flag4 = true;
+										playerInfo4.userID = owningMember.userId;
+										slotHeldByMember = true;
 										break;
 									}
 								}
-								if (!flag4)
+								if (!slotHeldByMember)
 								{
-									num3 = l + 1;
+									localPlayerNumber = l + 1;
 									break;
 								}
 							}
 							// Last resort: two entries holding the same object or the same userID
 							// are taken as a duplicate, and the later one's slot is reused.
-							if (num3 == -1)
+							if (localPlayerNumber == -1)
 							{
 								for (int m = 0; m < playersPlayingWithNull.Count; m++)
 								{
@@ -492,25 +492,25 @@ public class OnlinePanel : MonoBehaviour
 											PlayerInfo playerInfo6 = playersPlayingWithNull[n];
 											if (playerInfo5 == playerInfo6)
 											{
-												num3 = n + 1;
+												localPlayerNumber = n + 1;
 												break;
 											}
 											if (playerInfo5.userID == playerInfo6.userID)
 											{
-												num3 = n + 1;
+												localPlayerNumber = n + 1;
 												break;
 											}
 										}
 									}
-									if (num3 != -1)
+									if (localPlayerNumber != -1)
 									{
 										break;
 									}
 								}
 							}
-							// If every search fails, num3 stays -1 and is still passed to
+							// If every search fails, localPlayerNumber stays -1 and is still passed to
 							// CreateRemotePlayer.
-							if (num3 == -1)
+							if (localPlayerNumber == -1)
 							{
 								Debug.LogError("Still couldn't find an open slot - Really big error...");
 							}
@@ -518,7 +518,7 @@ public class OnlinePanel : MonoBehaviour
 					}
 					if (playerInfo == null)
 					{
-						playerInfo = GameManager.instance.CreateRemotePlayer(num3, remotePlayerNumber, 0, partyMember5.userName, partyMember5.userId, partyMember5.displayName, isPartyLeader);
+						playerInfo = GameManager.instance.CreateRemotePlayer(localPlayerNumber, remotePlayerNumber, 0, member.userName, member.userId, member.displayName, isPartyLeader);
 					}
 					else
 					{
@@ -540,21 +540,21 @@ public class OnlinePanel : MonoBehaviour
 					Sprite playerAvatar = null;
 					// Members without a userId are keyed by platformId, the same as in the
 					// snapshot.
-					if (partyMember5.userId == string.Empty)
+					if (member.userId == string.Empty)
 					{
-						playerAvatar = NetworkLobby.GetAvatarForUserID(partyMember5.platformId);
+						playerAvatar = NetworkLobby.GetAvatarForUserID(member.platformId);
 					}
 					else
 					{
-						playerAvatar = NetworkLobby.GetAvatarForUserID(partyMember5.userId);
+						playerAvatar = NetworkLobby.GetAvatarForUserID(member.userId);
 					}
-					partyMemberSlab2.TogglePartyMember(true, isPartyLeader, partyMember5.displayName, playerAvatar);
+					partyMemberSlab2.TogglePartyMember(true, isPartyLeader, member.displayName, playerAvatar);
 				}
 			}
 		}
 		// Leader privileges are only re-evaluated when the membership or leader changed, which
 		// avoids a needless screen switch on routine updates.
-		if (flag)
+		if (partyChanged)
 		{
 			this.TogglePartyLeaderPrivileges(NetworkLobby.isCommandingPlayer);
 		}
@@ -613,14 +613,14 @@ public class OnlinePanel : MonoBehaviour
 		}
 		if (GameManager.instance.player1 != null)
 		{
-			bool flag = NetworkLobby.isPartyLeader(GameManager.instance.player1.userID);
+			bool p1IsLeader = NetworkLobby.isPartyLeader(GameManager.instance.player1.userID);
 			if (this.playerLeaderIcon != null)
 			{
-				this.playerLeaderIcon.gameObject.SetActive(flag);
+				this.playerLeaderIcon.gameObject.SetActive(p1IsLeader);
 			}
 			if (this.friendsListPanel.player1Slab.leaderIcon != null)
 			{
-				this.friendsListPanel.player1Slab.leaderIcon.gameObject.SetActive(flag);
+				this.friendsListPanel.player1Slab.leaderIcon.gameObject.SetActive(p1IsLeader);
 			}
 		}
 		if (LobbyManager.instance.uiManager.currentScreen == LobbyUI.MenuScreens.MAIN_MENU_SCREEN && !LobbyManager.instance.uiManager.friendsListPanel.gameObject.activeInHierarchy)
@@ -647,16 +647,16 @@ public class OnlinePanel : MonoBehaviour
 			// of matchmaking.
 			foreach (string item in this._oldPartyIds)
 			{
-				bool flag = false;
+				bool stillInParty = false;
 				foreach (NetworkLobby.PartyMember partyMember in party)
 				{
 					if (partyMember.userId == item || partyMember.platformId == item)
 					{
-						flag = true;
+						stillInParty = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!stillInParty)
 				{
 					List<PlayerInfo> playersPlaying = GameManager.instance.PlayersPlaying;
 					foreach (PlayerInfo playerInfo in playersPlaying)
@@ -836,7 +836,7 @@ public class OnlinePanel : MonoBehaviour
 		for (int j = 0; j < list.Count; j++)
 		{
 			PartyMemberSlab partyMemberSlab2 = list[j];
-			Selectable component = partyMemberSlab2.GetComponent<Selectable>();
+			Selectable selectable = partyMemberSlab2.GetComponent<Selectable>();
 			Navigation navigation = new Navigation
 			{
 				mode = Navigation.Mode.Explicit
