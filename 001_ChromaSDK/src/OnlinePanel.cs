@@ -425,14 +425,14 @@ public class OnlinePanel : MonoBehaviour
 				else if (member.status == NetworkLobby.InviteStatus.INVITE_ACCEPTED)
 				{
 					List<PlayerInfo> playersPlaying = GameManager.instance.PlayersPlaying;
-					foreach (PlayerInfo playerInfo3 in playersPlaying)
+					foreach (PlayerInfo knownPlayer in playersPlaying)
 					{
 						// A known player is reused if its userID equals the member's non-empty
 						// userId or its platformId. This stops a duplicate player being made on
 						// every update.
-						if (playerInfo3.userID != null && ((playerInfo3.userID == member.userId && member.userId != string.Empty) || playerInfo3.userID == member.platformId))
+						if (knownPlayer.userID != null && ((knownPlayer.userID == member.userId && member.userId != string.Empty) || knownPlayer.userID == member.platformId))
 						{
-							playerInfo = playerInfo3;
+							playerInfo = knownPlayer;
 							break;
 						}
 					}
@@ -525,18 +525,18 @@ public class OnlinePanel : MonoBehaviour
 						playerInfo.remotePlayerNumber = remotePlayerNumber;
 					}
 					// Assumes a free slab exists. The three slabs cover at most three remote
-					// members, and a fourth accepted member would leave partyMemberSlab2 null.
-					PartyMemberSlab partyMemberSlab2 = null;
-					foreach (PartyMemberSlab partyMemberSlab3 in this._memberSlabs)
+					// members, and a fourth accepted member would leave freeSlab null.
+					PartyMemberSlab freeSlab = null;
+					foreach (PartyMemberSlab slab in this._memberSlabs)
 					{
-						if (!partyMemberSlab3.isActive)
+						if (!slab.isActive)
 						{
-							partyMemberSlab2 = partyMemberSlab3;
+							freeSlab = slab;
 							break;
 						}
 					}
-					partyMemberSlab2.pInfo = playerInfo;
-					playerInfo.partySlab = partyMemberSlab2;
+					freeSlab.pInfo = playerInfo;
+					playerInfo.partySlab = freeSlab;
 					Sprite playerAvatar = null;
 					// Members without a userId are keyed by platformId, the same as in the
 					// snapshot.
@@ -548,7 +548,7 @@ public class OnlinePanel : MonoBehaviour
 					{
 						playerAvatar = NetworkLobby.GetAvatarForUserID(member.userId);
 					}
-					partyMemberSlab2.TogglePartyMember(true, isPartyLeader, member.displayName, playerAvatar);
+					freeSlab.TogglePartyMember(true, isPartyLeader, member.displayName, playerAvatar);
 				}
 			}
 		}
@@ -835,8 +835,8 @@ public class OnlinePanel : MonoBehaviour
 		}
 		for (int j = 0; j < list.Count; j++)
 		{
-			PartyMemberSlab partyMemberSlab2 = list[j];
-			Selectable selectable = partyMemberSlab2.GetComponent<Selectable>();
+			PartyMemberSlab activeSlab = list[j];
+			Selectable selectable = activeSlab.GetComponent<Selectable>();
 			Navigation navigation = new Navigation
 			{
 				mode = Navigation.Mode.Explicit
