@@ -15,12 +15,10 @@ public class CharUltimateState : CharBaseState
 
     private int lastLayer;
     private int lastOrderInLayer;
-    private bool isActive;
 
 	public override void EnterState(FSMState<MonoBehaviour> previousState)
 	{
         base.EnterState(previousState);
-        isActive = true;
 
 		_char.anim.SetBool("Ultimate", true);
 		// Unscaled time keeps the animation playing while the stage may slow or pause time.
@@ -65,7 +63,8 @@ public class CharUltimateState : CharBaseState
         _char.spriteRenderer.sortingOrder = lastOrderInLayer;
         _char.anim.updateMode = AnimatorUpdateMode.Normal;
         
-		if(isActive)
+		// The machine clears ParentMachine when the state is left, e.g. by a hit or death.
+		if(ParentMachine != null)
 			ParentMachine.GoToState(_char.charStates.moving);
 	}
 	#endregion enterStateChunk
@@ -74,7 +73,6 @@ public class CharUltimateState : CharBaseState
 
 	public override void ExitState(FSMState<MonoBehaviour> previousState)
 	{
-		isActive = false;
 		_char.anim.SetBool("Ultimate", false);
 		StageManager.instance.RunUltimate(false);
 	}
