@@ -157,10 +157,8 @@ public class StructuredData {
 		MemoryStream result = new MemoryStream();
 		int remaining = count;
 		while(remaining > 0) {
-			int read = stream.Read(chunk, 0, Math.Min(chunk.Length, remaining));
-			if(read <= 0) {
-				throw new EndOfStreamException();
-			}
+			int read = Math.Min(chunk.Length, remaining);
+			ReadFull(stream, chunk, read);
 			result.Write(chunk, 0, read);
 			remaining -= read;
 		}
