@@ -232,7 +232,8 @@ public class RemoteCtrl : MonoBehaviour
             }
         }
 
-        foreach (PendingEvent e in pendingEvents)
+        // A handler run here may queue a new pending event, so a copy of the list is walked.
+        foreach (PendingEvent e in pendingEvents.ToArray())
         {
             e.delay -= Time.deltaTime;
             if (e.delay <= 0)
@@ -249,7 +250,8 @@ public class RemoteCtrl : MonoBehaviour
 
         //QUESTIONS
         List<int> remove_list_questions = new List<int>();
-        foreach (KeyValuePair<int, Question> entry in questions)
+        // A timed-out question's callback may ask a new one, so a copy of the entries is walked.
+        foreach (KeyValuePair<int, Question> entry in new List<KeyValuePair<int, Question>>(questions))
         {
             if (entry.Value.timeout > 0)
             {
@@ -1023,9 +1025,9 @@ public class RemoteCtrl : MonoBehaviour
             questions[id].replies[peer_id] = data;
             questions[id].repliesReceived++;
 
-            if (questions[id].repliesReceived == numPlayers - 1 || questions[id].target == -1)
+            if (questions[id].repliesReceived == numPlayers - 1 || questions[id].target != -1)
             {
-                // All peers replied (except me !)
+                // All peers replied (except me !), or the one peer the question was sent to
                 questions[id].responseFunction(true, id, question, questions[id].replies);
                 questions.Remove(id);
             }
@@ -1482,6 +1484,11 @@ public class RemoteCtrl : MonoBehaviour
         if (factory == null)
         {
             newNi = obj.AddComponent<NetworkObject>();
+        }
+        else
+        {
+            factory.BuildNetworkObject();
+            newNi = obj.GetComponent<NetworkObject>();
         }
 
         if (parentSi)
