@@ -529,7 +529,8 @@ public class MiscJobsTwitchArenaTests : System.IDisposable
 		lobby.SetStriker(PlayerInfo.Strikers.VALKYRIE, true);
 		EngineLoop.Run(3);
 		lobby.RandomMatchmaking(0);
-		new OnlineJobsTests.Rival(bob, "Unranked1vs1").Join();
+		OnlineJobsTests.Rival rival = new OnlineJobsTests.Rival(bob, "Unranked1vs1");
+		rival.Join();
 		Assert.True(OnlineJobsTests.Ongoing(12f));
 
 		TwitchInteraction ti = Twitch.instance.twitchInteraction;
@@ -560,6 +561,9 @@ public class MiscJobsTwitchArenaTests : System.IDisposable
 		Assert.Contains(ti.GetComponentsInChildren<Transform>(), t => t.name == thrown);
 		Assert.Equal(0, key.voteCount);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
+		// The streamer's key votes reach the other player each second, as the keys' sync did.
+		Assert.Contains(rival.Got.Where(p => p.OpCode == NetworkDefs.MESSAGE_EVENT).Select(p => new StructuredData(new MemoryStream(((MemoryStream)p.Stream).ToArray()))),
+			d => d.GetString(NetworkDefs.STREAMER_MESSAGE_TYPE) == "STREAMER_KEY_VOTE");
 
 		// The fuller side's stands filled as the game fills them, seats left on the other only: each viewer who joins is seated.
 		CrowdManager crowd = StageManager.instance.crowdManager;

@@ -189,9 +189,9 @@ public class TwitchInteraction : MonoBehaviour
             return;
 
 
-        // Key votes are broadcast only when modifiers are disabled. With modifiers on, no sync
-        // happens, so this point is reached only when modifierEnabled is off.
-        if (!Twitch.instance.accountDetails.userOptions.modifierEnabled)
+        // Key votes are broadcast while modifiers are enabled, the same condition as the sync
+        // above.
+        if (Twitch.instance.accountDetails.userOptions.modifierEnabled)
         {
             if (timer > 0)
             {
