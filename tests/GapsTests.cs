@@ -23,6 +23,7 @@ public class GapsTests
 		{
 			team.AddUltimatePoints(null, TeamInfo.UltimatePointsType.HIT);
 			Assert.Equal(5, team.CurrentUltimate);
+			Assert.Equal(5, team.CurrentUltimatePercent);
 			Assert.Equal(5, gained);
 			team.AddUltimatePoints(null, TeamInfo.UltimatePointsType.BLOCK, 500);
 			Assert.Equal(team.ultimateMaxValue, team.CurrentUltimate);

@@ -75,6 +75,22 @@ public class MatchJobsTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ACharacterPanelShownAgainSwaysItsArrowsFromTheirRest()
+	{
+		OpenCharSelect();
+		CharInfoPanel panel = Gm.player1.menuPlayer.charSelectInfoPanel;
+		System.Func<float> sway = () => Enumerable.Range(0, 40).Max(i => { EngineLoop.Step(); return panel.leftArrow.anchoredPosition.x; });
+		float rest = sway();
+		for (int i = 0; i < 3; i++)
+		{
+			EngineLoop.RunFor(0.15f);
+			panel.gameObject.SetActive(false);
+			panel.gameObject.SetActive(true);
+		}
+		Assert.InRange(sway(), rest - 0.5f, rest + 0.5f);
+	}
+
+	[Fact]
 	public void AFightPressedAsCharacterSelectIsLeftDoesNotBlockTheNextFight()
 	{
 		OpenCharSelect();
@@ -308,6 +324,45 @@ public class MatchJobsTests : System.IDisposable
 	}
 
 	// Rules the jobs rest on.
+
+	[Fact]
+	public void APlayerHandedToTheAIAndBackThrowsWithItsOwnControls()
+	{
+		StartLocalMatch(0, 0, 3);
+		PCController pc = P(1).GetComponent<PCController>();
+		P(1).EnableAI(ScriptableObject.CreateInstance<AIParameters>());
+		Assert.IsType<AIController>(P(1).charController);
+		P(1).DisableAI();
+		EngineLoop.Step();
+		Assert.Same(pc, P(1).charController);
+		Tap(1, "Shoot");
+		Until(() => Flying() != null);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
+
+	[Fact]
+	public void ATwoPlayerPointsMatchIsWonAtTheStockLives()
+	{
+		StartLocalMatch(0, 0, 3);
+		Gm.matchInfo.gameMode = MatchInfo.GameMode.POINTS;
+		Gm.matchInfo.stockLives = 1;
+		Kill(1);
+		Assert.True(Gm.team1.DidTeamWin());
+	}
+
+	[Fact]
+	public void TheAimTargetTintsAgainAfterItWasHiddenMidTint()
+	{
+		StartLocalMatch(0, 0, 3);
+		Target target = P(0).GetComponentInChildren<Target>();
+		target.TintTip(Color.red, 0.3f);
+		target.gameObject.SetActive(false);
+		EngineLoop.RunFor(0.5f);
+		target.gameObject.SetActive(true);
+		target.TintTip(Color.blue, 0.3f);
+		Assert.Equal(Color.blue, target.tipSprite.color);
+		Assert.Equal(0, EngineLoop.ExceptionCount);
+	}
 
 	[Fact]
 	public void AWeaponStillFlyingFromTheFallenCanTurnTheRoundIntoATie()

@@ -575,6 +575,18 @@ public class OnlineJobsTests : IDisposable
 	// itself gone after 20 s without a server message, and goes on running; the pause menu's Exit,
 	// once confirmed, leaves for the main menu.
 	[Fact]
+	public void AnAimTargetResetMidSlideGoesOnSendingItsPosition()
+	{
+		QuickMatchWithBob();
+		Target target = GameManager.instance.player1.GetComponentInChildren<Target>();
+		target.ResetTarget();
+		EngineLoop.Step();
+		target.ResetTarget();
+		EngineLoop.RunFor(2f);
+		Assert.True(target.GetComponent<NetworkObject>().networkUpdatePosEnable);
+	}
+
+	[Fact]
 	public void GameCutOffFromTheServerDropsItselfAndRunsOnThenLeavesThroughThePauseMenu()
 	{
 		QuickMatchWithBob();

@@ -297,6 +297,13 @@ public class RenderPhysicsTests
 		remap.remapTexture = Palette(new Color32(9, 9, 9, 255), new Color32(255, 255, 255, 255));
 		EngineLoop.Step();
 		Assert.NotSame(first, mat.GetTexture("_RemapTex"));
+
+		// The outline variant keeps its own shader when a secondary texture comes.
+		var banner = new GameObject("banner").AddComponent<UnityEngine.UI.Image>();
+		var outline = banner.gameObject.AddComponent<SpriteColorRemapOutline>();
+		outline.secondaryRemapTexture = palette;
+		EngineLoop.Step();
+		Assert.EndsWith("/SpriteColorRemapOutlineUI", banner.material.shader.name);
 	}
 
 	[Fact]

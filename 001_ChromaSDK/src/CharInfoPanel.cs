@@ -156,8 +156,10 @@ public class CharInfoPanel : MonoBehaviour
 
     public void OnEnable()
     {
-        // These loops are made on every enable. Their targets are 3.5 units from the arrows'
-        // positions at that moment.
+        // These loops are made on every enable. The previous enable's loops are first put back
+        // to their start and killed, so the targets are 3.5 units from the arrows' rest positions.
+        if (leftArrowTween != null) { leftArrowTween.Rewind(); leftArrowTween.Kill(); }
+        if (rightArrowTween != null) { rightArrowTween.Rewind(); rightArrowTween.Kill(); }
         leftArrowTween = leftArrow.DOAnchorPos(new Vector2(leftArrow.anchoredPosition.x - 3.5f, leftArrow.anchoredPosition.y), 0.3f)
             .SetAs(new TweenParams().SetLoops(-1, LoopType.Yoyo).SetEase(Ease.OutBack));
 

@@ -1179,7 +1179,8 @@ public class PlayerInfo : MonoBehaviour {
         if (rc) rc.enabled = false;
 
         if (charController != null) {
-            Destroy(charController);
+            // The human or remote controller is only disabled, so DisableAI can restore it.
+            if (charController != pc && charController != rc) Destroy(charController);
             charController = null;
         }
 

@@ -240,12 +240,12 @@ public class SpriteColorRemap : MonoBehaviour, IReplayableScript
 		}
 
 		// The shader is swapped only when the secondary texture appears or disappears, to avoid
-		// repeated Shader.Find calls.
+		// repeated Shader.Find calls. The outline and wave variants keep their own shader.
 		if (material)
 		{
 			if (secondaryRemapTexture3d != null)
 			{
-				if (!shaderSecondaryTextureSetup)
+				if (!shaderSecondaryTextureSetup && GetType() == typeof(SpriteColorRemap))
 				{
 					material.shader = Shader.Find("StrikersEdge/SpriteColorRemapDual");
 					shaderSecondaryTextureSetup = true;

@@ -164,7 +164,7 @@ public class Target : MonoBehaviour
 		{
 			typeDependentOpacity = tipLocalOpacity;
 		}
-		else if (character.pInfo.userID == NetworkLobby.GetLocalID())
+		else if (character.pInfo == null || character.pInfo.userID == NetworkLobby.GetLocalID())
 		{
 			typeDependentOpacity = tipLocalOpacity;
 		}
@@ -183,10 +183,11 @@ public class Target : MonoBehaviour
 
 	private void OnEnable()
 	{
-		// Unity stops coroutines when the object is disabled, so the handle is cleared here to
-		// allow a new pop.
+		// Unity stops coroutines when the object is disabled, so the handles are cleared here to
+		// allow a new pop and a new tint.
 		tipSprite.transform.localScale = Vector3.one;
 		_popRoutine = null;
+		_tintRoutine = null;
 	}
 
 	#region Input Movement
@@ -349,14 +350,16 @@ public class Target : MonoBehaviour
 
 	#region Armed / Disarmed
 
+	private bool _posUpdateWasEnabled;
+
 	private IEnumerator ToggleArmed()
 	{
-		bool wasEnabled = false;
 		if (networkObject != null)
 		{
-			wasEnabled = networkObject.networkUpdatePosEnable;
 			// Network position updates are paused during the slide and restored to their earlier
-			// setting afterwards.
+			// setting afterwards. A slide that ResetTarget cut short (its handle is still set) has
+			// not restored them, so the setting it saved is kept.
+			if (_armingRoutine == null) _posUpdateWasEnabled = networkObject.networkUpdatePosEnable;
 			networkObject.networkUpdatePosEnable = false;
 		}
 
@@ -399,7 +402,7 @@ public class Target : MonoBehaviour
 
 		if (networkObject != null)
 		{
-			networkObject.networkUpdatePosEnable = wasEnabled;
+			networkObject.networkUpdatePosEnable = _posUpdateWasEnabled;
 		}
 	}
 
@@ -481,11 +484,11 @@ public class Target : MonoBehaviour
 			{
 				xLeftClamp = .1f;
 				xRightClamp = .3f;
-				horizontalLimits = new Vector2(-210f, -100f);
+				horizontalLimits = new Vector2(-240f, -100f);
 			} else {
 				xLeftClamp = .2f;
 				xRightClamp = .3f;
-				horizontalLimits = new Vector2(-240f, -100f);
+				horizontalLimits = new Vector2(-210f, -100f);
 			}
 
 		}

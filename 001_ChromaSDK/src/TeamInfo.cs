@@ -123,11 +123,11 @@ public class TeamInfo
     {
         get
         {
-            return _currentUltimate / ultimateMaxValue;
+            return _currentUltimate * 100 / ultimateMaxValue;
         }
         private set
         {
-            _currentUltimate = value * ultimateMaxValue;
+            _currentUltimate = value * ultimateMaxValue / 100;
         }
     }
 
@@ -183,7 +183,7 @@ public class TeamInfo
     {
         int max = 0;
 
-        if (GameManager.instance.PlayersPlaying.Count > 2)
+        if (GameManager.instance.matchInfo.gameMode != MatchInfo.GameMode.ROUNDS)
         {
             max = GameManager.instance.matchInfo.stockLives;
         }
@@ -192,8 +192,8 @@ public class TeamInfo
             max = GameManager.instance.matchInfo.roundsToWin;
         }
 
-        // The team wins once its score reaches the player-count cap, for example 3 of roundsToWin
-        // 3.
+        // The team wins once its score reaches the setter's mode-based cap, for example 3 of
+        // roundsToWin 3.
         return CurrentPoints >= max;
     }
 

@@ -7,9 +7,9 @@
 // tick. On completion it is killed and its OnComplete runs from the loop, never inside the registering call.
 // A Sequence places tweens on its own timeline (Append at its current end, Insert at a time), applies the
 // ones whose start has been reached in order of start time, and runs nested OnCompletes as they finish.
-// Restart puts the start values back and runs again from the delay; IsPlaying holds until it completes or
-// is killed. A tween (or a sequence holding one) whose target object is destroyed is killed. EngineLoop.WorldReset
-// drops every tween.
+// Rewind puts the start values back; Restart does that and runs again from the delay; IsPlaying holds until it
+// completes or is killed. A tween (or a sequence holding one) whose target object is destroyed is killed.
+// EngineLoop.WorldReset drops every tween.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -81,7 +81,7 @@ namespace DG.Tweening
 		// Sets the state at time t (delay included) from the start; true once the end is reached.
 		internal abstract bool Goto(float t);
 		internal abstract bool TargetGone();
-		internal abstract void Rewind();
+		public abstract void Rewind();
 
 		public void Play() { } // tweens play from creation and nothing pauses them
 		public bool IsPlaying() { return active; }
@@ -128,7 +128,7 @@ namespace DG.Tweening
 			set((loopType == LoopType.Incremental ? loop : 0) + EaseCurve.Evaluate(ease, position));
 		}
 
-		internal override void Rewind() { if (started) set(0f); }
+		public override void Rewind() { if (started) set(0f); }
 	}
 
 	public sealed class Sequence : Tween
@@ -178,7 +178,7 @@ namespace DG.Tweening
 			return all && p >= duration;
 		}
 
-		internal override void Rewind()
+		public override void Rewind()
 		{
 			for (int i = entries.Count - 1; i >= 0; i--)
 			{
