@@ -562,8 +562,7 @@ public class MiscJobsTwitchArenaTests : System.IDisposable
 		Assert.Equal(0, key.voteCount);
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 		// The streamer's key votes reach the other player each second, as the keys' sync did.
-		Assert.Contains(rival.Got.Where(p => p.OpCode == NetworkDefs.MESSAGE_EVENT).Select(p => new StructuredData(new MemoryStream(((MemoryStream)p.Stream).ToArray()))),
-			d => d.GetString(NetworkDefs.STREAMER_MESSAGE_TYPE) == "STREAMER_KEY_VOTE");
+		Assert.Contains(rival.Events(), d => d.GetString(NetworkDefs.STREAMER_MESSAGE_TYPE) == "STREAMER_KEY_VOTE");
 
 		// The fuller side's stands filled as the game fills them, seats left on the other only: each viewer who joins is seated.
 		CrowdManager crowd = StageManager.instance.crowdManager;

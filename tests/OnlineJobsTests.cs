@@ -197,10 +197,14 @@ public class OnlineJobsTests : IDisposable
 			Link.SendBytes((int)opCode, GameSparksRT.DeliveryIntent.RELIABLE, new ArraySegment<byte>(bytes.ToArray()));
 		}
 
+		public IEnumerable<StructuredData> Events()
+		{
+			return Got.Where(p => p.OpCode == NetworkDefs.MESSAGE_EVENT).Select(p => new StructuredData(new MemoryStream(((MemoryStream)p.Stream).ToArray())));
+		}
+
 		public StructuredData Event(string name)
 		{
-			return Got.Where(p => p.OpCode == NetworkDefs.MESSAGE_EVENT).Select(p => new StructuredData(new MemoryStream(((MemoryStream)p.Stream).ToArray())))
-				.FirstOrDefault(d => d.GetString(NetworkDefs.EVENT_NAME) == name);
+			return Events().FirstOrDefault(d => d.GetString(NetworkDefs.EVENT_NAME) == name);
 		}
 
 		// The rival's fighter throws its weapon, which hits the game's fighter for the given damage.
@@ -571,9 +575,6 @@ public class OnlineJobsTests : IDisposable
 		Assert.Equal(0, EngineLoop.ExceptionCount);
 	}
 
-	// A paused game (no forfeit while paused) cut off from the match's server and its opponent declares
-	// itself gone after 20 s without a server message, and goes on running; the pause menu's Exit,
-	// once confirmed, leaves for the main menu.
 	[Fact]
 	public void AnAimTargetResetMidSlideGoesOnSendingItsPosition()
 	{
@@ -586,6 +587,9 @@ public class OnlineJobsTests : IDisposable
 		Assert.True(target.GetComponent<NetworkObject>().networkUpdatePosEnable);
 	}
 
+	// A paused game (no forfeit while paused) cut off from the match's server and its opponent declares
+	// itself gone after 20 s without a server message, and goes on running; the pause menu's Exit,
+	// once confirmed, leaves for the main menu.
 	[Fact]
 	public void GameCutOffFromTheServerDropsItselfAndRunsOnThenLeavesThroughThePauseMenu()
 	{
